@@ -1,0 +1,603 @@
+/*
+ * Handles user input for the action editor panel. Key presses in the actions/conditions tree are
+ * mapped to paste, copy, cut, delete, undo, hotkey assignment and numbered clipboard slots, each
+ * routed through DelSomething with pageType, ListCommands, RefreshActionsConditions or methods on
+ * parent. Selection and combo changes resize treeView1 and show or hide the string-table controls.
+ * Text edits write straight into the Action or Command held in the selected tree node's Tag.
+ * Clicks on operand fields open a modal RagsEditor bound to the sending control, and the
+ * SharpSpell misspelling menu swaps in suggestions at the range recorded in _refMisspelling.
+ */
+using System;
+using System.Windows.Forms;
+using System.Data;
+using TachyonLabs.SharpSpell;
+using TachyonLabs.SharpSpell.UI;
+using Rags.RagsExtenders;
+
+
+namespace Rags
+{
+	/// <summary>
+	/// Summary description for Action Insert/Edit Control.
+	/// </summary>
+	public sealed partial class ActionControl : System.Windows.Forms.UserControl
+	{
+		/// <summary>
+		/// KeyData holds the key plus every modifier, so each branch matches one exact chord:
+		/// Ctrl+Shift+3 never matches the Ctrl+3 branch. Only the first matching branch runs, and
+		/// keys matching no branch are ignored.
+		/// </summary>
+		private void tvActionsConditions_KeyDown(object o, KeyEventArgs e)
+		{
+			if(e.KeyData == (Keys.Control | Keys.V))
+			{
+				// Paste needs no selection; it calls ListCommands and then rebuilds the tree with
+				// RefreshActionsConditions.
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Z))
+			{
+				Undo();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.C))
+			{	// ctrl+c copy the selected node on TACO window
+				// With no selection nothing is copied. A node whose Tag is not a Command,
+				// Condition or Action fails all three tests and is ignored.
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				// The Tag's type picks the key sent to DelSomething along with pageType; for
+				// example, a Condition node sends "CopyCondition".
+				if (tvActionsConditions.SelectedNode.Tag is Command)
+				{
+					DelSomething(pageType,"CopyCommand");
+				}
+				else if (tvActionsConditions.SelectedNode.Tag is Condition)
+				{
+					DelSomething(pageType,"CopyCondition");
+				}
+				else if (tvActionsConditions.SelectedNode.Tag is Action)
+				{
+					DelSomething(pageType,"CopyAction");
+				}
+			}
+			else if (e.KeyData == (Keys.Control | Keys.X))
+			{
+				// ctrl+x copy, plus delete the selected node on TACO window
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				// Cut runs ListCommands first and then sends the Copy key before the plain key, so
+				// DelSomething is asked to copy the node before it is asked to remove it.
+				ListCommands();
+				if (tvActionsConditions.SelectedNode.Tag is Command)
+				{
+					DelSomething(pageType,"CopyCommand");
+					DelSomething(pageType,"Command");
+				}
+				else if (tvActionsConditions.SelectedNode.Tag is Condition)
+				{
+					DelSomething(pageType,"CopyCondition");
+					DelSomething(pageType,"Condition");
+				}
+				else if (tvActionsConditions.SelectedNode.Tag is Action)
+				{
+					DelSomething(pageType,"CopyAction");
+					DelSomething(pageType,"Action"); 
+				}
+			}
+			else if (e.KeyData == Keys.Delete)
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				// Delete also returns early on a null Tag; such a Tag would fail every type test
+				// below anyway.
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				ListCommands();
+				if (tvActionsConditions.SelectedNode.Tag is Command)
+				{
+					DelSomething(pageType,"Command");
+				}
+				else if (tvActionsConditions.SelectedNode.Tag is Condition)
+				{
+					DelSomething(pageType,"Condition");
+				}
+				else if (tvActionsConditions.SelectedNode.Tag is Action)
+				{
+					DelSomething(pageType,"Action");
+				}
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D0))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				// Ctrl+Shift+digit hands the selected node's Tag to parent.AssignHotKey, using the
+				// digit as the slot; for example, Ctrl+Shift+3 assigns slot 3. A missing selection
+				// or Tag leaves hotkeys unchanged.
+				parent.AssignHotKey(0, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D1))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(1, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D2))
+			{
+				if (tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(2, tvActionsConditions.SelectedNode.Tag);
+			}	
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D3))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(3, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D4))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(4, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D5))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(5, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D6))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(6, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D7))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(7, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if	(e.KeyData == (Keys.Control | Keys.Shift | Keys.D8))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(8, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D9))
+			{
+				if(tvActionsConditions.SelectedNode == null)
+					return;
+				if(tvActionsConditions.SelectedNode.Tag == null)
+					return;
+				parent.AssignHotKey(9, tvActionsConditions.SelectedNode.Tag);
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D0))
+			{
+				// Ctrl+digit asks parent.SetClipboardData for that slot. ListCommands and the tree
+				// refresh run only when it returns true, so a failed slot leaves the tree exactly
+				// as it was.
+				bool success = parent.SetClipboardData(0);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D1))
+			{	
+				bool success = parent.SetClipboardData(1);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D2))
+			{	
+				bool success = parent.SetClipboardData(2);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D3))
+			{	
+				bool success = parent.SetClipboardData(3);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D4))
+			{	
+				bool success = parent.SetClipboardData(4);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D5))
+			{	
+				bool success = parent.SetClipboardData(5);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D6))
+			{
+				bool success = parent.SetClipboardData(6);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D7))
+			{	
+				bool success = parent.SetClipboardData(7);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D8))
+			{	
+				bool success = parent.SetClipboardData(8);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+			else if (e.KeyData == (Keys.Control | Keys.D9))
+			{
+
+				// Slot 9 follows the same rule as slots 0 to 8.
+				bool success = parent.SetClipboardData(9);
+				if(success ==false)
+					return; // don't delete those nodes!
+				ListCommands();
+				RefreshActionsConditions();
+			}
+		}
+
+		/// <summary>
+		/// Selecting in tvCommands enlarges treeView1 to 190 pixels high, 10 pixels narrower than
+		/// groupBox1. Choosing a command type shrinks it back to 69 pixels and the combo's width.
+		/// </summary>
+		private void tvCommands_AfterSelect(object sender, System.EventArgs e)
+		{
+			treeView1.Height=190;
+			treeView1.Width=groupBox1.Width-10;
+		}
+
+		private void cbCommandType_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			treeView1.Height=69;
+			treeView1.Width=cbCommandType.Width;
+		}
+
+		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		{
+			// treeView1 nodes carry a Command.CommandType in Tag. Any other Tag, including null,
+			// makes the unboxing cast throw, so the node is treated as CT_UNINITIALIZED and the
+			// layout is left alone.
+			if(treeView1.SelectedNode != null)
+			{
+				Command.CommandType commandType = Command.CommandType.CT_UNINITIALIZED;
+				try
+				{
+					commandType = (Command.CommandType) treeView1.SelectedNode.Tag;
+				}
+				catch(Exception)
+				{
+					commandType = Command.CommandType.CT_UNINITIALIZED;
+				}
+				if(commandType != Command.CommandType.CT_UNINITIALIZED)
+				{
+					treeView1.Height=69;
+					treeView1.Width=cbCommandType.Width;
+					switch (commandType)
+					{
+						// Only CT_SETSTRINGTABLE opens the second split panel and shows the
+						// string-table list with its add, delete and save buttons. Every other
+						// type collapses the panel and hides them.
+						case Command.CommandType.CT_SETSTRINGTABLE :
+							splitController.Panel2Collapsed = false;
+							label4.Visible = true;
+							listBox1.Visible = true;
+							buttonDelSelected.Visible = true;
+							buttonAddNewItem.Visible = true;
+							btSaveStringTable.Visible = true;
+							break;
+						default:
+							splitController.Panel2Collapsed = true;
+							label4.Visible = false;
+							listBox1.Visible = false;
+							buttonDelSelected.Visible = false;
+							buttonAddNewItem.Visible = false;
+							btSaveStringTable.Visible = false;
+							break;
+					}
+					// Making the parent the top node keeps the chosen command and its siblings in
+					// view once the tree shrinks to 69 pixels.
+					treeView1.TopNode = treeView1.SelectedNode.Parent;
+				}
+			}
+		}
+
+		private void tvActionsConditions_AfterLabelEdit(object sender, EventArgs e)
+		{
+		
+		}
+
+		private void btHelp_Click(object sender, EventArgs e)
+		{
+			// Opens a modal HelpFrm titled with the step-one combo text and filled from
+			// Command.GetCommandHelpText, using the selected item's ctindex. ShowDialog does not
+			// dispose the form on close, so Dispose is called explicitly.
+			HelpFrm p = new HelpFrm();
+			p.lblTitle.Text = cbCommandStep1.Text;
+			p.rtText.AppendText(Command.GetCommandHelpText(((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex));
+			DialogResult dr = p.ShowDialog();
+			p.Dispose();
+
+		}
+
+		private void textBox7_TextChanged(object sender, EventArgs e)
+		{
+		}
+
+		private void txCustomChoicePopupTitle_TextChanged(object sender, EventArgs e)
+		{
+			// Title edits go straight into the selected Action on every keystroke. When the node
+			// holds anything else, the text is not stored.
+			Action a = tvActionsConditions.SelectedNode.Tag as Action;
+			if(a !=null)
+			{
+				a.CustomChoiceTitle = txCustomChoicePopupTitle.Text;
+			}
+		}
+
+		private void activity_MouseClick(object sender, MouseEventArgs e)
+		{
+			// Shared by text boxes and combo boxes: the sender is passed by ref to a modal
+			// RagsEditor together with parent. Any other sender type opens nothing.
+			TextBox tb = sender as TextBox;
+			ComboBox comboBox = sender as ComboBox;	
+			Form a = null;
+			if(tb != null)
+			{
+				a = new RagsEditor(ref tb, parent);
+				
+			}
+			else if(comboBox !=null)
+			{
+				a = new RagsEditor(ref comboBox, parent);
+				
+			}
+			if(a !=null)
+			{
+				DialogResult r = a.ShowDialog();
+			}
+		}
+
+		private void activity_KeyDown(object sender, EventArgs e)
+		{
+			// Whenever it is raised, this opens the same RagsEditor as activity_MouseClick.
+			TextBox tb = sender as TextBox;
+			ComboBox comboBox = sender as ComboBox;	
+			RagsEditor a = null;
+			if(tb != null)
+			{
+				a = new RagsEditor(ref tb, parent);
+				
+			}
+			else if(comboBox !=null)
+			{
+				a = new RagsEditor(ref comboBox, parent);
+				
+			}
+			if(a !=null)
+			{
+				a.ShowDialog();
+			}
+		}
+
+		private void Operand_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+
+		private void ComboFirstOperand_Click(object sender, System.EventArgs e)
+		{
+			// Detects double clicks by hand. A click on the remembered combo within the system
+			// double-click time opens RagsEditor; a click on a different combo only remembers it.
+			// For example, with a 500 ms setting, clicks 300 ms apart open the editor and clicks
+			// 600 ms apart do not.
+			ComboBox currentComboBox = sender as ComboBox;
+			if(ComboFirstOperand==currentComboBox)
+			{
+				TimeSpan myTimeSpan = DateTime.Now - LastClick;
+				TimeSpan myDoubleClickSpan = TimeSpan.FromMilliseconds( SystemInformation.DoubleClickTime ) ;
+				if (myTimeSpan.TotalMilliseconds  <= myDoubleClickSpan.TotalMilliseconds)
+				{
+					// Double Click!
+					RagsEditor caller = new RagsEditor(ref currentComboBox, parent);
+					if(caller !=null)
+					{
+						DialogResult di = caller.ShowDialog();
+					}
+				}
+			}
+			else
+				// Single Click
+				ComboFirstOperand = currentComboBox;
+			// LastClick is updated on every click, so the interval is always measured from the
+			// previous click on any combo.
+			LastClick = DateTime.Now;
+		}
+
+		private void rbEpisodic_CheckedChanged(object sender, System.EventArgs e)
+		{
+			// Episodic mode disables the actions group, listBox2, the title box and three buttons.
+			// In this file only rbSteps_CheckedChanged turns any of them back on, and only the
+			// group and the title box.
+			if(rbEpisodic.Checked)
+			{
+				groupActions.Enabled = false;
+				listBox2.Enabled = false;
+				txCustomChoicePopupTitle.Enabled = false;
+				button16.Enabled = false;
+				button14.Enabled = false;
+				button13.Enabled = false;
+			}
+		}
+
+		private void rbSteps_CheckedChanged(object sender, System.EventArgs e)
+		{
+			RadioButton r = (RadioButton)sender;
+			// Steps mode enables the actions group and the title box but keeps listBox2 and the
+			// three buttons disabled; unchecking changes nothing.
+			if(r != null && r.Checked)
+			{
+				groupActions.Enabled = true;
+				listBox2.Enabled = false;
+				txCustomChoicePopupTitle.Enabled = true;
+				button16.Enabled = false;
+				button14.Enabled = false;
+				button13.Enabled = false;
+			}
+		}
+
+		private void SharpSpellLive1_DisplayMenu(object sender, DisplayMenuEventArgs e)
+		{
+			//ссылка на слово с ошибкой
+			_refMisspelling = e.Word;
+			//контрол на который наложили SharpSpell
+			SharpSpellLive editor = sender as SharpSpellLive;
+			//Создание пустого контекстного меню
+			ContextMenu mnu=new ContextMenu();
+			//спросить у словаря варианты для слова с ошибкой
+			//получаем коллекцию возможных вариантов (есть различные методы)
+			SuggestionCollection list = new SuggestionCollection(e.Dictionary, e.Word.Value);
+
+			// Each suggestion becomes a menu item whose Tag holds the spell-checked control, so
+			// suggest knows which box to edit.
+			foreach(Suggestion s in list)
+			{
+				MenuItem item=mnu.MenuItems.Add(s.Value, new EventHandler(this.suggest)) ;
+				item.Tag = editor.TextBox;
+				//при выборе одного из вариантов,
+				// этот вариант вставится вместо слова с ошибкой
+			}
+
+			// Add custom options to the bottom of the list
+			MenuItem m = mnu.MenuItems.Add("-");
+			MenuItem add = mnu.MenuItems.Add("Add To Dictionary", new EventHandler(AddToDictionary));
+			MenuItem ignore = mnu.MenuItems.Add("Ignore All", new EventHandler(IgnoreWord));
+
+			// The menu opens at the mouse position reported by SharpSpell, over the checked text
+			// box.
+			mnu.Show(editor.TextBox, e.MousePosition);
+		}
+
+		private void suggest(object sender, EventArgs e)
+		{
+			//выбранный пользователем вариант
+			MenuItem item = sender as MenuItem;
+			//выбранный вариант
+			string suggestion = item.Text;
+			//попытка получить контрол источника
+			TextBox sourceTb =item.Tag as TextBox;
+			// The control may be either box type, depending on what SharpSpell reports. The
+			// replacement range comes from the most recent DisplayMenu: a word at index 12 with
+			// length 5 selects characters 12 to 16 before the suggestion overwrites them.
+			RichTextBox sourceRtb =item.Tag as RichTextBox;
+			if(sourceTb !=null)
+			{
+				//Заменяем неправильное слово правильным
+				sourceTb.Select(_refMisspelling.Index, _refMisspelling.Value.Length);
+				sourceTb.SelectedText = suggestion;
+			}
+			else if(sourceRtb!=null)
+			{
+				//Заменяем неправильное слово правильным
+				sourceRtb.Select(_refMisspelling.Index, _refMisspelling.Value.Length);
+				sourceRtb.SelectedText = suggestion;
+			}
+		}
+
+		private void AddToDictionary(object sender, EventArgs e)
+		{
+		}
+
+		private void IgnoreWord(object sender, EventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// Edits the engine-wide overlay data from tvEngineProperties() and needs no tree
+		/// selection. btAdvancedOverlay_Click edits the selected Command's EnhInputData instead;
+		/// both pass parent by ref.
+		/// </summary>
+		private void buttonAdvancedOverlay_Click(object sender, EventArgs e)
+		{
+			// no node selection
+			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref tvEngineProperties().EnhInputData, ref parent);
+			DialogResult dr = f.ShowDialog();
+		}
+
+		private void btAdvancedOverlay_Click(object sender, EventArgs e)
+		{
+			// Only a Command node opens the dialog; other tags leave all overlay data untouched.
+			Command c = tvActionsConditions.SelectedNode.Tag as Command;
+			if(c != null)
+			{
+				AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref c.EnhInputData, ref parent);
+				DialogResult dr = f.ShowDialog();
+			}
+		}
+
+		private void tbOverideName_TextChanged(object sender, EventArgs e)
+		{
+			// The override name is written into the selected Action's overridename on every text
+			// change; non-Action nodes ignore it.
+			Action a =  tvActionsConditions.SelectedNode.Tag as Action;
+			if(a!=null)
+			{
+				a.overridename = tbOverideName.Text;
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			// Designer components are released only on explicit disposal, while the base call runs
+			// in both cases so the control's own cleanup always happens.
+			if(disposing)
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+
+	}
+}

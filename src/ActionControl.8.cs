@@ -1,0 +1,403 @@
+/*
+ * Keeps the action editor's controls in step with the command or condition selected in
+ * tvActionsConditions. When a condition kind is picked, the code rebuilds the comparison list in
+ * cb14d51ac8530fe4463993959ce4a6d75 and sets which value controls show. For variable-based checks,
+ * the list depends on the kind of the game variable named in c428ebf94dee726b1e31b460540bbbc1f.
+ * When a command part changes, the handlers write it into the Command held in the selected tree
+ * node's Tag, relabel that node through GetTextForCommandListItem, and pass the entered text to
+ * ValidateText. The handlers keep no state of their own: each reads the tree selection and the
+ * boxes at the moment its event fires.
+ */
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Data;
+
+namespace Rags
+{
+    public sealed partial class ActionControl : System.Windows.Forms.UserControl
+    {
+        #region Event handlers
+
+        /// <summary>
+        /// Rebuilds the comparison choices for the condition kind just picked. Kinds fall into
+        /// three groups: six kinds that always get the full operator list, variable and room checks
+        /// whose list depends on the variable's kind, and the one-shot check, which shows a
+        /// different set of controls. Any other kind leaves the controls as they were.
+        /// </summary>
+        private void cbConditionStep1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // These six kinds get the same list no matter what variable, if any, is named.
+            if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Character_CustomPropertyCheck ||
+                (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Expression_Checker ||
+                (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Character_DisplayText ||
+                (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Game_ExpressionChecker ||
+                (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Character_AssignedToActiveRole ||
+                (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Command_CommandChecker)
+            {
+                // The one-shot branch below shows a different set of these controls, so what is
+                // visible depends on the last branch that ran.
+                c1ff7ab8162850bc386a55daadfc620be.Visible = true;
+                cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
+                cae81a39c04741469eb9b7f14cd68b352.Visible = true;
+                ce461a44e2020b57573abdc365294fa10.Visible = true;
+
+                cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+
+                // Clearing first stops earlier choices from piling up when the selection changes
+                // more than once. The order of the Add calls fixes each choice's index: here Is
+                // Less Than sits at index 4, while in the number list below it sits at index 3, so
+                // indexes are not shared between lists.
+                cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
+                int nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
+                cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+                cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_);
+                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
+                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+            }
+
+            else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Game_VariableChecker ||
+                (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Game_RoomMatches
+                )
+            {
+                // The variable name is resolved through PerformTextReplacements before lookup, so
+                // a name built from replacement text is looked up in its final form.
+                GameVariable v = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c428ebf94dee726b1e31b460540bbbc1f.Text, null));
+                // When no variable matches, nothing changes, and the list and visibility from the
+                // previous selection stay on screen.
+                if (v != null)
+                {
+                    // Variable kinds not listed in this switch also leave the controls untouched.
+                    switch (v.vartype)
+                    {
+                        case GameVariable.VarType.VT_DATETIME:
+                        case GameVariable.VarType.VT_DATETIMEARRAY:
+                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
+                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
+                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
+                            ce461a44e2020b57573abdc365294fa10.Visible = true;
+
+                            cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+
+                            // Date variables get the widest list: after the plain comparisons come
+                            // the occurred and did-not-occur checks. There is no plain Is Greater
+                            // Than entry.
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
+                            int nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Does_Not_Contain);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_Before);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_After);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_At_Least);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_Before_At_Least);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_After_At_Least);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Did_Not_Occur);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Did_Not_Occur_Before);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Did_Not_Occur_After);
+                            break;
+                        case GameVariable.VarType.VT_NUMBER:
+                        case GameVariable.VarType.VT_NUMBERARRAY:
+                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
+                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
+                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
+                            ce461a44e2020b57573abdc365294fa10.Visible = true;
+
+                            cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+
+                            // Number variables get six choices, again with no plain Is Greater
+                            // Than entry.
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+                            break;
+                        case GameVariable.VarType.VT_STRING:
+                        case GameVariable.VarType.VT_STRINGARRAY:
+                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
+                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
+                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
+                            ce461a44e2020b57573abdc365294fa10.Visible = true;
+
+                            cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+
+                            // String variables get five choices and no Contains entry.
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
+                            break;
+                    }
+                }
+            }
+
+            else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Command_OneShotChecker)
+            {
+                // This is the same lookup as above: the name comes from
+                // c428ebf94dee726b1e31b460540bbbc1f after text replacement, and an unknown name
+                // changes nothing.
+                GameVariable v = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c428ebf94dee726b1e31b460540bbbc1f.Text, null));
+                if (v != null)
+                {
+                    switch (v.vartype)
+                    {
+                        case GameVariable.VarType.VT_NUMBER:
+                        case GameVariable.VarType.VT_NUMBERARRAY:
+                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
+                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
+                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
+                            // For one-shot checks, ce461a44e2020b57573abdc365294fa10 is hidden and
+                            // cb110e655831717067e74b6e01e57f651 is shown instead.
+                            ce461a44e2020b57573abdc365294fa10.Visible = false;
+                            cb110e655831717067e74b6e01e57f651.Visible = true;
+
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
+                            int nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+
+                            break;
+                        case GameVariable.VarType.VT_STRING:
+                        case GameVariable.VarType.VT_STRINGARRAY:
+                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
+                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
+                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
+                            ce461a44e2020b57573abdc365294fa10.Visible = false;
+                            cb110e655831717067e74b6e01e57f651.Visible = true;
+
+                            // For one-shot checks, strings get only equal and not-equal.
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
+                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+
+                            break;
+                        // Date variables take no action here, so the controls keep their earlier
+                        // state.
+                        case GameVariable.VarType.VT_DATETIME:
+
+                            break;
+
+
+                    }
+                }
+            }
+
+
+        }
+        
+        /// <summary>
+        /// Stores the picked command kind on the selected node's Command and relabels the node. A
+        /// node and a combo selection must both exist, so clearing the combo writes nothing.
+        /// </summary>
+        private void cbCommandStep1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (tvActionsConditions.SelectedNode != null && cbCommandStep1.SelectedItem != null)
+            {
+                Command c = tvActionsConditions.SelectedNode.Tag as Command;
+                if (c != null)
+                {
+                    c.cmdtype = (cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex;
+                }
+                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+            }
+        }
+        /// <summary>
+        /// Writes the second command part from c962ce47954ab1816402cab8d8ab59271. A picked
+        /// RoomComboItem is stored as its UniqueID in text form. Anything else, such as typed text
+        /// or another item kind, is stored as the box's text and passed to ValidateText.
+        /// </summary>
+        private void cbCommandStep2_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (tvActionsConditions.SelectedNode != null)
+            {
+                Command c = tvActionsConditions.SelectedNode.Tag as Command;
+                RoomComboItem o = c962ce47954ab1816402cab8d8ab59271.SelectedItem as RoomComboItem;
+                if (o != null)
+                {
+                    c.CommandPart2 = o.UniqueID.ToString();
+                }
+                else
+                {
+                    // Free text is stored as typed, before any replacement, and ValidateText runs
+                    // only after the value is already saved.
+                    c.CommandPart2 = c962ce47954ab1816402cab8d8ab59271.Text;
+                    this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c962ce47954ab1816402cab8d8ab59271.Text);
+
+                }
+
+                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+            }
+        }
+        /// <summary>
+        /// Works the same way as the second part, but reads c2332b911806c4b9e235af5bfdc94f97d and
+        /// fills CommandPart3.
+        /// </summary>
+        private void cbCommandStep3_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (tvActionsConditions.SelectedNode != null)
+            {
+                Command c = tvActionsConditions.SelectedNode.Tag as Command;
+                RoomComboItem o = c2332b911806c4b9e235af5bfdc94f97d.SelectedItem as RoomComboItem;
+                if (o != null)
+                {
+                    c.CommandPart3 = o.UniqueID.ToString();
+                }
+                else
+                {
+                    c.CommandPart3 = c2332b911806c4b9e235af5bfdc94f97d.Text;
+                    this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c2332b911806c4b9e235af5bfdc94f97d.Text);
+
+                }
+                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+            }
+        }
+
+        /// <summary>
+        /// On every text change, copies c7366ee5636b59024f2e8b9b7ba28fcec into the selected
+        /// command's CommandText and relabels the node. The text is saved before ValidateText runs.
+        /// </summary>
+        private void tbCommandStep4_TextChanged(object sender, EventArgs e)
+        {
+            if (tvActionsConditions.SelectedNode != null)
+            {
+                Command c = tvActionsConditions.SelectedNode.Tag as Command;
+                c.CommandText = c7366ee5636b59024f2e8b9b7ba28fcec.Text;
+                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+
+                this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c7366ee5636b59024f2e8b9b7ba28fcec.Text);
+
+            }
+        }
+        /// <summary>
+        /// Saves c4053b9b7d85ea311db9e2c9a464192fb as CommandPart4. For variable assignment and
+        /// walkthrough run-step commands, it first checks the value against the kind of the
+        /// variable named in c962ce47954ab1816402cab8d8ab59271. Other command kinds are saved
+        /// without any check.
+        /// </summary>
+        private void cbCondtionStep2_TextChanged(object sender, EventArgs e)
+        {
+            if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Variable_VariableAssignment ||
+                (cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Walkthrough_RunStep)
+            {
+                // With no variable name entered, these two command kinds save nothing.
+                if (c962ce47954ab1816402cab8d8ab59271.Text != string.Empty)
+                {
+                    string o = c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c962ce47954ab1816402cab8d8ab59271.Text, null);
+                    // Six characters are cut starting at the first place Strings.MY_at_ occurs,
+                    // and only there. For example, with a match at index 0, the first six
+                    // characters of the name are dropped before lookup.
+                    int a = o.IndexOf(Strings.MY_at_);
+                    if (a >= 0)
+                    {
+                        o = o.Remove(a, 6);
+                    }
+                    // An unknown name, or a kind other than date or number, skips the checks, and
+                    // the value is saved as typed.
+                    GameVariable v = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(o);
+                    if (v != null)
+                    {
+                        switch (v.vartype)
+                        {
+                            case GameVariable.VarType.VT_DATETIME:
+                            case GameVariable.VarType.VT_DATETIMEARRAY:
+                                // The expected format depends on the comparison text: Is Equal
+                                // calls for a date and time, and any other choice calls for a
+                                // whole number.
+                                if (c2332b911806c4b9e235af5bfdc94f97d.SelectedItem.ToString() == Strings.Is__Equal_)
+                                {
+                                    try
+                                    {
+                                        // The parsed value is thrown away; the conversion serves
+                                        // only as a test. Replacements are applied for the check,
+                                        // but the raw box text is what gets saved.
+                                        DateTime t = Convert.ToDateTime(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c4053b9b7d85ea311db9e2c9a464192fb.Text, null), Game.myDTFI);
+                                    }
+                                    catch
+                                    {
+                                        // A bad date is the only failed check that returns early:
+                                        // focus goes back to the box and CommandPart4 keeps its
+                                        // old value.
+                                        MessageBox.Show(Strings.Value_must_be_a__date_time_);
+                                        c4053b9b7d85ea311db9e2c9a464192fb.Focus();
+                                        return;
+                                    }
+                                }
+                                else
+                                {
+                                    try
+                                    {
+                                        int t = Convert.ToInt32(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c4053b9b7d85ea311db9e2c9a464192fb.Text, null));
+                                    }
+                                    catch
+                                    {
+                                        // A non-integer is reported and the box is reset to
+                                        // Strings._0. The method then goes on to save that reset
+                                        // text.
+                                        DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
+                                        c4053b9b7d85ea311db9e2c9a464192fb.Text = Strings._0;
+                                    }
+                                }
+                                break;
+                            case GameVariable.VarType.VT_NUMBER:
+                            case GameVariable.VarType.VT_NUMBERARRAY:
+                                try
+                                {
+                                    // Walkthrough run-step values are not checked as numbers, so
+                                    // any text passes.
+                                    if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex != Command.CommandType.CT_Walkthrough_RunStep)
+                                    {
+                                        double t = Convert.ToDouble(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c4053b9b7d85ea311db9e2c9a464192fb.Text, null));
+                                    }
+
+                                }
+                                catch
+                                {
+                                    // As with whole numbers, a failed number is replaced by
+                                    // Strings._0, which is then saved.
+                                    DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
+                                    c4053b9b7d85ea311db9e2c9a464192fb.Text = Strings._0;
+                                }
+                                break;
+
+
+                        }
+                    }
+
+
+                }
+                else
+                {
+                    return;
+                }
+            }
+
+            // Every path reaches this point except the empty-name and bad-date returns. The
+            // current box text, including any reset, is written and the node relabelled.
+            Command c = tvActionsConditions.SelectedNode.Tag as Command;
+            c.CommandPart4 = c4053b9b7d85ea311db9e2c9a464192fb.Text;
+            tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+
+            // Validation runs only after the value has been stored.
+            this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c4053b9b7d85ea311db9e2c9a464192fb.Text);
+
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,343 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Data.SqlServerCe;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Management;
+using System.Threading;
+
+namespace Rags
+{
+	public sealed partial class Game:ISerializable
+	{
+		public static void ThrdUpdateDatabase(Object stateinfo)
+		{	Game game = (Game) stateinfo;
+			float StepNumber = 0;
+			Game.PercentageComplete = 0;
+			float TotalSteps = 8;
+
+			SqlCeConnection conn = Game.GetDBConnection();
+
+			// clear some things
+			SqlCeCommand cmd = new SqlCeCommand(@"DELETE from QuickCommands where GameKey = 1", conn);
+			int QCint = cmd.ExecuteNonQuery();
+
+			cmd = new SqlCeCommand(@"INSERT INTO Game (GameKey,Title,OpeningMessage,bHideMainPicDisplay, bUseInlineImages, bHidePortrait, AuthorName, GameVersion, GameInformation, bgMusic, bRepeatbgMusic, bPasswordProtected, GamePassword, Version, GameFont, Groups, LayeredClothingZones, bTurnOffNotifications) VALUES (1,@Title,@OpeningMessage,@bHideMainPicDisplay, @bUseInlineImages, @bHidePortrait, @AuthorName, @GameVersion, @GameInformation, @bgMusic, @bRepeatbgMusic, @bPasswordProtected, @GamePassword, @Version, @GameFont, @Groups, @LayeredClothingZones, @bTurnOffNotifications)", conn);
+			SqlCeParameter TitleParam = cmd.Parameters.AddWithValue("@Title",game.Title);
+			SqlCeParameter OpeningMessageParam = cmd.Parameters.AddWithValue("@OpeningMessage",game.OpeningMessage);
+			SqlCeParameter bHideMainPicDisplayParam = cmd.Parameters.AddWithValue("@bHideMainPicDisplay",game.bHideMainPicDisplay);
+			SqlCeParameter bUseInlineImagesParam = cmd.Parameters.AddWithValue("@bUseInlineImages",game.bUseInlineImages);
+			SqlCeParameter bHidePortraitParam = cmd.Parameters.AddWithValue("@bHidePortrait",game.bHidePortrait);
+			SqlCeParameter AuthorNameParam = cmd.Parameters.AddWithValue("@AuthorName",game.AuthorName);
+			SqlCeParameter GameVersionParam = cmd.Parameters.AddWithValue("@GameVersion",game.GameVersion);
+			SqlCeParameter GameInformationParam = cmd.Parameters.AddWithValue("@GameInformation",game.GameInformation);
+			SqlCeParameter bgMusicParam = cmd.Parameters.AddWithValue("@bgMusic",game.bgMusic);
+			SqlCeParameter bRepeatbgMusicParam = cmd.Parameters.AddWithValue("@bRepeatbgMusic",game.bRepeatbgMusic);
+			SqlCeParameter bPasswordProtectedParam = cmd.Parameters.AddWithValue("@bPasswordProtected",game.bPasswordProtected);
+			SqlCeParameter GamePasswordParam = cmd.Parameters.AddWithValue("@GamePassword",game.GamePassword);
+			SqlCeParameter VersionParam = cmd.Parameters.AddWithValue("@Version",Game.CurrentObjectVersionNumber);
+			TypeConverter fontconverter = TypeDescriptor.GetConverter(typeof(Font));			
+			SqlCeParameter GameFontParam = cmd.Parameters.AddWithValue("@GameFont",fontconverter.ConvertToString(game.GameFont));
+			string groups = String.Empty;
+			foreach (string s in game.RoomGroups)
+			{	if (groups != String.Empty) {groups += "|";}
+				groups += s;
+			}
+			cmd.Parameters.AddWithValue("@Groups",groups);
+			string lcz = String.Empty;
+			foreach (string s in game.LayeredClothingZones)
+			{
+				if (lcz != String.Empty) {lcz += "|";}
+				lcz += s;
+			}
+			cmd.Parameters.AddWithValue("@LayeredClothingZones",lcz);
+			SqlCeParameter bTurnOffNotificationsParam = cmd.Parameters.AddWithValue("@bTurnOffNotifications",game.bTurnOffNotifications);
+			int numrec = cmd.ExecuteNonQuery();
+
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+
+
+
+			cmd = new SqlCeCommand(@"DELETE FROM StatusBarItems", conn);
+			int i = cmd.ExecuteNonQuery();
+			foreach(StatusBarItem item in game.StatusBarItems)
+			{
+				item.UpdateDatabase();
+			}
+
+			DateTime now = DateTime.Now;
+
+			cmd = new SqlCeCommand(@"DELETE FROM Pictures", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM RoomObjects", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM ObjectGridLocations", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM Rooms", conn);
+			numrec = cmd.ExecuteNonQuery();
+
+			foreach(Room room in game.RoomList)
+			{
+				room.UpdateDatabase();
+			}
+			DateTime then = DateTime.Now;
+			TimeSpan ts = new TimeSpan();
+			ts = then.Subtract(now);
+
+
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+			now = DateTime.Now;
+			cmd = new SqlCeCommand(@"DELETE FROM objects", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM objectswornzone", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM objectsleadtorooms", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM objectscustomverbs", conn);
+			numrec = cmd.ExecuteNonQuery();
+			foreach(Object obj in game.ObjectList)
+			{
+				GameObject gameobj = (GameObject) obj;
+				gameobj.UpdateDatabase();
+
+			}
+			then = DateTime.Now;
+			ts = new TimeSpan();
+			ts = then.Subtract(now);
+
+
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+
+			game.ThePlayer.UpdateDatabase();
+
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+
+
+			now = DateTime.Now;
+			cmd = new SqlCeCommand(@"DELETE FROM Characters", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM CharactersObjectsInMouth", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM CharactersObjectsWornZone", conn);
+			numrec = cmd.ExecuteNonQuery();					
+			foreach(Object obj in game.CharacterList)
+			{
+				Character character = (Character) obj;
+				character.UpdateDatabase();
+			}
+			then = DateTime.Now;
+			ts = new TimeSpan();
+			ts = then.Subtract(now);
+
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+			now = DateTime.Now;
+			cmd = new SqlCeCommand(@"DELETE FROM Variables", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM VariablesMembers", conn);
+			numrec = cmd.ExecuteNonQuery();
+			foreach (GameVariable var in game.VariableList)
+			{
+				var.UpdateDatabase();
+			}
+
+			then = DateTime.Now;
+			ts = new TimeSpan();
+			ts = then.Subtract(now);
+
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+
+			now = DateTime.Now;
+			cmd = new SqlCeCommand(@"DELETE FROM Timers", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM TimersActions", conn);
+			numrec = cmd.ExecuteNonQuery();
+			cmd = new SqlCeCommand(@"DELETE FROM TimersConditions", conn);
+			numrec = cmd.ExecuteNonQuery();
+			foreach (Timer timer in game.TimerList)
+			{
+				timer.UpdateDatabase();
+			}
+			then = DateTime.Now;
+			ts = new TimeSpan();
+			ts = then.Subtract(now);
+			StepNumber += 1.0F;
+			lock (Lockobj)
+				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+
+
+			//SHRINK DB
+			conn.Close();
+			conn.Dispose();
+			StepNumber += 1.0F;
+
+			try
+			{
+				File.Move(Game.DBName, Game.DBName + ".temp");
+				SqlCeEngine en = new SqlCeEngine("Data Source= " + Game.DBName + "; password=" + EncDec.RagsZone("2054214923458205"));
+				try
+				{
+					en.Compact("Data Source= " + Game.DBName + "; password=" + EncDec.RagsZone("2054214923458205") +";Temp File Directory=");
+					lock (Lockobj)
+						Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				}
+				finally
+				{
+					if (en!=null)
+						((IDisposable)en).Dispose();
+				}
+
+
+			}
+			catch{}
+
+
+			Game.bDoneWithWaitDlg = true;
+		}
+
+		public void UpdateDatabase()
+		{
+
+			tempwaitdlg = new WaitDlg();
+			tempwaitdlg.label1.Text = "Updating game database. Please wait...";
+			Cursor.Current = Cursors.WaitCursor;
+
+			Game.bDoneWithWaitDlg = false;
+			tempwaitdlg.Show();
+			
+			ThreadPool.QueueUserWorkItem(new WaitCallback(Game.ThrdUpdateDatabase), this);
+		
+			checktimer.Interval = 500;
+			checktimer.Tick += new EventHandler(this.CheckComputationStatus);
+			checktimer.Start();
+		}
+ 
+		private void CheckComputationStatus(Object e, EventArgs st)
+		{
+			lock (Lockobj)
+			{if (Game.PercentageComplete>=100)
+				 Game.PercentageComplete = 100;
+			 tempwaitdlg.progressBar1.Value = Game.PercentageComplete;
+				if (bDoneWithWaitDlg)
+				{
+					tempwaitdlg.progressBar1.Value = 100;
+					System.Windows.Forms.Application.DoEvents();
+
+					tempwaitdlg.Close();
+					Cursor.Current = Cursors.Default;
+					checktimer.Stop();
+					bDoneWithWaitDlg = false;
+				}
+			}
+
+		}
+
+		private void doquickcommandstuff()
+		{
+
+			if (System.Windows.Forms.Application.ExecutablePath.ToUpper().IndexOf(@"HEADQUARTERS") > -1)
+			{
+
+				string datapath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"XRags\");
+				if (!Directory.Exists(datapath))
+				{
+					DirectoryInfo di = Directory.CreateDirectory(datapath);
+				}
+				string testfile = System.IO.Path.Combine( datapath, @TestCommentsEditor.CommandsKeyFile);
+				BinaryFormatter formatter = new BinaryFormatter();
+				if (!File.Exists(testfile))
+				{
+					Game.RestoreDefaults(ref this.QuickCommands);
+					FileStream fs = null;
+					try
+					{
+						fs = new FileStream(testfile, FileMode.Create);
+						formatter.Serialize(fs, this.QuickCommands);
+					}
+					finally
+					{
+						fs.Flush();
+						fs.Close();
+						fs.Dispose();
+					}
+				}
+
+				// even if the file was just created from the defaults,
+				// still read from the file in the same way
+
+				StreamReader stmReader = null;
+				try
+				{
+					stmReader = new StreamReader(testfile);
+					long position = stmReader.BaseStream.Seek(0, SeekOrigin.Begin);
+					try
+					{
+						this.QuickCommands = (System.Collections.ArrayList)formatter.Deserialize(stmReader.BaseStream);
+					}
+					catch
+					{
+						this.QuickCommands = null;
+					}
+				}
+				finally
+				{
+					if (stmReader != null)
+					{
+						stmReader.Close();
+						stmReader.Dispose();
+					}
+				}
+			}
+		}
+		
+		[System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.LinkDemand, Flags=System.Security.Permissions.SecurityPermissionFlag.SerializationFormatter)]
+		public void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			if(info == null)
+				throw new ArgumentNullException("info");
+			
+			info.AddValue("Version", ObjectVersionNumber, ObjectVersionNumber.GetType());
+			info.AddValue("bPasswordProtected",this.bPasswordProtected,this.bPasswordProtected.GetType());
+			info.AddValue("GamePassword",this.GamePassword,this.GamePassword.GetType());
+			
+			info.AddValue("RoomList", this.RoomList, this.RoomList.GetType());
+			info.AddValue("ThePlayer",this.ThePlayer,this.ThePlayer.GetType());
+			info.AddValue("PictureList",this.PictureList,this.PictureList.GetType());
+			info.AddValue("ObjectList",this.ObjectList,this.ObjectList.GetType());
+			info.AddValue("VariableList",this.VariableList,this.VariableList.GetType());
+			info.AddValue("CharacterList",this.CharacterList,this.CharacterList.GetType());
+			info.AddValue("Title",this.Title,this.Title.GetType());
+			info.AddValue("OpeningMessage",this.OpeningMessage,this.OpeningMessage.GetType());
+			info.AddValue("TimerList",this.TimerList,this.TimerList.GetType());
+			info.AddValue("StatusBarItems",this.StatusBarItems, this.StatusBarItems.GetType());
+			info.AddValue("LayeredClothingZones",this.LayeredClothingZones,this.LayeredClothingZones.GetType());
+			
+			info.AddValue("RoomGroups",this.RoomGroups,this.RoomGroups.GetType());
+			info.AddValue("GameFont",this.GameFont,this.GameFont.GetType());
+			info.AddValue("bHideMainPicDisplay",this.bHideMainPicDisplay,this.bHideMainPicDisplay.GetType());
+			info.AddValue("bUseInlineImages",this.bUseInlineImages,this.bUseInlineImages.GetType());
+			info.AddValue("bHidePortrait",this.bHidePortrait,this.bHidePortrait.GetType());
+			info.AddValue("AuthorName",this.AuthorName,this.AuthorName.GetType());
+			info.AddValue("GameVersion",this.GameVersion,this.GameVersion.GetType());
+			info.AddValue("GameInformation",this.GameInformation,this.GameInformation.GetType());
+			info.AddValue("bgMusic",this.bgMusic,this.bgMusic.GetType());
+			info.AddValue("bRepeatbgMusic",this.bRepeatbgMusic,this.bRepeatbgMusic.GetType());
+		}
+	}
+
+}

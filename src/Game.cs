@@ -1,0 +1,463 @@
+/*
+ * Holds the whole state of one game and moves it between a running instance, a serialized save and
+ * a password-protected SQL Server Compact file. The parameterless constructor builds an empty
+ * game. The database-name constructor records the file in the static DBName, shows a wait dialog,
+ * queues ThrdLoadData on a thread-pool thread and starts a half-second timer. The deserialization
+ * constructor rebuilds fields from a save and gives defaults for fields older saves lack.
+ * GetDBConnection keeps one static connection shared by every instance, and CreateDatabase builds
+ * a fresh file with empty tables through it.
+ */
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Globalization;
+using System.Runtime.Serialization;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.Text;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Threading;
+
+namespace Rags
+{
+	[Serializable()]
+	public sealed partial class Game : ISerializable
+	{
+		/// <summary>
+		/// Default font, also restored when a save has no readable GameFont entry.
+		/// </summary>
+		public Font GameFont = new Font("Microsoft Sans Serif", 8.25f);
+		/// <summary>
+		/// Static, so one value is shared by every Game instance and by the thread-pool worker.
+		/// </summary>
+		public static int PercentageComplete = 0;
+		private static object Lockobj= new object();
+		public string GamePassword = String.Empty;
+		public ArrayList RoomList = new ArrayList();
+		public Player ThePlayer = new Player();
+		public ArrayList PictureList = new ArrayList();
+		public ArrayList ObjectList = new ArrayList();
+		public ArrayList VariableList = new ArrayList();
+		public ArrayList CharacterList = new ArrayList();
+		public ArrayList TimerList = new ArrayList();
+		public ArrayList StatusBarItems = new ArrayList();
+		public ArrayList LayeredClothingZones = new ArrayList();
+		public ArrayList RoomGroups = new ArrayList();
+		public string Title = "";
+		public string OpeningMessage = "";
+		public string AdditionalData = "";
+		public bool bPasswordProtected;
+		public int TurnCount;
+		public bool bHideMainPicDisplay;
+		public bool bUseInlineImages;
+		public bool bHidePortrait;
+		public bool bRepeatbgMusic;
+		public string bgMusic = string.Empty;
+		public bool bTurnOffNotifications;
+		public string AuthorName = string.Empty;
+		public string GameVersion = "1.0";
+		public string GameInformation = string.Empty;
+		private System.Windows.Forms.Timer checktimer = new System.Windows.Forms.Timer();
+		public ArrayList QuickCommands = new ArrayList();
+		private ArrayList HotKeys = new ArrayList();
+		/// <summary>
+		/// One connection shared by all instances; GetDBConnection replaces it when DBName names a
+		/// different file, and CreateDatabase closes it before deleting a file.
+		/// </summary>
+		public static SqlCeConnection TheCon = null;
+		/// <summary>
+		/// A fixed culture's date format that does not follow the machine's current culture.
+		/// </summary>
+		public static DateTimeFormatInfo myDTFI = new CultureInfo("fr-FR",false).DateTimeFormat;
+		public static bool bDoneWithWaitDlg;
+		/// <summary>
+		/// Set only by the deserialization constructor; being static, the save read last decides
+		/// its value.
+		/// </summary>
+		public static bool bUpgrading = false;
+		/// <summary>
+		/// Four-part version of the running assembly, compared against the version stored in a
+		/// save.
+		/// </summary>
+		public static string ObjectVersionNumber = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+		public static string CurrentObjectVersionNumber = string.Empty;
+		[DllImport("kernel32.dll")] private static extern int GetWindowsDirectory(StringBuilder
+			  lpBuffer, int nSize);
+		[DllImport("kernel32.dll")] private static extern int GetCurrentDirectory(int nBufferLength,
+			  StringBuilder lpBuffer); 
+		/// <summary>
+		/// Empty means no database, and GetDBConnection then returns null; the loading constructor
+		/// and CreateDatabase overwrite it for every instance.
+		/// </summary>
+		public static string DBName = string.Empty;
+		/// <summary>
+		/// Created even by the parameterless constructor; the loading constructor replaces it
+		/// before showing it.
+		/// </summary>
+		WaitDlg tempwaitdlg = new WaitDlg();
+		/// <summary>
+		/// Starts with the three default clothing zones in the order head, upper_body, lower_body.
+		/// </summary>
+		public Game()
+		{
+			SetUpNames();
+			LayeredClothingZones.Add("head");
+			LayeredClothingZones.Add("upper_body");
+			int xtemp = LayeredClothingZones.Add("lower_body");
+		}
+		
+		public Game(string dbname)
+		{
+			SetUpNames();
+			int xtemp = LayeredClothingZones.Add("head");
+			xtemp = LayeredClothingZones.Add("upper_body");
+			xtemp = LayeredClothingZones.Add("lower_body");
+			// Set before the worker is queued, so GetDBConnection sees the new path from then on.
+			DBName = dbname;
+			tempwaitdlg = new WaitDlg();
+			tempwaitdlg.label1.Text = "Please wait while the game is being loaded.";			
+			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+			// Cleared before the dialog is shown and the work queued, so a true left by an earlier
+			// load does not carry into this one.
+			bDoneWithWaitDlg = false;
+			tempwaitdlg.Show();
+			// Passes this instance as the work item's state; the constructor returns at once while
+			// the dialog stays on the UI thread. The queueing result is not checked.
+			bool xtemp2 = System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(ThrdLoadData),this);
+
+			// 
+			// checktimer
+			// 
+			this.checktimer.Interval = 500;
+			this.checktimer.Tick += new System.EventHandler(this.checktimer_Tick);
+			this.checktimer.Start();
+		}
+
+		// The following constructor is for deserialization.
+		protected Game (SerializationInfo info, StreamingContext context)
+		{
+			if (info==null)
+			{
+				throw new System.ArgumentNullException("info");
+			}
+
+			try
+			{				
+				try
+				{
+					// The version is read first because every later step depends on comparing it;
+					// the catch reads the same key as a double and uses its text form.
+					CurrentObjectVersionNumber = (string)info.GetValue("Game.CurrentObjectVersionNumber", ObjectVersionNumber.GetType());
+				}
+				catch
+				{
+					CurrentObjectVersionNumber = ((double)info.GetValue("Game.CurrentObjectVersionNumber", ObjectVersionNumber.GetType())).ToString();
+				}
+				try
+				{
+					GameFont = (Font)info.GetValue("GameFont", GameFont.GetType());	
+				}
+				catch
+				{
+					GameFont = new Font("Microsoft Sans Serif", 8.25f);
+				}
+				Version vcurrent, vcurrentapp;
+				vcurrent = new System.Version(CurrentObjectVersionNumber);
+				vcurrentapp = new System.Version(ObjectVersionNumber);
+
+				if (vcurrent < vcurrentapp)
+				{
+					bUpgrading = true;
+				}
+				else
+				{
+					bUpgrading = false;
+				}
+
+				// A newer save shows a message and returns, leaving every field at its initializer
+				// and SetUpNames not called.
+				if (vcurrent > vcurrentapp)
+				{
+					DialogResult result = MessageBox.Show("This file was saved with " + CurrentObjectVersionNumber.ToString() + " and this version of the games only support " + ObjectVersionNumber.ToString() + " files, Please get an upgraded version.");
+					return;
+				}
+				try
+				{
+					// Required fields: the first missing one jumps to the inner catch, keeping
+					// what was already read and defaults for the rest.
+					bPasswordProtected=(bool)info.GetValue("Game.bPasswordProtected",typeof(bool));
+					GamePassword=(string)info.GetValue("Game.GamePassword", GamePassword.GetType());
+					RoomList=(ArrayList)info.GetValue("Game.RoomList", RoomList.GetType());
+					ThePlayer=(Player)info.GetValue("Game.ThePlayer", ThePlayer.GetType());
+					// Optional fields each have their own try, so a save without one gets a
+					// default instead of aborting the load.
+					try
+					{
+						PictureList=(ArrayList)info.GetValue("Game.PictureList", PictureList.GetType());
+					}
+					catch
+					{
+						PictureList = new ArrayList();
+					}
+					ObjectList=(ArrayList)info.GetValue("Game.ObjectList", ObjectList.GetType());
+					VariableList=(ArrayList)info.GetValue("Game.VariableList", VariableList.GetType());
+					CharacterList=(ArrayList)info.GetValue("Game.CharacterList", CharacterList.GetType());
+					Title=(string)info.GetValue("Game.Title", Title.GetType());
+					OpeningMessage=(string)info.GetValue("Game.OpeningMessage", OpeningMessage.GetType());
+					try
+					{
+						TimerList=(ArrayList)info.GetValue("Game.TimerList", TimerList.GetType());
+					}
+					catch
+					{
+						TimerList = new ArrayList();
+					}
+					try
+					{
+						// Stored under Game.StatusItems, not the field name; existing saves depend
+						// on that key.
+						StatusBarItems=(ArrayList)info.GetValue("Game.StatusItems", StatusBarItems.GetType());
+					}
+					catch
+					{
+						StatusBarItems = new ArrayList();
+					}
+					try
+					{
+						LayeredClothingZones = (ArrayList)info.GetValue("Game.LayeredClothingZones", LayeredClothingZones.GetType());
+					}
+					catch
+					{
+						// Same three zones the other constructors add, so older saves behave like
+						// new games.
+						LayeredClothingZones = new ArrayList();
+						int xtemp = LayeredClothingZones.Add("head");
+						xtemp = LayeredClothingZones.Add("upper_body");
+						xtemp = LayeredClothingZones.Add("lower_body");
+					}
+					try
+					{
+						RoomGroups = (ArrayList)info.GetValue("Game.RoomGroups", RoomGroups.GetType());
+					}
+					catch
+					{
+						RoomGroups = new ArrayList();
+					}
+					try
+					{					
+						// These later fields are stored without the Game. prefix.
+						bHideMainPicDisplay=info.GetBoolean("bHideMainPicDisplay");
+					}
+					catch
+					{
+						bHideMainPicDisplay = false;
+					}
+					try
+					{					
+						bUseInlineImages = info.GetBoolean("bUseInlineImages");
+					}
+					catch
+					{
+						bUseInlineImages = false;
+					}
+					try
+					{					
+						bHidePortrait =info.GetBoolean("bHidePortrait");
+					}
+					catch
+					{
+						bHidePortrait = false;
+					}
+					try
+					{					
+						AuthorName = info.GetString("AuthorName");
+					}
+					catch
+					{
+						AuthorName = string.Empty;
+					}
+					try
+					{					
+						GameVersion=info.GetString("GameVersion");
+					}
+					catch
+					{
+						GameVersion = "1.0";
+					}
+					try
+					{					
+						GameInformation = info.GetString("GameInformation");
+					}
+					catch
+					{
+						GameInformation = string.Empty;
+					}
+					try
+					{					
+						bgMusic=info.GetString("bgMusic");
+					}
+					catch
+					{
+						bgMusic = string.Empty;
+					}
+					try
+					{					
+						bRepeatbgMusic = info.GetBoolean("bRepeatbgMusic");
+					}
+					catch
+					{
+						bRepeatbgMusic = false;
+					}
+					// Reached only when every required field was read.
+					SetUpNames();
+				}
+				catch
+				{
+					// The error is shown but not rethrown, so the caller still gets a partly
+					// filled object.
+					DialogResult result = MessageBox.Show("Someone edited this files with a text editor and messed it up? or The file was saved with " + CurrentObjectVersionNumber + " and I am unable to return it back.");
+				}
+			}
+			catch(Exception ex)
+			{
+				throw new System.Exception("I am unable to open this file.", ex.InnerException);
+			}			
+		}
+		public static SqlCeConnection GetDBConnection()
+		{
+			// Callers must handle null when no database path has been set.
+			if (DBName == string.Empty)
+			{
+				return null;
+			}
+			try
+			{
+				string password= EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>");
+				string constr = "Data Source=" + DBName + ";Password=" + EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + "";
+				// Switching files closes the old connection; its closed state then makes the next
+				// block open a new one.
+				if (TheCon != null)
+				{
+					if (DBName != TheCon.DataSource)
+					{
+						TheCon.Close();
+					}
+				}
+				if (TheCon == null || TheCon.State == System.Data.ConnectionState.Closed)
+				{
+					TheCon = new SqlCeConnection(constr);
+					TheCon.Open();
+				}
+				// A broken connection is reopened in place rather than replaced.
+				if (TheCon.State == System.Data.ConnectionState.Broken)
+				{
+					TheCon.Close();
+					TheCon.Open();
+				}
+
+			}
+			catch
+			{
+				// Opening with the current key failed, so the file is treated as an older one:
+				// Compact rewrites it under the current password, then it is opened like above.
+				// Any failure here is not caught and reaches the caller.
+				string password = EncDec.RagsZone("<LEGACY_DATABASE_PASSWORD_KEY>");
+				string constr = "Data Source=" + DBName + ";Password=" + EncDec.RagsZone("<LEGACY_DATABASE_PASSWORD_KEY>") + "";
+				//upgrade
+				SqlCeEngine en = new SqlCeEngine(constr);
+				en.Compact("Data Source=" + DBName + ";Password="+EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + ";Persist Security Info=False");
+				en.Dispose();				
+				constr = "Data Source=" + DBName + ";Password="+EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + ";Persist Security Info=False";
+				if (TheCon != null)
+				{
+					if (DBName != TheCon.DataSource)
+					{
+						TheCon.Close();
+					}
+				}
+				if (TheCon == null || TheCon.State==System.Data.ConnectionState.Closed)
+				{
+					TheCon = new SqlCeConnection(constr);
+					TheCon.Open();
+				}
+				if (TheCon.State == System.Data.ConnectionState.Broken)
+				{
+					TheCon.Close();
+					TheCon.Open();
+				}
+			}
+			return TheCon;
+		}
+		public void CreateDatabase(string name)
+		{
+			// The shared connection is closed first so it no longer holds the file being deleted.
+			if (System.IO.File.Exists(name))
+			{
+				if (TheCon != null)
+				{
+					TheCon.Close();
+				}
+				try
+				{
+					System.IO.File.Delete(name);
+				}
+				catch
+				{
+					// Returns without touching DBName or creating anything, so the previous
+					// database stays in use.
+					DialogResult result  = MessageBox.Show("Unable to delete file, means someone is using currently, check if another Game IDE is using the file or close the game you are playing");
+					return;
+				}
+			}		    
+
+			// Must come before GetDBConnection, which builds its connection string from DBName.
+			DBName = name;
+			//create database
+			SqlCeEngine en;
+			en = new SqlCeEngine("Data Source=" + name + ";Password=" + EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + ";Persist Security Info=False");
+			// SqlCeEngine.CreateDatabase fails on an existing file, which the deletion above
+			// prevents.
+			en.CreateDatabase();
+			en.Dispose();
+			SqlCeConnection con = GetDBConnection();
+			// Tables are created empty, one command at a time on the shared connection, each
+			// disposed before the next; a failing statement throws and leaves the tables made so
+			// far in the file.
+			SqlCeCommand cmd = new SqlCeCommand("CREATE TABLE GAME(VERSION NCHAR(50),PASSWORD INT, PASSWORDENABLE INT,RESTORE INT, RESTARTGAME INT,SAVEENABLE INT, LOADENABLE INT, QUITENABLE INT,UNDO INT, SCORE INT, TURN INT, TURNSEQ INT, TURNENABLE INT, ERRMSG NCHAR(4000), ERRBUG NCHAR(4000),ERRFILE NCHAR(4000), HELPENABLE INT, HELPMSG NCHAR(4000), ABOUTENABLE INT, ABOUTMSG NCHAR(4000), SCOREENABLE INT, SCRNITEM INT, SCOREMSG NCHAR(50),STATUSENABLE INT,STATUSBTNENABLE INT, DBG INT,MSGON INT,HINTMSG NTEXT, ERRHDR NCHAR(500), COPYRIGHTMSG NCHAR(4000), COPYRIGHTENABLE INT, COPYRIGHTHDR NCHAR(500), TURNHDR NCHAR(500), GAMEINFOMSG NTEXT,GAMEINFOENABLE INT, GAMEINFOHDR NCHAR(500), CREDITSMSG NTEXT,CREDITSENABLE INT, CREDITSHDR NCHAR(500), OPENINGMSG NTEXT, OPENING INT, INLIVEUPDATE INT, CLIENTCONFIGURATION INT, AUTHOR NTEXT, INEDITOR INT,PLAYERNAME NTEXT, GREENARROW INT, UPLOADVERSIONNUMBER INT, BLDBYOTHERS TINYINT,BLDVERSIONNUMBER INT, CATEGORY NTEXT NULL, PARSERDELMTR NTEXT NULL, DIFFICULTY TINYINT NULL, RATING TINYINT NULL);", con);
+			int res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE PICTURE(ID INT, NAME NVARCHAR(4000), PIC IMAGE);", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE USERTBL(ID INT, NAME NVARCHAR(4000),PLURALNAME NVARCHAR(4000),DESCRIPTION NTEXT,PICTUREID INT,STARTINGLOC INT,VISIBLE INT,CAN_TAKE INT,INHAND INT,LOC INT);", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE ROOM(ID INT,NAME NVARCHAR(4000),DESCRIPTION NTEXT,PICTUREID INT,NORTH INT,SOUTH INT,EAST INT,WEST INT,NORTHWEST INT,NORTHEAST INT,SOUTHWEST INT,SOUTHEAST INT,UP INT,DOWN INT,ROOMID INT);", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE CHARACTER(ID INT,NAME NVARCHAR(4000),DESCRIPTION NTEXT,PICTUREID INT,LOC INT,INITIALLOC INT,WEARABLE INT,AGENT INT,INRIDE INT,TOPIC NVARCHAR(4000));", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE TIMERS(ID INT,NAME NVARCHAR(4000),DESCRIPTION NTEXT,TIME NVARCHAR(4000), TIMETICK INT, TIMELEFT INT, REOCCURING INT, ACTIVE INT, ACTION NVARCHAR(4000));", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE STATUSBARITEM(ID INT,NAME NVARCHAR(4000),COLOR NVARCHAR(255),EXPRESSION NVARCHAR(255),INIT NVARCHAR(255),INTERVAL INT);", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE CONSOLE(ID INT,BUTTONWIDTH INT,CONSOLEWIDTH INT,CONSOLEHEIGHT INT,CONSOLEBORDER INT, CONSOLEBKGND INT, CONSOLEFORECOLOR INT,PICWIDTH INT,PICHEIGHT INT);", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE CLOTHINGZONE(ID INT, VCLOTHINGZONEID INT,ZONENAME NVARCHAR(150));", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			cmd = new SqlCeCommand("CREATE TABLE ROOMGROUP(ID INT, VCLOTHINGZONEID INT,ZONENAME NVARCHAR(150));", con);
+			res = cmd.ExecuteNonQuery();
+			cmd.Dispose();
+			// Runs only after every table exists.
+			FinishCreateDatabase();
+		}
+	}
+}
