@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Data;
 using TachyonLabs.SharpSpell;
 using TachyonLabs.SharpSpell.UI;
-using Rags.RagsExtenders;
 
 
 namespace Rags

@@ -11,7 +11,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlServerCe;
-using RAGSHost;
 
 namespace Rags
 {

@@ -14,7 +14,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using Rags.GameRuntime;
 
 #endregion
 

@@ -16,7 +16,6 @@ using System.Data.SqlServerCe;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using Rags.Plugin;
 using System.Runtime.Serialization;
 #endregion
 

@@ -12,7 +12,6 @@ using System.Data.SqlServerCe;
 using System.Windows.Forms;
 using System.Web;
 using Microsoft.Win32;
-using CodeProject.ScrewTurn;
 using System.Runtime.Serialization;
 
 namespace Rags

@@ -12,7 +12,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
-using Rags.XmlTextDB;
 using System.Windows.Forms.Design;
 
 namespace Rags
