@@ -467,6 +467,7 @@ namespace Rags
 			this.txtEntry.Size = new Size(192, 20);
 			this.txtEntry.TabIndex = 1;
 			this.txtEntry.KeyDown += new KeyEventHandler(this.txtAlteredText_KeyDownV);
+			this.txtEntry.KeyDown += new KeyEventHandler(this.txtAlteredText_KeyDown);
 			this.btnOK.Location = new Point(24, 72);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new Size(75, 23);
