@@ -79,7 +79,7 @@ namespace TachyonLabs.SharpSpell
 namespace TachyonLabs.SharpSpell.UI
 {
 	/// <summary>
-	/// Watches one text box: a right click on a word the dictionary does not know raises
+	/// Watches one text box: a right press on a word the dictionary does not know raises
 	/// DisplayMenu with that word, the dictionary and the click position in the box.
 	/// </summary>
 	public sealed class SharpSpellLive : System.ComponentModel.Component
@@ -97,12 +97,12 @@ namespace TachyonLabs.SharpSpell.UI
 			{
 				if (textBox != null)
 				{
-					textBox.MouseUp -= new MouseEventHandler(TextBox_MouseUp);
+					textBox.MouseDown -= new MouseEventHandler(TextBox_MouseDown);
 				}
 				textBox = value;
 				if (textBox != null)
 				{
-					textBox.MouseUp += new MouseEventHandler(TextBox_MouseUp);
+					textBox.MouseDown += new MouseEventHandler(TextBox_MouseDown);
 				}
 			}
 		}
@@ -119,7 +119,7 @@ namespace TachyonLabs.SharpSpell.UI
 			}
 		}
 
-		private void TextBox_MouseUp(object sender, MouseEventArgs e)
+		private void TextBox_MouseDown(object sender, MouseEventArgs e)
 		{
 			if (e.Button != MouseButtons.Right || DisplayMenu == null)
 			{
