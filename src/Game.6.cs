@@ -212,7 +212,7 @@ namespace Rags
             for (int i = 0; i < this.ObjectList.Count; i++)
             {
                 GameObject g = (GameObject)this.ObjectList[i];
-                if (g.locationtype == GameObject.LocationType.LT_OBJECT)
+                if (g.locationtype == GameObject.LocationType.LT_IN_OBJECT)
                 {
                     try
                     {

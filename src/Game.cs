@@ -60,6 +60,11 @@ namespace Rags
 		public string AuthorName = string.Empty;
 		public string GameVersion = "1.0";
 		public string GameInformation = string.Empty;
+		public const string ENGINE_NAME = "Rags";
+		/// <summary>
+		/// The indent that GameObject.Display puts before the items it lists.
+		/// </summary>
+		public string table = "\t";
 		private System.Windows.Forms.Timer checktimer = new System.Windows.Forms.Timer();
 		public ArrayList QuickCommands = new ArrayList();
 		private ArrayList HotKeys = new ArrayList();
@@ -109,6 +114,15 @@ namespace Rags
 			int xtemp = LayeredClothingZones.Add("lower_body");
 		}
 		
+		/// <summary>
+		/// Points the classes whose names are shown through a game (GameObject, Character) at this one.
+		/// </summary>
+		private void SetUpNames()
+		{
+			GameObject.TheGame = this;
+			Character.TheGame = this;
+		}
+
 		public Game(string dbname)
 		{
 			SetUpNames();

@@ -507,7 +507,7 @@ namespace Rags
 		/// row per action, per custom property and per layer, each keyed by the same Guid string
 		/// the database constructor queries.
 		/// </summary>
-		internal void Save()
+		internal void UpdateDatabase()
 		{
 			SqlCeConnection theDBConnection = Game.GetDBConnection();
 			SqlCeCommand cmd = new SqlCeCommand("INSERT INTO GameObject(UniqueIdentifier,name,description,sdesc,preposition,locationname,locationtype,bCarryable,bWearable,bOpenable,bLockable,bEnterable,bReadable,bContainer,dWeight,bWorn,bRead,bLocked,bOpen,bEntered,bVisible,bEnterFirstTime,bLeaveFirstTime,GroupName) VALUES(@UniqueIdentifier,@name,@description,@sdesc,@preposition,@locationname,@locationtype,@bCarryable,@bWearable,@bOpenable,@bLockable,@bEnterable,@bReadable,@bContainer,@dWeight,@bWorn,@bRead,@bLocked,@bOpen,@bEntered,@bVisible,@bEnterFirstTime,@bLeaveFirstTime,@GroupName)",theDBConnection);

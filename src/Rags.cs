@@ -580,8 +580,8 @@ namespace Rags
 			{
 				GameVariable gv = (GameVariable) CurDatabase.VariableList[i];
 				if (gv.vartype == GameVariable.VarType.VT_DATETIMEARRAY || 
-					gv.vartype == GameVariable.VarType.VT_GLOBALARRAY ||
-					gv.vartype == GameVariable.VarType.VT_TEXTARRAY)
+					gv.vartype == GameVariable.VarType.VT_NUMBERARRAY ||
+					gv.vartype == GameVariable.VarType.VT_STRINGARRAY)
 				{
 						for(int j = 0; j < gv.VarArray.Count; j++)
 					{

@@ -543,7 +543,7 @@ namespace Rags
 		/// keyed by this room's UniqueID as text. No existing rows are updated or deleted. The
 		/// reader constructor reads these same tables back.
 		/// </summary>
-		internal void SaveChanges()
+		internal void UpdateDatabase()
 		{
 			SqlCeConnection myConnection = Game.GetDBConnection();
 			// Group is bracketed because GROUP is a reserved word in SQL.
