@@ -14,6 +14,18 @@ namespace Rags
         private MenuStrip menuStrip1;
         private ToolStripMenuItem mnuFile;
         private ToolStripMenuItem mnuExit;
+        private ToolStripMenuItem mnuGame;
+        private ToolStripMenuItem mnuNewGame;
+        private ToolStripMenuItem mnuOpenGame;
+        private ToolStripMenuItem mnuSave;
+        private ToolStripMenuItem mnuExportXml;
+        private ToolStripMenuItem mnuImportXml;
+        private ToolStripMenuItem mnuSaveGameFile;
+        private ToolStripMenuItem mnuOpenGameFile;
+        private ToolStripMenuItem mnuValidate;
+        private ToolStripMenuItem mnuUpgrade;
+        private ToolStripMenuItem mnuRename;
+        private ToolStripMenuItem mnuRestoreDefaults;
         private SplitContainer splitMain;
         public TreeView tvElements;
         public TabControl tabWork;
@@ -53,6 +65,61 @@ namespace Rags
             }
         }
 
+        private void mnuNewGame_Click(object sender, EventArgs e)
+        {
+            // issue 3
+        }
+
+        private void mnuOpenGame_Click(object sender, EventArgs e)
+        {
+            // issue 3
+        }
+
+        private void mnuSave_Click(object sender, EventArgs e)
+        {
+            // issue 3
+        }
+
+        private void mnuExportXml_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuImportXml_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuSaveGameFile_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuOpenGameFile_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuValidate_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuUpgrade_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuRename_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuRestoreDefaults_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
         private void mnuExit_Click(object sender, EventArgs e)
         {
             Close();
@@ -74,6 +141,18 @@ namespace Rags
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.mnuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuGame = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuNewGame = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOpenGame = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSave = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExportXml = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuImportXml = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSaveGameFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOpenGameFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuValidate = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuUpgrade = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuRename = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuRestoreDefaults = new System.Windows.Forms.ToolStripMenuItem();
             this.splitMain = new System.Windows.Forms.SplitContainer();
             this.tvElements = new System.Windows.Forms.TreeView();
             this.tabWork = new System.Windows.Forms.TabControl();
@@ -86,13 +165,21 @@ namespace Rags
             // menuStrip1
             // 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.mnuFile});
+            this.mnuFile,
+            this.mnuGame});
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.TabIndex = 0;
             // 
             // mnuFile
             // 
             this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuNewGame,
+            this.mnuOpenGame,
+            this.mnuSave,
+            this.mnuExportXml,
+            this.mnuImportXml,
+            this.mnuSaveGameFile,
+            this.mnuOpenGameFile,
             this.mnuExit});
             this.mnuFile.Name = "mnuFile";
             this.mnuFile.Text = "&File";
@@ -102,6 +189,82 @@ namespace Rags
             this.mnuExit.Name = "mnuExit";
             this.mnuExit.Text = "E&xit";
             this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
+            // 
+            // mnuNewGame
+            // 
+            this.mnuNewGame.Name = "mnuNewGame";
+            this.mnuNewGame.Text = "New game…";
+            this.mnuNewGame.Click += new System.EventHandler(this.mnuNewGame_Click);
+            // 
+            // mnuOpenGame
+            // 
+            this.mnuOpenGame.Name = "mnuOpenGame";
+            this.mnuOpenGame.Text = "Open game…";
+            this.mnuOpenGame.Click += new System.EventHandler(this.mnuOpenGame_Click);
+            // 
+            // mnuSave
+            // 
+            this.mnuSave.Name = "mnuSave";
+            this.mnuSave.Text = "Save";
+            this.mnuSave.Click += new System.EventHandler(this.mnuSave_Click);
+            // 
+            // mnuExportXml
+            // 
+            this.mnuExportXml.Name = "mnuExportXml";
+            this.mnuExportXml.Text = "Export XML…";
+            this.mnuExportXml.Click += new System.EventHandler(this.mnuExportXml_Click);
+            // 
+            // mnuImportXml
+            // 
+            this.mnuImportXml.Name = "mnuImportXml";
+            this.mnuImportXml.Text = "Import XML…";
+            this.mnuImportXml.Click += new System.EventHandler(this.mnuImportXml_Click);
+            // 
+            // mnuSaveGameFile
+            // 
+            this.mnuSaveGameFile.Name = "mnuSaveGameFile";
+            this.mnuSaveGameFile.Text = "Save game file…";
+            this.mnuSaveGameFile.Click += new System.EventHandler(this.mnuSaveGameFile_Click);
+            // 
+            // mnuOpenGameFile
+            // 
+            this.mnuOpenGameFile.Name = "mnuOpenGameFile";
+            this.mnuOpenGameFile.Text = "Open game file…";
+            this.mnuOpenGameFile.Click += new System.EventHandler(this.mnuOpenGameFile_Click);
+            // 
+            // mnuValidate
+            // 
+            this.mnuValidate.Name = "mnuValidate";
+            this.mnuValidate.Text = "Validate";
+            this.mnuValidate.Click += new System.EventHandler(this.mnuValidate_Click);
+            // 
+            // mnuUpgrade
+            // 
+            this.mnuUpgrade.Name = "mnuUpgrade";
+            this.mnuUpgrade.Text = "Upgrade old content";
+            this.mnuUpgrade.Click += new System.EventHandler(this.mnuUpgrade_Click);
+            // 
+            // mnuRename
+            // 
+            this.mnuRename.Name = "mnuRename";
+            this.mnuRename.Text = "Rename…";
+            this.mnuRename.Click += new System.EventHandler(this.mnuRename_Click);
+            // 
+            // mnuRestoreDefaults
+            // 
+            this.mnuRestoreDefaults.Name = "mnuRestoreDefaults";
+            this.mnuRestoreDefaults.Text = "Restore quick-menu defaults";
+            this.mnuRestoreDefaults.Click += new System.EventHandler(this.mnuRestoreDefaults_Click);
+            // 
+            // mnuGame
+            // 
+            this.mnuGame.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuValidate,
+            this.mnuUpgrade,
+            this.mnuRename,
+            this.mnuRestoreDefaults});
+            this.mnuGame.Name = "mnuGame";
+            this.mnuGame.Text = "&Game";
             // 
             // splitMain
             // 
