@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Rags
@@ -29,6 +30,9 @@ namespace Rags
         private SplitContainer splitMain;
         public TreeView tvElements;
         public TabControl tabWork;
+        private TabPage tabMap;
+        public MapCntrl mapRooms;
+        public RichTextBox rtDescription;
 
         public MainFrm()
         {
@@ -54,6 +58,48 @@ namespace Rags
             AddElements("Quick Menu", game.QuickCommands, delegate(object o) { return ((QuickMenuItem)o).Name; });
             tvElements.ExpandAll();
             tvElements.EndUpdate();
+            ShowMap();
+        }
+
+        /// <summary>
+        /// Puts a new map of Program.DATA on the Map tab: MapCntrl lays out its rooms once, when it
+        /// loads, and it can lay them out only from the player's starting room.
+        /// </summary>
+        private void ShowMap()
+        {
+            if (mapRooms != null)
+            {
+                tabMap.Controls.Remove(mapRooms);
+                mapRooms.Dispose();
+            }
+            mapRooms = new MapCntrl();
+            mapRooms.Dock = DockStyle.Fill;
+            if (Program.DATA.ThePlayer.StartingRoom != null)
+            {
+                mapRooms.TheGame = Program.DATA;
+            }
+            tabMap.Controls.Add(mapRooms);
+        }
+
+        /// <summary>
+        /// Shows the selected element's description, after the game's text replacements, in the box
+        /// under the list. Timers and quick-menu items have none.
+        /// </summary>
+        private void tvElements_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            object element = e.Node.Tag;
+            string description = string.Empty;
+            if (element is Player)
+                description = ((Player)element).Description;
+            else if (element is Room)
+                description = ((Room)element).Description;
+            else if (element is GameObject)
+                description = ((GameObject)element).description;
+            else if (element is Character)
+                description = ((Character)element).Description;
+            Game game = Program.DATA;
+            rtDescription.Clear();
+            TextHandlers.AddTextToRTF(ref rtDescription, ref game, description, Color.Black, FontStyle.Regular);
         }
 
         private void AddElements(string title, ArrayList elements, Converter<object, string> name)
@@ -156,6 +202,8 @@ namespace Rags
             this.splitMain = new System.Windows.Forms.SplitContainer();
             this.tvElements = new System.Windows.Forms.TreeView();
             this.tabWork = new System.Windows.Forms.TabControl();
+            this.tabMap = new System.Windows.Forms.TabPage();
+            this.rtDescription = new System.Windows.Forms.RichTextBox();
             this.menuStrip1.SuspendLayout();
             this.splitMain.Panel1.SuspendLayout();
             this.splitMain.Panel2.SuspendLayout();
@@ -273,6 +321,7 @@ namespace Rags
             this.splitMain.Size = new System.Drawing.Size(1000, 676);
             this.splitMain.SplitterDistance = 240;
             this.splitMain.Panel1.Controls.Add(this.tvElements);
+            this.splitMain.Panel1.Controls.Add(this.rtDescription);
             this.splitMain.Panel2.Controls.Add(this.tabWork);
             this.splitMain.TabIndex = 1;
             // 
@@ -282,12 +331,27 @@ namespace Rags
             this.tvElements.HideSelection = false;
             this.tvElements.Name = "tvElements";
             this.tvElements.TabIndex = 0;
+            this.tvElements.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvElements_AfterSelect);
+            // 
+            // rtDescription
+            // 
+            this.rtDescription.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.rtDescription.Height = 200;
+            this.rtDescription.Name = "rtDescription";
+            this.rtDescription.ReadOnly = true;
+            this.rtDescription.TabIndex = 1;
             // 
             // tabWork
             // 
             this.tabWork.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabWork.Name = "tabWork";
             this.tabWork.TabIndex = 0;
+            this.tabWork.Controls.Add(this.tabMap);
+            // 
+            // tabMap
+            // 
+            this.tabMap.Name = "tabMap";
+            this.tabMap.Text = "Map";
             // 
             // MainFrm
             // 

@@ -236,6 +236,10 @@ namespace Rags
             RoomData rd = new RoomData(new Point(0, 0), inStart);
 
             int t = TheGroup.DrawRooms.Add(rd);
+            // The starting box's far edges count in the bounds too, so a group of one room is
+            // drawn whole.
+            TheGroup.maxx = 100;
+            TheGroup.maxy = 100;
 
             rd.DrawThisRoom = true;
 
@@ -284,7 +288,7 @@ namespace Rags
                         {
                             RoomData destRD = null;
 
-                            if (tmpex.DestinationRoom != null)
+                            if (!string.IsNullOrEmpty(tmpex.DestinationRoom))
                             {
                                 // Destination IDs are stored as GUID strings and are resolved
                                 // through the game before the group lookup.
@@ -353,7 +357,7 @@ namespace Rags
                 RoomData destRD = null;
 
                 // Exits with no destination are skipped.
-                if (tmpex.DestinationRoom == null)
+                if (string.IsNullOrEmpty(tmpex.DestinationRoom))
                 {
                     continue;
                 }

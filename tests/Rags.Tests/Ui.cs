@@ -1,6 +1,9 @@
 using System;
 using System.Threading;
 
+// The tests share the static Program.DATA and the windows built on it, so they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Rags.Tests
 {
 	/// <summary>
