@@ -248,6 +248,7 @@ namespace Rags
             {
                 cmd = new SqlCeCommand("UPDATE CharacterActions SET xmlData=@xmlData WHERE CharacterName = @name AND Name = @actionName", cn);
                 spName = cmd.Parameters.AddWithValue("@name", Charname);
+                SqlCeParameter spActionName = cmd.Parameters.AddWithValue("@actionName", a.name);
                 StringBuilder sb = new StringBuilder();
                 // Each action is written to its own StringBuilder, so xmlData holds only that
                 // action's XML.

@@ -189,10 +189,12 @@ namespace Rags
 			try
 			{
 				File.Move(Game.DBName, Game.DBName + ".temp");
-				SqlCeEngine en = new SqlCeEngine("Data Source= " + Game.DBName + "; password=" + EncDec.RagsZone("2054214923458205"));
+				// The moved file is compacted back to the game's path, and then removed.
+				SqlCeEngine en = new SqlCeEngine("Data Source= " + Game.DBName + ".temp; password=" + EncDec.RagsZone("2054214923458205"));
 				try
 				{
 					en.Compact("Data Source= " + Game.DBName + "; password=" + EncDec.RagsZone("2054214923458205") +";Temp File Directory=");
+					File.Delete(Game.DBName + ".temp");
 					lock (Lockobj)
 						Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
 				}
@@ -245,6 +247,15 @@ namespace Rags
 				}
 			}
 
+		}
+
+		/// <summary>
+		/// The loading constructor's timer: the wait dialog follows ThrdLoadData as it follows a
+		/// save, and closes once the load sets bDoneWithWaitDlg.
+		/// </summary>
+		private void checktimer_Tick(object sender, EventArgs e)
+		{
+			CheckComputationStatus(sender, e);
 		}
 
 		private void doquickcommandstuff()

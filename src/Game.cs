@@ -100,9 +100,9 @@ namespace Rags
 		public static string DBName = string.Empty;
 		/// <summary>
 		/// Created even by the parameterless constructor; the loading constructor replaces it
-		/// before showing it.
+		/// before showing it, and MainFrm learns from its closing that the load is done.
 		/// </summary>
-		WaitDlg tempwaitdlg = new WaitDlg();
+		internal WaitDlg tempwaitdlg = new WaitDlg();
 		/// <summary>
 		/// Starts with the three default clothing zones in the order head, upper_body, lower_body.
 		/// </summary>
@@ -472,6 +472,87 @@ namespace Rags
 			cmd.Dispose();
 			// Runs only after every table exists.
 			FinishCreateDatabase();
+		}
+
+		/// <summary>
+		/// Creates the tables that loading reads (tblGeneral, tblRoom, ... and their child tables)
+		/// and those that saving writes (Game, Rooms, GameObject, PlayerInfo, ...), with every column
+		/// their statements and readers name, including those UpgradeDatabaseToCurrentVersion checks,
+		/// so it adds nothing to a new file. Game and Timers are the legacy GAME and TIMERS above
+		/// (names are not case-sensitive), so the columns saving writes are added to GAME. The tables
+		/// that saving only empties get just the key of their owner, and the timer tables just a Name:
+		/// the timer's own columns are hidden strings.
+		/// </summary>
+		private void FinishCreateDatabase()
+		{
+			string[] statements = {
+				"CREATE TABLE tblGeneral(Title NVARCHAR(4000), OpeningMessage NTEXT, HideMainPicDisplay BIT NOT NULL, UseInlineImages BIT NOT NULL, HidePortrait BIT NOT NULL, AuthorName NVARCHAR(4000), GameVersion NVARCHAR(4000), GameInformation NTEXT, bgMusic NVARCHAR(4000), RepeatbgMusic BIT NOT NULL, PasswordProtected BIT NOT NULL, GamePassword NVARCHAR(4000), TurnOffNotifications BIT NOT NULL, ObjectVersionNumber NVARCHAR(20) NULL, FontInfo NVARCHAR(4000), RoomGroups NTEXT, LayeredClothingZones NTEXT)",
+				"CREATE TABLE tblStatBar(Name NVARCHAR(4000), Text NTEXT, Width INT NOT NULL)",
+				"CREATE TABLE tblRoom(UniqueID NVARCHAR(40) NOT NULL, Name NVARCHAR(4000), SDesc NVARCHAR(4000), Description NTEXT, RoomPic NVARCHAR(4000), LayeredRoomPic NVARCHAR(4000), [Group] NVARCHAR(4000), bEnterFirstTime BIT NOT NULL, bLeaveFirstTime BIT NOT NULL)",
+				// Loading reads active, saving writes bActive.
+				"CREATE TABLE Exits(RoomID NVARCHAR(40), Direction INT NOT NULL, active BIT DEFAULT 0 NOT NULL, bActive BIT NULL, DestinationRoom NVARCHAR(40), PortalObjectName NVARCHAR(4000))",
+				"CREATE TABLE CustomProperties(RoomID NVARCHAR(40), CharacterName NVARCHAR(4000), Name NVARCHAR(4000), Value NTEXT)",
+				"CREATE TABLE Actions(RoomID NVARCHAR(40), ScriptDescription NTEXT)",
+				"CREATE TABLE tblObject(UniqueIdentifier NVARCHAR(40) NOT NULL, name NVARCHAR(4000), description NTEXT, sdesc NVARCHAR(4000), preposition NVARCHAR(4000), locationname NVARCHAR(4000), locationtype INT NOT NULL, bCarryable BIT NOT NULL, bWearable BIT NOT NULL, bOpenable BIT NOT NULL, bLockable BIT NOT NULL, bEnterable BIT NOT NULL, bReadable BIT NOT NULL, bContainer BIT NOT NULL, dWeight FLOAT NOT NULL, bWorn BIT NOT NULL, bRead BIT NOT NULL, bLocked BIT NOT NULL, bOpen BIT NOT NULL, bEntered BIT NOT NULL, bVisible BIT NOT NULL, bEnterFirstTime BIT NOT NULL, bLeaveFirstTime BIT NOT NULL, GroupName NVARCHAR(4000), Layering NVARCHAR(250) NULL, OnTake NVARCHAR(2500) NULL, Price INT DEFAULT '0' NOT NULL)",
+				"CREATE TABLE GameObject(UniqueIdentifier NVARCHAR(40) NOT NULL, name NVARCHAR(4000), description NTEXT, sdesc NVARCHAR(4000), preposition NVARCHAR(4000), locationname NVARCHAR(4000), locationtype INT NOT NULL, bCarryable BIT NOT NULL, bWearable BIT NOT NULL, bOpenable BIT NOT NULL, bLockable BIT NOT NULL, bEnterable BIT NOT NULL, bReadable BIT NOT NULL, bContainer BIT NOT NULL, dWeight FLOAT NOT NULL, bWorn BIT NOT NULL, bRead BIT NOT NULL, bLocked BIT NOT NULL, bOpen BIT NOT NULL, bEntered BIT NOT NULL, bVisible BIT NOT NULL, bEnterFirstTime BIT NOT NULL, bLeaveFirstTime BIT NOT NULL, GroupName NVARCHAR(4000))",
+				"CREATE TABLE GameObjectAction(UniqueIdentifier NVARCHAR(40), GameObjectActionUIDVersion NTEXT)",
+				// Loading reads Name and Value, saving writes CustomPropertyName and CustomPropertyValue.
+				"CREATE TABLE GameObjectCustomProperty(UniqueIdentifier NVARCHAR(40), Name NVARCHAR(4000), Value NTEXT, CustomPropertyName NVARCHAR(4000), CustomPropertyValue NTEXT)",
+				"CREATE TABLE GameObjectLayeredZoneLevel(UniqueIdentifier NVARCHAR(40), GameObjectActionUIDVersion NVARCHAR(4000))",
+				"CREATE TABLE tblPictures(Name NVARCHAR(4000), Image IMAGE)",
+				"CREATE TABLE Images(ImageName NVARCHAR(4000), Image IMAGE)",
+				"CREATE TABLE tblPlayer(Name NVARCHAR(4000), Description NTEXT, DefaultLayeredImage NVARCHAR(4000), Gender INT NOT NULL, PromptForName BIT NOT NULL, PromptForGender BIT NOT NULL, Portrait NVARCHAR(4000), EnforceWeight BIT NOT NULL, WeightLimit FLOAT NOT NULL, StartLocationID NVARCHAR(40), CurrentLocationID NVARCHAR(40), Layering NVARCHAR(250) NULL, PuzzlesSolved INT DEFAULT '0' NOT NULL)",
+				// Saving inserts into these two by position.
+				"CREATE TABLE PlayerProperties(Name NVARCHAR(4000), Value NTEXT)",
+				"CREATE TABLE PlayerActions(xml NTEXT)",
+				"CREATE TABLE tblCharacter(Charname NVARCHAR(4000), CharnameOverride NVARCHAR(4000), CharGender INT NOT NULL, CurrentRoom NVARCHAR(40), Description NTEXT, AllowInventoryInteraction BIT NOT NULL, EnterFirstTime BIT NOT NULL, LeaveFirstTime BIT NOT NULL, OnItemGiven NVARCHAR(2500) NULL, PuzzlesSolved INT DEFAULT '0' NOT NULL)",
+				"CREATE TABLE CharacterActions(CharacterName NVARCHAR(4000), Name NVARCHAR(4000), xmlData NTEXT)",
+				"CREATE TABLE tblVariable(name NVARCHAR(4000), sString NTEXT, dNumType FLOAT NOT NULL, dMin NVARCHAR(4000), dMax NVARCHAR(4000), bEnforceRestrictions BIT NOT NULL, VarComment NTEXT, dtDateTime DATETIME NOT NULL, vartype INT NOT NULL, VarArray2 NTEXT)",
+				"CREATE TABLE vars_properties(varname NVARCHAR(4000), propname NVARCHAR(4000), value NTEXT)",
+				"CREATE TABLE tblTimer(Name NVARCHAR(4000))",
+				"CREATE TABLE QuickCommands(GameKey INT)",
+				"ALTER TABLE GAME ADD GameKey INT",
+				"ALTER TABLE GAME ADD Title NVARCHAR(4000)",
+				"ALTER TABLE GAME ADD OpeningMessage NTEXT",
+				"ALTER TABLE GAME ADD bHideMainPicDisplay BIT",
+				"ALTER TABLE GAME ADD bUseInlineImages BIT",
+				"ALTER TABLE GAME ADD bHidePortrait BIT",
+				"ALTER TABLE GAME ADD AuthorName NVARCHAR(4000)",
+				"ALTER TABLE GAME ADD GameVersion NVARCHAR(4000)",
+				"ALTER TABLE GAME ADD GameInformation NTEXT",
+				"ALTER TABLE GAME ADD bgMusic NVARCHAR(4000)",
+				"ALTER TABLE GAME ADD bRepeatbgMusic BIT",
+				"ALTER TABLE GAME ADD bPasswordProtected BIT",
+				"ALTER TABLE GAME ADD GamePassword NVARCHAR(4000)",
+				"ALTER TABLE GAME ADD GameFont NVARCHAR(4000)",
+				"ALTER TABLE GAME ADD Groups NTEXT",
+				"ALTER TABLE GAME ADD LayeredClothingZones NTEXT",
+				"ALTER TABLE GAME ADD bTurnOffNotifications BIT",
+				"CREATE TABLE StatusBarItems(Name NVARCHAR(4000), Text NTEXT, Width INT NOT NULL)",
+				"CREATE TABLE Pictures(Name NVARCHAR(4000), Image IMAGE)",
+				"CREATE TABLE RoomObjects(RoomID NVARCHAR(40))",
+				"CREATE TABLE ObjectGridLocations(UniqueIdentifier NVARCHAR(40))",
+				"CREATE TABLE Rooms(UniqueID NVARCHAR(40) NOT NULL, Name NVARCHAR(4000), SDesc NVARCHAR(4000), Description NTEXT, RoomPic NVARCHAR(4000), LayeredRoomPic NVARCHAR(4000), [Group] NVARCHAR(4000), bEnterFirstTime BIT NOT NULL, bLeaveFirstTime BIT NOT NULL)",
+				"CREATE TABLE objects(UniqueIdentifier NVARCHAR(40))",
+				"CREATE TABLE objectswornzone(UniqueIdentifier NVARCHAR(40))",
+				"CREATE TABLE objectsleadtorooms(UniqueIdentifier NVARCHAR(40))",
+				"CREATE TABLE objectscustomverbs(UniqueIdentifier NVARCHAR(40))",
+				"CREATE TABLE PlayerInfo(Name NVARCHAR(4000), Description NTEXT, StartingRoom NVARCHAR(40), CurrentRoom NVARCHAR(40), LayeredImage NVARCHAR(4000), Gender INT NOT NULL, PromptForName BIT NOT NULL, PromptForGender BIT NOT NULL, Portrait NVARCHAR(4000), EnforceWeight BIT NOT NULL, WeightLimit FLOAT NOT NULL)",
+				"CREATE TABLE Characters(Name NVARCHAR(4000), NameOverride NVARCHAR(4000), Gender INT NOT NULL, CurrentRoom NVARCHAR(40), Description NTEXT, AllowInventoryInteraction BIT NOT NULL, EnterFirstTime BIT NOT NULL, LeaveFirstTime BIT NOT NULL)",
+				"CREATE TABLE CharactersObjectsInMouth(CharacterName NVARCHAR(4000))",
+				"CREATE TABLE CharactersObjectsWornZone(CharacterName NVARCHAR(4000))",
+				"CREATE TABLE Variables(name NVARCHAR(4000), sString NTEXT, dNumType FLOAT NOT NULL, dMin NVARCHAR(4000), dMax NVARCHAR(4000), bEnforceRestrictions BIT NOT NULL, VariableComment NTEXT, dtDateTime DATETIME NOT NULL, vartype INT NOT NULL, arrayxml NTEXT)",
+				"CREATE TABLE VariablesMembers(varname NVARCHAR(4000))",
+				"CREATE TABLE TimersActions(Name NVARCHAR(4000))",
+				"CREATE TABLE TimersConditions(Name NVARCHAR(4000))"
+			};
+			SqlCeConnection con = GetDBConnection();
+			foreach (string statement in statements)
+			{
+				SqlCeCommand cmd = new SqlCeCommand(statement, con);
+				cmd.ExecuteNonQuery();
+				cmd.Dispose();
+			}
 		}
 	}
 }

@@ -1,8 +1,9 @@
 /*
  * Models a single game item and moves it between three forms: database rows, an XML fragment and
  * binary serialization. Each form has a loader and a writer that must agree on field names. The
- * database constructor and Save share the GameObject, GameObjectAction, GameObjectCustomProperty
- * and GameObjectLayeredZoneLevel tables, whose rows are keyed by the item's Guid string. The
+ * database constructor (on a tblObject row) and UpdateDatabase (into GameObject) share the
+ * GameObjectAction, GameObjectCustomProperty and GameObjectLayeredZoneLevel tables, whose rows are
+ * keyed by the item's Guid string. The
  * display methods build text from sdesc or name, the preposition and the open or worn state.
  * ToString and Display also call through the static TheGame, so it must be assigned before either
  * is used.
@@ -32,7 +33,7 @@ namespace Rags
 		public LocationType locationtype;
 		/// <summary>
 		/// A fresh Guid is made for every instance, and each loader overwrites it. Its string form
-		/// is the key for every child row Save writes and the constructor reads back.
+		/// is the key for every child row UpdateDatabase writes and the constructor reads back.
 		/// </summary>
 		public Guid UniqueIdentifier = System.Guid.NewGuid();
 		public string locationname = "";
@@ -99,7 +100,7 @@ namespace Rags
 
 
 		/// <summary>
-		/// Builds the item from the current row of a GameObject reader, then runs three more
+		/// Builds the item from the current row of a tblObject reader, then runs three more
 		/// queries for its child rows. It does not chain to the parameterless constructor, so
 		/// Actions holds only the stored actions. The connection comes from Game.GetDBConnection
 		/// and is not closed here.
@@ -135,8 +136,8 @@ namespace Rags
 
 			SqlCeConnection theDBConnection = Game.GetDBConnection();
 
-			// Layer strings are stored in a column named GameObjectActionUIDVersion, and Save
-			// writes them to that same column.
+			// Layer strings are stored in a column named GameObjectActionUIDVersion, and
+			// UpdateDatabase writes them to that same column.
 			SqlCeCommand cmd = new SqlCeCommand("SELECT * FROM GameObjectLayeredZoneLevel WHERE (UniqueIdentifier=@UniqueIdentifier)", theDBConnection);
 			cmd.Parameters.AddWithValue("UniqueIdentifier",this.UniqueIdentifier.ToString());
 			SqlCeDataReader dreader = cmd.ExecuteReader();
@@ -170,7 +171,7 @@ namespace Rags
 			dreader = cmd.ExecuteReader();
 			for (;dreader.Read();) 
 			{
-				// Each row holds the XML fragment Save produced with Action.GetXMLData, and the
+				// Each row holds the XML fragment UpdateDatabase produced with Action.GetXMLData, and the
 				// Action constructor rebuilds the action from that string.
 				this.Actions.Add(new Action(dreader["GameObjectActionUIDVersion"].ToString()));
 			}

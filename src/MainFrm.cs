@@ -67,17 +67,39 @@ namespace Rags
 
         private void mnuNewGame_Click(object sender, EventArgs e)
         {
-            // issue 3
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = "Game database (*.sdf)|*.sdf|All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            Game game = new Game();
+            game.CreateDatabase(dlg.FileName);
+            Program.DATA = game;
+            RefreshElements();
         }
 
         private void mnuOpenGame_Click(object sender, EventArgs e)
         {
-            // issue 3
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "Game database (*.sdf)|*.sdf|All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            // The game loads on a worker thread; its wait dialog closes when the load is done.
+            Program.DATA = new Game(dlg.FileName);
+            Program.DATA.tempwaitdlg.FormClosed += delegate { RefreshElements(); };
         }
 
         private void mnuSave_Click(object sender, EventArgs e)
         {
-            // issue 3
+            // A game that has no database file yet gets one first, as New game makes it.
+            if (Game.DBName == string.Empty)
+            {
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.Filter = "Game database (*.sdf)|*.sdf|All files (*.*)|*.*";
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                    return;
+                Program.DATA.CreateDatabase(dlg.FileName);
+            }
+            Program.DATA.UpdateDatabase();
         }
 
         private void mnuExportXml_Click(object sender, EventArgs e)

@@ -6,9 +6,6 @@ namespace Rags
 {
 	public sealed partial class Game
 	{
-		// issue 3
-		private void checktimer_Tick(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void FinishCreateDatabase() { throw new NotImplementedException(); }
 		// issue 5
 		private void RefactorCheckCommandandVerbSay(ref Action a) { throw new NotImplementedException(); }
 		private string GetMyFormattedVariableValue(ref GameVariable gv) { throw new NotImplementedException(); }

@@ -1,8 +1,8 @@
 /*
  * Models one game location and moves it between memory, .NET binary serialization, an XML text
  * format and a SQL Server Compact database. The default constructor seeds four named actions and
- * one exit for each of twelve directions. The reader constructor builds a room from a Rooms row
- * plus its child rows in the Exits, CustomProperties and Actions tables, which SaveChanges writes.
+ * one exit for each of twelve directions. The reader constructor builds a room from a tblRoom row
+ * plus its child rows in the Exits, CustomProperties and Actions tables, which UpdateDatabase writes.
  * GetObjectData and the serialization constructor must use the same key names. SetXMLData merges
  * parsed exits, actions and properties into what the default constructor created, and may add
  * properties to other rooms in the game. GetExit and GetActionByName are linear lookups over the
@@ -186,7 +186,7 @@ namespace Rags
 
 			while ( drExits.Read() )
 			{
-				// Each Actions row holds the XML text that SaveChanges produced with
+				// Each Actions row holds the XML text that UpdateDatabase produced with
 				// Action.GetXMLData, so the action is rebuilt from that string.
 				Actions.Add(new Action(drExits["ScriptDescription"].ToString()));
 			}
