@@ -311,23 +311,23 @@ namespace Rags
 			if(info == null)
 				throw new ArgumentNullException("info");
 			
-			info.AddValue("Version", ObjectVersionNumber, ObjectVersionNumber.GetType());
-			info.AddValue("bPasswordProtected",this.bPasswordProtected,this.bPasswordProtected.GetType());
-			info.AddValue("GamePassword",this.GamePassword,this.GamePassword.GetType());
+			info.AddValue("Game.CurrentObjectVersionNumber", ObjectVersionNumber, ObjectVersionNumber.GetType());
+			info.AddValue("Game.bPasswordProtected",this.bPasswordProtected,this.bPasswordProtected.GetType());
+			info.AddValue("Game.GamePassword",this.GamePassword,this.GamePassword.GetType());
 			
-			info.AddValue("RoomList", this.RoomList, this.RoomList.GetType());
-			info.AddValue("ThePlayer",this.ThePlayer,this.ThePlayer.GetType());
-			info.AddValue("PictureList",this.PictureList,this.PictureList.GetType());
-			info.AddValue("ObjectList",this.ObjectList,this.ObjectList.GetType());
-			info.AddValue("VariableList",this.VariableList,this.VariableList.GetType());
-			info.AddValue("CharacterList",this.CharacterList,this.CharacterList.GetType());
-			info.AddValue("Title",this.Title,this.Title.GetType());
-			info.AddValue("OpeningMessage",this.OpeningMessage,this.OpeningMessage.GetType());
-			info.AddValue("TimerList",this.TimerList,this.TimerList.GetType());
-			info.AddValue("StatusBarItems",this.StatusBarItems, this.StatusBarItems.GetType());
-			info.AddValue("LayeredClothingZones",this.LayeredClothingZones,this.LayeredClothingZones.GetType());
+			info.AddValue("Game.RoomList", this.RoomList, this.RoomList.GetType());
+			info.AddValue("Game.ThePlayer",this.ThePlayer,this.ThePlayer.GetType());
+			info.AddValue("Game.PictureList",this.PictureList,this.PictureList.GetType());
+			info.AddValue("Game.ObjectList",this.ObjectList,this.ObjectList.GetType());
+			info.AddValue("Game.VariableList",this.VariableList,this.VariableList.GetType());
+			info.AddValue("Game.CharacterList",this.CharacterList,this.CharacterList.GetType());
+			info.AddValue("Game.Title",this.Title,this.Title.GetType());
+			info.AddValue("Game.OpeningMessage",this.OpeningMessage,this.OpeningMessage.GetType());
+			info.AddValue("Game.TimerList",this.TimerList,this.TimerList.GetType());
+			info.AddValue("Game.StatusItems",this.StatusBarItems, this.StatusBarItems.GetType());
+			info.AddValue("Game.LayeredClothingZones",this.LayeredClothingZones,this.LayeredClothingZones.GetType());
 			
-			info.AddValue("RoomGroups",this.RoomGroups,this.RoomGroups.GetType());
+			info.AddValue("Game.RoomGroups",this.RoomGroups,this.RoomGroups.GetType());
 			info.AddValue("GameFont",this.GameFont,this.GameFont.GetType());
 			info.AddValue("bHideMainPicDisplay",this.bHideMainPicDisplay,this.bHideMainPicDisplay.GetType());
 			info.AddValue("bUseInlineImages",this.bUseInlineImages,this.bUseInlineImages.GetType());

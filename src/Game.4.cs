@@ -149,14 +149,14 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Writes the value exactly as given between an opening and a closing tag, each tag
-		/// followed by a newline. For example, ("Title", "Cave") gives "&lt;Title&gt;\n", then
-		/// "Cave", then "&lt;/Title&gt;\n".
+		/// Writes the value, escaped for XML, between an opening and a closing tag, the closing
+		/// tag followed by a newline. For example, ("Title", "Cave &amp; Co") gives "&lt;Title&gt;",
+		/// then "Cave &amp;amp; Co", then "&lt;/Title&gt;\n", which reads back as the value given.
 		/// </summary>
 		public static void AddXMLSection(ref StringBuilder CurDoc, string titlename,string value)
 		{
-			CurDoc.Append("<"+titlename+">\n");
-			CurDoc.Append(string.Format("{0}",value));
+			CurDoc.Append("<"+titlename+">");
+			CurDoc.Append(System.Security.SecurityElement.Escape(string.Format("{0}",value)));
 			CurDoc.Append("</"+titlename+">\n");
 		}
 		/// <summary>
@@ -291,9 +291,9 @@ namespace Rags
 				for (int i=0;i<node.ChildNodes.Count;i++)
 				{
 					XmlNode charnode = node.ChildNodes[i];
-					// Every character element must contain a Charname child. Otherwise InnerText
+					// Every character element must contain a Name child. Otherwise InnerText
 					// is read on null and a NullReferenceException stops the load.
-					Character ch 	 = new Character(GetXMLSection(ref charnode,"Charname").InnerText);
+					Character ch 	 = new Character(GetXMLSection(ref charnode,"Name").InnerText);
 					ch.SetXMLData(ref charnode);
 
 					foreach(Character dupch in CharacterList)
@@ -335,9 +335,9 @@ namespace Rags
 				for (int i=0;i<node.ChildNodes.Count;i++)
 				{
 					XmlNode varnode = node.ChildNodes[i];
-					// As with characters, a variable element without a Varname child throws before
+					// As with characters, a variable element without a varname child throws before
 					// any merging happens.
-					GameVariable gv 	 = new GameVariable(GetXMLSection(ref varnode,"Varname").InnerText);
+					GameVariable gv 	 = new GameVariable(GetXMLSection(ref varnode,"varname").InnerText);
 					gv.SetXMLData(ref varnode);
 
 					foreach(GameVariable dupgv in VariableList)

@@ -82,22 +82,72 @@ namespace Rags
 
         private void mnuExportXml_Click(object sender, EventArgs e)
         {
-            // issue 4
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            System.Text.StringBuilder doc = new System.Text.StringBuilder();
+            Program.DATA.GetXMLData(ref doc, true, true, true, true, true, true, true, true);
+            System.IO.File.WriteAllText(dlg.FileName, doc.ToString());
         }
 
         private void mnuImportXml_Click(object sender, EventArgs e)
         {
-            // issue 4
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            // The game's sections are the children of the RagsGame element, which Game.SetXMLData
+            // merges into the current game.
+            System.Xml.XmlNode doc = new System.Xml.XmlDocument();
+            try
+            {
+                ((System.Xml.XmlDocument)doc).Load(dlg.FileName);
+                System.Xml.XmlNode gamenode = Game.GetXMLSection(ref doc, "RagsGame");
+                if (gamenode == null)
+                {
+                    MessageBox.Show(this, "The file holds no RagsGame section, so nothing was imported.");
+                    return;
+                }
+                Program.DATA.SetXMLData(ref gamenode);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Unable to import " + dlg.FileName + ": " + ex.Message);
+            }
+            RefreshElements();
         }
 
         private void mnuSaveGameFile_Click(object sender, EventArgs e)
         {
-            // issue 4
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = "All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            using (System.IO.FileStream fs = new System.IO.FileStream(dlg.FileName, System.IO.FileMode.Create))
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, Program.DATA);
+            }
         }
 
         private void mnuOpenGameFile_Click(object sender, EventArgs e)
         {
-            // issue 4
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            try
+            {
+                using (System.IO.FileStream fs = System.IO.File.OpenRead(dlg.FileName))
+                {
+                    Program.DATA = (Game)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(fs);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Unable to open " + dlg.FileName + ": " + ex.Message);
+            }
+            RefreshElements();
         }
 
         private void mnuValidate_Click(object sender, EventArgs e)
