@@ -5,8 +5,8 @@
  * identifiers. Pictures are read first from the Images table of the SQL Server Compact database
  * and, if that fails, from the bytes held on the GamePicture. The private Validate methods walk an
  * action's pass and fail lists and its conditions, recursing into nested conditions, and rewrite
- * each check or command field that holds a name into that item's identifier text. The
- * string-returning ValidateAction overload collects problem messages per condition.
+ * each check or command field that holds a name into that item's identifier text; the upgrade
+ * pass, Game.CorrectCommandAndConditions, runs them on every action.
  */
 namespace Rags
 {
@@ -611,103 +611,6 @@ namespace Rags
                 case Command.CommandType.CT_ITEM_SET_NAME_OVERRIDE:
                     break;
             }
-        }
-
-        /// <summary>
-        /// Builds a text report of problems found by Command.ValidateCommand and
-        /// Check.ValidateCheck, without rewriting anything itself. An empty string means nothing
-        /// was reported. Only Command entries are checked in the pass and fail lists, and
-        /// conditions nested inside those lists are not visited.
-        /// </summary>
-        private string ValidateAction(ref Action act, ref Game g)
-        {
-            string thelist = string.Empty;
-            for (int i = 0; i < act.PassCommands.Count; i++)
-            {
-                Command apc = act.PassCommands[i] as Command;
-                Condition acond = act.PassCommands[i] as Condition;
-                if (apc != null)
-                {
-                    // Messages from the action's own pass and fail commands are appended with no
-                    // heading.
-                    thelist += Command.ValidateCommand(ref apc, ref g);
-                }
-            }
-            for (int j = 0; j < act.FailCommands.Count; j++)
-            {
-                Command afc = act.FailCommands[j] as Command;
-                Condition afcond = act.FailCommands[j] as Condition;
-                if (afc != null)
-                {
-                    thelist += Command.ValidateCommand(ref afc, ref g);
-                }
-            }
-            for (int k = 0; k < act.Conditions.Count; k++)
-            {
-                // hastitle makes each condition's heading appear once, before its first message,
-                // and only when it has at least one. Example: a condition named OpenDoor with two
-                // failing checks adds a newline, "OpenDoor:", then both messages.
-                bool hastitle = false;
-                Condition thecond = (Condition)act.Conditions[k];
-                for (int j = 0; j < thecond.Checks.Count; j++)
-                {
-                    Check achk = (Check)thecond.Checks[j];
-                    string tempstr = Check.ValidateCheck(ref achk, ref g);
-                    if (tempstr.Length > 0)
-                    {
-                        if (!hastitle)
-                        {
-                            hastitle = true;
-                            // The heading is shared by messages from the condition's checks, pass
-                            // commands and fail commands, whichever produces one first.
-                            thelist += System.Environment.NewLine + thecond.conditionname + ":";
-                        }
-                        thelist += tempstr;
-                    }
-
-                }
-                for (int j = 0; j < thecond.PassCommands.Count; j++)
-                {
-                    Command apc2 = thecond.PassCommands[j] as Command;
-                    Condition acond2 = thecond.PassCommands[j] as Condition;
-                    if (apc2 != null)
-                    {
-                        string templist = Command.ValidateCommand(ref apc2, ref g);
-                        if (templist.Length > 0)
-                        {
-                            if (!hastitle)
-                            {
-                                hastitle = true;
-                                thelist += System.Environment.NewLine + thecond.conditionname + ":";
-                            }
-                            thelist += templist;
-                        }
-                    }
-
-                }
-                for (int j = 0; j < thecond.FailCommands.Count; j++)
-                {
-                    Command afc2 = thecond.FailCommands[j] as Command;
-                    Condition afcond2 = thecond.FailCommands[j] as Condition;
-                    if (afc2 != null)
-                    {
-                        string templist = Command.ValidateCommand(ref afc2, ref g);
-                        if (templist.Length > 0)
-                        {
-                            if (!hastitle)
-                            {
-                                hastitle = true;
-                                thelist += System.Environment.NewLine + thecond.conditionname + ":";
-                            }
-                            thelist += templist;
-                        }
-                    }
-
-                }
-            }
-            // Messages are joined exactly as returned by the validators, so any separators between
-            // them come from those methods.
-            return thelist;
         }
     }
 }

@@ -176,7 +176,7 @@ namespace Rags
                 for (int j = 0; j < r.Actions.Count; j++)
                 {
                     Action a = (Action)r.Actions[j];
-                    RefactorCheckCommandandVerbSay(ref a);
+                    ValidateAction(ref a);
 
                 }
             }
@@ -242,7 +242,7 @@ namespace Rags
                 for (int j = 0; j < g.Actions.Count; j++)
                 {
                     Action a = (Action)g.Actions[j];
-                    RefactorCheckCommandandVerbSay(ref a);
+                    ValidateAction(ref a);
 
 
                 }
@@ -250,7 +250,7 @@ namespace Rags
             for (int j = 0; j < this.ThePlayer.Actions.Count; j++)
             {
                 Action a = (Action)this.ThePlayer.Actions[j];
-                RefactorCheckCommandandVerbSay(ref a);
+                ValidateAction(ref a);
             }
             for (int i = 0; i < this.CharacterList.Count; i++)
             {
@@ -258,7 +258,7 @@ namespace Rags
                 for (int j = 0; j < ch.Actions.Count; j++)
                 {
                     Action a = (Action)ch.Actions[j];
-                    RefactorCheckCommandandVerbSay(ref a);
+                    ValidateAction(ref a);
                 }
             }
             for (int i = 0; i < this.TimerList.Count; i++)
@@ -267,7 +267,7 @@ namespace Rags
                 for (int j = 0; j < t.Actions.Count; j++)
                 {
                     Action a = (Action)t.Actions[j];
-                    RefactorCheckCommandandVerbSay(ref a);
+                    ValidateAction(ref a);
                 }
             }
         }
@@ -451,6 +451,24 @@ namespace Rags
             {
                 cur.CommandText = newname;
             }
+        }
+        /// <summary>
+        /// A variable's whole value as text: numbers through ToString, strings as they are, a
+        /// date-time in the same default format as ReplaceVariableTag, and arrays as the bracketed
+        /// text of GetArrayVariableString. An uninitialized variable gives an empty string.
+        /// </summary>
+        private string GetMyFormattedVariableValue(ref GameVariable gv)
+        {
+            switch (gv.vartype)
+            {
+                case GameVariable.VarType.VT_NUMBER:
+                    return gv.dNumType.ToString();
+                case GameVariable.VarType.VT_STRING:
+                    return gv.sString;
+                case GameVariable.VarType.VT_DATETIME:
+                    return gv.dtDateTime.ToString("MM/dd/yyyy hh:mm:ss tt", myDTFI);
+            }
+            return GetArrayVariableString(ref gv);
         }
         /// <summary>
         /// Builds bracketed array text from an array variable and returns an empty string for

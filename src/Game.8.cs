@@ -32,8 +32,8 @@ namespace Rags
                 return;
             }
 
-            // Drops the four-character prefix so that index points at the "timer & property" body.
-            text = text.Remove(index, 4);
+            // Drops the "SetValueTimer[" head so that index points at the "timer & property" body.
+            text = text.Remove(index, "SetValueTimer[".Length);
             // The token's end is searched from index onward. If there is no "]", only the prefix
             // is removed.
             int endindex = text.IndexOf("]", index, StringComparison.OrdinalIgnoreCase);
@@ -69,6 +69,213 @@ namespace Rags
         }
 
         /// <summary>
+        /// Takes the token at index out of the text, from its head (up to and including its first
+        /// bracket) through the first "]" after it, and returns the body split on "&amp;", each
+        /// part trimmed: "SetValueFrom[Gold &amp; Colour]" gives "Gold" and "Colour". The
+        /// dispatch sends a token here only when it has found both the bracket and the "]".
+        /// </summary>
+        private string[] TakeTokenParts(ref string text, int index)
+        {
+            int bodyindex = text.IndexOfAny(new char[] { '(', '[' }, index) + 1;
+            int endindex = text.IndexOf("]", bodyindex, StringComparison.OrdinalIgnoreCase);
+            string[] parts = text.Substring(bodyindex, endindex - bodyindex).Split(new string[] { "&" }, StringSplitOptions.None);
+            text = text.Remove(index, endindex - index + 1);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = parts[i].Trim();
+            }
+            return parts;
+        }
+
+        /// <summary>
+        /// "SetValue&amp;(Grid &amp; 1]" puts element 1 of the array variable Grid in place of the
+        /// token, and "SetValue&amp;(Grid &amp; 1 &amp; 2]" element 2 of that element's list.
+        /// Date-times take ReplaceVariableTag's default format. An unknown variable or a bad or
+        /// out-of-range index leaves the token out with nothing in its place.
+        /// </summary>
+        private void PerformValueAt(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameVariable gv = GetVariableByName(parts[0]);
+            if (gv == null || parts.Length < 2)
+            {
+                return;
+            }
+            try
+            {
+                object element = gv.VarArray[System.Convert.ToInt32(parts[1])];
+                if (parts.Length > 2)
+                {
+                    element = ((ArrayList)element)[System.Convert.ToInt32(parts[2])];
+                }
+                text = text.Insert(index, element is DateTime ? ((DateTime)element).ToString("MM/dd/yyyy hh:mm:ss tt", myDTFI) : element.ToString());
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// "SetValueTo(Gold &amp; 0.00]" puts the value of the variable Gold in place of the token,
+        /// written with the format after the &amp;: a number or date-time format string (dates
+        /// through myDTFI). Other kinds, or an empty format, give GetMyFormattedVariableValue's
+        /// text. An unknown variable leaves the token out.
+        /// </summary>
+        private void PerformPingVariableToValue(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameVariable gv = GetVariableByName(parts[0]);
+            if (gv == null)
+            {
+                return;
+            }
+            string format = parts.Length > 1 ? parts[1] : string.Empty;
+            if (format != string.Empty && gv.vartype == GameVariable.VarType.VT_NUMBER)
+            {
+                text = text.Insert(index, gv.dNumType.ToString(format));
+            }
+            else if (format != string.Empty && gv.vartype == GameVariable.VarType.VT_DATETIME)
+            {
+                text = text.Insert(index, gv.dtDateTime.ToString(format, myDTFI));
+            }
+            else
+            {
+                text = text.Insert(index, GetMyFormattedVariableValue(ref gv));
+            }
+        }
+
+        /// <summary>
+        /// "SetValue&amp;[Pointer]": the text value of the variable Pointer names another variable,
+        /// which is found and whose value is put in place of the token. Either name unknown leaves
+        /// the token out.
+        /// </summary>
+        private void PerformFindVariableThenPutValue(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameVariable pointer = GetVariableByName(parts[0]);
+            GameVariable gv = pointer == null ? null : GetVariableByName(GetMyFormattedVariableValue(ref pointer).Trim());
+            if (gv != null)
+            {
+                text = text.Insert(index, GetMyFormattedVariableValue(ref gv));
+            }
+        }
+
+        /// <summary>
+        /// "SetValueFrom[Gold &amp; Colour]" puts the value of the custom property Colour of the
+        /// variable Gold in place of the token; names match without regard to case, and the first
+        /// matching property wins. An unknown variable or property leaves the token out.
+        /// </summary>
+        private void PerformSetValueFrom(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameVariable gv = GetVariableByName(parts[0]);
+            if (gv != null && parts.Length > 1)
+            {
+                foreach (CustomProperty property in gv.CustomProperties)
+                {
+                    if (string.Compare(property.Name, parts[1], true) == 0)
+                    {
+                        text = text.Insert(index, property.Value);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// "SetValueAt(Names &amp; Bob]" puts the index of the first element of the array variable
+        /// Names whose text equals Bob, ignoring case, in place of the token, or -1 when no element
+        /// does. An unknown variable leaves the token out.
+        /// </summary>
+        private void PerformPingValueToValue(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameVariable gv = GetVariableByName(parts[0]);
+            if (gv == null || parts.Length < 2)
+            {
+                return;
+            }
+            int found = -1;
+            for (int i = 0; i < gv.VarArray.Count && found == -1; i++)
+            {
+                if (string.Compare(gv.VarArray[i].ToString(), parts[1], true) == 0)
+                {
+                    found = i;
+                }
+            }
+            text = text.Insert(index, found.ToString());
+        }
+
+        /// <summary>
+        /// "SetValueEvery(Names &amp; Bob]" loops over the array variable Names and puts the
+        /// indexes of every element whose text equals Bob, ignoring case, in place of the token,
+        /// joined by commas: "0,2". No match gives an empty text; an unknown variable leaves the
+        /// token out.
+        /// </summary>
+        private void PerformPingValueInLoopToValue(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameVariable gv = GetVariableByName(parts[0]);
+            if (gv == null || parts.Length < 2)
+            {
+                return;
+            }
+            List<string> found = new List<string>();
+            for (int i = 0; i < gv.VarArray.Count; i++)
+            {
+                if (string.Compare(gv.VarArray[i].ToString(), parts[1], true) == 0)
+                {
+                    found.Add(i.ToString());
+                }
+            }
+            text = text.Insert(index, string.Join(",", found.ToArray()));
+        }
+
+        /// <summary>
+        /// "SetValueOf[Lamp &amp; Colour]" puts the value of the custom property Colour of the
+        /// object Lamp, found by name or by its identifier text, in place of the token; the
+        /// property name matches without regard to case and the first match wins. An unknown
+        /// object or property leaves the token out.
+        /// </summary>
+        private void PerformSetValueOf(ref string text, int index)
+        {
+            string[] parts = TakeTokenParts(ref text, index);
+            GameObject go = GetObjectByName(parts[0]) ?? GetObjectByNameOld(parts[0]);
+            if (go != null && parts.Length > 1)
+            {
+                foreach (CustomProperty property in go.CustomProperties)
+                {
+                    if (string.Compare(property.Name, parts[1], true) == 0)
+                    {
+                        text = text.Insert(index, property.Value);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts the value of a variable in place of a plain token, pingString, as it stands at
+        /// index: "SetValue[Gold]" gives Gold's value through GetMyFormattedVariableValue. An
+        /// unknown name leaves the token out; a token whose head is not "SetValue[" is left as
+        /// written. loopobject is not read: every caller passes null, and a plain token names a
+        /// variable.
+        /// </summary>
+        private void GoAndSetValue(ref string text, int index, string pingString, ref object loopobject)
+        {
+            if (!pingString.StartsWith("SetValue[", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+            text = text.Remove(index, pingString.Length);
+            GameVariable gv = GetVariableByName(pingString.Substring(9, pingString.Length - 10).Trim());
+            if (gv != null)
+            {
+                text = text.Insert(index, GetMyFormattedVariableValue(ref gv));
+            }
+        }
+
+        /// <summary>
         /// Loops until a pass dispatches no &amp; modifier. Within each pass, occurrences are
         /// visited from the end of the text toward the start, so a rewrite never shifts the
         /// positions still to be visited.
@@ -93,43 +300,44 @@ namespace Rags
                         string stringathand = text.Substring(index, (nextpenisindex - index) + 1);
 
                         string checkformodifier = "";
-                        // Only the first & is used. The text up to and including it, in upper
-                        // case, selects the handler below.
+                        // A token holding an & is sent to a handler by its head, the text up to
+                        // and including its first bracket, matched by its ending in any case:
+                        // "SetValue&(" ends in "&(", and "SetValueTimer[" is a handler's whole head.
                         int modifieriindex = stringathand.IndexOf("&", 0);
                         if (modifieriindex != -1)
                         {
                             goAgain = true;
-                            checkformodifier = stringathand.Substring(0, modifieriindex + 1).ToUpper();
+                            checkformodifier = stringathand.Substring(0, stringathand.IndexOfAny(new char[] { '(', '[' }) + 1);
 
-                            if (checkformodifier == "&(")
+                            if (checkformodifier.EndsWith("&(", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformValueAt(ref text,index);
                             }
-                            else if (checkformodifier == "SetValueTo(")
+                            else if (checkformodifier.EndsWith("SetValueTo(", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformPingVariableToValue(ref text, index);
                             }
-                            else if (checkformodifier == "&[")
+                            else if (checkformodifier.EndsWith("&[", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformFindVariableThenPutValue(ref text, index);
                             }
-                            else if (checkformodifier == "SetValueFrom[")
+                            else if (checkformodifier.EndsWith("SetValueFrom[", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformSetValueFrom(ref text, index);
                             }
-                            else if (checkformodifier == "SetValueAt(")
+                            else if (checkformodifier.EndsWith("SetValueAt(", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformPingValueToValue(ref text, index);
                             }
-                            else if (checkformodifier == "SetValueEvery(")
+                            else if (checkformodifier.EndsWith("SetValueEvery(", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformPingValueInLoopToValue(ref text, index);
                             }
-                            else if (checkformodifier == "SetValueOf[")
+                            else if (checkformodifier.EndsWith("SetValueOf[", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformSetValueOf(ref text, index);
                             }
-                            else if (checkformodifier == "SetValueTimer[")
+                            else if (checkformodifier.EndsWith("SetValueTimer[", StringComparison.OrdinalIgnoreCase))
                             {
                                 PerformTimerPropertyValue(ref text, index);
                             }

@@ -65,10 +65,10 @@ namespace Rags
 
             while (nPos >= 0)
             {
-                // Removing the first three characters breaks the "{var" match. The LastIndexOf at
-                // the end of the loop then finds the next earlier tag, so the loop ends even when
-                // a tag cannot be resolved.
-                text = text.Remove(nPos, 3);
+                // Removing the four characters of "{var" breaks the match, and the name starts
+                // right after them. The LastIndexOf at the end of the loop then finds the next
+                // earlier tag, so the loop ends even when a tag cannot be resolved.
+                text = text.Remove(nPos, 4);
 
                 int nPos3 = text.IndexOf(@"//", nPos, StringComparison.OrdinalIgnoreCase);
                 int nBrace = text.IndexOf("}", nPos, StringComparison.OrdinalIgnoreCase);

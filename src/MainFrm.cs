@@ -102,22 +102,33 @@ namespace Rags
 
         private void mnuValidate_Click(object sender, EventArgs e)
         {
-            // issue 5
+            string report = Program.DATA.ValidateCommandsAndConditions();
+            MessageBox.Show(this, report.Length > 0 ? report : "No problems were found.", "Validate");
         }
 
         private void mnuUpgrade_Click(object sender, EventArgs e)
         {
-            // issue 5
+            Program.DATA.CorrectCommandAndConditions();
+            RefreshElements();
+            MessageBox.Show(this, "The old content of the game has been upgraded.", "Upgrade old content");
         }
 
         private void mnuRename_Click(object sender, EventArgs e)
         {
-            // issue 5
+            using (GetNameFrm oldname = new GetNameFrm("Name to replace:", ref Program.DATA))
+            using (GetNameFrm newname = new GetNameFrm("Replace it with:", ref Program.DATA))
+            {
+                if (oldname.ShowDialog(this) == DialogResult.OK && newname.ShowDialog(this) == DialogResult.OK)
+                {
+                    Program.DATA.RefactorObject(oldname.txtEntry.Text, newname.txtEntry.Text);
+                }
+            }
         }
 
         private void mnuRestoreDefaults_Click(object sender, EventArgs e)
         {
-            // issue 5
+            Game.RestoreDefaults(ref Program.DATA.QuickCommands);
+            RefreshElements();
         }
 
         private void mnuExit_Click(object sender, EventArgs e)
