@@ -444,11 +444,13 @@ namespace Rags.Tests
 
 			LockData other = new LockData();
 			other.id = "another machine";
+			other.nickname = "Other";
 			other.VersionNumber = Game.ObjectVersionNumber;
 			MemoryStream ms = new MemoryStream();
 			new BinaryFormatter().Serialize(ms, other);
 			ms.Seek(0, SeekOrigin.Begin);
 			EncDec.Encrypt(ms, record, LockData.GetMacAddress());
+			Assert.Equal("Other", LockData.GetNickName());
 			Assert.False(LockData.IsLicensed(false, string.Empty));
 
 			File.WriteAllText(record, "This is no encrypted record....");
