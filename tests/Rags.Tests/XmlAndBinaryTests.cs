@@ -7,10 +7,6 @@ using System.Xml;
 using Rags;
 using Xunit;
 
-// A Game builds fonts, and Mono's drawing library crashes when fonts are built on two threads at
-// once (as when these tests ran beside the window tests), so the test classes run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Rags.Tests
 {
 	public class XmlAndBinaryTests
