@@ -79,7 +79,7 @@ namespace Rags
             this.MaximizeBox = false;
             this.Name = "AddTimerActionsFrm";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Add Timer Actions";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -200,7 +200,7 @@ namespace Rags
             this.MinimizeBox = false;
             this.Name = "AdvancedOverlayFrm";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Advanced Input Overlay";
             ((System.ComponentModel.ISupportInitialize)(this.nudOpacity)).EndInit();
             this.ResumeLayout(false);

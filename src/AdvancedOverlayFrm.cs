@@ -38,7 +38,7 @@ namespace Rags
 		{
 			btnBackgroundColor.BackColor = Color.FromArgb(255, backgroundColor);
 			btnTextColor.BackColor = textColor;
-			btnFont.Text = textFont.Name + ", " + textFont.SizeInPoints.ToString() + "pt";
+			btnFont.Text = textFont.Name + ", " + textFont.SizeInPoints.ToString() + "pt, " + textFont.Style.ToString();
 		}
 
 		private void btnBackgroundColor_Click(object sender, EventArgs e)

@@ -70,7 +70,7 @@ namespace Rags
             this.MaximizeBox = false;
             this.Name = "HelpFrm";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Command Help";
             this.ResumeLayout(false);
 

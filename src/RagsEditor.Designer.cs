@@ -68,7 +68,7 @@ namespace Rags
             this.MinimizeBox = false;
             this.Name = "RagsEditor";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Edit Text";
             this.ResumeLayout(false);
             this.PerformLayout();
