@@ -22,14 +22,14 @@ namespace Rags
 			if (flag)
 			{
 				// Called before any action is added, the same as at the start of the plain branch.
-				this.cda013117bea2e25bc784a82617db97c6();
+				this.BeforeChangeAction();
 				QuickMenuItem quickMenuItem = toolStripMenuItem.Tag as QuickMenuItem;
 				foreach (Action action in quickMenuItem.Actions)
 				{
 					bool bOverwrite = quickMenuItem.bOverwrite;
 					if (bOverwrite)
 					{
-						ArrayList arrayList = this.c9ace99d5d5238fce319298fe34c80436();
+						ArrayList arrayList = this.FindActionList();
 						int num = 0;
 						// Only the first action with a matching name is removed, because the loop
 						// breaks right after it, so a second duplicate stays. Names compare with
@@ -48,7 +48,7 @@ namespace Rags
 					}
 					// An action that fails this check for the current page is not added; the else
 					// branch shows a message with its name instead.
-					bool flag4 = this.c2435eee62d338cc2af28737dd8de3be9(this.c966c316b5de02c6ef56a4713e8bdaeea, action.name);
+					bool flag4 = this.checkCondScriptNameSame(this.objPageType, action.name);
 					if (flag4)
 					{
 						// The action is placed on the clipboard in the editor's action format and
@@ -72,12 +72,12 @@ namespace Rags
 								bool flag6 = command != null;
 								if (flag6)
 								{
-									this.c30e5a792e85b329210d85e8811e8cff8(ref command);
+									this.ReconcileCommand(ref command);
 								}
 								bool flag7 = condition != null;
 								if (flag7)
 								{
-									this.c981fba2a54bb4c86a99159b7cf6ff67f(ref condition);
+									this.ReconcileCondition(ref condition);
 								}
 								num2++;
 							}
@@ -88,12 +88,12 @@ namespace Rags
 								bool flag8 = command != null;
 								if (flag8)
 								{
-									this.c30e5a792e85b329210d85e8811e8cff8(ref command);
+									this.ReconcileCommand(ref command);
 								}
 								bool flag9 = condition != null;
 								if (flag9)
 								{
-									this.c981fba2a54bb4c86a99159b7cf6ff67f(ref condition);
+									this.ReconcileCondition(ref condition);
 								}
 							}
 							// Top-level conditions are cast directly, so an entry of any other
@@ -101,14 +101,14 @@ namespace Rags
 							for (int j = 0; j < action2.Conditions.Count; j++)
 							{
 								Condition condition2 = (Condition)action2.Conditions[j];
-								this.c981fba2a54bb4c86a99159b7cf6ff67f(ref condition2);
+								this.ReconcileCondition(ref condition2);
 							}
-							this.c9ace99d5d5238fce319298fe34c80436().Add(action2);
-							this.cb08e057efb6abeb46f9124049d0ce710(action2, -1, false);
-							bool flag10 = this.c966c316b5de02c6ef56a4713e8bdaeea == ActionControl.PageType.Passive;
+							this.FindActionList().Add(action2);
+							this.createActionNode(action2, -1, false);
+							bool flag10 = this.objPageType == ActionControl.PageType.Passive;
 							if (flag10)
 							{
-								GameObject objectByName = this.c54f9a911545745b85ae6f74355697f8b.GetObjectByName(this.c1e2ad2c4b8f893c83053fbfc829e5cac);
+								GameObject objectByName = this.CurrentGame.GetObjectByName(this.strObjName);
 								bool flag11 = objectByName != null;
 								if (flag11)
 								{
@@ -186,9 +186,9 @@ namespace Rags
 			}
 			else
 			{
-				this.cda013117bea2e25bc784a82617db97c6();
+				this.BeforeChangeAction();
 				// Non-template entries pass the current page and the entry's visible text.
-				this.cbd21f246e244eb8156d8c5f6f4cb65ce(this.c966c316b5de02c6ef56a4713e8bdaeea, toolStripMenuItem.Text);
+				this.mnuActionAdd_Click(this.objPageType, toolStripMenuItem.Text);
 			}
 		}
 	}

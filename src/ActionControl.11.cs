@@ -1,7 +1,7 @@
 /*
  * Handles every context-menu command of the actions tree. The command is chosen by the string
  * currentObject and, in some branches, by the page type e. Each branch edits two things in step:
- * the Actions, Conditions or command lists of the game data reached through Program.DATA, and the
+ * the Actions, Conditions or command lists of the game data reached through CurrentGame, and the
  * matching nodes of tvActionsConditions, whose Tag holds the data object. Copy and paste move
  * Action, Condition and Command objects through the Windows clipboard under custom format names.
  * The template branches (Examine, Openable, Wearable, Lockable, Carryable) build complete actions
@@ -23,7 +23,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 	/// <summary>
 	/// Dispatches on currentObject with a chain of string comparisons. Every matched branch ends
 	/// the method, so at most one branch runs per call, and an unknown string does nothing. Some
-	/// branches read the parameter e and others read the field currentPage for the page type.
+	/// branches read the parameter e and others read the field objPageType for the page type.
 	/// </summary>
 	private void mnuActionAdd_Click(ActionControl.PageType e, string currentObject)
 	{
@@ -34,7 +34,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			GetNameFrm x = new GetNameFrm("Enter the name for the Custom Command:");
 			if (x.ShowDialog() == DialogResult.OK)
 			{
-				if (CheckForDuplicates(currentPage, x.txtEntry.Text))
+				if (CheckForDuplicates(objPageType, x.txtEntry.Text))
 				{
 					// The Action and its tree node are renamed together, so the label shown stays
 					// equal to the stored name.
@@ -58,13 +58,13 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// Timer actions are not named by the user. They are picked from a list that
 			// AddTimerActionsFrm builds from the timer's Length, and regular timers are refused
 			// first.
-			if (currentPage == ActionControl.PageType.timers)
+			if (objPageType == ActionControl.PageType.timers)
 			{
-				if (Program.DATA.GetTimerByName(this.ItemName).TType == Timer.TimerType.regular)
+				if (CurrentGame.GetTimerByName(this.strObjName).TType == Timer.TimerType.regular)
 				{
 					System.Windows.Forms.MessageBox.Show("Only Asynchronous Timers can have actions."); return;
 				}
-				AddTimerActionsFrm x = new AddTimerActionsFrm((Program.DATA.GetTimerByName(this.ItemName)).Length);
+				AddTimerActionsFrm x = new AddTimerActionsFrm((CurrentGame.GetTimerByName(this.strObjName)).Length);
 				DialogResult y = x.ShowDialog();
 				if (y != DialogResult.OK) return;
 				// Each selected entry becomes its own Action with the standard node layout, and
@@ -73,7 +73,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				{
 					a = new Action();
 					a.name = s;
-					GetCurrentActions().Add(a);
+					FindActionList().Add(a);
 					// Root node layout: the Action goes in Tag, with two gray label children,
 					// "Conditional Checks" and "Pass Commands". Other branches compare node Text
 					// against "Conditional Checks", so these labels must not change.
@@ -100,7 +100,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			{
 				a = new Action();
 				a.name = frmName.txtEntry.Text;
-				GetCurrentActions().Add(a);
+				FindActionList().Add(a);
 				TreeNode tnA = new TreeNode(a.name, (int)AppImageLists.ActionIcons.DarkBlueGear, (int)AppImageLists.ActionIcons.DarkBlueGear);
 				tnA.Tag = a;
 				tnA.ForeColor = Color.DarkBlue;
@@ -150,8 +150,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// A free name is added directly, and ListAddNode with -1 and true builds its node.
 			if (CheckForDuplicates(e, pAct.name))
 			{
-				GetCurrentActions().Add(pAct);
-				ListAddNode(pAct, -1, true);
+				FindActionList().Add(pAct);
+				createActionNode(pAct, -1, true);
 				return;
 			}
 			// On a name clash the user may rename. Answering No leaves the clipboard action
@@ -164,8 +164,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			if (CheckForDuplicates(e, x.txtEntry.Text))
 			{
 				pAct.name = x.txtEntry.Text;
-				GetCurrentActions().Add(pAct);
-				ListAddNode(pAct, -1, true);
+				FindActionList().Add(pAct);
+				createActionNode(pAct, -1, true);
 			}
 			else
 			{
@@ -230,35 +230,35 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			switch (e)
 			{
 				case PageType.objects:
-					// Objects and characters are looked up by ItemName as a name.
-					GameObject go = Program.DATA.GetObjectByName(ItemName);
+					// Objects and characters are looked up by strObjName as a name.
+					GameObject go = CurrentGame.GetObjectByName(strObjName);
 					if (go != null)
 						go.Actions.Remove(GetSelectedAction());
 					break;
 				case PageType.player:
-					Program.DATA.ThePlayer.Actions.Remove(GetSelectedAction());
+					CurrentGame.ThePlayer.Actions.Remove(GetSelectedAction());
 					break;
 				case PageType.characters:
-					Character ch = Program.DATA.GetCharacterByName(ItemName);
+					Character ch = CurrentGame.GetCharacterByName(strObjName);
 					if (ch != null)
 						ch.Actions.Remove(GetSelectedAction());
 					break;
 				case PageType.room:
-					// For rooms, ItemName holds a GUID string, and new Guid throws FormatException
+					// For rooms, strObjName holds a GUID string, and new Guid throws FormatException
 					// if it does not parse.
-					Room rm = Program.DATA.GetRoomByID(new Guid(ItemName));
+					Room rm = CurrentGame.GetRoomByID(new Guid(strObjName));
 					if (rm != null)
 						rm.Actions.Remove(GetSelectedAction());
 					break;
 				case PageType.timers:
-					Timer t = Program.DATA.GetTimerByName(this.ItemName);
+					Timer t = CurrentGame.GetTimerByName(this.strObjName);
 					if (t != null)
 						t.Actions.Remove(GetSelectedAction());
 					break;
 				case PageType.quickcommand:
 					// Quick commands find the action by the selected node's text rather than
 					// through GetSelectedAction.
-					QuickMenuItem qc = Program.DATA.GetMenuItemByName(ItemName);
+					QuickMenuItem qc = CurrentGame.GetMenuItemByName(strObjName);
 					if (qc != null)
 					{
 						Action qa = qc.GetActionByName(this.tvActionsConditions.SelectedNode.Text);
@@ -327,7 +327,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					// The new Condition already has a first Check, whose type is set here to
 					// CT_Item_Held_By_Player by default.
 					c = new Condition(x.txtEntry.Text);
-					((c.Checks[0] as Check).CondType = Condition.ConditionType.CT_Item_Held_By_Player);
+					(c.Checks[0] as Check).CondType = Condition.ConditionType.CT_Item_Held_By_Player;
 					a.Conditions.Add(c);
 				}
 			}
@@ -335,7 +335,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			{
 				ArrayList apc = GetCurrentItemsActionArray(this.GetLocalPageType());
 				c = new Condition(x.txtEntry.Text);
-				((c.Checks[0] as Check).CondType = Condition.ConditionType.CT_Item_Held_By_Player);
+				(c.Checks[0] as Check).CondType = Condition.ConditionType.CT_Item_Held_By_Player;
 				apc.Add(c);
 				n = this.GetConditionsNode();
 			}
@@ -386,7 +386,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			switch (e)
 			{
 				case PageType.characters:
-					Character ch = Program.DATA.GetCharacterByName(ItemName);
+					Character ch = CurrentGame.GetCharacterByName(strObjName);
 					// The character's description command is targeted by Charname.
 					if (ch != null && CheckForDuplicates(e, "Examine"))
 					{
@@ -402,7 +402,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					}
 					break;
 				case PageType.objects:
-					GameObject go = Program.DATA.GetObjectByName(ItemName);
+					GameObject go = CurrentGame.GetObjectByName(strObjName);
 					if (go != null && CheckForDuplicates(e, "Examine"))
 					{
 						aLook = new Action();
@@ -420,7 +420,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					if (CheckForDuplicates(e, "Examine"))
 					{
 						aLook = new Action();
-						Program.DATA.ThePlayer.Actions.Add(aLook);
+						CurrentGame.ThePlayer.Actions.Add(aLook);
 						aLook.name = "Examine";
 						aLook.bActive = true;
 						Command cLook = new Command();
@@ -431,8 +431,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 				case PageType.room:
 					// The room version adds two pass commands, description then picture. Both
-					// target Room.CurrentRoomGuid as text rather than ItemName.
-					Room rm = Program.DATA.GetRoomByID(new Guid(ItemName));
+					// target Room.CurrentRoomGuid as text rather than strObjName.
+					Room rm = CurrentGame.GetRoomByID(new Guid(strObjName));
 					if (rm != null && CheckForDuplicates(e, "Examine"))
 					{
 						aLook = new Action();
@@ -452,7 +452,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					}
 					break;
 			}
-			ListAddNode(aLook, -1, true);
+			createActionNode(aLook, -1, true);
 			return;
 		}
 
@@ -460,11 +460,11 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		{
 			// Open and Close go into GetCurrentActions, so this template works on any page. Only
 			// object pages ask to set bOpenable first, and declining ends the branch.
-			ArrayList apc = GetCurrentActions();
-			string objname = this.ItemName;
-			if (currentPage == PageType.objects)
+			ArrayList apc = FindActionList();
+			string objname = this.strObjName;
+			if (objPageType == PageType.objects)
 			{
-				GameObject goTemp = Program.DATA.GetObjectByName(this.ItemName);
+				GameObject goTemp = CurrentGame.GetObjectByName(this.strObjName);
 				if (!goTemp.bOpenable)
 				{
 					DialogResult r = MessageBox.Show("This item is not openable.  Make it openable now?", "Make Object Openable", MessageBoxButtons.YesNo);
@@ -511,7 +511,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdOpenAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				n = condPass.FailCommands.Add(cmdOpenAction);
 
-				ListAddNode(aOpenObject, -1, true);
+				createActionNode(aOpenObject, -1, true);
 			}
 
 			if (CheckForDuplicates(e, "Close"))
@@ -546,7 +546,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdCloseAction.CommandText = "The " + objname + " is already closed!";
 				cmdCloseAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				n = condPass.FailCommands.Add(cmdCloseAction);
-				ListAddNode(aCloseObject, -1, true);
+				createActionNode(aCloseObject, -1, true);
 			}
 			return;
 		}
@@ -569,7 +569,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				DialogResult r = MessageBox.Show("That cannot go here.");
 				return;
 			}
-			GameObject go = Program.DATA.GetObjectByName(this.ItemName);
+			GameObject go = CurrentGame.GetObjectByName(this.strObjName);
 			// Declining to make the object wearable ends the branch with nothing added.
 			if (!go.bWearable)
 			{
@@ -599,13 +599,13 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cWear = new Command();
 				cWear.cmdtype = Command.CommandType.CT_SETOBJECTACTION;
 				cWear.CommandName = "Set Ignore to False";
-				cWear.CommandPart2 = this.ItemName;
+				cWear.CommandPart2 = this.strObjName;
 				cWear.CommandPart3 = "false";
 				awear.PassCommands.Add(cWear);
 				cWear = new Command();
 				cWear.cmdtype = Command.CommandType.CT_SETOBJECTACTION;
 				cWear.CommandName = "Set Can't Wear to False";
-				cWear.CommandPart2 = this.ItemName;
+				cWear.CommandPart2 = this.strObjName;
 				cWear.CommandPart3 = "false";
 				awear.PassCommands.Add(cWear);
 				cWear = new Command();
@@ -614,8 +614,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				// A non-empty preposition replaces the verb. With preposition "put on" and objname
 				// "hat" the text is "You put on the hat."; an empty preposition gives "You wear
 				// the hat."
-				if (this.currentPage == PageType.objects && Program.DATA.GetObjectByName(this.ItemName).preposition != string.Empty)
-					cWear.CommandText = "You " + Program.DATA.GetObjectByName(this.ItemName).preposition + " the " + objname + ".";
+				if (this.objPageType == PageType.objects && CurrentGame.GetObjectByName(this.strObjName).preposition != string.Empty)
+					cWear.CommandText = "You " + CurrentGame.GetObjectByName(this.strObjName).preposition + " the " + objname + ".";
 				else
 					cWear.CommandText = "You wear the " + objname + ".";
 				awear.PassCommands.Add(cWear);
@@ -629,13 +629,13 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				chHeld.ConditionStep3 = "Open";
 				cWear = new Command();
 				cWear.CommandName = "Display Result Text";
-				if (this.currentPage == PageType.objects && Program.DATA.GetObjectByName(this.ItemName).preposition != string.Empty)
-					cWear.CommandText = "Yeeah... you can't " + Program.DATA.GetObjectByName(this.ItemName).preposition + " the " + objname + ".";
+				if (this.objPageType == PageType.objects && CurrentGame.GetObjectByName(this.strObjName).preposition != string.Empty)
+					cWear.CommandText = "Yeeah... you can't " + CurrentGame.GetObjectByName(this.strObjName).preposition + " the " + objname + ".";
 				else
 					cWear.CommandText = "Yeeah... you aren't holding the " + objname + "!";
 				cWear.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cHeld.FailCommands.Add(cWear);
-				ListAddNode(awear, -1, true);
+				createActionNode(awear, -1, true);
 			}
 
 			if (CheckForDuplicates(e, "Remove"))
@@ -655,20 +655,20 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cRemove = new Command();
 				cRemove.cmdtype = Command.CommandType.CT_SETOBJECTACTION;
 				cRemove.CommandName = "Set Ignore to True";
-				cRemove.CommandPart2 = this.ItemName;
+				cRemove.CommandPart2 = this.strObjName;
 				cRemove.CommandPart3 = "true";
 				aremove.PassCommands.Add(cRemove);
 				cRemove = new Command();
 				cRemove.cmdtype = Command.CommandType.CT_SETOBJECTACTION;
 				cRemove.CommandName = "Set Can't Wear to True";
-				cRemove.CommandPart2 = this.ItemName;
+				cRemove.CommandPart2 = this.strObjName;
 				cRemove.CommandPart3 = "true";
 				aremove.PassCommands.Add(cRemove);
 				cRemove = new Command();
 				cRemove.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cRemove.CommandName = "Display Result Text";
-				if (this.currentPage == PageType.objects && Program.DATA.GetObjectByName(this.ItemName).preposition != string.Empty)
-					cRemove.CommandText = "You remove the " + Program.DATA.GetObjectByName(this.ItemName).preposition + " the " + objname + ".";
+				if (this.objPageType == PageType.objects && CurrentGame.GetObjectByName(this.strObjName).preposition != string.Empty)
+					cRemove.CommandText = "You remove the " + CurrentGame.GetObjectByName(this.strObjName).preposition + " the " + objname + ".";
 				else
 					cRemove.CommandText = "You remove the " + objname + ".";
 				aremove.PassCommands.Add(cRemove);
@@ -682,14 +682,14 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				chWorn.ConditionStep3 = "true";
 				cRemove = new Command();
 				cRemove.CommandName = "Display Result Text";
-				if (this.currentPage == PageType.objects && Program.DATA.GetObjectByName(this.ItemName).preposition != string.Empty)
-					cRemove.CommandText = "You can't remove " + Program.DATA.GetObjectByName(this.ItemName).preposition + " the " + objname + ".";
+				if (this.objPageType == PageType.objects && CurrentGame.GetObjectByName(this.strObjName).preposition != string.Empty)
+					cRemove.CommandText = "You can't remove " + CurrentGame.GetObjectByName(this.strObjName).preposition + " the " + objname + ".";
 				else
 					cRemove.CommandText = "You can't remove " + objname + ".";
 				cRemove.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cWorn.FailCommands.Add(cRemove);
 
-				ListAddNode(aremove, -1, true);
+				createActionNode(aremove, -1, true);
 			}
 			return;
 		}
@@ -697,9 +697,9 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		if (currentObject == "Lockable")
 		{
 			// Only object pages prompt to set bLockable. Character pages skip the prompt.
-			if (this.currentPage == PageType.objects)
+			if (this.objPageType == PageType.objects)
 			{
-				GameObject go = Program.DATA.GetObjectByName(this.ItemName);
+				GameObject go = CurrentGame.GetObjectByName(this.strObjName);
 				if (!go.bLockable)
 				{
 					if (MessageBox.Show("This item is not lockable.  Make it lockable now?", "Make Object Lockable", MessageBoxButtons.YesNo) == DialogResult.Yes)
@@ -715,12 +715,12 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			switch (e)
 			{
 				case PageType.objects:
-					apc = Program.DATA.GetObjectByName(this.ItemName).Actions;
-					objname = Program.DATA.GetObjectByName(this.ItemName).name;
+					apc = CurrentGame.GetObjectByName(this.strObjName).Actions;
+					objname = CurrentGame.GetObjectByName(this.strObjName).name;
 					break;
 				case PageType.characters:
-					apc = Program.DATA.GetCharacterByName(this.ItemName).Actions;
-					objname = Program.DATA.GetCharacterByName(this.ItemName).Charname;
+					apc = CurrentGame.GetCharacterByName(this.strObjName).Actions;
+					objname = CurrentGame.GetCharacterByName(this.strObjName).Charname;
 					break;
 			}
 			// Lock is guarded by a state check for "Unlocked", and Unlock by one for "Locked",
@@ -754,7 +754,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cLock.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cLockable.FailCommands.Add(cLock);
 
-				ListAddNode(aLock, -1, true);
+				createActionNode(aLock, -1, true);
 			}
 
 			if (CheckForDuplicates(e, "Unlock"))
@@ -785,7 +785,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cLock.CommandText = "The " + objname + " cannot be unlocked; it is already unlocked!";
 				cLock.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cLockable.FailCommands.Add(cLock);
-				ListAddNode(aLock, -1, true);
+				createActionNode(aLock, -1, true);
 			}
 			return;
 		}
@@ -793,9 +793,9 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		if (currentObject == "Carryable")
 		{
 			// Object pages get the same prompt pattern, here for bCarryable.
-			if (this.currentPage == PageType.objects)
+			if (this.objPageType == PageType.objects)
 			{
-				GameObject go = Program.DATA.GetObjectByName(this.ItemName);
+				GameObject go = CurrentGame.GetObjectByName(this.strObjName);
 				if (!go.bCarryable)
 				{
 					DialogResult r2 = MessageBox.Show("This object is not carryable.  Change it now?", "This object can't be carried!", MessageBoxButtons.YesNo);
@@ -810,12 +810,12 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			switch (e)
 			{
 				case PageType.objects:
-					apc = Program.DATA.GetObjectByName(this.ItemName).Actions;
-					objname = Program.DATA.GetObjectByName(this.ItemName).name;
+					apc = CurrentGame.GetObjectByName(this.strObjName).Actions;
+					objname = CurrentGame.GetObjectByName(this.strObjName).name;
 					break;
 				case PageType.characters:
-					apc = Program.DATA.GetCharacterByName(this.ItemName).Actions;
-					objname = Program.DATA.GetCharacterByName(this.ItemName).Charname;
+					apc = CurrentGame.GetCharacterByName(this.strObjName).Actions;
+					objname = CurrentGame.GetCharacterByName(this.strObjName).Charname;
 					break;
 			}
 
@@ -841,16 +841,16 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cTake = new Command();
 				cTake.cmdtype = Command.CommandType.CT_SETOBJECTACTION;
 				cTake.CommandName = "Don't Allow Future Take Commands";
-				cTake.CommandPart2 = ItemName;
+				cTake.CommandPart2 = strObjName;
 				cTake.CommandPart3 = "false";
 				atake.PassCommands.Add(cTake);
 				cTake = new Command();
 				cTake.cmdtype = Command.CommandType.CT_SETOBJECTACTION;
 				cTake.CommandName = "Allow Future Drop Commands";
-				cTake.CommandPart2 = ItemName;
+				cTake.CommandPart2 = strObjName;
 				cTake.CommandPart3 = "true";
 				atake.PassCommands.Add(cTake);
-				ListAddNode(atake, -1, true);
+				createActionNode(atake, -1, true);
 			}
 			if (CheckForDuplicates(e, "Drop"))
 			{
@@ -883,7 +883,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cDrop.CommandPart2 = objname;
 				cDrop.CommandPart3 = "true";
 				adrop.PassCommands.Add(cDrop);
-				ListAddNode(adrop, -1, true);
+				createActionNode(adrop, -1, true);
 			}
 		}
 	}

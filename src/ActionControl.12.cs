@@ -6,8 +6,8 @@
  * tagging every node with the Action, Condition or Command it shows. The add and remove handlers
  * change both the data list from getCurActionsArray and the matching tree branch from
  * getCurTreeNode, so the tree stays a mirror of the data. The reconcile methods walk a command or
- * a condition and write an owner name, looked up through c54f9a911545745b85ae6f74355697f8b with
- * the key in c1e2ad2c4b8f893c83053fbfc829e5cac, into each "VARIABLE" placeholder.
+ * a condition and write an owner name, looked up through CurrentGame with
+ * the key in strObjName, into each "VARIABLE" placeholder.
  * checkCondScriptNameSame tells whether an action name is still free on the owner selected by a
  * page type.
  */
@@ -44,11 +44,11 @@ namespace Rags
             { 
                 case Command.CommandType.CT_DISABLEEXIT:
                 case Command.CommandType.CT_ENABLEEXIT:
-                    newname = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac).name;
+                    newname = CurrentGame.GetObjectByName(strObjName).name;
                     break;
                 case Command.CommandType.CT_OPENEXIT:
                 case Command.CommandType.CT_CLOSEEXIT:
-                    newname = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac)).Name;
+                    newname = CurrentGame.GetRoomByID(new Guid(strObjName)).Name;
                     break;
             }
             // ToUpper makes the match case-insensitive, so "Variable" or "variable" also match.
@@ -103,23 +103,23 @@ namespace Rags
 
         /// <summary>
         /// Returns the display form of the owner's name for the page type in
-        /// c966c316b5de02c6ef56a4713e8bdaeea: the character's ToString, the object's
+        /// objPageType: the character's ToString, the object's
         /// GetDisplayStringNameOnly, or the room's Name. Any other page type, such as player or
         /// timers, returns an empty string.
         /// </summary>
         private string GetNameTranslation()
         {
             string thename = string.Empty;
-            switch (c966c316b5de02c6ef56a4713e8bdaeea)
+            switch (objPageType)
             {
                 case PageType.characters:
-                    thename = c54f9a911545745b85ae6f74355697f8b.GetCharacterByName(c1e2ad2c4b8f893c83053fbfc829e5cac).ToString();
+                    thename = CurrentGame.GetCharacterByName(strObjName).ToString();
                     break;
                 case PageType.objects:
-                    thename = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac).GetDisplayStringNameOnly();
+                    thename = CurrentGame.GetObjectByName(strObjName).GetDisplayStringNameOnly();
                     break;
                 case PageType.room:
-                    thename = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac)).Name;
+                    thename = CurrentGame.GetRoomByID(new Guid(strObjName)).Name;
                     break;
             }
             return thename;
@@ -131,16 +131,16 @@ namespace Rags
         private string getOldNameTranslation()
         {
             string thename = string.Empty;
-            switch (c966c316b5de02c6ef56a4713e8bdaeea)
+            switch (objPageType)
             {
                 case PageType.characters:
-                    thename = c54f9a911545745b85ae6f74355697f8b.GetCharacterByName(c1e2ad2c4b8f893c83053fbfc829e5cac).Charname;
+                    thename = CurrentGame.GetCharacterByName(strObjName).Charname;
                     break;
                 case PageType.objects:
-                    thename = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac).name;
+                    thename = CurrentGame.GetObjectByName(strObjName).name;
                     break;
                 case PageType.room:
-                    thename = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac)).Name;
+                    thename = CurrentGame.GetRoomByID(new Guid(strObjName)).Name;
                     break;
             }
             return thename;
@@ -164,10 +164,10 @@ namespace Rags
                 switch (c.CondType)
                 {
                     case Condition.ConditionType.CT_OPENEXIT:
-                        newname = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac).name;
+                        newname = CurrentGame.GetObjectByName(strObjName).name;
                         break;
                     case Condition.ConditionType.CT_PLAYER_IN_ROOM:
-                        newname = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac)).Name;
+                        newname = CurrentGame.GetRoomByID(new Guid(strObjName)).Name;
                         break;
                 }
                 int k = c.ConditionStep2.ToUpper().IndexOf("VARIABLE");
@@ -226,7 +226,7 @@ namespace Rags
 
         /// <summary>
         /// Returns true when no action on the owner has exactly actionname, and false when one does
-        /// or when the owner lookup returns null. The key in c1e2ad2c4b8f893c83053fbfc829e5cac is
+        /// or when the owner lookup returns null. The key in strObjName is
         /// used as a name for objects, characters and timers and as a Guid for rooms. Player uses
         /// ThePlayer directly, and any other page type returns true. string.Compare is
         /// case-sensitive here: with actions "Look" and "Take", "Take" gives false but "take" gives
@@ -238,7 +238,7 @@ namespace Rags
             switch (pageType)
             {
                 case PageType.objects:
-                    GameObject gameobj = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+                    GameObject gameobj = CurrentGame.GetObjectByName(strObjName);
                     if (gameobj != null)
                     {
                         for (int i = 0; i < gameobj.Actions.Count; i++)
@@ -254,9 +254,9 @@ namespace Rags
                         val = false;
                     break;
                 case PageType.player:
-                    for (int i = 0; i < c54f9a911545745b85ae6f74355697f8b.ThePlayer.Actions.Count; i++)
+                    for (int i = 0; i < CurrentGame.ThePlayer.Actions.Count; i++)
                     {
-                        if (string.Compare(actionname, ((Action)c54f9a911545745b85ae6f74355697f8b.ThePlayer.Actions[i]).name) == 0)
+                        if (string.Compare(actionname, ((Action)CurrentGame.ThePlayer.Actions[i]).name) == 0)
                         {
                             val = false;
                             break;
@@ -264,7 +264,7 @@ namespace Rags
                     }
                     break;
                 case PageType.characters:
-                    Character chara = c54f9a911545745b85ae6f74355697f8b.GetCharacterByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+                    Character chara = CurrentGame.GetCharacterByName(strObjName);
                     if (chara != null)
                     {
                         for (int i = 0; i < chara.Actions.Count; i++)
@@ -282,7 +282,7 @@ namespace Rags
                 case PageType.room:
                     // new Guid throws FormatException when the key is not a valid Guid string, so
                     // a room page needs its key in Guid form.
-                    Room room = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac));
+                    Room room = CurrentGame.GetRoomByID(new Guid(strObjName));
                     if (room != null)
                     {
                         for (int i = 0; i < room.Actions.Count; i++)
@@ -298,7 +298,7 @@ namespace Rags
                         val = false;
                     break;
                 case PageType.timers:
-                    Timer timer = c54f9a911545745b85ae6f74355697f8b.GetTimerByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+                    Timer timer = CurrentGame.GetTimerByName(strObjName);
                     if (timer != null)
                     {
                         for (int i = 0; i < timer.Actions.Count; i++)
@@ -556,7 +556,7 @@ namespace Rags
         /// </summary>
         private void createCommandNode(Command cmd, TreeNode parentNode)
         {
-            TreeNode newNode = new TreeNode(getCommandNodeText(cmd), 3, 3);
+            TreeNode newNode = new TreeNode(GetCommandText(cmd), 3, 3);
             newNode.Tag = cmd;
             newNode.ForeColor = System.Drawing.Color.DarkGoldenrod;
             parentNode.Nodes.Add(newNode);
@@ -636,7 +636,7 @@ namespace Rags
             tvActionsConditions.Enabled = true;
             tvActionsConditions.Nodes.Clear();
             // get actions
-            ArrayList actions = getActionsArray();
+            ArrayList actions = FindActionList();
             try
             {
                 tvActionsConditions.BeginUpdate();
@@ -666,11 +666,11 @@ namespace Rags
         /// Appends an And check to the selected condition. It refuses with a message, and adds
         /// nothing, when the condition already holds a loop check over objects, rooms, characters
         /// or exits. ArrayList.Add returns the new check's index, and after addConditionLine that
-        /// index is selected in c4e7f938e7e498f7339be7ccf18e84053.
+        /// index is selected in listBox3.
         /// </summary>
         private void checks_Click(object sender, EventArgs e)
         {
-            Condition cond = getCurCondition();
+            Condition cond = GetSelectedCondition();
             if (cond != null)
             {
                 // check if there already is a loop, if there is give an error and quit
@@ -688,15 +688,15 @@ namespace Rags
                 {
                     Check check = new Check();
                     check.CkType = CheckType.And;
-                    int pos = getCurCondition().Checks.Add(check);
-                    addConditionLine(getCurCondition());
-                    c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex = pos;
+                    int pos = GetSelectedCondition().Checks.Add(check);
+                    addConditionLine(GetSelectedCondition());
+                    listBox3.SelectedIndex = pos;
                 }
             }
         }
 
         /// <summary>
-        /// Copies the text of cca635a57d99b03a02717c239805e2524 into both the selected condition's
+        /// Copies the text of textBox1 into both the selected condition's
         /// conditionname and its node text, so the data and the tree show the same name. When the
         /// selected node is not a condition, nothing changes.
         /// </summary>
@@ -705,8 +705,8 @@ namespace Rags
             Condition cond = tvActionsConditions.SelectedNode.Tag as Condition;
             if (cond != null)
             {
-                cond.conditionname = cca635a57d99b03a02717c239805e2524.Text;
-                tvActionsConditions.SelectedNode.Text = cca635a57d99b03a02717c239805e2524.Text;
+                cond.conditionname = textBox1.Text;
+                tvActionsConditions.SelectedNode.Text = textBox1.Text;
             }
         }
     }

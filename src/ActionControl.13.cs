@@ -29,7 +29,7 @@ namespace Rags
         /// </summary>
         private void cmdAddCon_Click(object sender, System.EventArgs e)
         {
-            Condition c1 = GetCurCondition();
+            Condition c1 = GetSelectedCondition();
 
             bool containsOr = false;
             if (c1 != null)
@@ -55,28 +55,28 @@ namespace Rags
                 // Add returns the new index, which is the old count, e.g. 2 when two checks
                 // existed. The list is rebuilt by ReloadConditions and that index is then
                 // selected, so the new check is the one shown.
-                int i1 = GetCurCondition().Checks.Add(c);
-                ReloadConditions(GetCurCondition());
-                c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex = i1;
+                int i1 = GetSelectedCondition().Checks.Add(c);
+                ReloadConditions(GetSelectedCondition());
+                listBox3.SelectedIndex = i1;
             }
         }
         /// <summary>
-        /// Loads the check selected in c4e7f938e7e498f7339be7ccf18e84053 into the editing controls.
+        /// Loads the check selected in listBox3 into the editing controls.
         /// The row index is used directly as the index into the current condition's Checks, so the
         /// list rows and Checks must stay in the same order.
         /// </summary>
         private void cmdAddCon1_Click(object sender, System.EventArgs e)
         {
-            int iIndex = c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex;
+            int iIndex = listBox3.SelectedIndex;
             if (iIndex == -1)
             {
                 return;
             }
 
-            Condition c2 = GetCurCondition();
+            Condition c2 = GetSelectedCondition();
             // The as cast gives null for an entry that is not a Check, and then no control is
             // changed.
-            Check c1 = c2.Checks[c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex] as Check;
+            Check c1 = c2.Checks[listBox3.SelectedIndex] as Check;
 
             if (c1 != null)
             {
@@ -88,41 +88,41 @@ namespace Rags
                     // selection is left as it was. If the Guid constructor throws, or an item is
                     // not a RoomComboItem, the catch shows the raw text instead.
                     Guid g1 = new Guid(c1.ConditionStep2);
-                    foreach (RoomComboItem i1 in c428ebf94dee726b1e31b460540bbbc1f.Items)
+                    foreach (RoomComboItem i1 in cbConditionStep2.Items)
                     {
                         if (i1.UniqueID == g1)
                         {
-                            c428ebf94dee726b1e31b460540bbbc1f.SelectedItem = i1;
+                            cbConditionStep2.SelectedItem = i1;
                             break;
                         }
                     }
                 }
                 catch
                 {
-                    c428ebf94dee726b1e31b460540bbbc1f.Text = c1.ConditionStep2;
+                    cbConditionStep2.Text = c1.ConditionStep2;
                 }
                 try
                 {
                     // ConditionStep3 is loaded the same way, with the same Guid-or-text fallback,
-                    // into cb14d51ac8530fe4463993959ce4a6d75.
+                    // into cbConditionStep3.
                     Guid g2 = new Guid(c1.ConditionStep3);
-                    foreach (RoomComboItem i2 in cb14d51ac8530fe4463993959ce4a6d75.Items)
+                    foreach (RoomComboItem i2 in cbConditionStep3.Items)
                     {
                         if (i2.UniqueID == g2)
                         {
-                            cb14d51ac8530fe4463993959ce4a6d75.SelectedItem = i2;
+                            cbConditionStep3.SelectedItem = i2;
                             break;
                         }
                     }
                 }
                 catch
                 {
-                    cb14d51ac8530fe4463993959ce4a6d75.Text = c1.ConditionStep3;
+                    cbConditionStep3.Text = c1.ConditionStep3;
                 }
-                // ConditionStep4 is written to both ce461a44e2020b57573abdc365294fa10 and
-                // cb110e655831717067e74b6e01e57f651, so each holds the stored value.
-                ce461a44e2020b57573abdc365294fa10.Text = c1.ConditionStep4;
-                cb110e655831717067e74b6e01e57f651.Text = c1.ConditionStep4;
+                // ConditionStep4 is written to both tbConditionStep4 and
+                // textBox2, so each holds the stored value.
+                tbConditionStep4.Text = c1.ConditionStep4;
+                textBox2.Text = c1.ConditionStep4;
                 // Called only after every step value is in place, with null arguments, as a direct
                 // call rather than a real event.
                 UpdateConArgsAfterConditionStep1Changed(null, null);
@@ -135,23 +135,23 @@ namespace Rags
         /// </summary>
         private void cmdRemCon_Click(object sender, System.EventArgs e)
         {
-            if (c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex == -1)
+            if (listBox3.SelectedIndex == -1)
             {
                 return;
             }
-            if (c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex == 0)
+            if (listBox3.SelectedIndex == 0)
             {
                 DialogResult res = MessageBox.Show(Game.StringTable.GetString(12382));
                 return;
             }
-            GetCurCondition().Checks.RemoveAt(c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex);
-            c4e7f938e7e498f7339be7ccf18e84053.Items.RemoveAt(c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex);
+            GetSelectedCondition().Checks.RemoveAt(listBox3.SelectedIndex);
+            listBox3.Items.RemoveAt(listBox3.SelectedIndex);
 
             // Selection falls back to row 0, which still exists because it is never removed here.
-            c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex = 0;
+            listBox3.SelectedIndex = 0;
         }
         /// <summary>
-        /// Starts a drag only while the left button is held, c09339147ff81a8d975d8fcf141910684 is
+        /// Starts a drag only while the left button is held, bLoading is
         /// true and a tree node is selected. The payload is only a marker text from the string
         /// table; the drop handler reads the real item from the clipboard.
         /// </summary>
@@ -159,7 +159,7 @@ namespace Rags
         {
             if (e.Button == MouseButtons.Left)
             {
-                if (c09339147ff81a8d975d8fcf141910684)
+                if (bLoading)
                 {
                     TreeNode tn = tvActionsConditions.SelectedNode;
                     if (tn != null)
@@ -233,7 +233,7 @@ namespace Rags
             ArrayList clist = null;
             int index = 0;
 
-            Action a = GetCurActionNode();
+            Action a = GetSelectedAction();
             if (tvActionsConditions.SelectedNode.Level > 1)
             {
                 TreeNode tnode = null;
@@ -306,8 +306,8 @@ namespace Rags
                     // The two SelectTreeViewLevel calls run before the hit node becomes the
                     // selection. The GetCurConditions calls below then read their context from the
                     // drop target.
-                    SelectTreeViewLevel(c966c316b5de02c6ef56a4713e8bdaeea, Game.StringTable.GetString(638));
-                    SelectTreeViewLevel(c966c316b5de02c6ef56a4713e8bdaeea, Game.StringTable.GetString(555));
+                    SelectTreeViewLevel(objPageType, Game.StringTable.GetString(638));
+                    SelectTreeViewLevel(objPageType, Game.StringTable.GetString(555));
                     tvActionsConditions.SelectedNode = hitTestInfo.Node;
                     int index = 0;
                     ArrayList clist;
@@ -340,7 +340,7 @@ namespace Rags
                     Command _command = iData.GetData(CommandFormat.Name) as Command;
                     clist.Insert(index, _command);
 
-                    TreeNode node2 = new TreeNode(GetCommandDescription(_command), 3, 3);
+                    TreeNode node2 = new TreeNode(GetCommandText(_command), 3, 3);
                     // The Tag holds the model object, which is how the selection, drag and save
                     // handlers read the command back from the node.
                     node2.Tag = _command;
@@ -373,12 +373,12 @@ namespace Rags
                 int index = 0;
 
 
-                SelectTreeViewLevel(c966c316b5de02c6ef56a4713e8bdaeea, Game.StringTable.GetString(690));
-                SelectTreeViewLevel(c966c316b5de02c6ef56a4713e8bdaeea, Game.StringTable.GetString(432));
+                SelectTreeViewLevel(objPageType, Game.StringTable.GetString(690));
+                SelectTreeViewLevel(objPageType, Game.StringTable.GetString(432));
                 tvActionsConditions.SelectedNode = hitTestInfo.Node;
                 index = 0;
 
-                Action a = GetCurActionNode();
+                Action a = GetSelectedAction();
                 // This uses the same level split and the same select-parent-then-restore step as
                 // PasteCondition, so the list comes from the target's context.
                 if (tvActionsConditions.SelectedNode.Level > 1)
@@ -456,11 +456,11 @@ namespace Rags
                 {
                     Action a2 = hitTestInfo.Node.Tag as Action;
                     if (a1 == a2) return; //dont let the user insert a command into itself
-                    SelectTreeViewLevel(c966c316b5de02c6ef56a4713e8bdaeea, Game.StringTable.GetString(584));
-                    SelectTreeViewLevel(c966c316b5de02c6ef56a4713e8bdaeea, Game.StringTable.GetString(378));
+                    SelectTreeViewLevel(objPageType, Game.StringTable.GetString(584));
+                    SelectTreeViewLevel(objPageType, Game.StringTable.GetString(378));
                     tvActionsConditions.SelectedNode = hitTestInfo.Node;
                     int index = 0;
-                    ArrayList clist = GetCurActions();
+                    ArrayList clist = FindActionList();
                     for (index = 0; index < clist.Count; index++)
                     {
                         if ((Action)clist[index] == a2) //they dropped it on a action
@@ -476,15 +476,15 @@ namespace Rags
                     clist.Insert(index, a);
                     // The tree is refreshed for the new action at the same index that was used in
                     // the list.
-                    ReloadActionNodes(a, index, true);
+                    createActionNode(a, index, true);
                 }
             }
         }
         /// <summary>
         /// Acts only for the two set-variable command types. The variable name is taken from
-        /// c962ce47954ab1816402cab8d8ab59271 after PerformTextReplacements. For a date-time
-        /// variable with string table entry 6151 chosen in c2332b911806c4b9e235af5bfdc94f97d,
-        /// c4053b9b7d85ea311db9e2c9a464192fb is filled with a value.
+        /// cbCommandStep2 after PerformTextReplacements. For a date-time
+        /// variable with string table entry 6151 chosen in cbCommandStep3,
+        /// txtCommandStep4 is filled with a value.
         /// </summary>
         private void cbConditionCommandStep1_SelectedIndexChanged(object sender, System.EventArgs e)
         {
@@ -492,7 +492,7 @@ namespace Rags
             {
                 case Command.CommandType.CT_SETVARIABLE:
                 case Command.CommandType.CT_VARIABLE_SET_JAVASCRIPT:
-                    string var = c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c962ce47954ab1816402cab8d8ab59271.Text,null);
+                    string var = CurrentGame.PerformTextReplacements(cbCommandStep2.Text,null);
                     // When the string table text is found in the name, 6 characters from its
                     // position are removed before the lookup.
                     int loc = var.IndexOf(Game.StringTable.GetString(4449));
@@ -500,10 +500,10 @@ namespace Rags
                     {
                         var = var.Remove(loc, 6);
                     }
-                    GameVariable gv = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(var);
+                    GameVariable gv = CurrentGame.GetVariableByName(var);
                     if (gv != null && gv.vartype == GameVariable.VarType.VT_DATETIME)
                     {
-                        if (c2332b911806c4b9e235af5bfdc94f97d.SelectedItem.ToString() == Game.StringTable.GetString(6151))
+                        if (cbCommandStep3.SelectedItem.ToString() == Game.StringTable.GetString(6151))
                         {
                             Command c1 = tvActionsConditions.SelectedNode.Tag as Command;
                             // With an empty CommandPart4, the variable's current date is shown and
@@ -511,12 +511,12 @@ namespace Rags
                             // shown and is not reapplied.
                             if (c1.CommandPart4 == string.Empty)
                             {
-                                c4053b9b7d85ea311db9e2c9a464192fb.Text = gv.dtDateTime.ToString();
+                                txtCommandStep4.Text = gv.dtDateTime.ToString();
                                 cmdApplyCommand_Click(null, null);
                             }
                             else
                             {
-                                c4053b9b7d85ea311db9e2c9a464192fb.Text = c1.CommandPart4;
+                                txtCommandStep4.Text = c1.CommandPart4;
                             }
                         }
                     }
@@ -525,44 +525,44 @@ namespace Rags
         }
         /// <summary>
         /// For CT_Variable_Comparison or CT_RoomIs conditions that name a date-time variable, this
-        /// fills ce461a44e2020b57573abdc365294fa10 and then calls cmdApplyCondition_Click. Unknown
+        /// fills tbConditionStep4 and then calls cmdApplyCondition_Click. Unknown
         /// names and other variable types leave all controls unchanged. The check is read at the
         /// list's selected index, so a row must be selected.
         /// </summary>
-        private void cbConditionStep1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void UpdateConArgsAfterConditionStep1Changed(object sender, System.EventArgs e)
         {
             if (((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex == Condition.ConditionType.CT_Variable_Comparison
                 || ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex == Condition.ConditionType.CT_RoomIs)
             {
-                GameVariable gv = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c428ebf94dee726b1e31b460540bbbc1f.Text, null));
+                GameVariable gv = CurrentGame.GetVariableByName(CurrentGame.PerformTextReplacements(cbConditionStep2.Text, null));
                 if (gv != null)
                 {
                     if (gv.vartype != GameVariable.VarType.VT_DATETIME)
                     {
                         return;
                     }
-                    // With no stored ConditionStep4, the text in cb14d51ac8530fe4463993959ce4a6d75
+                    // With no stored ConditionStep4, the text in cbConditionStep3
                     // chooses the default. Any of four string table entries gives the variable's
                     // date, entry 6330 gives entry 12492, and anything else gives entry 12505.
-                    if (((Check)GetCurCondition().Checks[c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex]).ConditionStep4 == string.Empty)
+                    if (((Check)GetSelectedCondition().Checks[listBox3.SelectedIndex]).ConditionStep4 == string.Empty)
                     {
-                        string s1 = c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(cb14d51ac8530fe4463993959ce4a6d75.Text, null);
+                        string s1 = CurrentGame.PerformTextReplacements(cbConditionStep3.Text, null);
                         if (s1 == Game.StringTable.GetString(6151) || s1 == Game.StringTable.GetString(6164) || s1 == Game.StringTable.GetString(6202) || s1 == Game.StringTable.GetString(6227))
                         {
-                            ce461a44e2020b57573abdc365294fa10.Text = gv.dtDateTime.ToString();
+                            tbConditionStep4.Text = gv.dtDateTime.ToString();
                         }
                         else if (s1 == Game.StringTable.GetString(6330))
                         {
-                            ce461a44e2020b57573abdc365294fa10.Text = Game.StringTable.GetString(12492);
+                            tbConditionStep4.Text = Game.StringTable.GetString(12492);
                         }
                         else
                         {
-                            ce461a44e2020b57573abdc365294fa10.Text = Game.StringTable.GetString(12505);
+                            tbConditionStep4.Text = Game.StringTable.GetString(12505);
                         }
                     }
                     else
                     {
-                        ce461a44e2020b57573abdc365294fa10.Text = ((Check)GetCurCondition().Checks[c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex]).ConditionStep4;
+                        tbConditionStep4.Text = ((Check)GetSelectedCondition().Checks[listBox3.SelectedIndex]).ConditionStep4;
                     }
                     // The apply call runs on both paths, including when the stored value was only
                     // shown back.
@@ -572,20 +572,20 @@ namespace Rags
         }
         /// <summary>
         /// Asks for a name with GetNameFrm and ignores blank or whitespace-only entries. The
-        /// untrimmed text is added to c3834cad3fa310a2ecdf84f4b34e287f5 and, when the selected node
+        /// untrimmed text is added to listBox1 and, when the selected node
         /// holds a Command, to its CustomChoices. Duplicates are not checked, so the same text can
         /// be added twice.
         /// </summary>
         private void cmdAddCommandChoice_Click(object sender, System.EventArgs e)
         {
-            GetNameFrm f = new GetNameFrm(Game.StringTable.GetString(12508), ref c54f9a911545745b85ae6f74355697f8b);
+            GetNameFrm f = new GetNameFrm(Game.StringTable.GetString(12508), ref CurrentGame);
             DialogResult result = f.ShowDialog();
 
             if (result == DialogResult.OK)
             {
                 if (f.txtEntry.Text.Trim() != string.Empty)
                 {
-                    int i1 = c3834cad3fa310a2ecdf84f4b34e287f5.Items.Add(f.txtEntry.Text);
+                    int i1 = listBox1.Items.Add(f.txtEntry.Text);
                     Command c = tvActionsConditions.SelectedNode.Tag as Command;
                     if (c != null)
                     {
@@ -598,9 +598,9 @@ namespace Rags
         {
             // Walks SelectedItems from last to first because removing an item from Items also
             // shrinks SelectedItems, and a forward walk would skip entries.
-            for (int i1 = c3834cad3fa310a2ecdf84f4b34e287f5.SelectedItems.Count - 1; i1 >= 0; i1--)
+            for (int i1 = listBox1.SelectedItems.Count - 1; i1 >= 0; i1--)
             {
-                string snil = c3834cad3fa310a2ecdf84f4b34e287f5.SelectedItems[i1].ToString();
+                string snil = listBox1.SelectedItems[i1].ToString();
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
                 if (c != null)
                 {
@@ -608,39 +608,39 @@ namespace Rags
                     // duplicates one copy goes per selected row.
                     c.CustomChoices.Remove(snil);
                 }
-                c3834cad3fa310a2ecdf84f4b34e287f5.Items.Remove(snil);
+                listBox1.Items.Remove(snil);
             }
         }
         /// <summary>
-        /// Enables the six controls only when ce71e85e952218edc33bda5326c37ed93 becomes checked.
+        /// Enables the six controls only when radioButton8 becomes checked.
         /// Unchecking it leaves them as they are.
         /// </summary>
         private void radCommandCustomChoice_CheckedChanged(object sender, System.EventArgs e)
         {
-            if (ce71e85e952218edc33bda5326c37ed93.Checked)
+            if (radioButton8.Checked)
             {
-                cafd1491656d4be80c61872cf7780040d.Enabled = true;
-                cbe61056f04fc0861514479244d36e741.Enabled = true;
-                cecee52f098b12876894cea6eddb9401d.Enabled = true;
-                cd8c2e9bd4cb7b2a770566b2f66754b3b.Enabled = true;
-                c89c23d9240530bb50613c4c2d81fbaad.Enabled = true;
-                cd5530af334f348c1867bbc6535f2ccff.Enabled = true;
+                groupActions.Enabled = true;
+                listBox2.Enabled = true;
+                txCustomChoicePopupTitle.Enabled = true;
+                button16.Enabled = true;
+                button14.Enabled = true;
+                button13.Enabled = true;
             }
         }
         /// <summary>
         /// This is the same flow as cmdAddCommandChoice_Click, but the choice goes into
-        /// cbe61056f04fc0861514479244d36e741 and the selected Action's CustomChoices.
+        /// listBox2 and the selected Action's CustomChoices.
         /// </summary>
         private void cmdAddActionChoice_Click(object sender, System.EventArgs e)
         {
-            GetNameFrm f = new GetNameFrm(Game.StringTable.GetString(12508), ref c54f9a911545745b85ae6f74355697f8b);
+            GetNameFrm f = new GetNameFrm(Game.StringTable.GetString(12508), ref CurrentGame);
             DialogResult result = f.ShowDialog();
 
             if (result == DialogResult.OK)
             {
                 if (f.txtEntry.Text.Trim() != string.Empty)
                 {
-                    int i1 = cbe61056f04fc0861514479244d36e741.Items.Add(f.txtEntry.Text);
+                    int i1 = listBox2.Items.Add(f.txtEntry.Text);
                     Action a = tvActionsConditions.SelectedNode.Tag as Action;
                     if (a != null)
                     {
@@ -655,15 +655,15 @@ namespace Rags
         /// </summary>
         private void cmdRemActionChoice_Click(object sender, System.EventArgs e)
         {
-            for (int i1 = cbe61056f04fc0861514479244d36e741.SelectedItems.Count - 1; i1 >= 0; i1--)
+            for (int i1 = listBox2.SelectedItems.Count - 1; i1 >= 0; i1--)
             {
-                string snil = cbe61056f04fc0861514479244d36e741.SelectedItems[i1].ToString();
+                string snil = listBox2.SelectedItems[i1].ToString();
                 Action a = tvActionsConditions.SelectedNode.Tag as Action;
                 if (a != null)
                 {
                     a.CustomChoices.Remove(snil);
                 }
-                cbe61056f04fc0861514479244d36e741.Items.Remove(snil);
+                listBox2.Items.Remove(snil);
             }
         }
         /// <summary>
@@ -677,21 +677,21 @@ namespace Rags
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
 
-                RoomComboItem i = c1ae51f04467ab9b62260d376b5dc5cba.SelectedItem as RoomComboItem;
+                RoomComboItem i = cbCommandStep4.SelectedItem as RoomComboItem;
                 if (i != null)
                 {
                     c.CommandPart4 = i.UniqueID.ToString();
                 }
                 else
                 {
-                    c.CommandPart4 = c1ae51f04467ab9b62260d376b5dc5cba.Text;
+                    c.CommandPart4 = cbCommandStep4.Text;
                 }
-                tvActionsConditions.SelectedNode.Text = GetCommandDescription(c);
+                tvActionsConditions.SelectedNode.Text = GetCommandText(c);
             }
         }
         /// <summary>
         /// Uses the selected node's Condition, or its parent's Condition when the node itself holds
-        /// none. Only ConditionStep4 is written, taken from cb110e655831717067e74b6e01e57f651 into
+        /// none. Only ConditionStep4 is written, taken from textBox2 into
         /// the check at the list's selected index.
         /// </summary>
         private void cmdSaveCondition_Click(object sender, System.EventArgs e)
@@ -703,8 +703,8 @@ namespace Rags
                 c = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
             }
 
-            Action a = GetCurActionNode();
-            ((Check)c.Checks[c4e7f938e7e498f7339be7ccf18e84053.SelectedIndex]).ConditionStep4 = cb110e655831717067e74b6e01e57f651.Text;
+            Action a = GetSelectedAction();
+            ((Check)c.Checks[listBox3.SelectedIndex]).ConditionStep4 = textBox2.Text;
         }
         private void btnClearContent_Click(object sender, EventArgs e)
         {

@@ -4,9 +4,9 @@
  * actions and commands, and clipboard handlers paste commands, conditions or actions. Each drag
  * follows one pattern: MouseDown arms a flag, MouseMove starts a drag carrying a marker string,
  * DragEnter accepts only that marker, and DragDrop moves the selected entry to the drop row.
- * cloneProg stores a copy of a whole action list in c9904ed3a443d66bdab40215e344af583, and
+ * cloneProg stores a copy of a whole action list in alItems, and
  * pasteProg later writes it over the current element. Both choose that element by
- * c966c316b5de02c6ef56a4713e8bdaeea and c1e2ad2c4b8f893c83053fbfc829e5cac.
+ * objPageType and strObjName.
  */
 using System;
 using System.IO;
@@ -37,7 +37,7 @@ namespace Rags
 
 			// Populate the combo box with variables
 
-			TextHandlers.PopulateComboWithVariablesForText(ivf.lbVariables, c54f9a911545745b85ae6f74355697f8b);
+			TextHandlers.PopulateComboWithVariablesForText(ivf.lbVariables, CurrentGame);
 
 			// Insert some built in ones
 
@@ -80,8 +80,8 @@ namespace Rags
 
 		void lvActions_Click(object sender, System.EventArgs e)
 		{
-			// Records the clicked control in c6142b4080fdb112e2e031ff1a2ddbbad.
-			this.c6142b4080fdb112e2e031ff1a2ddbbad = sender;
+			// Records the clicked control in objCurrent.
+			this.objCurrent = sender;
 		}
 
 		void lvActions_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
@@ -141,7 +141,7 @@ namespace Rags
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				c21866eb25aee37e6f752f82def05d536 = true;
+				bDirty = true;
 			}
 		}
 
@@ -149,9 +149,9 @@ namespace Rags
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				if (c21866eb25aee37e6f752f82def05d536)
+				if (bDirty)
 				{
-					if (cbe61056f04fc0861514479244d36e741.SelectedItems.Count > 0)
+					if (listBox2.SelectedItems.Count > 0)
 					{
 						// The payload is only a marker string for lbChoices_DragEnter to check;
 						// the moved entry itself is read from the list's SelectedIndex at drop
@@ -164,7 +164,7 @@ namespace Rags
 
 		void lbChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			c21866eb25aee37e6f752f82def05d536 = false;
+			bDirty = false;
 		}
 
 		void lbChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
@@ -187,14 +187,14 @@ namespace Rags
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
 				// Where is it being dropped?
-				int index = cbe61056f04fc0861514479244d36e741.IndexFromPoint(cbe61056f04fc0861514479244d36e741.PointToClient(new Point(e.X, e.Y)));
+				int index = listBox2.IndexFromPoint(listBox2.PointToClient(new Point(e.X, e.Y)));
 
 				if (index > -1)
 				{
-					Action currentAction = getSelectedAction();
+					Action currentAction = GetSelectedAction();
 
 					// Remove the items
-					int firstItem = cbe61056f04fc0861514479244d36e741.SelectedIndex;
+					int firstItem = listBox2.SelectedIndex;
 
 					string item = currentAction.CustomChoices[firstItem].ToString();
 
@@ -216,7 +216,7 @@ namespace Rags
 			{
 				// Same arming pattern as the choice list, but with its own flag so the two drags
 				// don't interfere.
-				c5c3023d84324dc6ac5cbb7910e689ef9 = true;
+				bChanging = true;
 			}
 		}
 
@@ -224,9 +224,9 @@ namespace Rags
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				if (c5c3023d84324dc6ac5cbb7910e689ef9)
+				if (bChanging)
 				{
-					if (c3834cad3fa310a2ecdf84f4b34e287f5.SelectedItems.Count > 0)
+					if (listBox1.SelectedItems.Count > 0)
 					{
 						// Uses a different marker from the choice list, so lvActions_DragEnter
 						// refuses drags started from the choice list and vice versa.
@@ -238,7 +238,7 @@ namespace Rags
 
 		void lvActions_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			c5c3023d84324dc6ac5cbb7910e689ef9 = false;
+			bChanging = false;
 		}
 
 		void lvActions_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
@@ -259,7 +259,7 @@ namespace Rags
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
 				// Where is it being dropped?
-				int index = c3834cad3fa310a2ecdf84f4b34e287f5.IndexFromPoint(c3834cad3fa310a2ecdf84f4b34e287f5.PointToClient(new Point(e.X, e.Y)));
+				int index = listBox1.IndexFromPoint(listBox1.PointToClient(new Point(e.X, e.Y)));
 
 				if (index > -1)
 				{
@@ -270,7 +270,7 @@ namespace Rags
 					if (currentCommand != null)
 					{
 						// Remove the items
-						int firstItem = c3834cad3fa310a2ecdf84f4b34e287f5.SelectedIndex;
+						int firstItem = listBox1.SelectedIndex;
 
 						string item = currentCommand.CustomChoices[firstItem].ToString();
 
@@ -294,12 +294,12 @@ namespace Rags
 		void lbRenameAction_Click(object sender, System.EventArgs e)
 		{
 			// Check an action is selected
-			if (c3834cad3fa310a2ecdf84f4b34e287f5.SelectedIndex != -1)
+			if (listBox1.SelectedIndex != -1)
 			{
-				int index = c3834cad3fa310a2ecdf84f4b34e287f5.SelectedIndex;
+				int index = listBox1.SelectedIndex;
 
-				GetNameFrm gn = new GetNameFrm("Rename Action", ref c54f9a911545745b85ae6f74355697f8b);
-				gn.txtEntry.Text = c3834cad3fa310a2ecdf84f4b34e287f5.SelectedItem.ToString();
+				GetNameFrm gn = new GetNameFrm("Rename Action", ref CurrentGame);
+				gn.txtEntry.Text = listBox1.SelectedItem.ToString();
 					
 				if (gn.ShowDialog () == DialogResult.OK)
 				{
@@ -329,12 +329,12 @@ namespace Rags
 		/// </summary>
 		void tbRenameChoice_Click(object sender, System.EventArgs e)
 		{
-			if (cbe61056f04fc0861514479244d36e741.SelectedIndex != -1)
+			if (listBox2.SelectedIndex != -1)
 			{
-				int index = cbe61056f04fc0861514479244d36e741.SelectedIndex;
+				int index = listBox2.SelectedIndex;
 
-				GetNameFrm gn = new GetNameFrm("Rename Action", ref c54f9a911545745b85ae6f74355697f8b);
-				gn.txtEntry.Text = cbe61056f04fc0861514479244d36e741.SelectedItem.ToString();
+				GetNameFrm gn = new GetNameFrm("Rename Action", ref CurrentGame);
+				gn.txtEntry.Text = listBox2.SelectedItem.ToString();
 					
 				if (gn.ShowDialog () == DialogResult.OK)
 				{
@@ -416,23 +416,23 @@ namespace Rags
 
 			if (d.GetData(CommandFormat.Name) is Command)
 			{
-				appendCommandToTree(c966c316b5de02c6ef56a4713e8bdaeea, "paste");
+				appendCommandToTree(objPageType, "paste");
 				return;
 			}
 			if (d.GetData(ConditonFormat.Name) is Condition)
 			{
-				appendCommandToTree(c966c316b5de02c6ef56a4713e8bdaeea, "cpaste");
+				appendCommandToTree(objPageType, "cpaste");
 				return;
 			}
 			if (d.GetData(ActionFormat.Name) is Action)
 			{
-				appendCommandToTree(c966c316b5de02c6ef56a4713e8bdaeea, "apaste");
+				appendCommandToTree(objPageType, "apaste");
 			}
 		}
 
 		/// <summary>
-		/// Copies the Actions list of the element selected by c966c316b5de02c6ef56a4713e8bdaeea
-		/// into c9904ed3a443d66bdab40215e344af583. For rooms, c1e2ad2c4b8f893c83053fbfc829e5cac
+		/// Copies the Actions list of the element selected by objPageType
+		/// into alItems. For rooms, strObjName
 		/// must parse as a Guid; for the other kinds it is used as a name.
 		/// </summary>
 		private void cloneProg()
@@ -441,11 +441,11 @@ namespace Rags
 			System.IO.MemoryStream mStream = new System.IO.MemoryStream();
 			BinaryFormatter bFormatter = new BinaryFormatter();
 
-			switch (c966c316b5de02c6ef56a4713e8bdaeea)
+			switch (objPageType)
 			{
 				case PageType.objects:
 					{
-						GameObject selectedObject = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+						GameObject selectedObject = CurrentGame.GetObjectByName(strObjName);
 
 						if (selectedObject != null)
 						{
@@ -455,12 +455,12 @@ namespace Rags
 					}
 				case PageType.player:
 					{
-						bFormatter.Serialize(mStream, c54f9a911545745b85ae6f74355697f8b.ThePlayer.Actions);
+						bFormatter.Serialize(mStream, CurrentGame.ThePlayer.Actions);
 						break;
 					}
 				case PageType.room:
 					{
-						Room selectedRoom = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac));
+						Room selectedRoom = CurrentGame.GetRoomByID(new Guid(strObjName));
 
 						if (selectedRoom != null)
 						{
@@ -470,7 +470,7 @@ namespace Rags
 					}
 				case PageType.characters:
 					{
-						Character selectedPlayerCharacter = c54f9a911545745b85ae6f74355697f8b.GetCharacterByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+						Character selectedPlayerCharacter = CurrentGame.GetCharacterByName(strObjName);
 
 						if (selectedPlayerCharacter != null)
 						{
@@ -480,7 +480,7 @@ namespace Rags
 					}
 				case PageType.timers:
 					{
-						Timer selectedTimer = c54f9a911545745b85ae6f74355697f8b.GetTimerByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+						Timer selectedTimer = CurrentGame.GetTimerByName(strObjName);
 
 						if (selectedTimer != null)
 						{
@@ -490,7 +490,7 @@ namespace Rags
 					}
 				case PageType.quickcommand:
 					{
-						QuickMenuItem selectedMenuItem = c54f9a911545745b85ae6f74355697f8b.GetMenuItemByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+						QuickMenuItem selectedMenuItem = CurrentGame.GetMenuItemByName(strObjName);
 
 						if (selectedMenuItem != null)
 						{
@@ -504,12 +504,12 @@ namespace Rags
 			mStream.Seek (0, SeekOrigin.Begin);
 			// Serializing and then deserializing the list builds a new object graph, so later
 			// edits to the source element don't change the stored copy.
-			c9904ed3a443d66bdab40215e344af583 = (ArrayList)bFormatter.Deserialize(mStream);
+			alItems = (ArrayList)bFormatter.Deserialize(mStream);
 		}
 
 		void pasteProg()
 		{
-			if (c9904ed3a443d66bdab40215e344af583 != null)
+			if (alItems != null)
 			{
 				System.IO.MemoryStream mStream = new System.IO.MemoryStream();
 				BinaryFormatter bFormatter = new BinaryFormatter();
@@ -517,14 +517,14 @@ namespace Rags
 				// Serializes the stored list again so each paste deserializes a fresh copy. The
 				// target never shares objects with the stored list, and the same copy can be
 				// pasted into several elements.
-				bFormatter.Serialize(mStream, c9904ed3a443d66bdab40215e344af583);
+				bFormatter.Serialize(mStream, alItems);
 				mStream.Seek (0, SeekOrigin.Begin);
 
-				switch (c966c316b5de02c6ef56a4713e8bdaeea)
+				switch (objPageType)
 				{
 					case PageType.objects:
 						{
-							GameObject selectedObject = c54f9a911545745b85ae6f74355697f8b.GetObjectByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+							GameObject selectedObject = CurrentGame.GetObjectByName(strObjName);
 
 							if (selectedObject != null)
 							{
@@ -536,12 +536,12 @@ namespace Rags
 						}
 					case PageType.player:
 						{
-							c54f9a911545745b85ae6f74355697f8b.ThePlayer.Actions = (ArrayList)bFormatter.Deserialize(mStream);
+							CurrentGame.ThePlayer.Actions = (ArrayList)bFormatter.Deserialize(mStream);
 							break;
 						}
 					case PageType.room:
 						{
-							Room selectedRoom = c54f9a911545745b85ae6f74355697f8b.GetRoomByID(new Guid(c1e2ad2c4b8f893c83053fbfc829e5cac));
+							Room selectedRoom = CurrentGame.GetRoomByID(new Guid(strObjName));
 
 							if (selectedRoom != null)
 							{
@@ -551,7 +551,7 @@ namespace Rags
 						}
 					case PageType.characters:
 						{
-							Character selectedPlayerCharacter = c54f9a911545745b85ae6f74355697f8b.GetCharacterByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+							Character selectedPlayerCharacter = CurrentGame.GetCharacterByName(strObjName);
 
 							if (selectedPlayerCharacter != null)
 							{
@@ -561,7 +561,7 @@ namespace Rags
 						}
 					case PageType.timers:
 						{
-							Timer selectedTimer = c54f9a911545745b85ae6f74355697f8b.GetTimerByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+							Timer selectedTimer = CurrentGame.GetTimerByName(strObjName);
 
 							if (selectedTimer != null)
 							{
@@ -571,7 +571,7 @@ namespace Rags
 						}
 					case PageType.quickcommand:
 						{
-							QuickMenuItem selectedMenuItem = c54f9a911545745b85ae6f74355697f8b.GetMenuItemByName(c1e2ad2c4b8f893c83053fbfc829e5cac);
+							QuickMenuItem selectedMenuItem = CurrentGame.GetMenuItemByName(strObjName);
 
 							if (selectedMenuItem != null)
 							{

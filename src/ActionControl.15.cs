@@ -1,11 +1,11 @@
 /*
  * Handles user input for the action editor panel. Key presses in the actions/conditions tree are
  * mapped to paste, copy, cut, delete, undo, hotkey assignment and numbered clipboard slots, each
- * routed through DelSomething with pageType, ListCommands, RefreshActionsConditions or methods on
- * parent. Selection and combo changes resize treeView1 and show or hide the string-table controls.
+ * routed through DelSomething with objPageType, ListCommands, RefreshActionsConditions or methods on
+ * parent. Selection and combo changes resize tvCommands and show or hide the string-table controls.
  * Text edits write straight into the Action or Command held in the selected tree node's Tag.
  * Clicks on operand fields open a modal RagsEditor bound to the sending control, and the
- * SharpSpell misspelling menu swaps in suggestions at the range recorded in _refMisspelling.
+ * SharpSpell misspelling menu swaps in suggestions at the range recorded in currentMisspelling.
  */
 using System;
 using System.Windows.Forms;
@@ -45,19 +45,19 @@ namespace Rags
 				// Condition or Action fails all three tests and is ignored.
 				if(tvActionsConditions.SelectedNode == null)
 					return;
-				// The Tag's type picks the key sent to DelSomething along with pageType; for
+				// The Tag's type picks the key sent to DelSomething along with objPageType; for
 				// example, a Condition node sends "CopyCondition".
 				if (tvActionsConditions.SelectedNode.Tag is Command)
 				{
-					DelSomething(pageType,"CopyCommand");
+					DelSomething(objPageType,"CopyCommand");
 				}
 				else if (tvActionsConditions.SelectedNode.Tag is Condition)
 				{
-					DelSomething(pageType,"CopyCondition");
+					DelSomething(objPageType,"CopyCondition");
 				}
 				else if (tvActionsConditions.SelectedNode.Tag is Action)
 				{
-					DelSomething(pageType,"CopyAction");
+					DelSomething(objPageType,"CopyAction");
 				}
 			}
 			else if (e.KeyData == (Keys.Control | Keys.X))
@@ -70,18 +70,18 @@ namespace Rags
 				ListCommands();
 				if (tvActionsConditions.SelectedNode.Tag is Command)
 				{
-					DelSomething(pageType,"CopyCommand");
-					DelSomething(pageType,"Command");
+					DelSomething(objPageType,"CopyCommand");
+					DelSomething(objPageType,"Command");
 				}
 				else if (tvActionsConditions.SelectedNode.Tag is Condition)
 				{
-					DelSomething(pageType,"CopyCondition");
-					DelSomething(pageType,"Condition");
+					DelSomething(objPageType,"CopyCondition");
+					DelSomething(objPageType,"Condition");
 				}
 				else if (tvActionsConditions.SelectedNode.Tag is Action)
 				{
-					DelSomething(pageType,"CopyAction");
-					DelSomething(pageType,"Action"); 
+					DelSomething(objPageType,"CopyAction");
+					DelSomething(objPageType,"Action"); 
 				}
 			}
 			else if (e.KeyData == Keys.Delete)
@@ -95,15 +95,15 @@ namespace Rags
 				ListCommands();
 				if (tvActionsConditions.SelectedNode.Tag is Command)
 				{
-					DelSomething(pageType,"Command");
+					DelSomething(objPageType,"Command");
 				}
 				else if (tvActionsConditions.SelectedNode.Tag is Condition)
 				{
-					DelSomething(pageType,"Condition");
+					DelSomething(objPageType,"Condition");
 				}
 				else if (tvActionsConditions.SelectedNode.Tag is Action)
 				{
-					DelSomething(pageType,"Action");
+					DelSomething(objPageType,"Action");
 				}
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D0))
@@ -112,10 +112,10 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				// Ctrl+Shift+digit hands the selected node's Tag to parent.AssignHotKey, using the
+				// Ctrl+Shift+digit hands the selected node's Tag to CurrentGame.AssignHotKey, using the
 				// digit as the slot; for example, Ctrl+Shift+3 assigns slot 3. A missing selection
 				// or Tag leaves hotkeys unchanged.
-				parent.AssignHotKey(0, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(0, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D1))
 			{
@@ -123,7 +123,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(1, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(1, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D2))
 			{
@@ -131,7 +131,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(2, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(2, tvActionsConditions.SelectedNode.Tag);
 			}	
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D3))
 			{
@@ -139,7 +139,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(3, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(3, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D4))
 			{
@@ -147,7 +147,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(4, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(4, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D5))
 			{
@@ -155,7 +155,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(5, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(5, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D6))
 			{
@@ -163,7 +163,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(6, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(6, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D7))
 			{
@@ -171,7 +171,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(7, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(7, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if	(e.KeyData == (Keys.Control | Keys.Shift | Keys.D8))
 			{
@@ -179,7 +179,7 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(8, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(8, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Shift | Keys.D9))
 			{
@@ -187,14 +187,14 @@ namespace Rags
 					return;
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				parent.AssignHotKey(9, tvActionsConditions.SelectedNode.Tag);
+				CurrentGame.AssignHotKey(9, tvActionsConditions.SelectedNode.Tag);
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D0))
 			{
-				// Ctrl+digit asks parent.SetClipboardData for that slot. ListCommands and the tree
+				// Ctrl+digit asks CurrentGame.SetClipboardData for that slot. ListCommands and the tree
 				// refresh run only when it returns true, so a failed slot leaves the tree exactly
 				// as it was.
-				bool success = parent.SetClipboardData(0);
+				bool success = CurrentGame.SetClipboardData(0);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -202,7 +202,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D1))
 			{	
-				bool success = parent.SetClipboardData(1);
+				bool success = CurrentGame.SetClipboardData(1);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -210,7 +210,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D2))
 			{	
-				bool success = parent.SetClipboardData(2);
+				bool success = CurrentGame.SetClipboardData(2);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -218,7 +218,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D3))
 			{	
-				bool success = parent.SetClipboardData(3);
+				bool success = CurrentGame.SetClipboardData(3);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -226,7 +226,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D4))
 			{	
-				bool success = parent.SetClipboardData(4);
+				bool success = CurrentGame.SetClipboardData(4);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -234,7 +234,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D5))
 			{	
-				bool success = parent.SetClipboardData(5);
+				bool success = CurrentGame.SetClipboardData(5);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -242,7 +242,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D6))
 			{
-				bool success = parent.SetClipboardData(6);
+				bool success = CurrentGame.SetClipboardData(6);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -250,7 +250,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D7))
 			{	
-				bool success = parent.SetClipboardData(7);
+				bool success = CurrentGame.SetClipboardData(7);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -258,7 +258,7 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D8))
 			{	
-				bool success = parent.SetClipboardData(8);
+				bool success = CurrentGame.SetClipboardData(8);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -268,7 +268,7 @@ namespace Rags
 			{
 
 				// Slot 9 follows the same rule as slots 0 to 8.
-				bool success = parent.SetClipboardData(9);
+				bool success = CurrentGame.SetClipboardData(9);
 				if(success ==false)
 					return; // don't delete those nodes!
 				ListCommands();
@@ -277,32 +277,32 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Selecting in tvCommands enlarges treeView1 to 190 pixels high, 10 pixels narrower than
+		/// Selecting in tvCommands enlarges tvCommands to 190 pixels high, 10 pixels narrower than
 		/// groupBox1. Choosing a command type shrinks it back to 69 pixels and the combo's width.
 		/// </summary>
 		private void tvCommands_AfterSelect(object sender, System.EventArgs e)
 		{
-			treeView1.Height=190;
-			treeView1.Width=groupBox1.Width-10;
+			tvCommands.Height=190;
+			tvCommands.Width=groupBox1.Width-10;
 		}
 
 		private void cbCommandType_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			treeView1.Height=69;
-			treeView1.Width=cbCommandType.Width;
+			tvCommands.Height=69;
+			tvCommands.Width=cbCommandStep1.Width;
 		}
 
 		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
-			// treeView1 nodes carry a Command.CommandType in Tag. Any other Tag, including null,
+			// tvCommands nodes carry a Command.CommandType in Tag. Any other Tag, including null,
 			// makes the unboxing cast throw, so the node is treated as CT_UNINITIALIZED and the
 			// layout is left alone.
-			if(treeView1.SelectedNode != null)
+			if(tvCommands.SelectedNode != null)
 			{
 				Command.CommandType commandType = Command.CommandType.CT_UNINITIALIZED;
 				try
 				{
-					commandType = (Command.CommandType) treeView1.SelectedNode.Tag;
+					commandType = (Command.CommandType) tvCommands.SelectedNode.Tag;
 				}
 				catch(Exception)
 				{
@@ -310,15 +310,15 @@ namespace Rags
 				}
 				if(commandType != Command.CommandType.CT_UNINITIALIZED)
 				{
-					treeView1.Height=69;
-					treeView1.Width=cbCommandType.Width;
+					tvCommands.Height=69;
+					tvCommands.Width=cbCommandStep1.Width;
 					switch (commandType)
 					{
 						// Only CT_SETSTRINGTABLE opens the second split panel and shows the
 						// string-table list with its add, delete and save buttons. Every other
 						// type collapses the panel and hides them.
 						case Command.CommandType.CT_SETSTRINGTABLE :
-							splitController.Panel2Collapsed = false;
+							splitContainer6.Panel2Collapsed = false;
 							label4.Visible = true;
 							listBox1.Visible = true;
 							buttonDelSelected.Visible = true;
@@ -326,7 +326,7 @@ namespace Rags
 							btSaveStringTable.Visible = true;
 							break;
 						default:
-							splitController.Panel2Collapsed = true;
+							splitContainer6.Panel2Collapsed = true;
 							label4.Visible = false;
 							listBox1.Visible = false;
 							buttonDelSelected.Visible = false;
@@ -336,7 +336,7 @@ namespace Rags
 					}
 					// Making the parent the top node keeps the chosen command and its siblings in
 					// view once the tree shrinks to 69 pixels.
-					treeView1.TopNode = treeView1.SelectedNode.Parent;
+					tvCommands.TopNode = tvCommands.SelectedNode.Parent;
 				}
 			}
 		}
@@ -383,12 +383,12 @@ namespace Rags
 			Form a = null;
 			if(tb != null)
 			{
-				a = new RagsEditor(ref tb, parent);
+				a = new RagsEditor(ref tb, CurrentGame);
 				
 			}
 			else if(comboBox !=null)
 			{
-				a = new RagsEditor(ref comboBox, parent);
+				a = new RagsEditor(ref comboBox, CurrentGame);
 				
 			}
 			if(a !=null)
@@ -405,12 +405,12 @@ namespace Rags
 			RagsEditor a = null;
 			if(tb != null)
 			{
-				a = new RagsEditor(ref tb, parent);
+				a = new RagsEditor(ref tb, CurrentGame);
 				
 			}
 			else if(comboBox !=null)
 			{
-				a = new RagsEditor(ref comboBox, parent);
+				a = new RagsEditor(ref comboBox, CurrentGame);
 				
 			}
 			if(a !=null)
@@ -430,14 +430,14 @@ namespace Rags
 			// For example, with a 500 ms setting, clicks 300 ms apart open the editor and clicks
 			// 600 ms apart do not.
 			ComboBox currentComboBox = sender as ComboBox;
-			if(ComboFirstOperand==currentComboBox)
+			if(cbCurrent==currentComboBox)
 			{
-				TimeSpan myTimeSpan = DateTime.Now - LastClick;
+				TimeSpan myTimeSpan = DateTime.Now - dtLastChange;
 				TimeSpan myDoubleClickSpan = TimeSpan.FromMilliseconds( SystemInformation.DoubleClickTime ) ;
 				if (myTimeSpan.TotalMilliseconds  <= myDoubleClickSpan.TotalMilliseconds)
 				{
 					// Double Click!
-					RagsEditor caller = new RagsEditor(ref currentComboBox, parent);
+					RagsEditor caller = new RagsEditor(ref currentComboBox, CurrentGame);
 					if(caller !=null)
 					{
 						DialogResult di = caller.ShowDialog();
@@ -446,10 +446,10 @@ namespace Rags
 			}
 			else
 				// Single Click
-				ComboFirstOperand = currentComboBox;
-			// LastClick is updated on every click, so the interval is always measured from the
+				cbCurrent = currentComboBox;
+			// dtLastChange is updated on every click, so the interval is always measured from the
 			// previous click on any combo.
-			LastClick = DateTime.Now;
+			dtLastChange = DateTime.Now;
 		}
 
 		private void rbEpisodic_CheckedChanged(object sender, System.EventArgs e)
@@ -457,7 +457,7 @@ namespace Rags
 			// Episodic mode disables the actions group, listBox2, the title box and three buttons.
 			// In this file only rbSteps_CheckedChanged turns any of them back on, and only the
 			// group and the title box.
-			if(rbEpisodic.Checked)
+			if(radioButton1.Checked)
 			{
 				groupActions.Enabled = false;
 				listBox2.Enabled = false;
@@ -487,7 +487,7 @@ namespace Rags
 		private void SharpSpellLive1_DisplayMenu(object sender, DisplayMenuEventArgs e)
 		{
 			//ссылка на слово с ошибкой
-			_refMisspelling = e.Word;
+			currentMisspelling = e.Word;
 			//контрол на который наложили SharpSpell
 			SharpSpellLive editor = sender as SharpSpellLive;
 			//Создание пустого контекстного меню
@@ -531,13 +531,13 @@ namespace Rags
 			if(sourceTb !=null)
 			{
 				//Заменяем неправильное слово правильным
-				sourceTb.Select(_refMisspelling.Index, _refMisspelling.Value.Length);
+				sourceTb.Select(currentMisspelling.Index, currentMisspelling.Value.Length);
 				sourceTb.SelectedText = suggestion;
 			}
 			else if(sourceRtb!=null)
 			{
 				//Заменяем неправильное слово правильным
-				sourceRtb.Select(_refMisspelling.Index, _refMisspelling.Value.Length);
+				sourceRtb.Select(currentMisspelling.Index, currentMisspelling.Value.Length);
 				sourceRtb.SelectedText = suggestion;
 			}
 		}
@@ -558,7 +558,7 @@ namespace Rags
 		private void buttonAdvancedOverlay_Click(object sender, EventArgs e)
 		{
 			// no node selection
-			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref tvEngineProperties().EnhInputData, ref parent);
+			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref tvEngineProperties().EnhInputData, ref CurrentGame);
 			DialogResult dr = f.ShowDialog();
 		}
 
@@ -568,7 +568,7 @@ namespace Rags
 			Command c = tvActionsConditions.SelectedNode.Tag as Command;
 			if(c != null)
 			{
-				AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref c.EnhInputData, ref parent);
+				AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref c.EnhInputData, ref CurrentGame);
 				DialogResult dr = f.ShowDialog();
 			}
 		}

@@ -8,9 +8,9 @@ using Rags;
 
 namespace Rags {
 	public sealed partial class ActionControl : UserControl {
-		private void cbConditionStep1_SelectedIndexChanged(object sender, EventArgs e)
+		private void cbConditionStep1_ValidateChoice(object sender, EventArgs e)
 		{
-			Condition cnd = GetCondition();
+			Condition cnd = GetSelectedCondition();
 			// With no current condition, the handler does nothing, not even the label refresh.
 			if (cnd != null)
 			{
@@ -27,7 +27,7 @@ namespace Rags {
 						return;
 					}
 				}
-				FillInListLabels();
+				ConditionChanged();
 			}
 		}
 	}

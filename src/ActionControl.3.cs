@@ -642,7 +642,7 @@ namespace Rags
 				#region Action AdditionalDataCheck
 				case Rags.Condition.ConditionType.CT_AdditionalDataCheck:
 					// If the condition hasn't been configured yet, prompt the user to configure it
-					if(this.CurrentCondition().InputType==0)
+					if(this.GetSelectedAction().InputType==0)
 					{
 						// Shown only while the current condition's InputType is still zero. Yes
 						// leads on to the inner switch with that same InputType, after selecting
@@ -666,10 +666,10 @@ namespace Rags
 							return;
 						}
 					}
-					// CurrentCondition() is read again here. The layout depends on the action's
+					// GetSelectedAction() is read again here. The layout depends on the action's
 					// input type, not on the condition type. An input type not listed here leaves
 					// all controls as they were.
-					switch(this.CurrentCondition().InputType)
+					switch(this.GetSelectedAction().InputType)
 					{
 
 							#region No input required
@@ -756,13 +756,13 @@ namespace Rags
 						#region Custom Input Required
 						case Action.ActionInputType.Custom:
 							// The custom case has an empty caption but a visible first row. That
-							// row is filled by copying every entry of lbActions after clearing, so
+							// row is filled by copying every entry of listBox2 after clearing, so
 							// all entries there must be strings or the foreach cast throws.
 							lblConditionMember1.Text = "";
 							lblConditionMember1.Visible = true;
 							cbConditionValue1.Visible = true;
                             cbConditionValue1.Items.Clear();
-                            foreach (string actionName in this.lbActions.Items)
+                            foreach (string actionName in this.listBox2.Items)
                             {
                                 cbConditionValue1.Items.Add(actionName);
                             }

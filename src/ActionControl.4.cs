@@ -1,10 +1,10 @@
 /*
  * Rebuilds a command's tree label once its editing ends. OnCommandEdited collapses the edit panel
  * and takes the Command stored in the selected node's Tag. It then runs
- * c4cdb686be356c8c4a17fd4b8ecfdbdc8 and, if a node is still selected, sets that node's text from
+ * refreshAction and, if a node is still selected, sets that node's text from
  * GetCommandText. GetCommandText starts from the name of the command type and appends up to three
  * target parts and a shortened text. Each target is resolved through lookups on
- * c54f9a911545745b85ae6f74355697f8b.
+ * CurrentGame.
  */
 using System;
 using System.Windows.Forms;
@@ -17,14 +17,14 @@ namespace Rags
         {
             // Panel2Collapsed is the SplitContainer property that hides the second panel, so this
             // runs before the label is touched.
-            this.c2a161da002bb8cdd90af79c65bcd8c5f.Panel2Collapsed = true;
-            // The command is read before c4cdb686be356c8c4a17fd4b8ecfdbdc8 runs, so the label is
+            this.splitContainer6.Panel2Collapsed = true;
+            // The command is read before refreshAction runs, so the label is
             // built from the node that was selected when editing ended. A Tag that is not a
             // Command gives null, and GetCommandText then returns an empty string.
             Command tag = this.tvActionsConditions.SelectedNode.Tag as Command;
-            this.c4cdb686be356c8c4a17fd4b8ecfdbdc8();
+            this.refreshAction();
             TreeNode selectedNode = this.tvActionsConditions.SelectedNode;
-            // If c4cdb686be356c8c4a17fd4b8ecfdbdc8 leaves no node selected, the label update is
+            // If refreshAction leaves no node selected, the label update is
             // skipped.
             if (selectedNode == null)
             {
@@ -65,13 +65,13 @@ namespace Rags
                         {
                             str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a41);
                         }
-                        else if (this.c54f9a911545745b85ae6f74355697f8b.GetRoomByID(guid) != null)
+                        else if (this.CurrentGame.GetRoomByID(guid) != null)
                         {
-                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a56) + this.c54f9a911545745b85ae6f74355697f8b.GetRoomByID(guid).Name;
+                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a56) + this.CurrentGame.GetRoomByID(guid).Name;
                         }
                         else
                         {
-                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a56) + this.c54f9a911545745b85ae6f74355697f8b.GetObjectByName(guid.ToString()).name;
+                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a56) + this.CurrentGame.GetObjectByName(guid.ToString()).name;
                         }
                     }
                     catch
@@ -102,13 +102,13 @@ namespace Rags
                         {
                             str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a41);
                         }
-                        else if (this.c54f9a911545745b85ae6f74355697f8b.GetRoomByID(guid2) != null)
+                        else if (this.CurrentGame.GetRoomByID(guid2) != null)
                         {
-                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.c54f9a911545745b85ae6f74355697f8b.GetRoomByID(guid2).Name;
+                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.CurrentGame.GetRoomByID(guid2).Name;
                         }
                         else
                         {
-                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.c54f9a911545745b85ae6f74355697f8b.GetObjectByName(guid2.ToString()).name;
+                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.CurrentGame.GetObjectByName(guid2.ToString()).name;
                         }
                     }
                     catch
@@ -133,13 +133,13 @@ namespace Rags
                         {
                             str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a41);
                         }
-                        else if (this.c54f9a911545745b85ae6f74355697f8b.GetRoomByID(guid3) != null)
+                        else if (this.CurrentGame.GetRoomByID(guid3) != null)
                         {
-                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.c54f9a911545745b85ae6f74355697f8b.GetRoomByID(guid3).Name;
+                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.CurrentGame.GetRoomByID(guid3).Name;
                         }
                         else
                         {
-                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.c54f9a911545745b85ae6f74355697f8b.GetObjectByName(guid3.ToString()).name;
+                            str = str + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(0x0a8b) + this.CurrentGame.GetObjectByName(guid3.ToString()).name;
                         }
                     }
                     catch

@@ -3,8 +3,8 @@
  * cbCommandStep1. It first hides the input-dialog controls and the step-4 pick list, then one
  * switch case per type sets every label text, shows or hides each step row and fills the pick
  * lists through the Fill* helpers. Some cases add extra entries at the top of a list after filling
- * it, such as "yourself", "current room", "VOID" or a blank. The shared state it reads is theGame,
- * theObjectName, PageTypeItem, tvActionsConditions and the current text of txtCommandStep4 and
+ * it, such as "yourself", "current room", "VOID" or a blank. The shared state it reads is CurrentGame,
+ * strObjName, objPageType, tvActionsConditions and the current text of txtCommandStep4 and
  * txtCommandText. Because some layouts depend on that text, the boxes must already hold the
  * command's values when this runs.
  */
@@ -30,7 +30,7 @@ namespace Rags
 		/// Turns the chosen command type into a control layout. It reads the selection in
 		/// cbCommandStep1, clears the few controls that most types never use, and lets the matching
 		/// case decide everything else. The other Fill* methods supply each pick list, so the
-		/// choices a step offers come from theGame at the moment of the call.
+		/// choices a step offers come from CurrentGame at the moment of the call.
 		/// </summary>
 		void CommandConditionComboSelectedIndexChanged()
 		{
@@ -263,7 +263,7 @@ namespace Rags
 					// On a settings page a "yourself" entry carrying GameObject.SelfObjectGuid
 					// goes in at index 0, so it appears above every filled item and shifts the
 					// real items down by one.
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -292,8 +292,8 @@ namespace Rags
 					FillWearableItemCombo(ref cbCommandStep2);
 					// The && stops at the page test, so GetObjectByName is only called on a
 					// settings page. "yourself" is then offered only when the object found for
-					// theObjectName has bWearable set.
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE && theGame.GetObjectByName(theObjectName).bWearable)
+					// strObjName has bWearable set.
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bWearable)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -314,7 +314,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillWearableItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE && theGame.GetObjectByName(theObjectName).bWearable)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bWearable)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -340,12 +340,12 @@ namespace Rags
 					cbCommandStep3.Items.Clear();
 					FillContainerCombo(ref cbCommandStep2);
 					FillContainerCombo(ref cbCommandStep3);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
-						// On a settings page the object named by theObjectName is looked up once.
+						// On a settings page the object named by strObjName is looked up once.
 						// Only if it exists and is a container does "yourself" go to index 0 of
 						// both lists, which keeps the two lists aligned index for index.
-						GameObject theObj = theGame.GetObjectByName(theObjectName);
+						GameObject theObj = CurrentGame.GetObjectByName(strObjName);
 						if (theObj != null && theObj.bContainer)
 						{
 							cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -727,7 +727,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillRoomObjectItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -949,7 +949,7 @@ namespace Rags
 					// named "scores" the list ends with "scores".
 					if (theCommandType == Command.CommandType.CT_VARIABLE_SET_JAVASCRIPT)
 					{
-						foreach (GameVariable theVar in theGame.VariableList)
+						foreach (GameVariable theVar in CurrentGame.VariableList)
 						{
 							if (theVar.vartype == GameVariable.VarType.VT_NUMBERARRAY ||
 								theVar.vartype == GameVariable.VarType.VT_STRINGARRAY ||
@@ -1278,7 +1278,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillRoomObjectItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1286,7 +1286,7 @@ namespace Rags
 				#endregion
 				#region move item to inventory
 				// Step 2 lists carryable items. On a settings page "yourself" is added only when
-				// the object found for theObjectName has bCarryable set, and the lookup runs only
+				// the object found for strObjName has bCarryable set, and the lookup runs only
 				// on that page.
 				case Command.CommandType.CT_MOVEITEMTOINV:
 					lblCommandStep2.Text = "";
@@ -1300,7 +1300,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillCarryableItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE && theGame.GetObjectByName(theObjectName).bCarryable)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bCarryable)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1337,7 +1337,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillRoomObjectItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1409,7 +1409,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillRoomObjectItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1440,7 +1440,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillRoomObjectItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1736,13 +1736,13 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillRoomObjectItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
 					// On a help page a plain string goes in at index 0, so the list can mix a
 					// string with RoomComboItem entries.
-					if (PageTypeItem == ActionControl.PageType.HELPPAGE)
+					if (objPageType == ActionControl.PageType.HELPPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, "help system start");
 					}
@@ -1781,9 +1781,9 @@ namespace Rags
 					// Each action adds two entries in a row, so action k owns indices 2k and 2k+1.
 					// Example: actions "look" and "talk" give "look is visible", "look has a
 					// number label", "talk is visible", "talk has a number label".
-					for (int i = 0; i < theGame.ThePlayer.Actions.Count;i++ )
+					for (int i = 0; i < CurrentGame.ThePlayer.Actions.Count;i++ )
 					{
-						Action theAction = (Action)theGame.ThePlayer.Actions[i];
+						Action theAction = (Action)CurrentGame.ThePlayer.Actions[i];
 						int ind = cbCommandStep3.Items.Add(theAction.name + " is visible");
 						int ind2 = cbCommandStep3.Items.Add(theAction.name + " has a number label");
 					}
@@ -1814,7 +1814,7 @@ namespace Rags
 				#endregion
 				#region item set locked unlocked
 				// Lockable items fill step 2. "yourself" is added on a settings page only when the
-				// object found for theObjectName has bLockable set.
+				// object found for strObjName has bLockable set.
 				case Command.CommandType.CT_SETLOCKEDUNLOCKED:
 					lblCommandStep2.Text = "object:";
 					lblCommandStep2.Visible = true;
@@ -1828,7 +1828,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillLockedUnlockedItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE && theGame.GetObjectByName(theObjectName).bLockable == true)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bLockable == true)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1854,7 +1854,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillOpenedClosedItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE && theGame.GetObjectByName(theObjectName).bOpenable == true)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bOpenable == true)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
@@ -1879,7 +1879,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					FillWearableItemCombo(ref cbCommandStep2);
-					if (PageTypeItem == ActionControl.PageType.SETTINGSPAGE && theGame.GetObjectByName(theObjectName).bWearable == true)
+					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bWearable == true)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}

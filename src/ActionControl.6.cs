@@ -1,6 +1,6 @@
 /*
  * Fills the action editor's drop-down lists with the current game's content so an author can pick
- * targets. Most helpers clear the box and then walk one of qGame's lists (pictures, objects,
+ * targets. Most helpers clear the box and then walk one of CurrentGame's lists (pictures, objects,
  * characters, timers, rooms, room groups, variables), sometimes filtering by an object flag or an
  * action's input type. Sound and movie names are read from the game's SQL Server Compact database
  * instead. Every helper clears the box before adding, so calling one again rebuilds the list.
@@ -20,14 +20,14 @@ namespace Rags
         private void GetPictureNames(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.PictureList.Count; i++)
+            for (int i = 0; i < CurrentGame.PictureList.Count; i++)
             {
-                CBox1.Items.Add(((GamePicture)qGame.PictureList[i]).TheName);
+                CBox1.Items.Add(((GamePicture)CurrentGame.PictureList[i]).TheName);
             }
         }
 
         /// <summary>
-        /// Reads the sound list from the game database rather than from qGame, adding each row's
+        /// Reads the sound list from the game database rather than from CurrentGame, adding each row's
         /// NAME column as a string.
         /// </summary>
         private void GetSoundNames(ref ComboBox CBox1)
@@ -71,9 +71,9 @@ namespace Rags
         private void GetRoomObjList(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.ObjectList.Count; i++)
+            for (int i = 0; i < CurrentGame.ObjectList.Count; i++)
             {
-                GameObject TempObj = (GameObject)qGame.ObjectList[i];
+                GameObject TempObj = (GameObject)CurrentGame.ObjectList[i];
                 RoomComboItem TempCombo = new RoomComboItem(TempObj.UniqueIdentifier, TempObj.name);
                 CBox1.Items.Add(TempCombo);
             }
@@ -86,7 +86,7 @@ namespace Rags
 		{
             CBox1.Items.Clear();
 
-            foreach (GameObject TempObj in qGame.ObjectList)
+            foreach (GameObject TempObj in CurrentGame.ObjectList)
             {
                 if (TempObj.bContainer)
                 {
@@ -104,15 +104,15 @@ namespace Rags
         private void GetFullRoomObjAndPlayerList(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.ObjectList.Count; i++)
+            for (int i = 0; i < CurrentGame.ObjectList.Count; i++)
             {
-                GameObject TempObj = (GameObject)qGame.ObjectList[i];
+                GameObject TempObj = (GameObject)CurrentGame.ObjectList[i];
                 RoomComboItem TempCombo = new RoomComboItem(TempObj.UniqueIdentifier, TempObj.name);
                 CBox1.Items.Add(TempCombo);
             }
-            for (int i = 0; i < qGame.CharacterList.Count; i++)
+            for (int i = 0; i < CurrentGame.CharacterList.Count; i++)
             {
-                CBox1.Items.Add(((Character)qGame.CharacterList[i]).Charname);
+                CBox1.Items.Add(((Character)CurrentGame.CharacterList[i]).Charname);
             }
         }
 
@@ -123,11 +123,11 @@ namespace Rags
         private void GetCarryableObjs(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.ObjectList.Count; i++)
+            for (int i = 0; i < CurrentGame.ObjectList.Count; i++)
             {
-                if (((GameObject)qGame.ObjectList[i]).bCarryable)
+                if (((GameObject)CurrentGame.ObjectList[i]).bCarryable)
                 {
-                    CBox1.Items.Add(new RoomComboItem(((GameObject)qGame.ObjectList[i]).UniqueIdentifier, ((GameObject)qGame.ObjectList[i]).name));
+                    CBox1.Items.Add(new RoomComboItem(((GameObject)CurrentGame.ObjectList[i]).UniqueIdentifier, ((GameObject)CurrentGame.ObjectList[i]).name));
                 }
             }
         }
@@ -138,11 +138,11 @@ namespace Rags
         private void GetWearableObjs(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.ObjectList.Count; i++)
+            for (int i = 0; i < CurrentGame.ObjectList.Count; i++)
             {
-                if (((GameObject)qGame.ObjectList[i]).bWearable)
+                if (((GameObject)CurrentGame.ObjectList[i]).bWearable)
                 {
-                    GameObject TempObj = (GameObject)qGame.ObjectList[i];
+                    GameObject TempObj = (GameObject)CurrentGame.ObjectList[i];
                     RoomComboItem TempCombo = new RoomComboItem(TempObj.UniqueIdentifier, TempObj.name);
                     CBox1.Items.Add(TempCombo);
                 }
@@ -158,14 +158,14 @@ namespace Rags
         private void GetPlayerOrObjectActionList(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            foreach (Character MyChar in qGame.CharacterList)
+            foreach (Character MyChar in CurrentGame.CharacterList)
             {
                 foreach (Action TestActionB in MyChar.Actions)
                 {
 
                 }
             }
-            foreach (GameObject RoomObj in qGame.ObjectList)
+            foreach (GameObject RoomObj in CurrentGame.ObjectList)
             {
                 foreach (Action TestActionB in RoomObj.Actions)
                 {
@@ -176,7 +176,7 @@ namespace Rags
                 }
             }
             // Any input type other than MapClick falls to the default case and is skipped.
-            foreach (Action TestActionB in qGame.ThePlayer.Actions)
+            foreach (Action TestActionB in CurrentGame.ThePlayer.Actions)
             {
                 switch (TestActionB.InputType)
                 {
@@ -187,7 +187,7 @@ namespace Rags
                         break;
                 }
             }
-            foreach (Room MyRoom in qGame.RoomList)
+            foreach (Room MyRoom in CurrentGame.RoomList)
             {
                 foreach (Action TestActionB in MyRoom.Actions)
                 {
@@ -211,7 +211,7 @@ namespace Rags
         {
             CBox1.Items.Clear();
             // For characters, objects, the player and rooms, only MapClick actions are listed.
-            foreach (Character MyChar in qGame.CharacterList)
+            foreach (Character MyChar in CurrentGame.CharacterList)
             {
                 foreach (Action TestActionB in MyChar.Actions)
                 {
@@ -226,7 +226,7 @@ namespace Rags
                 }
 
             }
-            foreach (GameObject RoomObj in qGame.ObjectList)
+            foreach (GameObject RoomObj in CurrentGame.ObjectList)
             {
                 foreach (Action TestActionB in RoomObj.Actions)
                 {
@@ -240,7 +240,7 @@ namespace Rags
                     }
                 }
             }
-            foreach (Action TestActionB in qGame.ThePlayer.Actions)
+            foreach (Action TestActionB in CurrentGame.ThePlayer.Actions)
             {
                 switch (TestActionB.InputType)
                 {
@@ -251,7 +251,7 @@ namespace Rags
                         break;
                 }
             }
-            foreach (Room MyRoom in qGame.RoomList)
+            foreach (Room MyRoom in CurrentGame.RoomList)
             {
                 foreach (Action TestActionB in MyRoom.Actions)
                 {
@@ -268,7 +268,7 @@ namespace Rags
 
             // Timers are the exception: only their Custom actions are listed. A timer "Clock" with
             // a Custom action "Tick" gives "Timer Clock Action Tick".
-            foreach (Timer MyTimer in qGame.TimerList)
+            foreach (Timer MyTimer in CurrentGame.TimerList)
             {
                 foreach (Action TestActionB in MyTimer.Actions)
                 {
@@ -286,9 +286,9 @@ namespace Rags
         private void GetCharacterList(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.CharacterList.Count; i++)
+            for (int i = 0; i < CurrentGame.CharacterList.Count; i++)
             {
-                CBox1.Items.Add(((Character)qGame.CharacterList[i]).Charname);
+                CBox1.Items.Add(((Character)CurrentGame.CharacterList[i]).Charname);
             }
         }
 
@@ -298,9 +298,9 @@ namespace Rags
         private void GetTimerList(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.TimerList.Count; i++)
+            for (int i = 0; i < CurrentGame.TimerList.Count; i++)
             {
-                CBox1.Items.Add(((Timer)qGame.TimerList[i]).Name);
+                CBox1.Items.Add(((Timer)CurrentGame.TimerList[i]).Name);
             }
         }
 
@@ -310,11 +310,11 @@ namespace Rags
         private void GetLockableObjs(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.ObjectList.Count; i++)
+            for (int i = 0; i < CurrentGame.ObjectList.Count; i++)
             {
-                if (((GameObject)qGame.ObjectList[i]).bLockable)
+                if (((GameObject)CurrentGame.ObjectList[i]).bLockable)
                 {
-                    GameObject TempObj = (GameObject)qGame.ObjectList[i];
+                    GameObject TempObj = (GameObject)CurrentGame.ObjectList[i];
                     RoomComboItem TempCombo = new RoomComboItem(TempObj.UniqueIdentifier, TempObj.name);
                     CBox1.Items.Add(TempCombo);
                 }
@@ -327,11 +327,11 @@ namespace Rags
         private void GetOpenableObjects(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            for (int i = 0; i < qGame.ObjectList.Count; i++)
+            for (int i = 0; i < CurrentGame.ObjectList.Count; i++)
             {
-                if (((GameObject)qGame.ObjectList[i]).bOpenable)
+                if (((GameObject)CurrentGame.ObjectList[i]).bOpenable)
                 {
-                    GameObject TempObj = (GameObject)qGame.ObjectList[i];
+                    GameObject TempObj = (GameObject)CurrentGame.ObjectList[i];
                     RoomComboItem TempCombo = new RoomComboItem(TempObj.UniqueIdentifier, TempObj.name);
                     CBox1.Items.Add(TempCombo);
                 }
@@ -345,7 +345,7 @@ namespace Rags
         private void GetRoomExitList(ref ComboBox CBox1, Guid SourceRoom)
         {
             CBox1.Items.Clear();
-            Room MyRoom = qGame.GetRoomByID(SourceRoom);
+            Room MyRoom = CurrentGame.GetRoomByID(SourceRoom);
             if (MyRoom != null)
             {
                 foreach (Exit TempExit in MyRoom.Exits)
@@ -358,8 +358,8 @@ namespace Rags
                         // Each exit with a destination adds two entries, one worded "to" and one
                         // "leads to", both using the Direction text and the destination room's
                         // Name.
-                        CBox1.Items.Add(TempExit.Direction.ToString() + " to " + qGame.GetRoomByID(new Guid(TempExit.DestinationRoom)).Name);
-                        CBox1.Items.Add(TempExit.Direction.ToString() + " leads to " + qGame.GetRoomByID(new Guid(TempExit.DestinationRoom)).Name);
+                        CBox1.Items.Add(TempExit.Direction.ToString() + " to " + CurrentGame.GetRoomByID(new Guid(TempExit.DestinationRoom)).Name);
+                        CBox1.Items.Add(TempExit.Direction.ToString() + " leads to " + CurrentGame.GetRoomByID(new Guid(TempExit.DestinationRoom)).Name);
                     }
                 }
             }
@@ -393,7 +393,7 @@ namespace Rags
         private void GetRoomList(ref ComboBox CBox1)
         {
             CBox1.Items.Clear();
-            foreach (Room MyRoom in qGame.RoomList)
+            foreach (Room MyRoom in CurrentGame.RoomList)
             {
                 RoomComboItem ItemPuke = new RoomComboItem();
                 ItemPuke.UniqueID = MyRoom.UniqueID;
@@ -417,7 +417,7 @@ namespace Rags
 		private void GetRoomGroups(ref ComboBox CBox1)
 		{
 			CBox1.Items.Clear();
-			foreach(string s in this.qGame.RoomGroups)
+			foreach(string s in this.CurrentGame.RoomGroups)
 			{
 				CBox1.Items.Add(s);
 			}
@@ -432,10 +432,10 @@ namespace Rags
 		private void GetRoomCustomPropertyNamesOnly(ref ComboBox CBox1)
 		{
 			CBox1.Items.Clear();
-			if (this.qGame.RoomList.Count > 0)
+			if (this.CurrentGame.RoomList.Count > 0)
 			{
 				int NumberAdded = 0;
-				foreach (Room MyRoom in this.qGame.RoomList)
+				foreach (Room MyRoom in this.CurrentGame.RoomList)
 				{
 					// NumberAdded only rises once a room actually has properties, so rooms with
 					// none do not stop the generic entries from being added by a later room.
@@ -462,9 +462,9 @@ namespace Rags
 		private void GetCharacterCustomPropertyNamesOnly(ref ComboBox CBox1)
 		{
 			CBox1.Items.Clear();
-			for (int i = 0; i < this.qGame.CharacterList.Count; i++)
+			for (int i = 0; i < this.CurrentGame.CharacterList.Count; i++)
 			{
-				Character TempChar = (Character)this.qGame.CharacterList[i];
+				Character TempChar = (Character)this.CurrentGame.CharacterList[i];
 				foreach (CustomProperty MyCP in TempChar.CustomProperties)
 				{
 					CBox1.Items.Add("" + TempChar.Charname + " Action " + MyCP.Name);
@@ -479,9 +479,9 @@ namespace Rags
 		private void GetTimerCustomPropertyNamesOnly(ref ComboBox CBox1)
 		{
 			CBox1.Items.Clear();
-			if (this.qGame.TimerList.Count > 0)
+			if (this.CurrentGame.TimerList.Count > 0)
 			{
-				foreach (Timer TempTimer in this.qGame.TimerList)
+				foreach (Timer TempTimer in this.CurrentGame.TimerList)
 				{
 					foreach (CustomProperty MyCP in TempTimer.CustomProperties)
 					{
@@ -497,9 +497,9 @@ namespace Rags
 		private void GetVariableCustomPropertyNamesOnly(ref ComboBox CBox1)
 		{
 			CBox1.Items.Clear();
-			if (this.qGame.VariableList.Count > 0)
+			if (this.CurrentGame.VariableList.Count > 0)
 			{
-				foreach (GameVariable GV in this.qGame.VariableList)
+				foreach (GameVariable GV in this.CurrentGame.VariableList)
 				{
 					foreach (CustomProperty MyCP in GV.CustomProperties)
 					{

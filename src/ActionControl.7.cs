@@ -3,8 +3,8 @@
  * into the condition check being edited. Each Populate method clears its box, then adds entries.
  * Array variables expand to one entry per element, and an element that is itself an ArrayList gets
  * a range suffix. The handlers find the Condition from the selected tree node's Tag, or its
- * parent's Tag, then index its Checks with lbConds.SelectedIndex, so the tree and list selections
- * must refer to the same condition. Typed text goes to theGame.ValidateText, and a number variable
+ * parent's Tag, then index its Checks with listBox3.SelectedIndex, so the tree and list selections
+ * must refer to the same condition. Typed text goes to CurrentGame.ValidateText, and a number variable
  * compared with non-numeric text is rejected with a message.
  */
 using System;
@@ -26,16 +26,16 @@ namespace Rags
 			// Clearing first means opening the box again rebuilds the list rather than appending
 			// duplicates.
 			e.Items.Clear();
-			if (theGame.ObjectList.Count>0) 
+			if (CurrentGame.ObjectList.Count>0) 
 			{
 				int b = 0;
-				foreach (GameObject o in theGame.ObjectList)
+				foreach (GameObject o in CurrentGame.ObjectList)
 				{
 					// b only grows when a property is added, so on the player page unprefixed
 					// names come from the first object that has any properties. With objects A (no
 					// properties) then B (property x), A adds nothing, and B adds both "x" and "B:
 					// x".
-					if ((b==0)&&(myPT==PageType.player))
+					if ((b==0)&&(objPageType==PageType.player))
 					{
 						foreach (CustomProperty cp in o.CustomProperties)
 						{
@@ -62,7 +62,7 @@ namespace Rags
 			// Unlike the object version, this lists only the player's own properties, unprefixed,
 			// with no count guard.
 			e.Items.Clear();
-			foreach (CustomProperty cp in theGame.ThePlayer.CustomProperties)
+			foreach (CustomProperty cp in CurrentGame.ThePlayer.CustomProperties)
 			{
 				e.Items.Add(cp.Name);
 			}
@@ -75,7 +75,7 @@ namespace Rags
 		private void PopulateVariablesAll(ref ComboBox e)
 		{
 			e.Items.Clear();
-			foreach (GameVariable v in theGame.VariableList)
+			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// The three array types are expanded element by element so a single entry can be
 				// chosen; every other type is listed once by name.
@@ -113,7 +113,7 @@ namespace Rags
 		private void PopulateVariablesNamesOnly(ref ComboBox e)
 		{
 			e.Items.Clear();
-			foreach (GameVariable v in theGame.VariableList)
+			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Lists every variable once regardless of type, with no array expansion, for
 				// places that need a whole variable rather than an element.
@@ -128,7 +128,7 @@ namespace Rags
 		private void PopulateVariablesNumbersAndDates(ref ComboBox e)
 		{
 			e.Items.Clear();
-			foreach (GameVariable v in theGame.VariableList)
+			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Only number and date types are offered here; string and string-array variables
 				// are skipped entirely.
@@ -162,9 +162,9 @@ namespace Rags
 		private void PopulateVariablesClassic(ref ComboBox e)
 		{
 			e.Items.Clear();
-			if (theGame.VariableList.Count>0)
+			if (CurrentGame.VariableList.Count>0)
 			{
-				foreach (GameVariable v in theGame.VariableList)
+				foreach (GameVariable v in CurrentGame.VariableList)
 				{
 					// The classic set is strings and numbers only; date and date-array variables
 					// never appear in this list.
@@ -199,7 +199,7 @@ namespace Rags
 		private void PopulateVariablesStrings(ref ComboBox e)
 		{
 			e.Items.Clear();
-			foreach (GameVariable v in theGame.VariableList)
+			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Strings only; the array branch below uses the same element format as the other
 				// Populate methods.
@@ -231,7 +231,7 @@ namespace Rags
 		private void PopulateVariablesNumbers(ref ComboBox e)
 		{
 			e.Items.Clear();
-			foreach (GameVariable v in theGame.VariableList)
+			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Numbers only; dates are excluded here, unlike PopulateVariablesNumbersAndDates.
 				if (v.vartype==GameVariable.VarType.VT_NUMBER)
@@ -267,7 +267,7 @@ namespace Rags
 		{
 			// FindAction can return null, in which case the checkbox change is not stored
 			// anywhere.
-			Action a = FindAction();
+			Action a = GetSelectedAction();
 			if (a!=null)
 				a.bActive = cbActive.Checked;
 		}
@@ -285,13 +285,13 @@ namespace Rags
 			if (IsActionOperation())
 			{
 				if (isPass)
-					result = FindAction().PassCommands;
+					result = GetSelectedAction().PassCommands;
 				else
-					result = FindAction().FailCommands;
+					result = GetSelectedAction().FailCommands;
 			}
 			else
 			{
-				Condition c = FindCondition();
+				Condition c = GetSelectedCondition();
 				if (c != null)
 				{
 					if (isPass)
@@ -309,24 +309,24 @@ namespace Rags
 		/// <returns>The list of actions associated with the item selected in the tree view, or null</returns>
 		private ArrayList FindActionList()
 		{
-			// myCurSelectedEntity is a name for every page type except rooms, where it must be a
+			// strObjName is a name for every page type except rooms, where it must be a
 			// Guid string. Page types not listed fall through to null.
-			switch(myPT)
+			switch(objPageType)
 			{
 				case PageType.characters:
-					return theGame.GetCharacterByName(myCurSelectedEntity).Actions;
+					return CurrentGame.GetCharacterByName(strObjName).Actions;
 				case PageType.objects:
-					return theGame.GetObjectByName(myCurSelectedEntity).Actions;
+					return CurrentGame.GetObjectByName(strObjName).Actions;
 				case PageType.player:
-					return theGame.ThePlayer.Actions;
+					return CurrentGame.ThePlayer.Actions;
 				case PageType.room:
 					// The Guid constructor throws FormatException if the stored string is not in
 					// Guid form.
-					return theGame.GetRoomByID(new Guid(myCurSelectedEntity)).Actions;
+					return CurrentGame.GetRoomByID(new Guid(strObjName)).Actions;
 				case PageType.timers:
-					return theGame.GetTimerByName(myCurSelectedEntity).Actions;
+					return CurrentGame.GetTimerByName(strObjName).Actions;
 				case PageType.quickcommand:
-					return theGame.GetMenuItemByName(myCurSelectedEntity).Actions;
+					return CurrentGame.GetMenuItemByName(strObjName).Actions;
 			}
 			return null;
 		}
@@ -347,16 +347,16 @@ namespace Rags
 			}
 			if (a != null)
 			{
-				((Check)(a.Checks[lbConds.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
+				((Check)(a.Checks[listBox3.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
 				// The first list entry shows only the condition text. Later entries are prefixed
 				// with the check's CkType name and a colon, which keeps the joining type visible
 				// in the list.
-				if (lbConds.SelectedIndex>0)
+				if (listBox3.SelectedIndex>0)
 				{
-					lbConds.Items[lbConds.SelectedIndex] = ((Check)(a.Checks[lbConds.SelectedIndex])).CkType.ToString() + ":" + cbConditionStep1.Text;
+					listBox3.Items[listBox3.SelectedIndex] = ((Check)(a.Checks[listBox3.SelectedIndex])).CkType.ToString() + ":" + cbConditionStep1.Text;
 				}
 				else
-					lbConds.Items[lbConds.SelectedIndex] = cbConditionStep1.Text;
+					listBox3.Items[listBox3.SelectedIndex] = cbConditionStep1.Text;
 			}
 		}
 
@@ -385,12 +385,12 @@ namespace Rags
 				RoomComboItem rc = cbConditionStep2.SelectedItem as RoomComboItem;
 				if (rc != null)
 				{
-					((Check)(a.Checks[lbConds.SelectedIndex])).ConditionStep2 = rc.UniqueID.ToString();
+					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep2 = rc.UniqueID.ToString();
 				}
 				else
 				{
-					((Check)(a.Checks[lbConds.SelectedIndex])).ConditionStep2 = cbConditionStep2.Text;
-					theGame.ValidateText(cbConditionStep2.Text);
+					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep2 = cbConditionStep2.Text;
+					CurrentGame.ValidateText(cbConditionStep2.Text);
 				}
 			}
 		}
@@ -414,12 +414,12 @@ namespace Rags
 			{
 				if (rc != null)
 				{
-					((Check)(a.Checks[lbConds.SelectedIndex])).ConditionStep3 = rc.UniqueID.ToString();
+					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep3 = rc.UniqueID.ToString();
 				}
 				else
 				{
-					((Check)(a.Checks[lbConds.SelectedIndex])).ConditionStep3 = cbConditionStep3.Text;
-					theGame.ValidateText(cbConditionStep3.Text);
+					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep3 = cbConditionStep3.Text;
+					CurrentGame.ValidateText(cbConditionStep3.Text);
 				}
 			}						
 		}
@@ -443,14 +443,14 @@ namespace Rags
 			{
 				// Step 2's text, after text replacements, is taken as a variable name. Only when
 				// it names a VT_NUMBER variable must step 4 hold a number.
-				if (theGame.GetVariableByName(theGame.PerformTextReplacements(cbConditionStep2.Text,null))!=null &&
-					theGame.GetVariableByName(theGame.PerformTextReplacements(cbConditionStep2.Text,null)).vartype == GameVariable.VarType.VT_NUMBER)
+				if (CurrentGame.GetVariableByName(CurrentGame.PerformTextReplacements(cbConditionStep2.Text,null))!=null &&
+					CurrentGame.GetVariableByName(CurrentGame.PerformTextReplacements(cbConditionStep2.Text,null)).vartype == GameVariable.VarType.VT_NUMBER)
 				{
 					try
 					{
 						// Only the conversion's success matters: "12.5" passes, "abc" throws and
 						// is caught below. Parsing follows the current culture.
-						Convert.ToDouble(theGame.PerformTextReplacements(tbConditionStep4.Text,null));
+						Convert.ToDouble(CurrentGame.PerformTextReplacements(tbConditionStep4.Text,null));
 					}
 					catch
 					{
@@ -465,8 +465,8 @@ namespace Rags
 			// holding the cleared text rather than the rejected one.
 			if (a != null)
 			{
-				((Check)(a.Checks[lbConds.SelectedIndex])).ConditionStep4 = tbConditionStep4.Text;
-				theGame.ValidateText(tbConditionStep4.Text);
+				((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep4 = tbConditionStep4.Text;
+				CurrentGame.ValidateText(tbConditionStep4.Text);
 			}
 		}
 		#endregion

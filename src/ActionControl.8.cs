@@ -1,8 +1,8 @@
 /*
  * Keeps the action editor's controls in step with the command or condition selected in
  * tvActionsConditions. When a condition kind is picked, the code rebuilds the comparison list in
- * cb14d51ac8530fe4463993959ce4a6d75 and sets which value controls show. For variable-based checks,
- * the list depends on the kind of the game variable named in c428ebf94dee726b1e31b460540bbbc1f.
+ * cbConditionStep3 and sets which value controls show. For variable-based checks,
+ * the list depends on the kind of the game variable named in cbConditionStep2.
  * When a command part changes, the handlers write it into the Command held in the selected tree
  * node's Tag, relabel that node through GetTextForCommandListItem, and pass the entered text to
  * ValidateText. The handlers keep no state of their own: each reads the tree selection and the
@@ -25,7 +25,7 @@ namespace Rags
         /// whose list depends on the variable's kind, and the one-shot check, which shows a
         /// different set of controls. Any other kind leaves the controls as they were.
         /// </summary>
-        private void cbConditionStep1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbConditionStep1_FillComparisons(object sender, EventArgs e)
         {
             // These six kinds get the same list no matter what variable, if any, is named.
             if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Character_CustomPropertyCheck ||
@@ -37,25 +37,25 @@ namespace Rags
             {
                 // The one-shot branch below shows a different set of these controls, so what is
                 // visible depends on the last branch that ran.
-                c1ff7ab8162850bc386a55daadfc620be.Visible = true;
-                cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
-                cae81a39c04741469eb9b7f14cd68b352.Visible = true;
-                ce461a44e2020b57573abdc365294fa10.Visible = true;
+                label3.Visible = true;
+                cbConditionStep3.Visible = true;
+                label2.Visible = true;
+                tbConditionStep4.Visible = true;
 
-                cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+                label2.Text = Strings.Value;
 
                 // Clearing first stops earlier choices from piling up when the selection changes
                 // more than once. The order of the Add calls fixes each choice's index: here Is
                 // Less Than sits at index 4, while in the number list below it sits at index 3, so
                 // indexes are not shared between lists.
-                cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
-                int nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
-                cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
-                cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_);
-                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
-                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+                cbConditionStep3.Items.Clear();
+                int nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
+                nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                nextindex = cbConditionStep3.Items.Add(Strings.Contains);
             }
 
             else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Game_VariableChecker ||
@@ -64,7 +64,7 @@ namespace Rags
             {
                 // The variable name is resolved through PerformTextReplacements before lookup, so
                 // a name built from replacement text is looked up in its final form.
-                GameVariable v = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c428ebf94dee726b1e31b460540bbbc1f.Text, null));
+                GameVariable v = CurrentGame.GetVariableByName(CurrentGame.PerformTextReplacements(cbConditionStep2.Text, null));
                 // When no variable matches, nothing changes, and the list and visibility from the
                 // previous selection stay on screen.
                 if (v != null)
@@ -74,69 +74,69 @@ namespace Rags
                     {
                         case GameVariable.VarType.VT_DATETIME:
                         case GameVariable.VarType.VT_DATETIMEARRAY:
-                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
-                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
-                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
-                            ce461a44e2020b57573abdc365294fa10.Visible = true;
+                            label3.Visible = true;
+                            cbConditionStep3.Visible = true;
+                            label2.Visible = true;
+                            tbConditionStep4.Visible = true;
 
-                            cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+                            label2.Text = Strings.Value;
 
                             // Date variables get the widest list: after the plain comparisons come
                             // the occurred and did-not-occur checks. There is no plain Is Greater
                             // Than entry.
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
-                            int nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Does_Not_Contain);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_Before);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_After);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_At_Least);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_Before_At_Least);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Occurred_After_At_Least);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Did_Not_Occur);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Did_Not_Occur_Before);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Did_Not_Occur_After);
+                            cbConditionStep3.Items.Clear();
+                            int nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Does_Not_Contain);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_Before);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_After);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_At_Least);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_Before_At_Least);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_After_At_Least);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur_Before);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur_After);
                             break;
                         case GameVariable.VarType.VT_NUMBER:
                         case GameVariable.VarType.VT_NUMBERARRAY:
-                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
-                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
-                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
-                            ce461a44e2020b57573abdc365294fa10.Visible = true;
+                            label3.Visible = true;
+                            cbConditionStep3.Visible = true;
+                            label2.Visible = true;
+                            tbConditionStep4.Visible = true;
 
-                            cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+                            label2.Text = Strings.Value;
 
                             // Number variables get six choices, again with no plain Is Greater
                             // Than entry.
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Clear();
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
                             break;
                         case GameVariable.VarType.VT_STRING:
                         case GameVariable.VarType.VT_STRINGARRAY:
-                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
-                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
-                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
-                            ce461a44e2020b57573abdc365294fa10.Visible = true;
+                            label3.Visible = true;
+                            cbConditionStep3.Visible = true;
+                            label2.Visible = true;
+                            tbConditionStep4.Visible = true;
 
-                            cae81a39c04741469eb9b7f14cd68b352.Text = Strings.Value;
+                            label2.Text = Strings.Value;
 
                             // String variables get five choices and no Contains entry.
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Clear();
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
                             break;
                     }
                 }
@@ -145,44 +145,44 @@ namespace Rags
             else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Command_OneShotChecker)
             {
                 // This is the same lookup as above: the name comes from
-                // c428ebf94dee726b1e31b460540bbbc1f after text replacement, and an unknown name
+                // cbConditionStep2 after text replacement, and an unknown name
                 // changes nothing.
-                GameVariable v = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c428ebf94dee726b1e31b460540bbbc1f.Text, null));
+                GameVariable v = CurrentGame.GetVariableByName(CurrentGame.PerformTextReplacements(cbConditionStep2.Text, null));
                 if (v != null)
                 {
                     switch (v.vartype)
                     {
                         case GameVariable.VarType.VT_NUMBER:
                         case GameVariable.VarType.VT_NUMBERARRAY:
-                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
-                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
-                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
-                            // For one-shot checks, ce461a44e2020b57573abdc365294fa10 is hidden and
-                            // cb110e655831717067e74b6e01e57f651 is shown instead.
-                            ce461a44e2020b57573abdc365294fa10.Visible = false;
-                            cb110e655831717067e74b6e01e57f651.Visible = true;
+                            label3.Visible = true;
+                            cbConditionStep3.Visible = true;
+                            label2.Visible = true;
+                            // For one-shot checks, tbConditionStep4 is hidden and
+                            // textBox2 is shown instead.
+                            tbConditionStep4.Visible = false;
+                            textBox2.Visible = true;
 
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
-                            int nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Clear();
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            int nextindex = cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
 
                             break;
                         case GameVariable.VarType.VT_STRING:
                         case GameVariable.VarType.VT_STRINGARRAY:
-                            c1ff7ab8162850bc386a55daadfc620be.Visible = true;
-                            cb14d51ac8530fe4463993959ce4a6d75.Visible = true;
-                            cae81a39c04741469eb9b7f14cd68b352.Visible = true;
-                            ce461a44e2020b57573abdc365294fa10.Visible = false;
-                            cb110e655831717067e74b6e01e57f651.Visible = true;
+                            label3.Visible = true;
+                            cbConditionStep3.Visible = true;
+                            label2.Visible = true;
+                            tbConditionStep4.Visible = false;
+                            textBox2.Visible = true;
 
                             // For one-shot checks, strings get only equal and not-equal.
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Clear();
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is__Equal_);
-                            cb14d51ac8530fe4463993959ce4a6d75.Items.Add(Strings.Is_Not__Not_Equal_);
+                            cbConditionStep3.Items.Clear();
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
 
                             break;
                         // Date variables take no action here, so the controls keep their earlier
@@ -212,11 +212,11 @@ namespace Rags
                 {
                     c.cmdtype = (cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex;
                 }
-                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+                tvActionsConditions.SelectedNode.Text = GetCommandText(c);
             }
         }
         /// <summary>
-        /// Writes the second command part from c962ce47954ab1816402cab8d8ab59271. A picked
+        /// Writes the second command part from cbCommandStep2. A picked
         /// RoomComboItem is stored as its UniqueID in text form. Anything else, such as typed text
         /// or another item kind, is stored as the box's text and passed to ValidateText.
         /// </summary>
@@ -225,7 +225,7 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                RoomComboItem o = c962ce47954ab1816402cab8d8ab59271.SelectedItem as RoomComboItem;
+                RoomComboItem o = cbCommandStep2.SelectedItem as RoomComboItem;
                 if (o != null)
                 {
                     c.CommandPart2 = o.UniqueID.ToString();
@@ -234,16 +234,16 @@ namespace Rags
                 {
                     // Free text is stored as typed, before any replacement, and ValidateText runs
                     // only after the value is already saved.
-                    c.CommandPart2 = c962ce47954ab1816402cab8d8ab59271.Text;
-                    this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c962ce47954ab1816402cab8d8ab59271.Text);
+                    c.CommandPart2 = cbCommandStep2.Text;
+                    this.CurrentGame.ValidateText(cbCommandStep2.Text);
 
                 }
 
-                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+                tvActionsConditions.SelectedNode.Text = GetCommandText(c);
             }
         }
         /// <summary>
-        /// Works the same way as the second part, but reads c2332b911806c4b9e235af5bfdc94f97d and
+        /// Works the same way as the second part, but reads cbCommandStep3 and
         /// fills CommandPart3.
         /// </summary>
         private void cbCommandStep3_SelectedIndexChanged(object sender, EventArgs e)
@@ -251,23 +251,23 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                RoomComboItem o = c2332b911806c4b9e235af5bfdc94f97d.SelectedItem as RoomComboItem;
+                RoomComboItem o = cbCommandStep3.SelectedItem as RoomComboItem;
                 if (o != null)
                 {
                     c.CommandPart3 = o.UniqueID.ToString();
                 }
                 else
                 {
-                    c.CommandPart3 = c2332b911806c4b9e235af5bfdc94f97d.Text;
-                    this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c2332b911806c4b9e235af5bfdc94f97d.Text);
+                    c.CommandPart3 = cbCommandStep3.Text;
+                    this.CurrentGame.ValidateText(cbCommandStep3.Text);
 
                 }
-                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+                tvActionsConditions.SelectedNode.Text = GetCommandText(c);
             }
         }
 
         /// <summary>
-        /// On every text change, copies c7366ee5636b59024f2e8b9b7ba28fcec into the selected
+        /// On every text change, copies txtCommandText into the selected
         /// command's CommandText and relabels the node. The text is saved before ValidateText runs.
         /// </summary>
         private void tbCommandStep4_TextChanged(object sender, EventArgs e)
@@ -275,17 +275,17 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                c.CommandText = c7366ee5636b59024f2e8b9b7ba28fcec.Text;
-                tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+                c.CommandText = txtCommandText.Text;
+                tvActionsConditions.SelectedNode.Text = GetCommandText(c);
 
-                this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c7366ee5636b59024f2e8b9b7ba28fcec.Text);
+                this.CurrentGame.ValidateText(txtCommandText.Text);
 
             }
         }
         /// <summary>
-        /// Saves c4053b9b7d85ea311db9e2c9a464192fb as CommandPart4. For variable assignment and
+        /// Saves txtCommandStep4 as CommandPart4. For variable assignment and
         /// walkthrough run-step commands, it first checks the value against the kind of the
-        /// variable named in c962ce47954ab1816402cab8d8ab59271. Other command kinds are saved
+        /// variable named in cbCommandStep2. Other command kinds are saved
         /// without any check.
         /// </summary>
         private void cbCondtionStep2_TextChanged(object sender, EventArgs e)
@@ -294,9 +294,9 @@ namespace Rags
                 (cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Walkthrough_RunStep)
             {
                 // With no variable name entered, these two command kinds save nothing.
-                if (c962ce47954ab1816402cab8d8ab59271.Text != string.Empty)
+                if (cbCommandStep2.Text != string.Empty)
                 {
-                    string o = c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c962ce47954ab1816402cab8d8ab59271.Text, null);
+                    string o = CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null);
                     // Six characters are cut starting at the first place Strings.MY_at_ occurs,
                     // and only there. For example, with a match at index 0, the first six
                     // characters of the name are dropped before lookup.
@@ -307,7 +307,7 @@ namespace Rags
                     }
                     // An unknown name, or a kind other than date or number, skips the checks, and
                     // the value is saved as typed.
-                    GameVariable v = c54f9a911545745b85ae6f74355697f8b.GetVariableByName(o);
+                    GameVariable v = CurrentGame.GetVariableByName(o);
                     if (v != null)
                     {
                         switch (v.vartype)
@@ -317,14 +317,14 @@ namespace Rags
                                 // The expected format depends on the comparison text: Is Equal
                                 // calls for a date and time, and any other choice calls for a
                                 // whole number.
-                                if (c2332b911806c4b9e235af5bfdc94f97d.SelectedItem.ToString() == Strings.Is__Equal_)
+                                if (cbCommandStep3.SelectedItem.ToString() == Strings.Is__Equal_)
                                 {
                                     try
                                     {
                                         // The parsed value is thrown away; the conversion serves
                                         // only as a test. Replacements are applied for the check,
                                         // but the raw box text is what gets saved.
-                                        DateTime t = Convert.ToDateTime(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c4053b9b7d85ea311db9e2c9a464192fb.Text, null), Game.myDTFI);
+                                        DateTime t = Convert.ToDateTime(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null), Game.myDTFI);
                                     }
                                     catch
                                     {
@@ -332,7 +332,7 @@ namespace Rags
                                         // focus goes back to the box and CommandPart4 keeps its
                                         // old value.
                                         MessageBox.Show(Strings.Value_must_be_a__date_time_);
-                                        c4053b9b7d85ea311db9e2c9a464192fb.Focus();
+                                        txtCommandStep4.Focus();
                                         return;
                                     }
                                 }
@@ -340,7 +340,7 @@ namespace Rags
                                 {
                                     try
                                     {
-                                        int t = Convert.ToInt32(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c4053b9b7d85ea311db9e2c9a464192fb.Text, null));
+                                        int t = Convert.ToInt32(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
                                     }
                                     catch
                                     {
@@ -348,7 +348,7 @@ namespace Rags
                                         // Strings._0. The method then goes on to save that reset
                                         // text.
                                         DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
-                                        c4053b9b7d85ea311db9e2c9a464192fb.Text = Strings._0;
+                                        txtCommandStep4.Text = Strings._0;
                                     }
                                 }
                                 break;
@@ -360,7 +360,7 @@ namespace Rags
                                     // any text passes.
                                     if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex != Command.CommandType.CT_Walkthrough_RunStep)
                                     {
-                                        double t = Convert.ToDouble(c54f9a911545745b85ae6f74355697f8b.PerformTextReplacements(c4053b9b7d85ea311db9e2c9a464192fb.Text, null));
+                                        double t = Convert.ToDouble(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
                                     }
 
                                 }
@@ -369,7 +369,7 @@ namespace Rags
                                     // As with whole numbers, a failed number is replaced by
                                     // Strings._0, which is then saved.
                                     DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
-                                    c4053b9b7d85ea311db9e2c9a464192fb.Text = Strings._0;
+                                    txtCommandStep4.Text = Strings._0;
                                 }
                                 break;
 
@@ -388,11 +388,11 @@ namespace Rags
             // Every path reaches this point except the empty-name and bad-date returns. The
             // current box text, including any reset, is written and the node relabelled.
             Command c = tvActionsConditions.SelectedNode.Tag as Command;
-            c.CommandPart4 = c4053b9b7d85ea311db9e2c9a464192fb.Text;
-            tvActionsConditions.SelectedNode.Text = GetTextForCommandListItem(c);
+            c.CommandPart4 = txtCommandStep4.Text;
+            tvActionsConditions.SelectedNode.Text = GetCommandText(c);
 
             // Validation runs only after the value has been stored.
-            this.c54f9a911545745b85ae6f74355697f8b.ValidateText(c4053b9b7d85ea311db9e2c9a464192fb.Text);
+            this.CurrentGame.ValidateText(txtCommandStep4.Text);
 
         }
 
