@@ -34,7 +34,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			GetNameFrm x = new GetNameFrm("Enter the name for the Custom Command:");
 			if (x.ShowDialog() == DialogResult.OK)
 			{
-				if (CheckForDuplicates(objPageType, x.txtEntry.Text))
+				if (checkCondScriptNameSame(objPageType, x.txtEntry.Text))
 				{
 					// The Action and its tree node are renamed together, so the label shown stays
 					// equal to the stored name.
@@ -75,16 +75,16 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					a.name = s;
 					FindActionList().Add(a);
 					// Root node layout: the Action goes in Tag, with two gray label children,
-					// "Conditional Checks" and "Pass Commands". Other branches compare node Text
-					// against "Conditional Checks", so these labels must not change.
+					// "Pass" and "Fail", the branch labels createActionNode gives. Other branches compare node Text
+					// against "Pass" and "Fail", so these labels must not change.
 					TreeNode tnA = new TreeNode(a.name, (int)AppImageLists.ActionIcons.DarkBlueGear, (int)AppImageLists.ActionIcons.DarkBlueGear);
 					tnA.Tag = a;
 					tnA.ForeColor = Color.DarkBlue;
 					int nA = this.tvActionsConditions.Nodes.Add(tnA);
-					TreeNode tnC = new TreeNode("Conditional Checks", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
+					TreeNode tnC = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
 					int nC = tnA.Nodes.Add(tnC);
 					tnC.ForeColor = Color.Gray;
-					TreeNode tnP = new TreeNode("Pass Commands", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
+					TreeNode tnP = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
 					int nP = tnA.Nodes.Add(tnP);
 					tnP.ForeColor = Color.Gray;
 					this.tvActionsConditions.SelectedNode = tnA;
@@ -96,7 +96,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// page type e.
 			GetNameFrm frmName = new GetNameFrm("Enter the name for the Action:");
 			if (frmName.ShowDialog() != DialogResult.OK) return;
-			if (CheckForDuplicates(e, frmName.txtEntry.Text))
+			if (checkCondScriptNameSame(e, frmName.txtEntry.Text))
 			{
 				a = new Action();
 				a.name = frmName.txtEntry.Text;
@@ -105,10 +105,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				tnA.Tag = a;
 				tnA.ForeColor = Color.DarkBlue;
 				int nA = this.tvActionsConditions.Nodes.Add(tnA);
-				TreeNode tnC = new TreeNode("Conditional Checks", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
+				TreeNode tnC = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
 				int nC = tnA.Nodes.Add(tnC);
 				tnC.ForeColor = Color.Gray;
-				TreeNode tnP = new TreeNode("Pass Commands", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
+				TreeNode tnP = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
 				int nP = tnA.Nodes.Add(tnP);
 				tnP.ForeColor = Color.Gray;
 				this.tvActionsConditions.SelectedNode = tnA;
@@ -148,7 +148,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			Action pAct = d.GetData(ActionFormat.Name) as Action;
 			if (pAct == null) return;
 			// A free name is added directly, and ListAddNode with -1 and true builds its node.
-			if (CheckForDuplicates(e, pAct.name))
+			if (checkCondScriptNameSame(e, pAct.name))
 			{
 				FindActionList().Add(pAct);
 				createActionNode(pAct, -1, true);
@@ -161,7 +161,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			GetNameFrm x = new GetNameFrm("Enter the name for the Action:");
 			if (x.ShowDialog() != DialogResult.OK) return;
 			// The new name is checked again, so a second clash only shows a warning.
-			if (CheckForDuplicates(e, x.txtEntry.Text))
+			if (checkCondScriptNameSame(e, x.txtEntry.Text))
 			{
 				pAct.name = x.txtEntry.Text;
 				FindActionList().Add(pAct);
@@ -188,7 +188,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			IDataObject d = Clipboard.GetDataObject();
 			Condition pCond = d.GetData(ConditonFormat.Name) as Condition;
 			if (pCond == null) return;
-			PasteConditionFromClipboard();
+			PasteCondition();
 			return;
 		}
 		if (currentObject == "CopyCommand")
@@ -212,15 +212,15 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			IDataObject d = Clipboard.GetDataObject();
 			Command pCmd = d.GetData(CommandFormat.Name) as Command;
 			if (pCmd == null) return;
-			// The flag is true when the selection is the "Conditional Checks" label or sits
-			// directly under it. It is passed to GetCurrentItemsActionArray to pick the list the
+			// The flag is true when the selection is the "Pass" label or sits
+			// directly under it. It is passed to getCurActionsArray to pick the list the
 			// command is appended to.
-			ArrayList al = GetCurrentItemsActionArray(tvActionsConditions.SelectedNode.Parent.Text == "Conditional Checks" || tvActionsConditions.SelectedNode.Text == "Conditional Checks");
+			ArrayList al = getCurActionsArray(tvActionsConditions.SelectedNode.Parent.Text == "Pass" || tvActionsConditions.SelectedNode.Text == "Pass");
 			if (al == null) return;
 			int n = al.Add(pCmd);
 			// The tree is updated from the pasted Command and the current page type after the data
 			// list already holds it.
-			AddCommandToTree(pCmd, GetCurrentPageType());
+			AddCommandToTree(pCmd, objPageType);
 			return;
 		}
 		if (currentObject == "RemoveAction")
@@ -295,7 +295,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 							tvActionsConditions.SelectedNode = tvActionsConditions.SelectedNode.Parent;
 					}
 				}
-				ArrayList ap = GetCurrentItemsActionArray(this.GetLocalPageType());
+				ArrayList ap = GetCurrentItemsActionArray(this.objPageType);
 				if (ap == null) return;
 				tvActionsConditions.SelectedNode = b;
 				ap.Remove(o);
@@ -333,7 +333,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			else
 			{
-				ArrayList apc = GetCurrentItemsActionArray(this.GetLocalPageType());
+				ArrayList apc = GetCurrentItemsActionArray(this.objPageType);
 				c = new Condition(x.txtEntry.Text);
 				(c.Checks[0] as Check).CondType = Condition.ConditionType.CT_Item_Held_By_Player;
 				apc.Add(c);
@@ -350,10 +350,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			else
 				n.Nodes.Add(tnC);
 			// The condition node gets the same two label children as an action node.
-			TreeNode tnCA = new TreeNode("Conditional Checks", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
+			TreeNode tnCA = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
 			int nca = tnC.Nodes.Add(tnCA);
 			tnCA.ForeColor = Color.Gray;
-			TreeNode tnPC = new TreeNode("Pass Commands", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
+			TreeNode tnPC = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
 			tnC.Nodes.Add(tnPC);
 			tnPC.ForeColor = Color.Gray;
 			this.tvActionsConditions.SelectedNode = tnC;
@@ -364,17 +364,17 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		{
 			// These three entries reuse the menu click handlers, passing null for sender and
 			// arguments.
-			mnuAddPassCommand_Click(null, null);
+			addElse(null, null);
 			return;
 		}
 		if (currentObject == "AddFailCommand")
 		{
-			mnuAddFailCommand_Click(null, null);
+			addCommand(null, null);
 			return;
 		}
 		if (currentObject == "EditCommand")
 		{
-			mnuEditCommand_Click(null, null);
+			tvActionsConditions_Click(null, null);
 			return;
 		}
 
@@ -388,7 +388,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				case PageType.characters:
 					Character ch = CurrentGame.GetCharacterByName(strObjName);
 					// The character's description command is targeted by Charname.
-					if (ch != null && CheckForDuplicates(e, "Examine"))
+					if (ch != null && checkCondScriptNameSame(e, "Examine"))
 					{
 						aLook = new Action();
 						ch.Actions.Add(aLook);
@@ -403,7 +403,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 				case PageType.objects:
 					GameObject go = CurrentGame.GetObjectByName(strObjName);
-					if (go != null && CheckForDuplicates(e, "Examine"))
+					if (go != null && checkCondScriptNameSame(e, "Examine"))
 					{
 						aLook = new Action();
 						go.Actions.Add(aLook);
@@ -417,7 +417,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					}
 					break;
 				case PageType.player:
-					if (CheckForDuplicates(e, "Examine"))
+					if (checkCondScriptNameSame(e, "Examine"))
 					{
 						aLook = new Action();
 						CurrentGame.ThePlayer.Actions.Add(aLook);
@@ -433,7 +433,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					// The room version adds two pass commands, description then picture. Both
 					// target Room.CurrentRoomGuid as text rather than strObjName.
 					Room rm = CurrentGame.GetRoomByID(new Guid(strObjName));
-					if (rm != null && CheckForDuplicates(e, "Examine"))
+					if (rm != null && checkCondScriptNameSame(e, "Examine"))
 					{
 						aLook = new Action();
 						rm.Actions.Add(aLook);
@@ -476,7 +476,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			// Open and Close are checked for duplicates separately, so an existing one does not
 			// block the other.
-			if (CheckForDuplicates(e, "Open"))
+			if (checkCondScriptNameSame(e, "Open"))
 			{
 				// Open's pass commands set the object open and then print a result. The "Check if
 				// Closed" condition carries fail text for an object that is already open. For
@@ -514,7 +514,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(aOpenObject, -1, true);
 			}
 
-			if (CheckForDuplicates(e, "Close"))
+			if (checkCondScriptNameSame(e, "Close"))
 			{
 				// Close mirrors Open, with "Closed" and "Open" swapped in the command and in the
 				// check.
@@ -582,7 +582,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			apc = go.Actions;
 			objname = go.name;
 
-			if (this.CheckForDuplicates(e, "Wear"))
+			if (this.checkCondScriptNameSame(e, "Wear"))
 			{
 				// Wear starts active. Its pass commands mark the item worn and set two object
 				// actions to "false" before printing the result.
@@ -638,7 +638,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(awear, -1, true);
 			}
 
-			if (CheckForDuplicates(e, "Remove"))
+			if (checkCondScriptNameSame(e, "Remove"))
 			{
 				// Remove starts inactive (bActive false) and reverses Wear: it sets the item not
 				// worn, sets the two object actions to "true", then prints the result text.
@@ -725,7 +725,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			// Lock is guarded by a state check for "Unlocked", and Unlock by one for "Locked",
 			// each with its own fail text.
-			if (this.CheckForDuplicates(e, "Lock"))
+			if (this.checkCondScriptNameSame(e, "Lock"))
 			{
 				Action aLock = new Action();
 				apc.Add(aLock);
@@ -757,7 +757,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(aLock, -1, true);
 			}
 
-			if (CheckForDuplicates(e, "Unlock"))
+			if (checkCondScriptNameSame(e, "Unlock"))
 			{
 				Action aLock = new Action();
 				apc.Add(aLock);
@@ -819,7 +819,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 			}
 
-			if (CheckForDuplicates(e, "Take"))
+			if (checkCondScriptNameSame(e, "Take"))
 			{
 				// Take starts active. It moves the item to inventory, prints the result, then sets
 				// two object actions to "false" and "true"; the commands are named for turning
@@ -852,7 +852,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				atake.PassCommands.Add(cTake);
 				createActionNode(atake, -1, true);
 			}
-			if (CheckForDuplicates(e, "Drop"))
+			if (checkCondScriptNameSame(e, "Drop"))
 			{
 				// Drop starts inactive and mirrors Take. It moves the item to the room whose GUID
 				// is Room.CurrentRoomGuid, then sets the two object actions the other way round.

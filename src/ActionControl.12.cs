@@ -689,7 +689,7 @@ namespace Rags
                     Check check = new Check();
                     check.CkType = CheckType.And;
                     int pos = GetSelectedCondition().Checks.Add(check);
-                    addConditionLine(GetSelectedCondition());
+                    ReloadConditions(GetSelectedCondition());
                     listBox3.SelectedIndex = pos;
                 }
             }

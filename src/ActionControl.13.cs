@@ -245,20 +245,20 @@ namespace Rags
                     tnode = tvActionsConditions.SelectedNode;
                     tvActionsConditions.SelectedNode = tvActionsConditions.SelectedNode.Parent;
                 }
-                clist = GetCurConditions(GetCurCommanCanBeNegated());
+                clist = getCurActionsArray(GetCurCommanCanBeNegated());
 
                 if (tnode != null)
                 {
                     tvActionsConditions.SelectedNode = tnode;
                 }
 
-                pnode = GetAvailabeCommandsTree();
+                pnode = GetConditionsNode();
                 index = 0;
             }
             else
             {
                 clist = a.Conditions;
-                pnode = GetAvailableConditionsTree();
+                pnode = GetSelectedNode();
                 index = 0;
             }
 
@@ -274,7 +274,7 @@ namespace Rags
             {
                 clist.Insert(index, _condition);
             }
-            AddConditionToTree(_condition, pnode, index);
+            createCondNode(_condition, pnode, index);
         }
         /// <summary>
         /// Tests the selected node's Tag for a command, a condition and then an action. Each
@@ -312,15 +312,15 @@ namespace Rags
                     int index = 0;
                     ArrayList clist;
                     // A target that is, or sits under, the heading text of entry 719 uses
-                    // GetCurConditions(true); any other target uses false.
+                    // getCurActionsArray(true); any other target uses false.
                     if (tvActionsConditions.SelectedNode.Parent.Text == Game.StringTable.GetString(719)
                         || tvActionsConditions.SelectedNode.Text == Game.StringTable.GetString(719))
                     {
-                        clist = GetCurConditions(true);
+                        clist = getCurActionsArray(true);
                     }
                     else
                     {
-                        clist = GetCurConditions(false);
+                        clist = getCurActionsArray(false);
                     }
                     if (c1 != null)
                     {
@@ -389,14 +389,14 @@ namespace Rags
                         tnode = tvActionsConditions.SelectedNode;
                         tvActionsConditions.SelectedNode = tvActionsConditions.SelectedNode.Parent;
                     }
-                    clist = GetCurConditions(GetCurCommanCanBeNegated());
+                    clist = getCurActionsArray(GetCurCommanCanBeNegated());
 
                     if (tnode != null)
                     {
                         tvActionsConditions.SelectedNode = tnode;
                     }
 
-                    pnode = GetAvailabeCommandsTree();
+                    pnode = GetConditionsNode();
                     if (c != null || c1 != null)
                     {
                         // Stops at whichever target matches first. If neither is found, index ends
@@ -420,7 +420,7 @@ namespace Rags
                     // here ends at clist.Count (append), and a drop with neither target keeps
                     // index 0 (front).
                     clist = a.Conditions;
-                    pnode = GetAvailableConditionsTree();
+                    pnode = GetSelectedNode();
                     if (c != null || c1 != null)
                     {
                         for (index = 0; index < clist.Count; index++)
@@ -445,7 +445,7 @@ namespace Rags
                 {
                     clist.Insert(index, _condition);
                 }
-                AddConditionToTree(_condition, pnode, index);
+                createCondNode(_condition, pnode, index);
             }
             // Inserts the clipboard action just after the action it was dropped on. A drop of an
             // action onto its own node is ignored.

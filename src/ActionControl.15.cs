@@ -1,8 +1,8 @@
 /*
  * Handles user input for the action editor panel. Key presses in the actions/conditions tree are
  * mapped to paste, copy, cut, delete, undo, hotkey assignment and numbered clipboard slots, each
- * routed through DelSomething with objPageType, ListCommands, RefreshActionsConditions or methods on
- * parent. Selection and combo changes resize tvCommands and show or hide the string-table controls.
+ * routed through DelSomething with objPageType, BeforeChangeAction (the undo snapshot), pasteItemToolStripMenuItem or methods on
+ * CurrentGame. Selection and combo changes resize tvCommands and show or hide the string-table controls.
  * Text edits write straight into the Action or Command held in the selected tree node's Tag.
  * Clicks on operand fields open a modal RagsEditor bound to the sending control, and the
  * SharpSpell misspelling menu swaps in suggestions at the range recorded in currentMisspelling.
@@ -30,10 +30,10 @@ namespace Rags
 		{
 			if(e.KeyData == (Keys.Control | Keys.V))
 			{
-				// Paste needs no selection; it calls ListCommands and then rebuilds the tree with
-				// RefreshActionsConditions.
-				ListCommands();
-				RefreshActionsConditions();
+				// Paste needs no selection for an action; it takes the undo snapshot and then pastes what
+				// the clipboard holds with pasteItemToolStripMenuItem.
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Z))
 			{
@@ -65,9 +65,9 @@ namespace Rags
 				// ctrl+x copy, plus delete the selected node on TACO window
 				if(tvActionsConditions.SelectedNode == null)
 					return;
-				// Cut runs ListCommands first and then sends the Copy key before the plain key, so
+				// Cut runs BeforeChangeAction first and then sends the Copy key before the plain key, so
 				// DelSomething is asked to copy the node before it is asked to remove it.
-				ListCommands();
+				BeforeChangeAction();
 				if (tvActionsConditions.SelectedNode.Tag is Command)
 				{
 					DelSomething(objPageType,"CopyCommand");
@@ -92,7 +92,7 @@ namespace Rags
 				// below anyway.
 				if(tvActionsConditions.SelectedNode.Tag == null)
 					return;
-				ListCommands();
+				BeforeChangeAction();
 				if (tvActionsConditions.SelectedNode.Tag is Command)
 				{
 					DelSomething(objPageType,"Command");
@@ -191,78 +191,78 @@ namespace Rags
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D0))
 			{
-				// Ctrl+digit asks CurrentGame.SetClipboardData for that slot. ListCommands and the tree
+				// Ctrl+digit asks CurrentGame.SetClipboardData for that slot. The snapshot and the paste
 				// refresh run only when it returns true, so a failed slot leaves the tree exactly
 				// as it was.
 				bool success = CurrentGame.SetClipboardData(0);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D1))
 			{	
 				bool success = CurrentGame.SetClipboardData(1);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D2))
 			{	
 				bool success = CurrentGame.SetClipboardData(2);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D3))
 			{	
 				bool success = CurrentGame.SetClipboardData(3);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D4))
 			{	
 				bool success = CurrentGame.SetClipboardData(4);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D5))
 			{	
 				bool success = CurrentGame.SetClipboardData(5);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D6))
 			{
 				bool success = CurrentGame.SetClipboardData(6);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D7))
 			{	
 				bool success = CurrentGame.SetClipboardData(7);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D8))
 			{	
 				bool success = CurrentGame.SetClipboardData(8);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D9))
 			{
@@ -271,8 +271,8 @@ namespace Rags
 				bool success = CurrentGame.SetClipboardData(9);
 				if(success ==false)
 					return; // don't delete those nodes!
-				ListCommands();
-				RefreshActionsConditions();
+				BeforeChangeAction();
+				pasteItemToolStripMenuItem();
 			}
 		}
 
@@ -551,14 +551,14 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Edits the engine-wide overlay data from tvEngineProperties() and needs no tree
+		/// Edits the engine-wide overlay data from GetSelectedAction() and needs no tree
 		/// selection. btAdvancedOverlay_Click edits the selected Command's EnhInputData instead;
 		/// both pass parent by ref.
 		/// </summary>
 		private void buttonAdvancedOverlay_Click(object sender, EventArgs e)
 		{
 			// no node selection
-			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref tvEngineProperties().EnhInputData, ref CurrentGame);
+			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref GetSelectedAction().EnhInputData, ref CurrentGame);
 			DialogResult dr = f.ShowDialog();
 		}
 

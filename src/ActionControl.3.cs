@@ -40,11 +40,11 @@ namespace Rags
 					cbConditionValue1.Visible = true;
 					// The first row lists the items that can be tested. The second row lists the
 					// item groups, so the pair reads "the item … is in …".
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = true;
 					cbConditionValue2.Visible = true;
-					FillItemListCombo(ref cbConditionValue2);
+					GetRoomObjList(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 					break;
@@ -56,11 +56,11 @@ namespace Rags
 					cbConditionValue1.Visible = true;
 					// Same layout as the item-group case, but both lists hold MultiMedia objects
 					// and MultiMedia groups.
-					FillMultiMediaCombo(ref cbConditionValue1);
+					GetPictureNames(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = true;
 					cbConditionValue2.Visible = true;
-					FillMultiMediaListCombo(ref cbConditionValue2);
+					GetRoomGroups(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 					break;
@@ -70,7 +70,7 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					// Possession by the player needs only the item, so the second label and all
 					// later lists are hidden.
 					lblConditionMember2.Visible = false;
@@ -86,11 +86,11 @@ namespace Rags
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
 					// The character goes in the first row and the room in the second.
-					FillCharactersCombo(ref cbConditionValue1);
+					GetCharacterList(ref cbConditionValue1);
 					lblConditionMember2.Text="is in";
 					lblConditionMember2.Visible=true;
 					cbConditionValue2.Visible = true;
-					FillRoomCombo(ref cbConditionValue2);
+					GetRoomList(ref cbConditionValue2);
 					// A "current room" entry built from Room.CurrentRoomGuid is added after the
 					// fill and inserted at index 0. It therefore sits first, ahead of every real
 					// room, and can be picked in place of a fixed room.
@@ -108,13 +108,13 @@ namespace Rags
 					lblConditionMember1.Text = "the character";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillCharactersCombo(ref cbConditionValue1);
+					GetCharacterList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible=true;
 					cbConditionValue2.Visible = true;
 					// Unlike the single-room case, this fills room groups and adds no "current
 					// room" entry.
-					FillRoomListCombo(ref cbConditionValue2);
+					GetRoomList(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 
@@ -125,7 +125,7 @@ namespace Rags
 					lblConditionMember1.Text = "the character";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillCharactersCombo(ref cbConditionValue1);
+					GetCharacterList(ref cbConditionValue1);
 					// Cleared before adding, so choosing this type again does not stack
 					// duplicates. The list then holds exactly Male, Female and Neuter at indexes
 					// 0, 1 and 2.
@@ -146,7 +146,7 @@ namespace Rags
 					lblConditionMember1.Text = "the character";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillCharactersCombo(ref cbConditionValue1);
+					GetCharacterList(ref cbConditionValue1);
 					lblConditionMember2.Text="possesses";
 					lblConditionMember2.Visible=true;
 					cbConditionValue2.Visible = true;
@@ -165,7 +165,7 @@ namespace Rags
 					cbConditionValue1.Visible = true;
 					// Mirrors the player-possesses case; only the condition type differs, and the
 					// layout is the same item-only row.
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
 					cbConditionValue3.Visible = false;
@@ -178,13 +178,13 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Visible = true;
 					cbConditionValue2.Visible = true;
 					lblConditionMember2.Text = "isn't in";
 					// The same list is used for both "isn't in" and "is in" (the next case). Only
 					// the label text tells the two apart.
-					FillItemInObjectListCombo(ref cbConditionValue2);
+					GetRoomContainerList(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 					break;
@@ -194,11 +194,11 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Visible = true;
 					cbConditionValue2.Visible = true;
 					lblConditionMember2.Text = "is in";
-					FillItemInObjectListCombo(ref cbConditionValue2);
+					GetRoomContainerList(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 
@@ -218,7 +218,7 @@ namespace Rags
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
 					lblConditionMember2.Text = "is in";
-					FillItemInObjectListCombo(ref cbConditionValue2);
+					GetRoomContainerList(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 					break;
@@ -230,7 +230,7 @@ namespace Rags
 					lblConditionMember1.Text = "the character";
 					// Only the character is picked. The player side is implied by the condition
 					// type, so the second row stays hidden.
-					FillCharactersCombo(ref cbConditionValue1);
+					GetCharacterList(ref cbConditionValue1);
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
 					cbConditionValue3.Visible = false;
@@ -242,11 +242,11 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = true;
 					cbConditionValue2.Visible = true;
-					FillRoomCombo(ref cbConditionValue2);
+					GetRoomList(ref cbConditionValue2);
 					// Same "current room" entry as the character-in-room case. It is inserted at
 					// index 0 after FillRoomCombo, so it heads the list.
 					RoomComboItem item = new RoomComboItem();
@@ -263,12 +263,12 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Visible = true;
 					cbConditionValue2.Visible = true;
 					lblConditionMember2.Text = "is in";
 					// Room groups rather than single rooms, and no "current room" entry is added.
-					FillRoomListCombo(ref cbConditionValue2);
+					GetRoomList(ref cbConditionValue2);
 					cbConditionValue3.Visible = false;
 					cbConditionValue4.Visible = false;
 					break;
@@ -280,7 +280,7 @@ namespace Rags
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
 					// The first row lists player properties.
-					FillPlayerPropertiesCombo(ref cbConditionValue1);
+					PopulateCustomPropertiesPlayer(ref cbConditionValue1);
 					// The second row and the custom value boxes appear only if cbConditionValue2
 					// already holds text. That list is not refilled here, so its current text
 					// decides. With empty text only the first row shows; with text, for example
@@ -314,7 +314,7 @@ namespace Rags
 					cbConditionValue1.Visible = true;
 					// The room is the only input. The "is in" caption is set on the hidden second
 					// label and is not seen.
-					FillRoomCombo(ref cbConditionValue1);
+					GetRoomList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
@@ -330,7 +330,7 @@ namespace Rags
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
 					// Same layout as the player-in-room case: a single room row.
-					FillRoomCombo(ref cbConditionValue1);
+					GetRoomList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
@@ -345,7 +345,7 @@ namespace Rags
 					cbConditionValue1.Visible = true;
 					// The first row carries the "is in" caption and lists room groups, so the
 					// condition reads "is in …" with the player implied.
-					FillRoomListCombo(ref cbConditionValue1);
+					GetRoomList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
@@ -359,7 +359,7 @@ namespace Rags
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
 					// Only a direction is picked; all other rows are hidden.
-					FillDirectionsCombo(ref cbConditionValue1);
+					FillDirectionCombo(ref cbConditionValue1);
 					lblConditionMember2.Text = "is in";
 					lblConditionMember2.Visible = false;
 					cbConditionValue2.Visible = false;
@@ -373,7 +373,7 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 					lblConditionMember2.Text = "is";
 					lblConditionMember2.Visible=true;
 					cbConditionValue2.Visible = true;
@@ -402,7 +402,7 @@ namespace Rags
 					lblConditionMember1.Text = "the item";
 					lblConditionMember1.Visible = false;
 					cbConditionValue1.Visible = false;
-					FillMembersCombo(ref cbConditionValue1);
+					GetRoomObjList(ref cbConditionValue1);
 
 					lblConditionMember2.Text = "is";
 					lblConditionMember2.Visible=false;
@@ -419,7 +419,7 @@ namespace Rags
 					// The loop variable goes in the first row. The "equals" row and the custom
 					// value boxes follow the same text-in-cbConditionValue2 rule as the property
 					// checks.
-					FillVariablesCombo(ref cbConditionValue1);
+					PopulateVariablesAll(ref cbConditionValue1);
 
 					if (cbConditionValue2.Text.Trim()!="")
 					{
@@ -473,7 +473,7 @@ namespace Rags
 					lblConditionMember1.Visible = true;
 					cbConditionValue1.Visible = true;
 					// Same layout rule again, with timers in the first row.
-					FillTimersCombo(ref cbConditionValue1);
+					GetTimerList(ref cbConditionValue1);
 					if (cbConditionValue2.Text.Trim() != "")
 					{
 						lblConditionMember2.Text = "has property";
@@ -580,7 +580,7 @@ namespace Rags
 					cbConditionValue1.Visible = true;
 					// A variable compared against a value. The "equals" row and the custom value
 					// boxes show only when cbConditionValue2 already holds text.
-					FillVariablesCombo(ref cbConditionValue1);
+					PopulateVariablesAll(ref cbConditionValue1);
 					if (cbConditionValue2.Text.Trim() != "")
 					{
 						lblConditionMember2.Text = "equals";
@@ -608,10 +608,10 @@ namespace Rags
 					// cbConditionValue3 is labelled "the variable" before the test, so its text is
 					// set even when the row stays hidden.
 					cbConditionValue3.Text = "the variable";
-					FillComparableVariablesCombo(ref cbConditionValue1);
+					PopulateVariablesAll(ref cbConditionValue1);
 					// Both sides of the comparison are filled from the same set of comparable
 					// variables. The second variable is picked in cbUseCustomValue1.
-					FillComparableVariablesCombo(ref cbUseCustomValue1);
+					PopulateVariablesAll(ref cbUseCustomValue1);
 					// Unlike the other comparisons, visibility depends on cbUseCustomValue1's text
 					// after it has been filled.
 					if (cbUseCustomValue1.Text.Trim() != "")
@@ -652,7 +652,7 @@ namespace Rags
 						if(ret==DialogResult.Yes)
 						{
 							// Select the action
-							tvActionsConditions.SelectedNode = this.SelectedAction();
+							tvActionsConditions.SelectedNode = this.GetSelectedNode();
 							// Focus on the Edit Button!
 							this.btnEditAction.Select();
 						}
@@ -696,7 +696,7 @@ namespace Rags
 							// The character case fills only the first row. cbConditionValue3 gets
 							// its seed text while hidden, so it reads "Dear Player.." whenever it
 							// is shown later.
-							FillCharactersCombo(ref cbConditionValue1);
+							GetCharacterList(ref cbConditionValue1);
 							lblConditionMember2.Text = "is";
 							lblConditionMember2.Visible = false;
 							cbConditionValue2.Visible = false;
@@ -712,7 +712,7 @@ namespace Rags
 							cbConditionValue1.Visible = true;
 							// The object case has the same shape as the character case but is
 							// filled from the item members list.
-							FillMembersCombo(ref cbConditionValue1);
+							GetRoomObjList(ref cbConditionValue1);
 							lblConditionMember2.Text = "is";
 							lblConditionMember2.Visible = false;
 							cbConditionValue2.Visible = false;
@@ -744,7 +744,7 @@ namespace Rags
 							cbConditionValue1.Visible = true;
 							// Fills the first row from the combined list of objects and
 							// characters.
-							FillObjectsAndCharactersCombo(ref cbConditionValue1);
+							GetFullRoomObjAndPlayerList(ref cbConditionValue1);
 							lblConditionMember2.Text = "is";
 							lblConditionMember2.Visible = false;
 							cbConditionValue2.Visible = false;

@@ -70,11 +70,11 @@ namespace Rags
 					lblCommandStep2.Text = "Container:";
 					lblCommandStep2.Visible = true;
 					cbCommandStep2.Visible = true;
-					FillGroupCombo(ref cbCommandStep2);
+					GetRoomGroups(ref cbCommandStep2);
 					lblCommandStep3.Visible = true;
 					cbCommandStep3.Visible = true;
 					lblCommandStep3.Text = "count";
-					FillAllNumberCombo(ref cbCommandStep3);
+					PopulateVariablesNumbers(ref cbCommandStep3);
 					lblCommandStep4.Visible = false;
 					lblCommandStep4.Text = "";
 					txtCommandStep4.Visible = false;
@@ -90,8 +90,8 @@ namespace Rags
 					lblCommandStep2.Text = "Container:";
 					lblCommandStep2.Visible = true;
 					cbCommandStep2.Visible = true;
-					FillGroupCombo(ref cbCommandStep2);
-					FillRealNumberCombo(ref cbCommandStep3);
+					GetRoomGroups(ref cbCommandStep2);
+					PopulateVariablesNumbers(ref cbCommandStep3);
 					lblCommandStep3.Text = "percentage";
 					lblCommandStep3.Visible = true;
 					cbCommandStep3.Visible = true;
@@ -194,8 +194,8 @@ namespace Rags
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					cbCommandStep2.Items.Clear();
-					FillRoomImageCombo(ref cbCommandStep2);
-					FillRoomImageCombo(ref cbCommandStep3);
+					GetPictureNames(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep3);
 					break;
 				#endregion
 				#region replace layer
@@ -217,9 +217,9 @@ namespace Rags
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					cbCommandStep2.Items.Clear();
-					FillRoomImageCombo(ref cbCommandStep2);
-					FillRoomImageCombo(ref cbCommandStep3);
-					FillRoomImageCombo(ref cbCommandStep4);
+					GetPictureNames(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep3);
+					GetPictureNames(ref cbCommandStep4);
 					break;
 				#endregion
 				#region clear layered image
@@ -239,7 +239,7 @@ namespace Rags
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					cbCommandStep2.Items.Clear();
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region make item visible
@@ -259,7 +259,7 @@ namespace Rags
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					cbCommandStep2.Items.Clear();
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					// On a settings page a "yourself" entry carrying GameObject.SelfObjectGuid
 					// goes in at index 0, so it appears above every filled item and shifts the
 					// real items down by one.
@@ -289,7 +289,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillWearableItemCombo(ref cbCommandStep2);
+					GetWearableObjs(ref cbCommandStep2);
 					// The && stops at the page test, so GetObjectByName is only called on a
 					// settings page. "yourself" is then offered only when the object found for
 					// strObjName has bWearable set.
@@ -313,7 +313,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillWearableItemCombo(ref cbCommandStep2);
+					GetWearableObjs(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bWearable)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -338,8 +338,8 @@ namespace Rags
 					txtCommandText.Visible = false;
 					cbCommandStep2.Items.Clear();
 					cbCommandStep3.Items.Clear();
-					FillContainerCombo(ref cbCommandStep2);
-					FillContainerCombo(ref cbCommandStep3);
+					GetRoomContainerList(ref cbCommandStep2);
+					GetRoomContainerList(ref cbCommandStep3);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						// On a settings page the object named by strObjName is looked up once.
@@ -370,7 +370,7 @@ namespace Rags
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					cbCommandStep2.Items.Clear();
-					FillDecimalNumberCombo(ref cbCommandStep2);
+					PopulateVariablesNumbers(ref cbCommandStep2);
 					break;
 				#endregion
 				#region remove custom choices
@@ -457,7 +457,7 @@ namespace Rags
 					txtCommandStep4.Visible = false;
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					cbCommandStep3.Items.Clear();
 					cbCommandStep3.Items.Add("male");
 					cbCommandStep3.Items.Add("female");
@@ -477,7 +477,7 @@ namespace Rags
 					lblCommandStep4.Visible = true;
 					lblCommandStep4.Text = "text";
 					txtCommandStep4.Visible = true;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					break;
@@ -495,7 +495,7 @@ namespace Rags
 					lblCommandStep4.Visible = true;
 					lblCommandStep4.Text = "text";
 					txtCommandStep4.Visible = true;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					break;
@@ -513,7 +513,7 @@ namespace Rags
 					lblCommandStep4.Visible = true;
 					lblCommandStep4.Text = "text";
 					txtCommandStep4.Visible = true;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					lblCommandText.Visible = false;
 					txtCommandText.Visible = false;
 					break;
@@ -548,7 +548,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillTimerCombo(ref cbCommandStep2);
+					GetTimerList(ref cbCommandStep2);
 					cbCommandStep3.Items.Clear();
 					cbCommandStep3.Items.Add("and continue");
 					cbCommandStep3.Items.Add("and wait");
@@ -569,7 +569,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillTimerCombo(ref cbCommandStep2);
+					GetTimerList(ref cbCommandStep2);
 					cbCommandStep3.Items.Clear();
 					cbCommandStep3.Items.Add("and continue");
 					cbCommandStep3.Items.Add("and wait");
@@ -591,7 +591,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillTimerCombo(ref cbCommandStep2);
+					GetTimerList(ref cbCommandStep2);
 					cbCommandStep3.Items.Clear();
 					cbCommandStep3.Items.Add("and continue");
 					cbCommandStep3.Items.Add("and wait");
@@ -630,7 +630,7 @@ namespace Rags
 					cbCommandStep2.Items.Add("text list");
 					cbCommandStep2.Items.Add("number list");
 					cbCommandStep2.Items.Add("time list");
-					FillGroupCombo(ref cbCommandStep3);
+					GetRoomGroups(ref cbCommandStep3);
 					break;
 				#endregion
 				#region change description
@@ -646,7 +646,7 @@ namespace Rags
 					txtCommandText.Visible = true;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region room description
@@ -664,7 +664,7 @@ namespace Rags
 					txtCommandText.Visible = true;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					RoomComboItem currentRoom = new RoomComboItem();
 					currentRoom.UniqueID = Room.CurrentRoomGuid;
 					currentRoom.RoomName = "current room";
@@ -685,7 +685,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					RoomComboItem descriptionRoom = new RoomComboItem();
 					descriptionRoom.UniqueID = Room.CurrentRoomGuid;
 					descriptionRoom.RoomName = "current room";
@@ -706,7 +706,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					RoomComboItem pictureRoom = new RoomComboItem();
 					pictureRoom.UniqueID = Room.CurrentRoomGuid;
 					pictureRoom.RoomName = "current room";
@@ -726,7 +726,7 @@ namespace Rags
 					txtCommandText.Visible = true;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -749,8 +749,8 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					cbCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillPropertyVariableCombo(ref cbCommandStep2);
-					FillRoomPropertyCombo(ref cbCommandStep3);
+					PopulateVariablesAll(ref cbCommandStep2);
+					GetRoomCustomPropertyNamesOnly(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set variable with character property value
@@ -767,8 +767,8 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					cbCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillPropertyVariableCombo(ref cbCommandStep2);
-					FillCharPropertyCombo(ref cbCommandStep3);
+					PopulateVariablesAll(ref cbCommandStep2);
+					GetCharacterCustomPropertyNamesOnly(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set variable with timer property value
@@ -785,8 +785,8 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					cbCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillPropertyVariableCombo(ref cbCommandStep2);
-					FillTimerPropertyCombo(ref cbCommandStep3);
+					PopulateVariablesAll(ref cbCommandStep2);
+					GetTimerCustomPropertyNamesOnly(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set variable with variable property value
@@ -803,8 +803,8 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					cbCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillPropertyVariableCombo(ref cbCommandStep2);
-					FillVariablePropertyCombo(ref cbCommandStep3);
+					PopulateVariablesAll(ref cbCommandStep2);
+					GetVariableCustomPropertyNamesOnly(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set variable with item property value
@@ -821,8 +821,8 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					cbCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillPropertyVariableCombo(ref cbCommandStep2);
-					FillItemPropertyCombo(ref cbCommandStep3);
+					PopulateVariablesAll(ref cbCommandStep2);
+					PopulateCustomPropertiesScriptedObjects(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set variable with player property value
@@ -839,8 +839,8 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					cbCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillPropertyVariableCombo(ref cbCommandStep2);
-					FillPlayerPropertyCombo(ref cbCommandStep3);
+					PopulateVariablesAll(ref cbCommandStep2);
+					PopulateCustomPropertiesPlayer(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set variable with variable
@@ -887,8 +887,8 @@ namespace Rags
 					}
 					// The lists are filled after the visibility is settled. cbCommandStep4 is
 					// filled with decimal numbers even when its row was just hidden.
-					FillSetWithVariableCombo(ref cbCommandStep2);
-					FillDecimalNumberCombo(ref cbCommandStep4);
+					PopulateVariablesAll(ref cbCommandStep2);
+					PopulateVariablesNumbers(ref cbCommandStep4);
 					// This needs a selected node in tvActionsConditions. "as" yields null when the
 					// node's Tag is not a Command, and then the copy below is skipped.
 					Command theCommand = tvActionsConditions.SelectedNode.Tag as Command;
@@ -943,7 +943,7 @@ namespace Rags
 					}
 					// FillVariableCombo supplies the base list for both types, and the JavaScript
 					// type appends to it.
-					FillVariableCombo(ref cbCommandStep2);
+					PopulateVariablesAll(ref cbCommandStep2);
 					// Only the JavaScript type appends the number, text and date-time list
 					// variables, after the filled entries. For example, with one VT_NUMBERARRAY
 					// named "scores" the list ends with "scores".
@@ -1000,7 +1000,7 @@ namespace Rags
 						lblCommandStep4.Visible = false;
 						txtCommandStep4.Visible = false;
 					}
-					FillRoomPropertyCombo(ref cbCommandStep2);
+					GetRoomCustomPropertyNamesOnly(ref cbCommandStep2);
 					break;
 				#endregion
 				#region timer set custom property
@@ -1040,7 +1040,7 @@ namespace Rags
 						lblCommandStep4.Visible = false;
 						txtCommandStep4.Visible = false;
 					}
-					FillTimerPropertyCombo(ref cbCommandStep2);
+					GetTimerCustomPropertyNamesOnly(ref cbCommandStep2);
 					break;
 				#endregion
 				#region variable set custom property
@@ -1080,7 +1080,7 @@ namespace Rags
 						lblCommandStep4.Visible = false;
 						txtCommandStep4.Visible = false;
 					}
-					FillVariablePropertyCombo(ref cbCommandStep2);
+					GetVariableCustomPropertyNamesOnly(ref cbCommandStep2);
 					break;
 				#endregion
 				#region character set custom property
@@ -1120,7 +1120,7 @@ namespace Rags
 						lblCommandStep4.Visible = false;
 						txtCommandStep4.Visible = false;
 					}
-					FillCharPropertyCombo(ref cbCommandStep2);
+					GetCharacterCustomPropertyNamesOnly(ref cbCommandStep2);
 					break;
 				#endregion
 				#region item set custom property
@@ -1140,7 +1140,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = true;
 					txtCommandStep4.Visible = true;
-					FillItemPropertyCombo(ref cbCommandStep2);
+					PopulateCustomPropertiesScriptedObjects(ref cbCommandStep2);
 					break;
 				#endregion
 				#region player set custom property
@@ -1180,7 +1180,7 @@ namespace Rags
 						lblCommandStep4.Visible = false;
 						txtCommandStep4.Visible = false;
 					}
-					FillPlayerPropertyCombo(ref cbCommandStep2);
+					PopulateCustomPropertiesPlayer(ref cbCommandStep2);
 					break;
 				#endregion
 				#region import variable
@@ -1196,7 +1196,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillVariableCombo(ref cbCommandStep2);
+					PopulateVariablesAll(ref cbCommandStep2);
 					break;
 				#endregion
 				#region export variable
@@ -1213,7 +1213,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillExportVariableCombo(ref cbCommandStep2);
+					PopulateVariablesNamesOnly(ref cbCommandStep2);
 					break;
 				#endregion
 				#region display text
@@ -1277,7 +1277,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -1299,7 +1299,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCarryableItemCombo(ref cbCommandStep2);
+					GetCarryableObjs(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bCarryable)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -1319,7 +1319,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region move item to object
@@ -1336,12 +1336,12 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
-					FillContainerCombo(ref cbCommandStep3);
+					GetRoomContainerList(ref cbCommandStep3);
 					break;
 				#endregion
 				#region move inventory to room
@@ -1358,7 +1358,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					// Order trace: inserting "current room" at 0 gives [current room, rooms...].
 					// Inserting "VOID" at 0 then gives [VOID, current room, rooms...], so VOID is
 					// first.
@@ -1385,7 +1385,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					RoomComboItem sourceRoom = new RoomComboItem();
 					sourceRoom.RoomName = "current room";
 					sourceRoom.UniqueID = Room.CurrentRoomGuid;
@@ -1408,12 +1408,12 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
-					FillAllRoomsCombo(ref cbCommandStep3);
+					GetRoomList(ref cbCommandStep3);
 					RoomComboItem targetRoom = new RoomComboItem();
 					targetRoom.UniqueID = Room.CurrentRoomGuid;
 					targetRoom.RoomName = "current room";
@@ -1439,12 +1439,12 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
 					}
-					FillCharacterCombo(ref cbCommandStep3);
+					GetCharacterList(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set exit
@@ -1462,12 +1462,12 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					// This relies on FillAllRoomsCombo leaving at least one entry. Setting
 					// SelectedIndex to 0 on an empty list throws ArgumentOutOfRangeException, and
 					// the cast then needs the first entry to be a RoomComboItem.
 					cbCommandStep2.SelectedIndex = 0;
-					FillExitCombo(ref cbCommandStep3, ((RoomComboItem)cbCommandStep2.SelectedItem).UniqueID);
+					GetRoomExitList(ref cbCommandStep3, ((RoomComboItem)cbCommandStep2.SelectedItem).UniqueID);
 					break;
 				#endregion
 				#region set exit destination
@@ -1488,9 +1488,9 @@ namespace Rags
 					cbCommandStep4.Visible = true;
 					lblCommandStep4.Visible = true;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					FillDirectionCombo(ref cbCommandStep3);
-					FillAllRoomsCombo(ref cbCommandStep4);
+					GetRoomList(ref cbCommandStep4);
 					// A blank string goes in at index 0 of the destination list, above every room.
 					cbCommandStep4.Items.Insert(0, "");
 					break;
@@ -1509,7 +1509,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillVariableCombo(ref cbCommandStep2);
+					PopulateVariablesAll(ref cbCommandStep2);
 					break;
 				#endregion
 				#region set room picture
@@ -1527,12 +1527,12 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					RoomComboItem roomPicItem = new RoomComboItem();
 					roomPicItem.UniqueID = Room.CurrentRoomGuid;
 					roomPicItem.RoomName = "current room";
 					cbCommandStep2.Items.Insert(0, roomPicItem);
-					FillRoomImageCombo(ref cbCommandStep3);
+					GetPictureNames(ref cbCommandStep3);
 					break;
 				#endregion
 				#region set room layered picture
@@ -1550,12 +1550,12 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					RoomComboItem layeredRoomPicItem = new RoomComboItem();
 					layeredRoomPicItem.UniqueID = Room.CurrentRoomGuid;
 					layeredRoomPicItem.RoomName = "current room";
 					cbCommandStep2.Items.Insert(0, layeredRoomPicItem);
-					FillRoomImageCombo(ref cbCommandStep3);
+					GetPictureNames(ref cbCommandStep3);
 					cbCommandStep3.Items.Insert(0, "");
 					break;
 				#endregion
@@ -1573,7 +1573,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region set main compass
@@ -1591,7 +1591,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					cbCommandStep2.Items.Insert(0, "");
 					break;
 				#endregion
@@ -1609,7 +1609,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					cbCommandStep2.Items.Insert(0, "");
 					break;
 				#endregion
@@ -1627,7 +1627,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					cbCommandStep2.Items.Insert(0, "");
 					break;
 				#endregion
@@ -1645,7 +1645,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region set background music
@@ -1663,7 +1663,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region stop background music
@@ -1681,7 +1681,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region play sound effect
@@ -1699,7 +1699,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region room layered picture change/add room image
@@ -1716,7 +1716,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomImageCombo(ref cbCommandStep2);
+					GetPictureNames(ref cbCommandStep2);
 					break;
 				#endregion
 				#region change action
@@ -1735,7 +1735,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -1764,7 +1764,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region change player
@@ -1809,7 +1809,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region item set locked unlocked
@@ -1827,7 +1827,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillLockedUnlockedItemCombo(ref cbCommandStep2);
+					GetLockableObjs(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bLockable == true)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -1853,7 +1853,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillOpenedClosedItemCombo(ref cbCommandStep2);
+					GetOpenableObjects(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bOpenable == true)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -1878,7 +1878,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillWearableItemCombo(ref cbCommandStep2);
+					GetWearableObjs(ref cbCommandStep2);
 					if (objPageType == ActionControl.PageType.SETTINGSPAGE && CurrentGame.GetObjectByName(strObjName).bWearable == true)
 					{
 						cbCommandStep2.Items.Insert(0, new RoomComboItem(GameObject.SelfObjectGuid, "yourself"));
@@ -1903,7 +1903,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region move char
@@ -1921,8 +1921,8 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
-					FillAllRoomsCombo(ref cbCommandStep3);
+					GetCharacterList(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep3);
 					RoomComboItem rci = new RoomComboItem();
 					rci.UniqueID = Room.CurrentRoomGuid;
 					rci.RoomName = "current room";
@@ -1949,8 +1949,8 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
-					FillAllRoomsCombo(ref cbCommandStep3);
+					GetCharacterList(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep3);
 					RoomComboItem theCurrentRoom = new RoomComboItem();
 					theCurrentRoom.UniqueID = Room.CurrentRoomGuid;
 					theCurrentRoom.RoomName = "current room";
@@ -1976,7 +1976,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillAllRoomsCombo(ref cbCommandStep2);
+					GetRoomList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region move to char
@@ -1993,7 +1993,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillCharacterCombo(ref cbCommandStep2);
+					GetCharacterList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region move to item
@@ -2011,7 +2011,7 @@ namespace Rags
 					txtCommandText.Visible = false;
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
-					FillRoomObjectItemCombo(ref cbCommandStep2);
+					GetRoomObjList(ref cbCommandStep2);
 					break;
 				#endregion
 				#region end game

@@ -282,7 +282,7 @@ namespace Rags
 			ArrayList result = null;
 			// In action mode the list comes straight from FindAction. In condition mode a missing
 			// condition leaves result null, so callers must handle a null return.
-			if (IsActionOperation())
+			if (selectedNodeIsActionLevel())
 			{
 				if (isPass)
 					result = GetSelectedAction().PassCommands;
