@@ -1,0 +1,312 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace Rags
+{
+    /// <summary>
+    /// The main window: a menu, the list of the current game's elements (Program.DATA) and, beside
+    /// it, the tabs where the action editor and the map are docked.
+    /// </summary>
+    public sealed class MainFrm : Form
+    {
+        private System.ComponentModel.IContainer components = null;
+        private MenuStrip menuStrip1;
+        private ToolStripMenuItem mnuFile;
+        private ToolStripMenuItem mnuExit;
+        private ToolStripMenuItem mnuGame;
+        private ToolStripMenuItem mnuNewGame;
+        private ToolStripMenuItem mnuOpenGame;
+        private ToolStripMenuItem mnuSave;
+        private ToolStripMenuItem mnuExportXml;
+        private ToolStripMenuItem mnuImportXml;
+        private ToolStripMenuItem mnuSaveGameFile;
+        private ToolStripMenuItem mnuOpenGameFile;
+        private ToolStripMenuItem mnuValidate;
+        private ToolStripMenuItem mnuUpgrade;
+        private ToolStripMenuItem mnuRename;
+        private ToolStripMenuItem mnuRestoreDefaults;
+        private SplitContainer splitMain;
+        public TreeView tvElements;
+        public TabControl tabWork;
+
+        public MainFrm()
+        {
+            InitializeComponent();
+            RefreshElements();
+        }
+
+        /// <summary>
+        /// Lists the player, rooms, objects, characters, timers and quick-menu items of
+        /// Program.DATA, each node tagged with its element.
+        /// </summary>
+        public void RefreshElements()
+        {
+            Game game = Program.DATA;
+            tvElements.BeginUpdate();
+            tvElements.Nodes.Clear();
+            TreeNode player = tvElements.Nodes.Add("Player");
+            player.Tag = game.ThePlayer;
+            AddElements("Rooms", game.RoomList, delegate(object o) { return ((Room)o).Name; });
+            AddElements("Objects", game.ObjectList, delegate(object o) { return ((GameObject)o).name; });
+            AddElements("Characters", game.CharacterList, delegate(object o) { return ((Character)o).Charname; });
+            AddElements("Timers", game.TimerList, delegate(object o) { return ((Timer)o).Name; });
+            AddElements("Quick Menu", game.QuickCommands, delegate(object o) { return ((QuickMenuItem)o).Name; });
+            tvElements.ExpandAll();
+            tvElements.EndUpdate();
+        }
+
+        private void AddElements(string title, ArrayList elements, Converter<object, string> name)
+        {
+            TreeNode group = tvElements.Nodes.Add(title);
+            foreach (object element in elements)
+            {
+                group.Nodes.Add(name(element)).Tag = element;
+            }
+        }
+
+        private void mnuNewGame_Click(object sender, EventArgs e)
+        {
+            // issue 3
+        }
+
+        private void mnuOpenGame_Click(object sender, EventArgs e)
+        {
+            // issue 3
+        }
+
+        private void mnuSave_Click(object sender, EventArgs e)
+        {
+            // issue 3
+        }
+
+        private void mnuExportXml_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuImportXml_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuSaveGameFile_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuOpenGameFile_Click(object sender, EventArgs e)
+        {
+            // issue 4
+        }
+
+        private void mnuValidate_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuUpgrade_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuRename_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuRestoreDefaults_Click(object sender, EventArgs e)
+        {
+            // issue 5
+        }
+
+        private void mnuExit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+            this.mnuFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuGame = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuNewGame = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOpenGame = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSave = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExportXml = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuImportXml = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSaveGameFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOpenGameFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuValidate = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuUpgrade = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuRename = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuRestoreDefaults = new System.Windows.Forms.ToolStripMenuItem();
+            this.splitMain = new System.Windows.Forms.SplitContainer();
+            this.tvElements = new System.Windows.Forms.TreeView();
+            this.tabWork = new System.Windows.Forms.TabControl();
+            this.menuStrip1.SuspendLayout();
+            this.splitMain.Panel1.SuspendLayout();
+            this.splitMain.Panel2.SuspendLayout();
+            this.splitMain.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // menuStrip1
+            // 
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuFile,
+            this.mnuGame});
+            this.menuStrip1.Name = "menuStrip1";
+            this.menuStrip1.TabIndex = 0;
+            // 
+            // mnuFile
+            // 
+            this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuNewGame,
+            this.mnuOpenGame,
+            this.mnuSave,
+            this.mnuExportXml,
+            this.mnuImportXml,
+            this.mnuSaveGameFile,
+            this.mnuOpenGameFile,
+            this.mnuExit});
+            this.mnuFile.Name = "mnuFile";
+            this.mnuFile.Text = "&File";
+            // 
+            // mnuExit
+            // 
+            this.mnuExit.Name = "mnuExit";
+            this.mnuExit.Text = "E&xit";
+            this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
+            // 
+            // mnuNewGame
+            // 
+            this.mnuNewGame.Name = "mnuNewGame";
+            this.mnuNewGame.Text = "New game…";
+            this.mnuNewGame.Click += new System.EventHandler(this.mnuNewGame_Click);
+            // 
+            // mnuOpenGame
+            // 
+            this.mnuOpenGame.Name = "mnuOpenGame";
+            this.mnuOpenGame.Text = "Open game…";
+            this.mnuOpenGame.Click += new System.EventHandler(this.mnuOpenGame_Click);
+            // 
+            // mnuSave
+            // 
+            this.mnuSave.Name = "mnuSave";
+            this.mnuSave.Text = "Save";
+            this.mnuSave.Click += new System.EventHandler(this.mnuSave_Click);
+            // 
+            // mnuExportXml
+            // 
+            this.mnuExportXml.Name = "mnuExportXml";
+            this.mnuExportXml.Text = "Export XML…";
+            this.mnuExportXml.Click += new System.EventHandler(this.mnuExportXml_Click);
+            // 
+            // mnuImportXml
+            // 
+            this.mnuImportXml.Name = "mnuImportXml";
+            this.mnuImportXml.Text = "Import XML…";
+            this.mnuImportXml.Click += new System.EventHandler(this.mnuImportXml_Click);
+            // 
+            // mnuSaveGameFile
+            // 
+            this.mnuSaveGameFile.Name = "mnuSaveGameFile";
+            this.mnuSaveGameFile.Text = "Save game file…";
+            this.mnuSaveGameFile.Click += new System.EventHandler(this.mnuSaveGameFile_Click);
+            // 
+            // mnuOpenGameFile
+            // 
+            this.mnuOpenGameFile.Name = "mnuOpenGameFile";
+            this.mnuOpenGameFile.Text = "Open game file…";
+            this.mnuOpenGameFile.Click += new System.EventHandler(this.mnuOpenGameFile_Click);
+            // 
+            // mnuValidate
+            // 
+            this.mnuValidate.Name = "mnuValidate";
+            this.mnuValidate.Text = "Validate";
+            this.mnuValidate.Click += new System.EventHandler(this.mnuValidate_Click);
+            // 
+            // mnuUpgrade
+            // 
+            this.mnuUpgrade.Name = "mnuUpgrade";
+            this.mnuUpgrade.Text = "Upgrade old content";
+            this.mnuUpgrade.Click += new System.EventHandler(this.mnuUpgrade_Click);
+            // 
+            // mnuRename
+            // 
+            this.mnuRename.Name = "mnuRename";
+            this.mnuRename.Text = "Rename…";
+            this.mnuRename.Click += new System.EventHandler(this.mnuRename_Click);
+            // 
+            // mnuRestoreDefaults
+            // 
+            this.mnuRestoreDefaults.Name = "mnuRestoreDefaults";
+            this.mnuRestoreDefaults.Text = "Restore quick-menu defaults";
+            this.mnuRestoreDefaults.Click += new System.EventHandler(this.mnuRestoreDefaults_Click);
+            // 
+            // mnuGame
+            // 
+            this.mnuGame.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuValidate,
+            this.mnuUpgrade,
+            this.mnuRename,
+            this.mnuRestoreDefaults});
+            this.mnuGame.Name = "mnuGame";
+            this.mnuGame.Text = "&Game";
+            // 
+            // splitMain
+            // 
+            this.splitMain.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitMain.Name = "splitMain";
+            this.splitMain.Size = new System.Drawing.Size(1000, 676);
+            this.splitMain.SplitterDistance = 240;
+            this.splitMain.Panel1.Controls.Add(this.tvElements);
+            this.splitMain.Panel2.Controls.Add(this.tabWork);
+            this.splitMain.TabIndex = 1;
+            // 
+            // tvElements
+            // 
+            this.tvElements.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tvElements.HideSelection = false;
+            this.tvElements.Name = "tvElements";
+            this.tvElements.TabIndex = 0;
+            // 
+            // tabWork
+            // 
+            this.tabWork.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabWork.Name = "tabWork";
+            this.tabWork.TabIndex = 0;
+            // 
+            // MainFrm
+            // 
+            this.ClientSize = new System.Drawing.Size(1000, 700);
+            this.Controls.Add(this.splitMain);
+            this.Controls.Add(this.menuStrip1);
+            this.MainMenuStrip = this.menuStrip1;
+            this.Name = "MainFrm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "Rags";
+            this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
+            this.splitMain.Panel1.ResumeLayout(false);
+            this.splitMain.Panel2.ResumeLayout(false);
+            this.splitMain.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        #endregion
+    }
+}
