@@ -38,6 +38,8 @@ namespace Rags
 			Text,
 			Custom,
 			Inventory,
+			// A click on the map; only the action editor's lists test for it.
+			MapClick,
 		};
 
 		/// <summary>

@@ -60,7 +60,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// first.
 			if (objPageType == ActionControl.PageType.timers)
 			{
-				if (CurrentGame.GetTimerByName(this.strObjName).TType == Timer.TimerType.regular)
+				if (CurrentGame.GetTimerByName(this.strObjName).TType == Timer.TimerType.TT_RUNALWAYS)
 				{
 					System.Windows.Forms.MessageBox.Show("Only Asynchronous Timers can have actions."); return;
 				}

@@ -166,7 +166,7 @@ namespace Rags
                     case Condition.ConditionType.CT_OPENEXIT:
                         newname = CurrentGame.GetObjectByName(strObjName).name;
                         break;
-                    case Condition.ConditionType.CT_PLAYER_IN_ROOM:
+                    case Condition.ConditionType.CT_Player_In_Room:
                         newname = CurrentGame.GetRoomByID(new Guid(strObjName)).Name;
                         break;
                 }
@@ -677,7 +677,7 @@ namespace Rags
                 bool foundLoop = false;
                 foreach (Check c in cond.Checks)
                 {
-                    if (c.CondType == Condition.ConditionType.CT_Loop_Objects || c.CondType == Condition.ConditionType.CT_Loop_Rooms || c.CondType == Condition.ConditionType.CT_Loop_Chars || c.CondType == Condition.ConditionType.CT_Loop_Exits)
+                    if (c.CondType == Condition.ConditionType.CT_Loop_Items || c.CondType == Condition.ConditionType.CT_Loop_Rooms || c.CondType == Condition.ConditionType.CT_Loop_Characters || c.CondType == Condition.ConditionType.CT_Loop_Exits)
                     {
                         foundLoop = true;
                         DialogResult dr = MessageBox.Show("You cannot add another loop");

@@ -234,6 +234,9 @@ namespace Rags
             /// Highest member, 96 in the present numbering; it is added last to the combo picker.
             /// </summary>
             CT_ENDGAME,
+            // Types that only the action editor tests for; none has a picker entry.
+            CT_DISABLEEXIT, CT_ENABLEEXIT, CT_OPENEXIT, CT_CLOSEEXIT, CT_SETSTRINGTABLE,
+            CT_Variable_VariableAssignment, CT_Walkthrough_RunStep,
         }
 
         #endregion FIELDS
