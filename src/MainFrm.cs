@@ -29,6 +29,8 @@ namespace Rags
         private SplitContainer splitMain;
         public TreeView tvElements;
         public TabControl tabWork;
+        private TabPage tabActions;
+        public ActionControl actionControl1;
 
         public MainFrm()
         {
@@ -63,6 +65,30 @@ namespace Rags
             {
                 group.Nodes.Add(name(element)).Tag = element;
             }
+        }
+
+        /// <summary>
+        /// Points the action editor at the element picked in the list and shows its actions. The
+        /// group titles carry no element and leave the editor as it is.
+        /// </summary>
+        private void tvElements_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            object element = e.Node.Tag;
+            ActionControl.PageType pt;
+            string name;
+            if (element is Player) { pt = ActionControl.PageType.player; name = string.Empty; }
+            else if (element is Room) { pt = ActionControl.PageType.room; name = ((Room)element).UniqueID.ToString(); }
+            else if (element is GameObject) { pt = ActionControl.PageType.objects; name = ((GameObject)element).UniqueIdentifier.ToString(); }
+            else if (element is Character) { pt = ActionControl.PageType.characters; name = ((Character)element).Charname; }
+            else if (element is Timer) { pt = ActionControl.PageType.timers; name = ((Timer)element).Name; }
+            else if (element is QuickMenuItem) { pt = ActionControl.PageType.quickcommand; name = ((QuickMenuItem)element).UniqueID.ToString(); }
+            else return;
+            Game game = Program.DATA;
+            actionControl1.SetGameObject(ref game);
+            actionControl1.SetPageType(pt);
+            actionControl1.SetObjectName(name);
+            actionControl1.RefreshActions();
+            tabWork.SelectedTab = tabActions;
         }
 
         private void mnuNewGame_Click(object sender, EventArgs e)
@@ -156,6 +182,8 @@ namespace Rags
             this.splitMain = new System.Windows.Forms.SplitContainer();
             this.tvElements = new System.Windows.Forms.TreeView();
             this.tabWork = new System.Windows.Forms.TabControl();
+            this.tabActions = new System.Windows.Forms.TabPage();
+            this.actionControl1 = new Rags.ActionControl();
             this.menuStrip1.SuspendLayout();
             this.splitMain.Panel1.SuspendLayout();
             this.splitMain.Panel2.SuspendLayout();
@@ -282,12 +310,25 @@ namespace Rags
             this.tvElements.HideSelection = false;
             this.tvElements.Name = "tvElements";
             this.tvElements.TabIndex = 0;
+            this.tvElements.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvElements_AfterSelect);
             // 
             // tabWork
             // 
             this.tabWork.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabWork.Name = "tabWork";
             this.tabWork.TabIndex = 0;
+            this.tabWork.Controls.Add(this.tabActions);
+            // 
+            // tabActions
+            // 
+            this.tabActions.Name = "tabActions";
+            this.tabActions.Text = "Actions";
+            this.tabActions.Controls.Add(this.actionControl1);
+            // 
+            // actionControl1
+            // 
+            this.actionControl1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.actionControl1.Name = "actionControl1";
             // 
             // MainFrm
             // 
