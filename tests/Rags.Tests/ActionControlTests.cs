@@ -4,6 +4,9 @@ using System.Windows.Forms;
 using Rags;
 using Xunit;
 
+// The windows under test all work on the one static Program.DATA, so no two tests may run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Rags.Tests
 {
 	/// <summary>
