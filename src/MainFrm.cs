@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Rags
@@ -31,6 +32,9 @@ namespace Rags
         public TabControl tabWork;
         private TabPage tabActions;
         public ActionControl actionControl1;
+        private TabPage tabMap;
+        public MapCntrl mapRooms;
+        public RichTextBox rtDescription;
 
         public MainFrm()
         {
@@ -56,6 +60,48 @@ namespace Rags
             AddElements("Quick Menu", game.QuickCommands, delegate(object o) { return ((QuickMenuItem)o).Name; });
             tvElements.ExpandAll();
             tvElements.EndUpdate();
+            ShowMap();
+        }
+
+        /// <summary>
+        /// Puts a new map of Program.DATA on the Map tab: MapCntrl lays out its rooms once, when it
+        /// loads, and it can lay them out only from the player's starting room.
+        /// </summary>
+        private void ShowMap()
+        {
+            if (mapRooms != null)
+            {
+                tabMap.Controls.Remove(mapRooms);
+                mapRooms.Dispose();
+            }
+            mapRooms = new MapCntrl();
+            mapRooms.Dock = DockStyle.Fill;
+            if (Program.DATA.ThePlayer.StartingRoom != null)
+            {
+                mapRooms.TheGame = Program.DATA;
+            }
+            tabMap.Controls.Add(mapRooms);
+        }
+
+        /// <summary>
+        /// Shows the selected element's description, after the game's text replacements, in the box
+        /// under the list. Timers and quick-menu items have none.
+        /// </summary>
+        private void tvElements_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            object element = e.Node.Tag;
+            string description = string.Empty;
+            if (element is Player)
+                description = ((Player)element).Description;
+            else if (element is Room)
+                description = ((Room)element).Description;
+            else if (element is GameObject)
+                description = ((GameObject)element).description;
+            else if (element is Character)
+                description = ((Character)element).Description;
+            Game game = Program.DATA;
+            rtDescription.Clear();
+            TextHandlers.AddTextToRTF(ref rtDescription, ref game, description, Color.Black, FontStyle.Regular);
         }
 
         private void AddElements(string title, ArrayList elements, Converter<object, string> name)
@@ -71,7 +117,7 @@ namespace Rags
         /// Points the action editor at the element picked in the list and shows its actions. The
         /// group titles carry no element and leave the editor as it is.
         /// </summary>
-        private void tvElements_AfterSelect(object sender, TreeViewEventArgs e)
+        private void tvElements_PickForActions(object sender, TreeViewEventArgs e)
         {
             object element = e.Node.Tag;
             ActionControl.PageType pt;
@@ -93,17 +139,39 @@ namespace Rags
 
         private void mnuNewGame_Click(object sender, EventArgs e)
         {
-            // issue 3
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = "Game database (*.sdf)|*.sdf|All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            Game game = new Game();
+            game.CreateDatabase(dlg.FileName);
+            Program.DATA = game;
+            RefreshElements();
         }
 
         private void mnuOpenGame_Click(object sender, EventArgs e)
         {
-            // issue 3
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "Game database (*.sdf)|*.sdf|All files (*.*)|*.*";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            // The game loads on a worker thread; its wait dialog closes when the load is done.
+            Program.DATA = new Game(dlg.FileName);
+            Program.DATA.tempwaitdlg.FormClosed += delegate { RefreshElements(); };
         }
 
         private void mnuSave_Click(object sender, EventArgs e)
         {
-            // issue 3
+            // A game that has no database file yet gets one first, as New game makes it.
+            if (Game.DBName == string.Empty)
+            {
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.Filter = "Game database (*.sdf)|*.sdf|All files (*.*)|*.*";
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                    return;
+                Program.DATA.CreateDatabase(dlg.FileName);
+            }
+            Program.DATA.UpdateDatabase();
         }
 
         private void mnuExportXml_Click(object sender, EventArgs e)
@@ -128,22 +196,33 @@ namespace Rags
 
         private void mnuValidate_Click(object sender, EventArgs e)
         {
-            // issue 5
+            string report = Program.DATA.ValidateCommandsAndConditions();
+            MessageBox.Show(this, report.Length > 0 ? report : "No problems were found.", "Validate");
         }
 
         private void mnuUpgrade_Click(object sender, EventArgs e)
         {
-            // issue 5
+            Program.DATA.CorrectCommandAndConditions();
+            RefreshElements();
+            MessageBox.Show(this, "The old content of the game has been upgraded.", "Upgrade old content");
         }
 
         private void mnuRename_Click(object sender, EventArgs e)
         {
-            // issue 5
+            using (GetNameFrm oldname = new GetNameFrm("Name to replace:", ref Program.DATA))
+            using (GetNameFrm newname = new GetNameFrm("Replace it with:", ref Program.DATA))
+            {
+                if (oldname.ShowDialog(this) == DialogResult.OK && newname.ShowDialog(this) == DialogResult.OK)
+                {
+                    Program.DATA.RefactorObject(oldname.txtEntry.Text, newname.txtEntry.Text);
+                }
+            }
         }
 
         private void mnuRestoreDefaults_Click(object sender, EventArgs e)
         {
-            // issue 5
+            Game.RestoreDefaults(ref Program.DATA.QuickCommands);
+            RefreshElements();
         }
 
         private void mnuExit_Click(object sender, EventArgs e)
@@ -184,6 +263,8 @@ namespace Rags
             this.tabWork = new System.Windows.Forms.TabControl();
             this.tabActions = new System.Windows.Forms.TabPage();
             this.actionControl1 = new Rags.ActionControl();
+            this.tabMap = new System.Windows.Forms.TabPage();
+            this.rtDescription = new System.Windows.Forms.RichTextBox();
             this.menuStrip1.SuspendLayout();
             this.splitMain.Panel1.SuspendLayout();
             this.splitMain.Panel2.SuspendLayout();
@@ -301,6 +382,7 @@ namespace Rags
             this.splitMain.Size = new System.Drawing.Size(1000, 676);
             this.splitMain.SplitterDistance = 240;
             this.splitMain.Panel1.Controls.Add(this.tvElements);
+            this.splitMain.Panel1.Controls.Add(this.rtDescription);
             this.splitMain.Panel2.Controls.Add(this.tabWork);
             this.splitMain.TabIndex = 1;
             // 
@@ -311,6 +393,15 @@ namespace Rags
             this.tvElements.Name = "tvElements";
             this.tvElements.TabIndex = 0;
             this.tvElements.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvElements_AfterSelect);
+            this.tvElements.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvElements_PickForActions);
+            // 
+            // rtDescription
+            // 
+            this.rtDescription.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.rtDescription.Height = 200;
+            this.rtDescription.Name = "rtDescription";
+            this.rtDescription.ReadOnly = true;
+            this.rtDescription.TabIndex = 1;
             // 
             // tabWork
             // 
@@ -329,6 +420,12 @@ namespace Rags
             // 
             this.actionControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.actionControl1.Name = "actionControl1";
+            this.tabWork.Controls.Add(this.tabMap);
+            // 
+            // tabMap
+            // 
+            this.tabMap.Name = "tabMap";
+            this.tabMap.Text = "Map";
             // 
             // MainFrm
             // 
