@@ -18,8 +18,8 @@ namespace Rags
 		private System.Windows.Forms.Label lblConditionMember2;
 		private System.Windows.Forms.ComboBox cbConditionValue1;
 		private System.Windows.Forms.ComboBox cbConditionValue2;
-		private System.Windows.Forms.ComboBox cbConditionValue3;
-		private System.Windows.Forms.ComboBox cbConditionValue4;
+		private System.Windows.Forms.Label cbConditionValue3;
+		private System.Windows.Forms.TextBox cbConditionValue4;
 		private System.Windows.Forms.ComboBox cbUseCustomValue1;
 		private System.Windows.Forms.TextBox tbConditionStep4;
 		private System.Windows.Forms.CheckBox cbActive;
@@ -118,12 +118,14 @@ namespace Rags
 			this.textBox2 = new System.Windows.Forms.TextBox();
 			this.button4 = new System.Windows.Forms.Button();
 			this.button7 = new System.Windows.Forms.Button();
-			this.lblConditionMember1 = new System.Windows.Forms.Label();
-			this.cbConditionValue1 = new System.Windows.Forms.ComboBox();
-			this.lblConditionMember2 = new System.Windows.Forms.Label();
-			this.cbConditionValue2 = new System.Windows.Forms.ComboBox();
-			this.cbConditionValue3 = new System.Windows.Forms.ComboBox();
-			this.cbConditionValue4 = new System.Windows.Forms.ComboBox();
+			// ConditionChanged lays out the check's rows under these names: they are the step
+			// rows the step handlers write into the Check (step 2, step 3 and the value).
+			this.lblConditionMember1 = this.label12;
+			this.cbConditionValue1 = this.cbConditionStep2;
+			this.lblConditionMember2 = this.label3;
+			this.cbConditionValue2 = this.cbConditionStep3;
+			this.cbConditionValue3 = this.label2;
+			this.cbConditionValue4 = this.tbConditionStep4;
 			this.cbUseCustomValue1 = new System.Windows.Forms.ComboBox();
 			// command panel
 			this.groupBox5 = new System.Windows.Forms.GroupBox();
@@ -360,18 +362,11 @@ namespace Rags
 			this.button7.Text = "Apply";
 			Put(this.groupBox4, this.button7, 280, 278, 85, 25);
 			this.button7.Click += new System.EventHandler(this.cmdApplyCondition_Click);
-			Put(this.groupBox4, this.lblConditionMember1, 10, 312, 90, 20);
-			Put(this.groupBox4, this.cbConditionValue1, 105, 310, 260, 22);
-			Put(this.groupBox4, this.lblConditionMember2, 10, 340, 90, 20);
-			Put(this.groupBox4, this.cbConditionValue2, 105, 338, 260, 22);
-			Put(this.groupBox4, this.cbConditionValue3, 105, 366, 260, 22);
-			Put(this.groupBox4, this.cbConditionValue4, 105, 394, 260, 22);
-			Put(this.groupBox4, this.cbUseCustomValue1, 105, 422, 260, 22);
+			Put(this.groupBox4, this.cbUseCustomValue1, 105, 310, 260, 22);
 			System.Windows.Forms.ComboBox[] operands = new System.Windows.Forms.ComboBox[] {
-				this.cbConditionValue1, this.cbConditionValue2, this.cbConditionValue3, this.cbConditionValue4 };
+				this.cbConditionValue1, this.cbConditionValue2, this.cbUseCustomValue1 };
 			foreach (System.Windows.Forms.ComboBox operand in operands)
 			{
-				operand.Visible = false;
 				operand.Click += new System.EventHandler(this.ComboFirstOperand_Click);
 				operand.TextChanged += new System.EventHandler(this.Operand_TextChanged);
 			}

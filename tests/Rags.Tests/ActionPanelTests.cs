@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Rags;
+using Xunit;
+
+namespace Rags.Tests
+{
+	/// <summary>
+	/// The action editor's panels as MainFrm docks them, on a game of two rooms, an object and a
+	/// number variable.
+	/// </summary>
+	public class ActionPanelTests
+	{
+		private Room kitchen;
+		private Room hall;
+		private GameObject chest;
+
+		private MainFrm Open()
+		{
+			Program.DATA = new Game();
+			kitchen = new Room();
+			kitchen.Name = "Kitchen";
+			hall = new Room();
+			hall.Name = "Hall";
+			Program.DATA.RoomList.Add(kitchen);
+			Program.DATA.RoomList.Add(hall);
+			chest = new GameObject();
+			chest.name = "Chest";
+			Program.DATA.ObjectList.Add(chest);
+			GameVariable score = new GameVariable("Score");
+			score.vartype = GameVariable.VarType.VT_NUMBER;
+			Program.DATA.VariableList.Add(score);
+			MainFrm frm = new MainFrm();
+			frm.Show();
+			Application.DoEvents();
+			return frm;
+		}
+
+		private static ActionControl Pick(MainFrm frm, object element)
+		{
+			foreach (TreeNode group in frm.tvElements.Nodes)
+				foreach (TreeNode n in group.Nodes)
+					if (n.Tag == element)
+						frm.tvElements.SelectedNode = n;
+			Application.DoEvents();
+			return frm.actionControl1;
+		}
+
+		private static TreeNode Select(ActionControl ac, object tag)
+		{
+			TreeNode found = Find(ac.tvActionsConditions.Nodes, tag);
+			ac.tvActionsConditions.SelectedNode = found;
+			Application.DoEvents();
+			return found;
+		}
+
+		private static TreeNode Find(TreeNodeCollection nodes, object tag)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				if (n.Tag == tag)
+					return n;
+				TreeNode below = Find(n.Nodes, tag);
+				if (below != null)
+					return below;
+			}
+			return null;
+		}
+
+		private static T Field<T>(ActionControl ac, string name)
+		{
+			return (T)typeof(ActionControl).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(ac);
+		}
+
+		private static void Click(ActionControl ac, string button)
+		{
+			Field<Button>(ac, button).PerformClick();
+			Application.DoEvents();
+		}
+
+		private static void Menu(ActionControl ac, string entry)
+		{
+			foreach (ToolStripItem item in ac.tvActionsConditions.ContextMenuStrip.Items)
+				if (item.Text == entry)
+					item.PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Answers the next dialogs as a user would: a name prompt gets the next text and OK, any
+		/// other dialog is closed and its type counted in the list returned.
+		/// </summary>
+		private static List<string> Answer(MainFrm frm, params string[] texts)
+		{
+			List<string> seen = new List<string>();
+			Queue<string> left = new Queue<string>(texts);
+			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+			t.Interval = 100;
+			t.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f == frm || !f.Visible)
+						continue;
+					GetNameFrm prompt = f as GetNameFrm;
+					if (prompt != null)
+						prompt.txtEntry.Text = left.Count > 0 ? left.Dequeue() : "";
+					else
+						seen.Add(f.GetType().Name);
+					f.DialogResult = DialogResult.OK;
+					return;
+				}
+			};
+			t.Start();
+			return seen;
+		}
+
+		private static void PickType(ComboBox cb, object item)
+		{
+			cb.SelectedItem = item;
+			Application.DoEvents();
+		}
+
+		private Condition NewCondition(MainFrm frm, ActionControl ac, Action a, int checks)
+		{
+			Condition c = new Condition();
+			c.conditionname = "Where";
+			for (int i = 0; i < checks; i++)
+				c.Checks.Add(new Check());
+			a.Conditions.Add(c);
+			ac.RefreshActions();
+			Select(ac, c);
+			return c;
+		}
+
+		[Fact]
+		public void APlayerInRoomConditionSetThroughThePanelEndsInTheCheck()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, kitchen);
+					Action enter = (Action)kitchen.Actions[0];
+					Condition c = NewCondition(frm, ac, enter, 1);
+					PickType(ac.cbConditionStep1, Condition.GetConditionItem(ac.cbConditionStep1, Condition.ConditionType.CT_Player_In_Room));
+					ComboBox room = Field<ComboBox>(ac, "cbConditionStep2");
+					Assert.True(room.Visible);
+					foreach (object item in room.Items)
+						if (item.ToString() == "Hall")
+							PickType(room, item);
+					Check ck = (Check)c.Checks[0];
+					Assert.Equal(Condition.ConditionType.CT_Player_In_Room, ck.CondType);
+					Assert.Equal(hall.UniqueID.ToString(), ck.ConditionStep2);
+					Select(ac, enter);
+					Select(ac, c);
+					Assert.Equal("Hall", room.Text);
+					Assert.Equal(hall.UniqueID.ToString(), ck.ConditionStep2);
+
+					Field<TextBox>(ac, "textBox1").Text = "In the hall";
+					Assert.Equal("In the hall", c.conditionname);
+					Assert.Equal("In the hall", Find(ac.tvActionsConditions.Nodes, c).Text);
+				}
+			});
+		}
+	}
+}
