@@ -165,5 +165,74 @@ namespace Rags.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void ADisplayTextCommandSetThroughThePanelEndsInTheCommand()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, kitchen);
+					Action enter = (Action)kitchen.Actions[0];
+					Command cmd = new Command();
+					cmd.cmdtype = Command.CommandType.CT_COMMENT;
+					enter.PassCommands.Add(cmd);
+					ac.RefreshActions();
+					TreeNode node = Select(ac, cmd);
+					PickType(ac.cbCommandStep1, Command.GetCommandItem(ac.cbCommandStep1, Command.CommandType.CT_DISPLAYTEXT));
+					TextBox text = Field<TextBox>(ac, "txtCommandText");
+					Assert.True(text.Visible);
+					Assert.False(Field<ComboBox>(ac, "cbCommandStep2").Visible);
+					text.Text = "You see a chest.";
+					Assert.Equal(Command.CommandType.CT_DISPLAYTEXT, cmd.cmdtype);
+					Assert.Equal("You see a chest.", cmd.CommandText);
+					Assert.Contains("You see a chest.", node.Text);
+				}
+			});
+		}
+
+		[Fact]
+		public void InputTypeAndCustomChoicesAreSetOnTheAction()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, kitchen);
+					Action enter = (Action)kitchen.Actions[0];
+					Select(ac, enter);
+					Field<RadioButton>(ac, "radioButton8").Checked = true;
+					Field<CheckBox>(ac, "checkBox1").Checked = true;
+					Field<TextBox>(ac, "txCustomChoicePopupTitle").Text = "Which way?";
+					Assert.Equal(Action.ActionInputType.Custom, enter.InputType);
+					Assert.True(enter.bConditionFailOnFirst);
+					Assert.Equal("Which way?", enter.CustomChoiceTitle);
+
+					Answer(frm, "North", "South", "West", "Up");
+					Click(ac, "button16");
+					Click(ac, "button16");
+					Click(ac, "button16");
+					ListBox choices = Field<ListBox>(ac, "listBox2");
+					choices.SelectedIndex = 0;
+					Click(ac, "button13");
+					Assert.Equal(new object[] { "Up", "South", "West" }, enter.CustomChoices.ToArray());
+
+					choices.ClearSelected();
+					choices.SelectedIndex = 2;
+					System.Drawing.Rectangle top = choices.GetItemRectangle(0);
+					System.Drawing.Point at = choices.PointToScreen(new System.Drawing.Point(top.X + 2, top.Y + 2));
+					typeof(ActionControl).GetMethod("lbChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, new object[] { choices,
+						new DragEventArgs(new DataObject(DataFormats.StringFormat, "enbf7ce007b7c4934b59a6eaeec344bc9"), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All) });
+					Assert.Equal(new object[] { "West", "Up", "South" }, enter.CustomChoices.ToArray());
+					Assert.Equal("West", choices.Items[0]);
+
+					choices.ClearSelected();
+					choices.SelectedIndex = 1;
+					Click(ac, "button14");
+					Assert.Equal(new object[] { "West", "South" }, enter.CustomChoices.ToArray());
+				}
+			});
+		}
 	}
 }
