@@ -465,6 +465,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			if (objPageType == PageType.objects)
 			{
 				GameObject goTemp = CurrentGame.GetObjectByName(this.strObjName);
+				objname = goTemp.name;
 				if (!goTemp.bOpenable)
 				{
 					DialogResult r = MessageBox.Show("This item is not openable.  Make it openable now?", "Make Object Openable", MessageBoxButtons.YesNo);

@@ -57,9 +57,9 @@ namespace Rags
             int location = cmd.CommandPart2.ToUpper().IndexOf("VARIABLE");
             while (location > -1)
             {
-                // At each match, six characters are removed at the found index and the chosen name
+                // At each match, the eight characters of "VARIABLE" are removed at the found index and the chosen name
                 // is inserted at that same index.
-                cmd.CommandPart2 = cmd.CommandPart2.Remove(location, 6);
+                cmd.CommandPart2 = cmd.CommandPart2.Remove(location, 8);
                 if (newname != string.Empty)
                     cmd.CommandPart2 = cmd.CommandPart2.Insert(location, newname);
                 else
@@ -69,7 +69,7 @@ namespace Rags
             location = cmd.CommandPart3.ToUpper().IndexOf("VARIABLE");
             while (location > -1)
             {
-                cmd.CommandPart3 = cmd.CommandPart3.Remove(location, 6);
+                cmd.CommandPart3 = cmd.CommandPart3.Remove(location, 8);
                 if (newname != string.Empty)
                     cmd.CommandPart3 = cmd.CommandPart3.Insert(location, newname);
                 else
@@ -79,7 +79,7 @@ namespace Rags
             location = cmd.CommandPart4.ToUpper().IndexOf("VARIABLE");
             while (location > -1)
             {
-                cmd.CommandPart4 = cmd.CommandPart4.Remove(location, 6);
+                cmd.CommandPart4 = cmd.CommandPart4.Remove(location, 8);
                 if (newname != string.Empty)
                     cmd.CommandPart4 = cmd.CommandPart4.Insert(location, newname);
                 else
@@ -92,7 +92,7 @@ namespace Rags
             location = cmd.CommandText.ToUpper().IndexOf("VARIABLE");
             while (location > -1)
             {
-                cmd.CommandText = cmd.CommandText.Remove(location, 6);
+                cmd.CommandText = cmd.CommandText.Remove(location, 8);
                 if (newname != string.Empty)
                     cmd.CommandText = cmd.CommandText.Insert(location, newname);
                 else
@@ -173,7 +173,7 @@ namespace Rags
                 int k = c.ConditionStep2.ToUpper().IndexOf("VARIABLE");
                 if (k > -1)
                 {
-                    c.ConditionStep2 = c.ConditionStep2.Remove(k, 6);
+                    c.ConditionStep2 = c.ConditionStep2.Remove(k, 8);
                     if (newname != string.Empty)
                         c.ConditionStep2 = c.ConditionStep2.Insert(k, newname);
                     else
@@ -182,7 +182,7 @@ namespace Rags
                 k = c.ConditionStep3.ToUpper().IndexOf("VARIABLE");
                 if (k > -1)
                 {
-                    c.ConditionStep3 = c.ConditionStep3.Remove(k, 6);
+                    c.ConditionStep3 = c.ConditionStep3.Remove(k, 8);
                     if (newname != string.Empty)
                         c.ConditionStep3 = c.ConditionStep3.Insert(k, newname);
                     else
@@ -191,7 +191,7 @@ namespace Rags
                 k = c.ConditionStep4.ToUpper().IndexOf("VARIABLE");
                 if (k > -1)
                 {
-                    c.ConditionStep4 = c.ConditionStep4.Remove(k, 6);
+                    c.ConditionStep4 = c.ConditionStep4.Remove(k, 8);
                     if (newname != string.Empty)
                         c.ConditionStep4 = c.ConditionStep4.Insert(k, newname);
                     else

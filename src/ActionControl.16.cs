@@ -321,6 +321,33 @@ namespace Rags
 		}
 		#endregion
 
+		/// <summary>
+		/// Before the context menu opens, lists the game's quick-menu templates that fit the page
+		/// shown, after the entries of the menu itself; each carries its QuickMenuItem in Tag, so
+		/// QuickMenuItem_Click adds the template's actions.
+		/// </summary>
+		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			ToolStripItemCollection items = contextMenuStrip1.Items;
+			for (int i = items.Count - 1; i >= 0; i--)
+			{
+				if (items[i].Tag is QuickMenuItem)
+					items.RemoveAt(i);
+			}
+			if (CurrentGame == null)
+				return;
+			foreach (QuickMenuItem q in CurrentGame.QuickCommands)
+			{
+				if ((objPageType == PageType.objects && q.bObjects) || (objPageType == PageType.room && q.bRooms)
+					|| (objPageType == PageType.player && q.bPlayer) || (objPageType == PageType.characters && q.bCharacters))
+				{
+					ToolStripMenuItem item = new ToolStripMenuItem("Template: " + q.Name, null, new EventHandler(QuickMenuItem_Click));
+					item.Tag = q;
+					items.Add(item);
+				}
+			}
+		}
+
 		#region editor panels
 		/// <summary>
 		/// Shows the editor that fits the selected node: the action, condition or command panel.

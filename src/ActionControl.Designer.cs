@@ -189,6 +189,7 @@ namespace Rags
 			this.toolStripMenuItem5.Click += new System.EventHandler(this.QuickMenuItem_Click);
 			this.toolStripMenuItem6.Click += new System.EventHandler(this.QuickMenuItem_Click);
 			this.toolStripMenuItem7.Click += new System.EventHandler(this.removeCommand);
+			this.contextMenuStrip1.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
 			this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.toolStripMenuItem1,
 				this.toolStripMenuItem2,

@@ -109,7 +109,7 @@ namespace Rags.Tests
 						prompt.txtEntry.Text = left.Count > 0 ? left.Dequeue() : "";
 					else
 						seen.Add(f.GetType().Name);
-					f.DialogResult = DialogResult.OK;
+					f.DialogResult = prompt != null ? DialogResult.OK : DialogResult.Yes;
 					return;
 				}
 			};
@@ -231,6 +231,63 @@ namespace Rags.Tests
 					choices.SelectedIndex = 1;
 					Click(ac, "button14");
 					Assert.Equal(new object[] { "West", "South" }, enter.CustomChoices.ToArray());
+				}
+			});
+		}
+
+		[Fact]
+		public void TheOpenableTemplateAddsOpenAndCloseToTheObject()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, chest);
+					int count = chest.Actions.Count;
+					Answer(frm);
+					Menu(ac, "Openable");
+					Assert.True(chest.bOpenable);
+					Assert.Equal(count + 2, chest.Actions.Count);
+					Action open = (Action)chest.Actions[count];
+					Action close = (Action)chest.Actions[count + 1];
+					Assert.Equal("Open", open.name);
+					Assert.Equal("Close", close.name);
+					Assert.Equal("Chest", ((Command)open.PassCommands[0]).CommandPart2);
+					Assert.Equal("The Chest is already closed!", ((Command)((Condition)close.Conditions[0]).FailCommands[0]).CommandText);
+					Assert.Same(open, Find(ac.tvActionsConditions.Nodes, open).Tag);
+					Assert.NotNull(Find(ac.tvActionsConditions.Nodes, close));
+				}
+			});
+		}
+
+		[Fact]
+		public void AQuickMenuTemplateAddsItsActionWithTheOwnersName()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					QuickMenuItem shake = new QuickMenuItem();
+					shake.Name = "Shake";
+					shake.bObjects = true;
+					Action a = new Action();
+					a.name = "Shake";
+					Command say = new Command();
+					say.CommandText = "You shake VARIABLE.";
+					say.CommandPart2 = "VARIABLE";
+					a.PassCommands.Add(say);
+					shake.Actions.Add(a);
+					Program.DATA.QuickCommands.Add(shake);
+					ActionControl ac = Pick(frm, chest);
+					ac.tvActionsConditions.ContextMenuStrip.Show(frm, 0, 0);
+					Menu(ac, "Template: Shake");
+					ac.tvActionsConditions.ContextMenuStrip.Close();
+					Action added = (Action)chest.Actions[chest.Actions.Count - 1];
+					Assert.NotSame(a, added);
+					Assert.Equal("Chest", ((Command)added.PassCommands[0]).CommandPart2);
+					Assert.Equal("You shake a Chest.", ((Command)added.PassCommands[0]).CommandText);
+					Assert.Equal("VARIABLE", say.CommandPart2);
+					Assert.NotNull(Find(ac.tvActionsConditions.Nodes, added));
 				}
 			});
 		}
