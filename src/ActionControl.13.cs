@@ -164,6 +164,7 @@ namespace Rags
                     TreeNode tn = tvActionsConditions.SelectedNode;
                     if (tn != null)
                     {
+                        CopyDragged();
                         DragDropEffects z = this.DoDragDrop(Game.StringTable.GetString(12479), DragDropEffects.All);
                     }
                 }

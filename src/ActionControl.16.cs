@@ -348,6 +348,87 @@ namespace Rags
 			}
 		}
 
+		#region drag and drop
+		/// <summary>
+		/// The node a drag in the tree started from, and the tree's node count at that moment.
+		/// </summary>
+		private TreeNode tnDragged;
+		private int iDragNodes;
+
+		/// <summary>
+		/// A left press on a command, condition or action node selects it and arms the drag that
+		/// lstCommandChoices_MouseMove starts.
+		/// </summary>
+		private void tvActionsConditions_MouseDown(object sender, MouseEventArgs e)
+		{
+			bLoading = false;
+			tnDragged = null;
+			TreeNode tn = tvActionsConditions.GetNodeAt(e.X, e.Y);
+			if (e.Button != MouseButtons.Left || tn == null || tn.Tag == null)
+				return;
+			tvActionsConditions.SelectedNode = tn;
+			tnDragged = tn;
+			bLoading = true;
+		}
+
+		/// <summary>
+		/// As the drag starts, puts the dragged node's item on the clipboard by the Copy entries
+		/// (the drop inserts what the clipboard holds) and counts the tree's nodes.
+		/// </summary>
+		private void CopyDragged()
+		{
+			if (tnDragged == null)
+				return;
+			if (tnDragged.Tag is Command)
+				mnuActionAdd_Click(objPageType, "CopyCommand");
+			else if (tnDragged.Tag is Condition)
+				mnuActionAdd_Click(objPageType, "CopyCondition");
+			else
+				mnuActionAdd_Click(objPageType, "CopyAction");
+			iDragNodes = tvActionsConditions.GetNodeCount(true);
+		}
+
+		private void tvActionsConditions_MouseUp(object sender, MouseEventArgs e)
+		{
+			bLoading = false;
+		}
+
+		/// <summary>
+		/// Runs after tvActionsConditions_DragDrop: when the drop put the dragged item's copy in
+		/// the tree (the tree grew), the item is taken out of its old place, so a drag within the
+		/// tree moves it. A drop that was refused leaves both as they were.
+		/// </summary>
+		private void tvActionsConditions_DragMoved(object sender, DragEventArgs e)
+		{
+			bLoading = false;
+			TreeNode tn = tnDragged;
+			tnDragged = null;
+			if (tn == null || tn.TreeView == null || tvActionsConditions.GetNodeCount(true) <= iDragNodes)
+				return;
+			tvActionsConditions.SelectedNode = tn;
+			if (tn.Tag is Command)
+				removeCommand(null, null);
+			else
+				DelSomething(objPageType, tn.Tag is Condition ? "Condition" : "Action");
+		}
+
+		/// <summary>
+		/// Dragging a command type out of tvCommands puts a new command of that type on the
+		/// clipboard and starts the tree's drag, so a drop on a command of the tree inserts it there.
+		/// </summary>
+		private void tvCommands_ItemDrag(object sender, ItemDragEventArgs e)
+		{
+			TreeNode tn = e.Item as TreeNode;
+			if (e.Button != MouseButtons.Left || tn == null || !(tn.Tag is Command.CommandType))
+				return;
+			Command c = new Command();
+			c.cmdtype = (Command.CommandType)tn.Tag;
+			Clipboard.SetDataObject(new DataObject(CommandFormat.Name, c));
+			tnDragged = null;
+			DoDragDrop(Game.StringTable.GetString(12479), DragDropEffects.All);
+		}
+		#endregion
+
 		#region editor panels
 		/// <summary>
 		/// Shows the editor that fits the selected node: the action, condition or command panel.

@@ -241,6 +241,10 @@ namespace Rags
 			this.tvActionsConditions.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tvActionsConditions_KeyDown);
 			this.tvActionsConditions.DragEnter += new System.Windows.Forms.DragEventHandler(this.tvActionsConditions_DragEnter);
 			this.tvActionsConditions.DragDrop += new System.Windows.Forms.DragEventHandler(this.tvActionsConditions_DragDrop);
+			this.tvActionsConditions.DragDrop += new System.Windows.Forms.DragEventHandler(this.tvActionsConditions_DragMoved);
+			this.tvActionsConditions.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tvActionsConditions_MouseDown);
+			this.tvActionsConditions.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lstCommandChoices_MouseMove);
+			this.tvActionsConditions.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tvActionsConditions_MouseUp);
 			this.tvActionsConditions.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.tvActionsConditions_AfterLabelEdit);
 			this.tvActionsConditions.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvActionsConditions_Click);
 			this.tvActionsConditions.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.tvActionsConditions_NodeMouseClick);
@@ -402,6 +406,7 @@ namespace Rags
 			Put(this.groupBox1, this.tvCommands, 5, 18, 230, 69);
 			this.tvCommands.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvCommands_AfterSelect);
 			this.tvCommands.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterSelect);
+			this.tvCommands.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.tvCommands_ItemDrag);
 			Put(p1, this.lblCommandStep2, 5, 135, 90, 20);
 			Put(p1, this.cbCommandStep2, 100, 133, 285, 22);
 			this.cbCommandStep2.SelectedIndexChanged += new System.EventHandler(this.cbCommandStep2_SelectedIndexChanged);
@@ -457,7 +462,6 @@ namespace Rags
 			this.listBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.lvActions_KeyPress);
 			this.listBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lvActions_MouseDown);
 			this.listBox1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lvActions_MouseMove);
-			this.listBox1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lstCommandChoices_MouseMove);
 			this.listBox1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lvActions_MouseUp);
 			this.listBox1.DragEnter += new System.Windows.Forms.DragEventHandler(this.lvActions_DragEnter);
 			this.listBox1.DragDrop += new System.Windows.Forms.DragEventHandler(this.lvActions_DragDrop);

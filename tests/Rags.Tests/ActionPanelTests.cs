@@ -291,5 +291,53 @@ namespace Rags.Tests
 				}
 			});
 		}
+
+		private static void Raise(Control c, string on, EventArgs e)
+		{
+			typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void ACommandDraggedToTheFailBranchMovesInTheDataAndTheTree()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, kitchen);
+					Action enter = (Action)kitchen.Actions[0];
+					Command a = new Command();
+					a.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
+					a.CommandText = "moved";
+					enter.PassCommands.Add(a);
+					Command b = new Command();
+					b.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
+					b.CommandText = "stays";
+					enter.FailCommands.Add(b);
+					ac.RefreshActions();
+					TreeView tree = ac.tvActionsConditions;
+					tree.ExpandAll();
+					Application.DoEvents();
+					System.Drawing.Rectangle from = Find(tree.Nodes, a).Bounds;
+					Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
+					typeof(ActionControl).GetMethod("CopyDragged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, null);
+					System.Drawing.Rectangle to = Find(tree.Nodes, b).Bounds;
+					System.Drawing.Point at = tree.PointToScreen(new System.Drawing.Point(to.X + 2, to.Y + 2));
+					DataObject marker = new DataObject(DataFormats.StringFormat, Game.StringTable.GetString(12479));
+					Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
+
+					Assert.Empty(enter.PassCommands);
+					Assert.Equal(2, enter.FailCommands.Count);
+					Command moved = (Command)enter.FailCommands[0];
+					Assert.Equal("moved", moved.CommandText);
+					Assert.Same(b, enter.FailCommands[1]);
+					TreeNode action = Find(tree.Nodes, enter);
+					Assert.Empty(action.Nodes[0].Nodes);
+					Assert.Same(moved, action.Nodes[1].Nodes[0].Tag);
+					Assert.Same(b, action.Nodes[1].Nodes[1].Tag);
+				}
+			});
+		}
 	}
 }
