@@ -436,9 +436,9 @@ namespace Rags
 			{
 				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
 			}
-			// The numeric guard applies only to the comp_char_name and comp_char_file condition
+			// The numeric guard applies only to the variable comparison and comp_char_file condition
 			// types; all others skip straight to storing the text.
-			if (((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex==Condition.ConditionType.comp_char_name||
+			if (((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex==Condition.ConditionType.CT_Variable_Comparison||
 				((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex==Condition.ConditionType.comp_char_file)
 			{
 				// Step 2's text, after text replacements, is taken as a variable name. Only when

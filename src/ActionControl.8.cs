@@ -58,7 +58,7 @@ namespace Rags
                 nextindex = cbConditionStep3.Items.Add(Strings.Contains);
             }
 
-            else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Game_VariableChecker ||
+            else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Variable_Comparison ||
                 (cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Game_RoomMatches
                 )
             {

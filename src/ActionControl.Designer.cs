@@ -349,6 +349,7 @@ namespace Rags
 			Put(this.groupBox4, this.label12, 10, 168, 90, 20);
 			Put(this.groupBox4, this.cbConditionStep2, 105, 166, 260, 22);
 			this.cbConditionStep2.SelectedIndexChanged += new System.EventHandler(this.cbConditionStep2_SelectedIndexChanged);
+			this.cbConditionStep2.SelectedIndexChanged += new System.EventHandler(this.cbConditionStep1_FillComparisons);
 			this.cbConditionStep2.KeyUp += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
 			this.label3.Text = "Step 3";
 			Put(this.groupBox4, this.label3, 10, 196, 90, 20);

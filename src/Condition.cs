@@ -321,9 +321,9 @@ namespace Rags
             // Types that only the action editor compares against; none has a picker entry.
             CT_String_Equal, CT_String_Not_Equal, CT_Integer_Equal, CT_Integer_Not_Equal,
             CT_Expression_Checker, CT_Character_DisplayText, CT_Game_ExpressionChecker,
-            CT_Character_AssignedToActiveRole, CT_Command_CommandChecker, CT_Game_VariableChecker,
+            CT_Character_AssignedToActiveRole, CT_Command_CommandChecker,
             CT_Game_RoomMatches, CT_Command_OneShotChecker, CT_RoomIs, CT_NounIs, CT_In_Room,
-            CT_OPENEXIT, comp_char_name, comp_char_file
+            CT_OPENEXIT, comp_char_file
         }
 
         /// <summary>

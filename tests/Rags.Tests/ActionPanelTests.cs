@@ -339,5 +339,50 @@ namespace Rags.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void ANumberVariableComparedWithTextIsRefused()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, kitchen);
+					Condition c = NewCondition(frm, ac, (Action)kitchen.Actions[0], 1);
+					PickType(ac.cbConditionStep1, Condition.GetConditionItem(ac.cbConditionStep1, Condition.ConditionType.CT_Variable_Comparison));
+					ComboBox variable = Field<ComboBox>(ac, "cbConditionStep2");
+					foreach (object item in variable.Items)
+						if (item.ToString() == "Score")
+							PickType(variable, item);
+					Assert.Equal(6, Field<ComboBox>(ac, "cbConditionStep3").Items.Count);
+					TextBox value = Field<TextBox>(ac, "tbConditionStep4");
+					List<string> seen = Answer(frm);
+					value.Text = "lots";
+					Assert.Contains("MessageBoxForm", seen);
+					Assert.Equal("", ((Check)c.Checks[0]).ConditionStep4);
+					value.Text = "12";
+					Assert.Equal("12", ((Check)c.Checks[0]).ConditionStep4);
+				}
+			});
+		}
+
+		[Fact]
+		public void AStringEqualityTypeIsRefusedOnAConditionWithTwoChecks()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Pick(frm, kitchen);
+					Condition c = NewCondition(frm, ac, (Action)kitchen.Actions[0], 2);
+					CommandConditionComboItem equal = new CommandConditionComboItem(Condition.ConditionType.CT_String_Equal, "String equal");
+					ac.cbConditionStep1.Items.Add(equal);
+					List<string> seen = Answer(frm);
+					PickType(ac.cbConditionStep1, equal);
+					Assert.Single(seen);
+					Assert.Equal(Condition.ConditionType.CT_Character_In_Room, ((Check)c.Checks[0]).CondType);
+				}
+			});
+		}
 	}
 }
