@@ -196,6 +196,8 @@ namespace Rags
 				new System.Windows.Forms.ToolStripMenuItem("CopyAction", null, new System.EventHandler(this.QuickMenuItem_Click)),
 				new System.Windows.Forms.ToolStripMenuItem("PasteAction", null, new System.EventHandler(this.QuickMenuItem_Click)),
 				new System.Windows.Forms.ToolStripMenuItem("QuickCommands", null, new System.EventHandler(this.QuickMenuItem_Click)),
+				new System.Windows.Forms.ToolStripMenuItem("Copy all actions", null, delegate { this.cloneProg(); }),
+				new System.Windows.Forms.ToolStripMenuItem("Paste all actions", null, delegate { this.BeforeChangeAction(); this.pasteProg(); }),
 				new System.Windows.Forms.ToolStripSeparator(),
 				this.toolStripMenuItem3,
 				this.toolStripMenuItem4,

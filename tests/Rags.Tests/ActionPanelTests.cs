@@ -384,5 +384,28 @@ namespace Rags.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void TheWholeActionListIsCopiedToAnotherElement()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					Action look = new Action();
+					look.name = "Look";
+					kitchen.Actions.Add(look);
+					ActionControl ac = Pick(frm, kitchen);
+					Menu(ac, "Copy all actions");
+					ac = Pick(frm, chest);
+					Menu(ac, "Paste all actions");
+					Assert.Equal(kitchen.Actions.Count, chest.Actions.Count);
+					Action copy = (Action)chest.Actions[chest.Actions.Count - 1];
+					Assert.Equal("Look", copy.name);
+					Assert.NotSame(look, copy);
+					Assert.Equal(chest.Actions.Count, ac.tvActionsConditions.Nodes.Count);
+				}
+			});
+		}
 	}
 }
