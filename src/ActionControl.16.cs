@@ -323,7 +323,7 @@ namespace Rags
 
 		/// <summary>
 		/// Before the context menu opens, lists the game's quick-menu templates that fit the page
-		/// shown, after the entries of the menu itself; each carries its QuickMenuItem in Tag, so
+		/// shown, after the template entries of the menu itself; each carries its QuickMenuItem in Tag, so
 		/// QuickMenuItem_Click adds the template's actions.
 		/// </summary>
 		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
@@ -336,6 +336,11 @@ namespace Rags
 			}
 			if (CurrentGame == null)
 				return;
+			int at = items.Count;
+			while (at > 0 && !(items[at - 1] is ToolStripSeparator))
+				at--;
+			if (at > 0)
+				at--;
 			foreach (QuickMenuItem q in CurrentGame.QuickCommands)
 			{
 				if ((objPageType == PageType.objects && q.bObjects) || (objPageType == PageType.room && q.bRooms)
@@ -343,7 +348,7 @@ namespace Rags
 				{
 					ToolStripMenuItem item = new ToolStripMenuItem("Template: " + q.Name, null, new EventHandler(QuickMenuItem_Click));
 					item.Tag = q;
-					items.Add(item);
+					items.Insert(at++, item);
 				}
 			}
 		}
