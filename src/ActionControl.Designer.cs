@@ -428,6 +428,9 @@ namespace Rags
 			this.txtCommandText.TextChanged += new System.EventHandler(this.tbCommandStep4_TextChanged);
 			this.txtCommandText.KeyUp += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
 			this.txtCommandText.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.activity_MouseClick);
+			this.sharpSpellLive1 = new TachyonLabs.SharpSpell.UI.SharpSpellLive();
+			this.sharpSpellLive1.TextBox = this.txtCommandText;
+			this.sharpSpellLive1.DisplayMenu += new System.EventHandler<TachyonLabs.SharpSpell.DisplayMenuEventArgs>(this.SharpSpellLive1_DisplayMenu);
 			this.lblInputCaption.Text = "Caption";
 			Put(p1, this.lblInputCaption, 5, 285, 90, 20);
 			Put(p1, this.txtInputCaption, 100, 283, 285, 22);
