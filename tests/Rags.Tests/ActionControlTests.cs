@@ -32,29 +32,12 @@ namespace Rags.Tests
 			return frm;
 		}
 
-		private static void Pick(MainFrm frm, object element)
-		{
-			foreach (TreeNode group in frm.tvElements.Nodes)
-				foreach (TreeNode n in group.Nodes)
-					if (n.Tag == element)
-						frm.tvElements.SelectedNode = n;
-			Application.DoEvents();
-		}
-
 		private static TreeNode ActionNode(MainFrm frm, string name)
 		{
 			foreach (TreeNode n in frm.actionControl1.tvActionsConditions.Nodes)
 				if (n.Text == name)
 					return n;
 			return null;
-		}
-
-		private static void Menu(MainFrm frm, string entry)
-		{
-			foreach (ToolStripItem item in frm.actionControl1.tvActionsConditions.ContextMenuStrip.Items)
-				if (item.Text == entry)
-					item.PerformClick();
-			Application.DoEvents();
 		}
 
 		private static void Key(MainFrm frm, Keys keys)
@@ -101,7 +84,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					Pick(frm, kitchen);
+					Ui.Pick(frm, kitchen);
 					TreeNodeCollection nodes = frm.actionControl1.tvActionsConditions.Nodes;
 					Assert.Equal(kitchen.Actions.Count, nodes.Count);
 					for (int i = 0; i < nodes.Count; i++)
@@ -122,19 +105,19 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					Pick(frm, kitchen);
+					Ui.Pick(frm, kitchen);
 					Action enter = (Action)kitchen.Actions[0];
 					TreeNode node = ActionNode(frm, enter.name);
 					frm.actionControl1.tvActionsConditions.SelectedNode = node;
 					Answer(frm, "Has lamp", 1);
-					Menu(frm, "AddCondition");
+					Ui.Menu(frm.actionControl1, "AddCondition");
 					Condition c = (Condition)enter.Conditions[0];
 					Assert.Equal("Has lamp", c.conditionname);
 					Assert.Same(c, node.Nodes[0].Tag);
 					Assert.Equal("Pass", node.Nodes[1].Text);
 
 					frm.actionControl1.tvActionsConditions.SelectedNode = node;
-					Menu(frm, "AddPassCommand");
+					Ui.Menu(frm.actionControl1, "AddPassCommand");
 					Command cmd = (Command)enter.PassCommands[0];
 					Assert.Equal(Command.CommandType.CT_DISPLAYTEXT, cmd.cmdtype);
 					Assert.Same(cmd, node.Nodes[1].Nodes[0].Tag);
@@ -152,11 +135,11 @@ namespace Rags.Tests
 					Action look = new Action();
 					look.name = "Look";
 					kitchen.Actions.Add(look);
-					Pick(frm, kitchen);
+					Ui.Pick(frm, kitchen);
 					frm.actionControl1.tvActionsConditions.SelectedNode = ActionNode(frm, "Look");
 					Key(frm, Keys.Control | Keys.C);
 
-					Pick(frm, hall);
+					Ui.Pick(frm, hall);
 					Key(frm, Keys.Control | Keys.V);
 					Action pasted = (Action)hall.Actions[hall.Actions.Count - 1];
 					Assert.Equal("Look", pasted.name);
@@ -173,7 +156,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					Pick(frm, kitchen);
+					Ui.Pick(frm, kitchen);
 					int count = kitchen.Actions.Count;
 					frm.actionControl1.tvActionsConditions.SelectedNode = ActionNode(frm, "Exit");
 					Key(frm, Keys.Delete);
@@ -195,17 +178,17 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					Pick(frm, kitchen);
+					Ui.Pick(frm, kitchen);
 					int count = kitchen.Actions.Count;
 					frm.actionControl1.tvActionsConditions.SelectedNode = ActionNode(frm, "Enter");
 					System.Collections.Generic.List<string> seen = Answer(frm, "Enter", 2);
-					Menu(frm, "NewAction");
+					Ui.Menu(frm.actionControl1, "NewAction");
 					Assert.Equal(count, kitchen.Actions.Count);
 					Assert.Equal(count, frm.actionControl1.tvActionsConditions.Nodes.Count);
 					Assert.Single(seen);
 
 					Answer(frm, "enter", 1);
-					Menu(frm, "NewAction");
+					Ui.Menu(frm.actionControl1, "NewAction");
 					Assert.Equal(count + 1, kitchen.Actions.Count);
 					Assert.NotNull(ActionNode(frm, "enter"));
 				}

@@ -38,16 +38,6 @@ namespace Rags.Tests
 			return frm;
 		}
 
-		private static ActionControl Pick(MainFrm frm, object element)
-		{
-			foreach (TreeNode group in frm.tvElements.Nodes)
-				foreach (TreeNode n in group.Nodes)
-					if (n.Tag == element)
-						frm.tvElements.SelectedNode = n;
-			Application.DoEvents();
-			return frm.actionControl1;
-		}
-
 		private static TreeNode Select(ActionControl ac, object tag)
 		{
 			TreeNode found = Find(ac.tvActionsConditions.Nodes, tag);
@@ -77,14 +67,6 @@ namespace Rags.Tests
 		private static void Click(ActionControl ac, string button)
 		{
 			Field<Button>(ac, button).PerformClick();
-			Application.DoEvents();
-		}
-
-		private static void Menu(ActionControl ac, string entry)
-		{
-			foreach (ToolStripItem item in ac.tvActionsConditions.ContextMenuStrip.Items)
-				if (item.Text == entry)
-					item.PerformClick();
 			Application.DoEvents();
 		}
 
@@ -142,7 +124,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, kitchen);
+					ActionControl ac = Ui.Pick(frm, kitchen);
 					Action enter = (Action)kitchen.Actions[0];
 					Condition c = NewCondition(frm, ac, enter, 1);
 					PickType(ac.cbConditionStep1, Condition.GetConditionItem(ac.cbConditionStep1, Condition.ConditionType.CT_Player_In_Room));
@@ -173,7 +155,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, kitchen);
+					ActionControl ac = Ui.Pick(frm, kitchen);
 					Action enter = (Action)kitchen.Actions[0];
 					Command cmd = new Command();
 					cmd.cmdtype = Command.CommandType.CT_COMMENT;
@@ -199,7 +181,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, kitchen);
+					ActionControl ac = Ui.Pick(frm, kitchen);
 					Action enter = (Action)kitchen.Actions[0];
 					Select(ac, enter);
 					Field<RadioButton>(ac, "radioButton8").Checked = true;
@@ -242,10 +224,10 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, chest);
+					ActionControl ac = Ui.Pick(frm, chest);
 					int count = chest.Actions.Count;
 					Answer(frm);
-					Menu(ac, "Openable");
+					Ui.Menu(ac, "Openable");
 					Assert.True(chest.bOpenable);
 					Assert.Equal(count + 2, chest.Actions.Count);
 					Action open = (Action)chest.Actions[count];
@@ -278,9 +260,9 @@ namespace Rags.Tests
 					a.PassCommands.Add(say);
 					shake.Actions.Add(a);
 					Program.DATA.QuickCommands.Add(shake);
-					ActionControl ac = Pick(frm, chest);
+					ActionControl ac = Ui.Pick(frm, chest);
 					ac.tvActionsConditions.ContextMenuStrip.Show(frm, 0, 0);
-					Menu(ac, "Template: Shake");
+					Ui.Menu(ac, "Template: Shake");
 					ac.tvActionsConditions.ContextMenuStrip.Close();
 					Action added = (Action)chest.Actions[chest.Actions.Count - 1];
 					Assert.NotSame(a, added);
@@ -305,7 +287,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, kitchen);
+					ActionControl ac = Ui.Pick(frm, kitchen);
 					Action enter = (Action)kitchen.Actions[0];
 					Command a = new Command();
 					a.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
@@ -347,7 +329,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, kitchen);
+					ActionControl ac = Ui.Pick(frm, kitchen);
 					Condition c = NewCondition(frm, ac, (Action)kitchen.Actions[0], 1);
 					PickType(ac.cbConditionStep1, Condition.GetConditionItem(ac.cbConditionStep1, Condition.ConditionType.CT_Variable_Comparison));
 					ComboBox variable = Field<ComboBox>(ac, "cbConditionStep2");
@@ -373,7 +355,7 @@ namespace Rags.Tests
 			{
 				using (MainFrm frm = Open())
 				{
-					ActionControl ac = Pick(frm, kitchen);
+					ActionControl ac = Ui.Pick(frm, kitchen);
 					Condition c = NewCondition(frm, ac, (Action)kitchen.Actions[0], 2);
 					CommandConditionComboItem equal = new CommandConditionComboItem(Condition.ConditionType.CT_String_Equal, "String equal");
 					ac.cbConditionStep1.Items.Add(equal);
@@ -395,10 +377,10 @@ namespace Rags.Tests
 					Action look = new Action();
 					look.name = "Look";
 					kitchen.Actions.Add(look);
-					ActionControl ac = Pick(frm, kitchen);
-					Menu(ac, "Copy all actions");
-					ac = Pick(frm, chest);
-					Menu(ac, "Paste all actions");
+					ActionControl ac = Ui.Pick(frm, kitchen);
+					Ui.Menu(ac, "Copy all actions");
+					ac = Ui.Pick(frm, chest);
+					Ui.Menu(ac, "Paste all actions");
 					Assert.Equal(kitchen.Actions.Count, chest.Actions.Count);
 					Action copy = (Action)chest.Actions[chest.Actions.Count - 1];
 					Assert.Equal("Look", copy.name);

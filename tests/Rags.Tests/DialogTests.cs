@@ -95,11 +95,7 @@ namespace Rags.Tests
 		{
 			MainFrm frm = new MainFrm();
 			frm.Show();
-			foreach (TreeNode group in frm.tvElements.Nodes)
-				foreach (TreeNode n in group.Nodes)
-					if (n.Tag == element)
-						frm.tvElements.SelectedNode = n;
-			Application.DoEvents();
+			Ui.Pick(frm, element);
 			return frm;
 		}
 

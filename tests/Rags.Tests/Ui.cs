@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Windows.Forms;
 
 // The tests share the static Program.DATA and the windows built on it, so they run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -33,6 +34,31 @@ namespace Rags.Tests
 			{
 				throw new Exception(failure.Message, failure);
 			}
+		}
+
+		/// <summary>
+		/// Picks an element in MainFrm's list, as a click does, and returns the action editor
+		/// that follows it.
+		/// </summary>
+		public static ActionControl Pick(MainFrm frm, object element)
+		{
+			foreach (TreeNode group in frm.tvElements.Nodes)
+				foreach (TreeNode n in group.Nodes)
+					if (n.Tag == element)
+						frm.tvElements.SelectedNode = n;
+			Application.DoEvents();
+			return frm.actionControl1;
+		}
+
+		/// <summary>
+		/// Clicks the entry of the action editor's context menu that has this text.
+		/// </summary>
+		public static void Menu(ActionControl ac, string entry)
+		{
+			foreach (ToolStripItem item in ac.tvActionsConditions.ContextMenuStrip.Items)
+				if (item.Text == entry)
+					item.PerformClick();
+			Application.DoEvents();
 		}
 	}
 }
