@@ -59,14 +59,9 @@ namespace Rags.Tests
 			return null;
 		}
 
-		private static T Field<T>(ActionControl ac, string name)
-		{
-			return (T)typeof(ActionControl).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(ac);
-		}
-
 		private static void Click(ActionControl ac, string button)
 		{
-			Field<Button>(ac, button).PerformClick();
+			Ui.Field<Button>(ac, button).PerformClick();
 			Application.DoEvents();
 		}
 
@@ -128,7 +123,7 @@ namespace Rags.Tests
 					Action enter = (Action)kitchen.Actions[0];
 					Condition c = NewCondition(frm, ac, enter, 1);
 					PickType(ac.cbConditionStep1, Condition.GetConditionItem(ac.cbConditionStep1, Condition.ConditionType.CT_Player_In_Room));
-					ComboBox room = Field<ComboBox>(ac, "cbConditionStep2");
+					ComboBox room = Ui.Field<ComboBox>(ac, "cbConditionStep2");
 					Assert.True(room.Visible);
 					foreach (object item in room.Items)
 						if (item.ToString() == "Hall")
@@ -141,7 +136,7 @@ namespace Rags.Tests
 					Assert.Equal("Hall", room.Text);
 					Assert.Equal(hall.UniqueID.ToString(), ck.ConditionStep2);
 
-					Field<TextBox>(ac, "textBox1").Text = "In the hall";
+					Ui.Field<TextBox>(ac, "textBox1").Text = "In the hall";
 					Assert.Equal("In the hall", c.conditionname);
 					Assert.Equal("In the hall", Find(ac.tvActionsConditions.Nodes, c).Text);
 				}
@@ -163,9 +158,9 @@ namespace Rags.Tests
 					ac.RefreshActions();
 					TreeNode node = Select(ac, cmd);
 					PickType(ac.cbCommandStep1, Command.GetCommandItem(ac.cbCommandStep1, Command.CommandType.CT_DISPLAYTEXT));
-					TextBox text = Field<TextBox>(ac, "txtCommandText");
+					TextBox text = Ui.Field<TextBox>(ac, "txtCommandText");
 					Assert.True(text.Visible);
-					Assert.False(Field<ComboBox>(ac, "cbCommandStep2").Visible);
+					Assert.False(Ui.Field<ComboBox>(ac, "cbCommandStep2").Visible);
 					text.Text = "You see a chest.";
 					Assert.Equal(Command.CommandType.CT_DISPLAYTEXT, cmd.cmdtype);
 					Assert.Equal("You see a chest.", cmd.CommandText);
@@ -184,9 +179,9 @@ namespace Rags.Tests
 					ActionControl ac = Ui.Pick(frm, kitchen);
 					Action enter = (Action)kitchen.Actions[0];
 					Select(ac, enter);
-					Field<RadioButton>(ac, "radioButton8").Checked = true;
-					Field<CheckBox>(ac, "checkBox1").Checked = true;
-					Field<TextBox>(ac, "txCustomChoicePopupTitle").Text = "Which way?";
+					Ui.Field<RadioButton>(ac, "radioButton8").Checked = true;
+					Ui.Field<CheckBox>(ac, "checkBox1").Checked = true;
+					Ui.Field<TextBox>(ac, "txCustomChoicePopupTitle").Text = "Which way?";
 					Assert.Equal(Action.ActionInputType.Custom, enter.InputType);
 					Assert.True(enter.bConditionFailOnFirst);
 					Assert.Equal("Which way?", enter.CustomChoiceTitle);
@@ -195,7 +190,7 @@ namespace Rags.Tests
 					Click(ac, "button16");
 					Click(ac, "button16");
 					Click(ac, "button16");
-					ListBox choices = Field<ListBox>(ac, "listBox2");
+					ListBox choices = Ui.Field<ListBox>(ac, "listBox2");
 					choices.SelectedIndex = 0;
 					Click(ac, "button13");
 					Assert.Equal(new object[] { "Up", "South", "West" }, enter.CustomChoices.ToArray());
@@ -274,12 +269,6 @@ namespace Rags.Tests
 			});
 		}
 
-		private static void Raise(Control c, string on, EventArgs e)
-		{
-			typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
-			Application.DoEvents();
-		}
-
 		[Fact]
 		public void ACommandDraggedToTheFailBranchMovesInTheDataAndTheTree()
 		{
@@ -302,12 +291,12 @@ namespace Rags.Tests
 					tree.ExpandAll();
 					Application.DoEvents();
 					System.Drawing.Rectangle from = Find(tree.Nodes, a).Bounds;
-					Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
+					Ui.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
 					typeof(ActionControl).GetMethod("CopyDragged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, null);
 					System.Drawing.Rectangle to = Find(tree.Nodes, b).Bounds;
 					System.Drawing.Point at = tree.PointToScreen(new System.Drawing.Point(to.X + 2, to.Y + 2));
 					DataObject marker = new DataObject(DataFormats.StringFormat, Game.StringTable.GetString(12479));
-					Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
+					Ui.Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
 
 					Assert.Empty(enter.PassCommands);
 					Assert.Equal(2, enter.FailCommands.Count);
@@ -332,12 +321,12 @@ namespace Rags.Tests
 					ActionControl ac = Ui.Pick(frm, kitchen);
 					Condition c = NewCondition(frm, ac, (Action)kitchen.Actions[0], 1);
 					PickType(ac.cbConditionStep1, Condition.GetConditionItem(ac.cbConditionStep1, Condition.ConditionType.CT_Variable_Comparison));
-					ComboBox variable = Field<ComboBox>(ac, "cbConditionStep2");
+					ComboBox variable = Ui.Field<ComboBox>(ac, "cbConditionStep2");
 					foreach (object item in variable.Items)
 						if (item.ToString() == "Score")
 							PickType(variable, item);
-					Assert.Equal(6, Field<ComboBox>(ac, "cbConditionStep3").Items.Count);
-					TextBox value = Field<TextBox>(ac, "tbConditionStep4");
+					Assert.Equal(6, Ui.Field<ComboBox>(ac, "cbConditionStep3").Items.Count);
+					TextBox value = Ui.Field<TextBox>(ac, "tbConditionStep4");
 					List<string> seen = Answer(frm);
 					value.Text = "lots";
 					Assert.Contains("MessageBoxForm", seen);

@@ -37,14 +37,6 @@ namespace Rags.Tests
 		}
 
 		/// <summary>
-		/// Raises a control's event as the user's input would, through the handlers wired to it.
-		/// </summary>
-		private static void Raise(Control c, string onEvent, EventArgs e)
-		{
-			typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
-		}
-
-		/// <summary>
 		/// Once a menu opens over frm, lists its entries and runs the one named pick as a user's
 		/// click would, through Mono's menu tracker. The open menu runs its own loop, which takes
 		/// posted calls but no timer ticks, so a background thread posts the look.
@@ -80,11 +72,6 @@ namespace Rags.Tests
 			poll.IsBackground = true;
 			poll.Start();
 			return offered;
-		}
-
-		private static object Field(object o, string name)
-		{
-			return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 
 		/// <summary>
@@ -154,7 +141,7 @@ namespace Rags.Tests
 						ivf.lbVariables.SelectedItem = "[score]";
 						((Button)ivf.AcceptButton).PerformClick();
 					});
-					Raise(frm.txtEntry, "OnKeyDown", new KeyEventArgs(Keys.V | Keys.Alt));
+					Ui.Raise(frm.txtEntry, "OnKeyDown", new KeyEventArgs(Keys.V | Keys.Alt));
 					Assert.Equal("Hello [score] world", frm.txtEntry.Text);
 				}
 			});
@@ -170,7 +157,7 @@ namespace Rags.Tests
 				using (MainFrm frm = Open(hall))
 				{
 					Command cmd = AddCommand(frm, hall);
-					TextBox text = (TextBox)Field(frm.actionControl1, "txtCommandText");
+					TextBox text = Ui.Field<TextBox>(frm.actionControl1, "txtCommandText");
 					text.Text = "It is dark.";
 					MouseEventArgs doubleClick = new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0);
 
@@ -179,7 +166,7 @@ namespace Rags.Tests
 						ed.Controls.Find("txtText", true)[0].Text = "Not this.";
 						((Button)ed.CancelButton).PerformClick();
 					});
-					Raise(text, "OnMouseDoubleClick", doubleClick);
+					Ui.Raise(text, "OnMouseDoubleClick", doubleClick);
 					Assert.Equal("It is dark.", cmd.CommandText);
 
 					string shown = null;
@@ -190,7 +177,7 @@ namespace Rags.Tests
 						box.Text = "It is dark and cold.";
 						((Button)ed.AcceptButton).PerformClick();
 					});
-					Raise(text, "OnMouseDoubleClick", doubleClick);
+					Ui.Raise(text, "OnMouseDoubleClick", doubleClick);
 					Assert.Equal("It is dark.", shown);
 					Assert.Equal("It is dark and cold.", text.Text);
 					Assert.Equal("It is dark and cold.", cmd.CommandText);
@@ -243,7 +230,7 @@ namespace Rags.Tests
 						((CheckBox)f.Controls.Find("chkUseEnhancedGraphics", true)[0]).Checked = false;
 						((Button)f.AcceptButton).PerformClick();
 					});
-					((Button)Field(frm.actionControl1, "button10")).PerformClick();
+					Ui.Field<Button>(frm.actionControl1, "button10").PerformClick();
 					Assert.Equal(200, cmd.EnhInputData.BackgroundColor.A);
 					Assert.Equal(Color.White.ToArgb() & 0xFFFFFF, cmd.EnhInputData.BackgroundColor.ToArgb() & 0xFFFFFF);
 					Assert.Equal("sunset.jpg", cmd.EnhInputData.Imagename);
@@ -262,11 +249,11 @@ namespace Rags.Tests
 				using (MainFrm frm = Open(hall))
 				{
 					Command cmd = AddCommand(frm, hall);
-					TextBox text = (TextBox)Field(frm.actionControl1, "txtCommandText");
+					TextBox text = Ui.Field<TextBox>(frm.actionControl1, "txtCommandText");
 					text.Text = "The hosue is dark.";
 					Point word = text.GetPositionFromCharIndex(6);
 					List<string> offered = WhenMenuOpen(frm, "house");
-					Raise(text, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, word.X + 2, word.Y + 2, 0));
+					Ui.Raise(text, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, word.X + 2, word.Y + 2, 0));
 					Assert.Contains("house", offered);
 					Assert.Equal("The house is dark.", text.Text);
 					Assert.Equal("The house is dark.", cmd.CommandText);

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -59,6 +60,23 @@ namespace Rags.Tests
 				if (item.Text == entry)
 					item.PerformClick();
 			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Raises a control's event as the user's input would, through the handlers wired to it.
+		/// </summary>
+		public static void Raise(Control c, string onEvent, EventArgs e)
+		{
+			typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// A field of the object, public or not, as the given type.
+		/// </summary>
+		public static T Field<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 		}
 	}
 }
