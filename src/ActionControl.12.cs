@@ -634,6 +634,8 @@ namespace Rags
         public void RefreshActions()
         {
             tvActionsConditions.Enabled = true;
+            // Clear keeps a selected node that is not a root, so the selection is dropped first.
+            tvActionsConditions.SelectedNode = null;
             tvActionsConditions.Nodes.Clear();
             // get actions
             ArrayList actions = FindActionList();

@@ -90,7 +90,8 @@ namespace Rags
 
 		/// <summary>
 		/// Alt+V in a text box or combo box prompts for a variable and inserts it at the caret.
-		/// Alt+V from any other control still opens the picker but inserts nothing.
+		/// Alt+V from any other control still opens the picker but inserts nothing. The boxes hand
+		/// on their key-down: under Mono, MainFrm's menu takes the key-up of Alt+V.
 		/// </summary>
 		void lvActions_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{

@@ -438,7 +438,7 @@ namespace Rags
 		/// <summary>
 		/// Shows the editor that fits the selected node: the action, condition or command panel.
 		/// </summary>
-		private void updateControlState()
+		internal void updateControlState()
 		{
 			object tag = tvActionsConditions.SelectedNode == null ? null : tvActionsConditions.SelectedNode.Tag;
 			groupBox2.Visible = tag is Action;
@@ -486,14 +486,37 @@ namespace Rags
 			if (cmd != null)
 			{
 				cbCommandStep1.SelectedItem = Command.GetCommandItem(cbCommandStep1, cmd.cmdtype);
-				cbCommandStep2.Text = cmd.CommandPart2;
-				cbCommandStep3.Text = cmd.CommandPart3;
+				ShowCommandPart(cbCommandStep2, cmd.CommandPart2);
+				ShowCommandPart(cbCommandStep3, cmd.CommandPart3);
 				txtCommandStep4.Text = cmd.CommandPart4;
+				ShowCommandPart(cbCommandStep4, cmd.CommandPart4);
 				txtCommandText.Text = cmd.CommandText;
 				listBox1.Items.Clear();
 				foreach (object choice in cmd.CustomChoices)
 					listBox1.Items.Add(choice.ToString());
 			}
+		}
+
+		/// <summary>
+		/// Shows a command part in its step combo: the item whose id it is, as cmdAddCon1_Click
+		/// shows a check's steps, and text that is no item's id as it is.
+		/// </summary>
+		private static void ShowCommandPart(ComboBox cb, string part)
+		{
+			Guid id;
+			if (Guid.TryParse(part, out id))
+			{
+				foreach (object item in cb.Items)
+				{
+					RoomComboItem i = item as RoomComboItem;
+					if (i != null && i.UniqueID == id)
+					{
+						cb.SelectedItem = i;
+						return;
+					}
+				}
+			}
+			cb.Text = part;
 		}
 
 		/// <summary>

@@ -49,6 +49,13 @@ namespace Rags
         public void RefreshElements()
         {
             Game game = Program.DATA;
+            // No element is picked in the new list, so the editor and the description box show
+            // nothing of the game shown before, and the editor's tree stays off until a pick.
+            rtDescription.Clear();
+            actionControl1.tvActionsConditions.SelectedNode = null;
+            actionControl1.tvActionsConditions.Nodes.Clear();
+            actionControl1.tvActionsConditions.Enabled = false;
+            actionControl1.updateControlState();
             tvElements.BeginUpdate();
             tvElements.Nodes.Clear();
             TreeNode player = tvElements.Nodes.Add("Player");

@@ -357,6 +357,80 @@ namespace Rags.Tests
 		}
 
 		[Fact]
+		public void PickingAnotherElementLeavesNoNodeOfTheOldTreeSelected()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					ActionControl ac = Ui.Pick(frm, hall);
+					Condition bell = NewCondition(frm, ac, (Action)hall.Actions[0], 1);
+					Assert.True(Ui.Field<GroupBox>(ac, "groupBox4").Visible);
+
+					Ui.Pick(frm, kitchen);
+					Assert.Null(ac.tvActionsConditions.SelectedNode);
+					Assert.False(Ui.Field<GroupBox>(ac, "groupBox4").Visible);
+					Assert.Equal("Where", bell.conditionname);
+				}
+			});
+		}
+
+		[Fact]
+		public void AnotherGameInMainFrmLeavesTheEditorAndTheDescriptionEmpty()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					kitchen.Description = "A warm kitchen.";
+					ActionControl ac = Ui.Pick(frm, kitchen);
+					Select(ac, kitchen.Actions[0]);
+					Assert.Equal("A warm kitchen.", frm.rtDescription.Text);
+
+					Program.DATA = new Game();
+					frm.RefreshElements();
+					Assert.Empty(ac.tvActionsConditions.Nodes);
+					Assert.False(ac.tvActionsConditions.Enabled);
+					Assert.False(Ui.Field<GroupBox>(ac, "groupBox2").Visible);
+					Assert.Equal("", frm.rtDescription.Text);
+				}
+			});
+		}
+
+		[Fact]
+		public void TheCommandPanelShowsTheItemsWhoseIdsTheCommandHolds()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					chest.bCarryable = true;
+					Action enter = (Action)kitchen.Actions[0];
+					Command take = new Command();
+					take.cmdtype = Command.CommandType.CT_MOVEITEMTOINV;
+					take.CommandPart2 = chest.UniqueIdentifier.ToString();
+					enter.PassCommands.Add(take);
+					Command door = new Command();
+					door.cmdtype = Command.CommandType.CT_SETEXITDESTINATION;
+					door.CommandPart2 = kitchen.UniqueID.ToString();
+					door.CommandPart3 = "North";
+					door.CommandPart4 = hall.UniqueID.ToString();
+					enter.PassCommands.Add(door);
+					ActionControl ac = Ui.Pick(frm, kitchen);
+
+					Select(ac, take);
+					Assert.Equal("Chest", Ui.Field<ComboBox>(ac, "cbCommandStep2").Text);
+					Select(ac, door);
+					Assert.Equal("Kitchen", Ui.Field<ComboBox>(ac, "cbCommandStep2").Text);
+					Assert.Equal("North", Ui.Field<ComboBox>(ac, "cbCommandStep3").Text);
+					Assert.Equal("Hall", Ui.Field<ComboBox>(ac, "cbCommandStep4").Text);
+					Assert.Equal(kitchen.UniqueID.ToString(), door.CommandPart2);
+					Assert.Equal(hall.UniqueID.ToString(), door.CommandPart4);
+				}
+			});
+		}
+
+		[Fact]
 		public void TheWholeActionListIsCopiedToAnotherElement()
 		{
 			Ui.Run(delegate

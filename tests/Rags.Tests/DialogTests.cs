@@ -148,6 +148,31 @@ namespace Rags.Tests
 		}
 
 		[Fact]
+		public void AltVInTheCommandTextPutsThePickedVariableAtTheCaret()
+		{
+			Ui.Run(delegate
+			{
+				Game game = NewGame();
+				Room hall = (Room)game.RoomList[0];
+				using (MainFrm frm = Open(hall))
+				{
+					Command cmd = AddCommand(frm, hall);
+					TextBox text = Ui.Field<TextBox>(frm.actionControl1, "txtCommandText");
+					text.Text = "You are in .";
+					text.SelectionStart = 11;
+					WhenOpen<InsertVariableFrm>(delegate(InsertVariableFrm ivf)
+					{
+						ivf.lbVariables.SelectedItem = "[PLAYERSROOM]";
+						((Button)ivf.AcceptButton).PerformClick();
+					});
+					// Under Mono only the key-down of Alt+V reaches the box: MainFrm's menu takes the rest.
+					Ui.Raise(text, "OnKeyDown", new KeyEventArgs(Keys.V | Keys.Alt));
+					Assert.Equal("You are in [PLAYERSROOM].", cmd.CommandText);
+				}
+			});
+		}
+
+		[Fact]
 		public void RagsEditorWritesBackIntoTheCommandTextOnOkAndNotOnCancel()
 		{
 			Ui.Run(delegate
