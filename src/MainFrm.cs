@@ -54,6 +54,11 @@ namespace Rags
             rtDescription.Clear();
             actionControl1.tvActionsConditions.SelectedNode = null;
             actionControl1.tvActionsConditions.Nodes.Clear();
+            // The step lists are filled when a check's or command's type changes, so the type
+            // combos are filled anew and lose their choice: the first check or command of this
+            // game that is shown fills them from this game.
+            Command.PopulateComboWithCommands(actionControl1.cbCommandStep1, true);
+            Condition.PopulateComboWithConditions(actionControl1.cbConditionStep1, true);
             actionControl1.tvActionsConditions.Enabled = false;
             actionControl1.updateControlState();
             tvElements.BeginUpdate();

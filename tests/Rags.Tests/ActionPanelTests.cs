@@ -430,6 +430,56 @@ namespace Rags.Tests
 			});
 		}
 
+		/// <summary>
+		/// Puts a Player In Room check and a Set Exit Destination command, both on this room, into
+		/// the room's first action.
+		/// </summary>
+		private static void AddRoomSteps(Room room, out Condition c, out Command door)
+		{
+			c = new Condition();
+			Check ck = (Check)c.Checks[0];
+			ck.CondType = Condition.ConditionType.CT_Player_In_Room;
+			ck.ConditionStep2 = room.UniqueID.ToString();
+			door = new Command();
+			door.cmdtype = Command.CommandType.CT_SETEXITDESTINATION;
+			door.CommandPart2 = room.UniqueID.ToString();
+			((Action)room.Actions[0]).Conditions.Add(c);
+			((Action)room.Actions[0]).PassCommands.Add(door);
+		}
+
+		[Fact]
+		public void AfterAnotherGameTheStepListsHoldItsEntriesAlone()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					Condition c;
+					Command door;
+					AddRoomSteps(hall, out c, out door);
+					ActionControl ac = Ui.Pick(frm, hall);
+					Select(ac, c);
+					Select(ac, door);
+					Assert.Equal("Hall", Ui.Field<ComboBox>(ac, "cbCommandStep2").Text);
+
+					Program.DATA = new Game();
+					Room atrium = new Room();
+					atrium.Name = "Atrium";
+					Program.DATA.RoomList.Add(atrium);
+					AddRoomSteps(atrium, out c, out door);
+					frm.RefreshElements();
+					ac = Ui.Pick(frm, atrium);
+					foreach (object step in new object[] { c, door })
+					{
+						Select(ac, step);
+						ComboBox rooms = Ui.Field<ComboBox>(ac, step == c ? "cbConditionStep2" : "cbCommandStep2");
+						Assert.Equal("Atrium", rooms.Text);
+						Assert.Single(rooms.Items);
+					}
+				}
+			});
+		}
+
 		[Fact]
 		public void TheWholeActionListIsCopiedToAnotherElement()
 		{
