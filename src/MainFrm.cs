@@ -52,6 +52,9 @@ namespace Rags
             // No element is picked in the new list, so the editor and the description box show
             // nothing of the game shown before, and the editor's tree stays off until a pick.
             rtDescription.Clear();
+            // Leaving the command panel relabels its command from the selected node, so the focus
+            // leaves the editor while that node is still selected.
+            ActiveControl = tvElements;
             actionControl1.tvActionsConditions.SelectedNode = null;
             actionControl1.tvActionsConditions.Nodes.Clear();
             // The step lists are filled when a check's or command's type changes, so the type

@@ -481,6 +481,31 @@ namespace Rags.Tests
 		}
 
 		[Fact]
+		public void LeavingTheCommandPanelAfterTheListIsRebuiltLeavesTheProgramRunning()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					Command say = new Command();
+					say.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
+					((Action)hall.Actions[0]).PassCommands.Add(say);
+					ActionControl ac = Ui.Pick(frm, hall);
+					Select(ac, say);
+					frm.Activate();
+					Ui.Field<ComboBox>(ac, "cbCommandStep1").Focus();
+					Application.DoEvents();
+					Assert.True(Ui.Field<GroupBox>(ac, "groupBox5").ContainsFocus);
+
+					Ui.Field<ToolStripMenuItem>(frm, "mnuRestoreDefaults").PerformClick();
+					frm.tvElements.Focus();
+					Application.DoEvents();
+					Assert.False(ac.ContainsFocus);
+				}
+			});
+		}
+
+		[Fact]
 		public void TheWholeActionListIsCopiedToAnotherElement()
 		{
 			Ui.Run(delegate
