@@ -206,7 +206,13 @@ namespace Rags
 
 
 			}
-			catch{}
+			catch
+			{
+				// A failed compaction leaves the saved game in the .temp file: it goes back to the
+				// game's path, uncompacted.
+				if (!File.Exists(Game.DBName) && File.Exists(Game.DBName + ".temp"))
+					File.Move(Game.DBName + ".temp", Game.DBName);
+			}
 
 
 			Game.bDoneWithWaitDlg = true;

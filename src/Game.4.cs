@@ -260,7 +260,7 @@ namespace Rags
 
 				// Second pass. Each room element is parsed again, now with every room from the
 				// section already in RoomList. This new instance replaces the first-pass instance
-				// by UniqueID.
+				// by UniqueID, and again becomes the player's StartingRoom when it is that room.
 				for (int i=0;i<node.ChildNodes.Count;i++)
 				{
 					XmlNode roomnode = node.ChildNodes[i];
@@ -276,6 +276,11 @@ namespace Rags
 						}
 					}
 					RoomList.Add(TheRoom);
+					if (ThePlayer.StartingRoom!=null)
+					{
+						if (TheRoom.UniqueID==ThePlayer.StartingRoom.UniqueID)
+							ThePlayer.StartingRoom = TheRoom;
+					}
 				}
 			}
 

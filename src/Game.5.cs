@@ -126,10 +126,10 @@ namespace Rags
                             {
                                 //perhaps file is in use, try a new filename
                                 strNewFilePath = Path.GetTempPath();
-                                // The retry puts the current time text in front of the file name
-                                // so it differs from the first path. An exception thrown during
-                                // this second write is not caught and leaves the method.
-                                strNewFilePath = Path.Combine(strNewFilePath,DateTime.Now.ToString() + strFileName);
+                                // The retry puts the current time, in digits only, in front of the
+                                // file name so it differs from the first path. An exception thrown
+                                // during this second write is not caught and leaves the method.
+                                strNewFilePath = Path.Combine(strNewFilePath,DateTime.Now.ToString("yyyyMMddHHmmssfff") + strFileName);
                                 FileStream fs = new FileStream(strNewFilePath,FileMode.Create);
                                 fs.Write(imagedata,0,imagedata.Length);
                                 fs.Flush();

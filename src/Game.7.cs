@@ -95,12 +95,12 @@ namespace Rags
                             {
                                 case Player.Gender.Female:
                                     {
-                                        LogEntry = LogEntry.Insert(iPosition, "he");
+                                        LogEntry = LogEntry.Insert(iPosition, "she");
                                         break;
                                     }
                                 case Player.Gender.Male:
                                     {
-                                        LogEntry = LogEntry.Insert(iPosition, "she");
+                                        LogEntry = LogEntry.Insert(iPosition, "he");
                                         break;
                                     }
 
@@ -174,9 +174,9 @@ namespace Rags
             int v = Token.ToUpper().IndexOf("<<VARIABLENAMENAME", 0, StringComparison.OrdinalIgnoreCase);
             if ((iPosition >= 0) && (v >= 0))
             {
-                // iPosition is reset to the marker's offset within Token, and the search for ">>"
-                // in LogEntry below starts from this value.
-                iPosition = Token.ToUpper().IndexOf("<<VARIABLENAMENAME", 0, StringComparison.OrdinalIgnoreCase);
+                // iPosition moves from the token's start to the marker's, v characters on in
+                // LogEntry, and the search for ">>" in LogEntry below starts from this value.
+                iPosition += v;
                 GameVariable gAddVariable = null;
                 // Without a closing ">>" after that point no lookup happens and gAddVariable stays
                 // null, which leads to the five-character removal in the else branch.

@@ -386,7 +386,7 @@ namespace Rags
 			trc.CommandName = "Set locked/unlocked";
 			trc.cmdtype = Command.CommandType.CT_SETLOCKEDUNLOCKED;
 			trc.CommandPart2 = "null";
-			trc.CommandPart3 = "Open";
+			trc.CommandPart3 = "Unlocked";
 
 			trc = new Command();
 			trc.cmdtype = Command.CommandType.CT_DISPLAYTEXT;

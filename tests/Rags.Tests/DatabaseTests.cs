@@ -182,6 +182,25 @@ namespace Rags.Tests
 			Image image = Assert.IsAssignableFrom<Image>(game.GetPictureByName("door.PNG"));
 			Assert.Equal(new Size(3, 2), image.Size);
 			Assert.Null(game.GetPictureByName("window.png"));
+
+			// Bytes that are no image go to a file in the temp folder, under a second name when the
+			// first is taken.
+			string tune = Guid.NewGuid() + ".mid";
+			Sql("INSERT INTO Images (ImageName, Image) VALUES (@p0, @p1)", tune, new byte[] { 77, 84, 104, 100 });
+			GamePicture music = new GamePicture();
+			music.TheName = tune;
+			game.PictureList.Add(music);
+			Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), tune));
+			try
+			{
+				string written = Assert.IsType<string>(game.GetPictureByName(tune));
+				Assert.Equal(new byte[] { 77, 84, 104, 100 }, File.ReadAllBytes(written));
+				File.Delete(written);
+			}
+			finally
+			{
+				Directory.Delete(Path.Combine(Path.GetTempPath(), tune));
+			}
 		}
 
 		[Fact]

@@ -153,6 +153,10 @@ namespace Rags.Tests
 					TreeNode quick = frm.tvElements.Nodes[5];
 					Assert.Equal(new string[] { "Examine", "Examine", "Examine", "Examine", "Open", "Wear", "Lock", "Take", "Take" },
 						quick.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+					// Unlock sets the item's lock state, as Lock does, to the state it names.
+					Action unlock = (Action)((QuickMenuItem)Program.DATA.QuickCommands[6]).Actions[1];
+					Assert.Equal("Unlock", unlock.name);
+					Assert.Equal("Unlocked", ((Command)unlock.PassCommands[0]).CommandPart3);
 				}
 			});
 		}

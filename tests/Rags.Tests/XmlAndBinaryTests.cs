@@ -152,6 +152,15 @@ namespace Rags.Tests
 			Assert.Equal(2, game.RoomList.Count);
 			Assert.Equal("Hero", game.ThePlayer.Name);
 			Assert.Equal(3, game.LayeredClothingZones.Count);
+
+			// A file of rooms without the player: the imported hall is the player's starting room.
+			Guid hall = game.ThePlayer.StartingRoom.UniqueID;
+			StringBuilder sb = new StringBuilder();
+			game.GetXMLData(ref sb, true, false, false, false, false, false, false, false);
+			((XmlDocument)doc).LoadXml(sb.ToString());
+			gamenode = Game.GetXMLSection(ref doc, "RagsGame");
+			game.SetXMLData(ref gamenode);
+			Assert.Same(game.GetRoomByID(hall), game.ThePlayer.StartingRoom);
 		}
 
 		[Fact]
