@@ -424,6 +424,9 @@ namespace Rags
                         aGame.ThePlayer.CurrentRoom = null;
                     }
                 }
+                reader.Close();
+                reader.Dispose();
+                generalInfoCommand.Dispose();
 
                 numberOfStepsCompleted++;
                 lock (Lockobj)

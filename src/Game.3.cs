@@ -231,6 +231,8 @@ namespace Rags
 			ThreadPool.QueueUserWorkItem(new WaitCallback(Game.ThrdUpdateDatabase), this);
 		
 			checktimer.Interval = 500;
+			// Taken off first, so each save leaves one handler on the timer.
+			checktimer.Tick -= new EventHandler(this.CheckComputationStatus);
 			checktimer.Tick += new EventHandler(this.CheckComputationStatus);
 			checktimer.Start();
 		}
@@ -288,9 +290,12 @@ namespace Rags
 					}
 					finally
 					{
-						fs.Flush();
-						fs.Close();
-						fs.Dispose();
+						if (fs != null)
+						{
+							fs.Flush();
+							fs.Close();
+							fs.Dispose();
+						}
 					}
 				}
 

@@ -84,6 +84,8 @@ namespace Rags
                         {
                             imagedata = (byte[])rdr["Image"];
                         }
+                        rdr.Close();
+                        cmd.Dispose();
                     }catch
                     {
                         // Any failure in the database path, such as a missing connection or table,
@@ -95,15 +97,17 @@ namespace Rags
                         try 
                         {
                             MemoryStream msintercept = new MemoryStream(imagedata);
-                            Image img = System.Drawing.Image.FromStream(msintercept);
-                            // Reading the first frame dimension and the frame count makes
-                            // unsupported data throw here, which sends control to the temp-file
-                            // branch.
-                            FrameDimension thedimension = new FrameDimension(img.FrameDimensionsList[0]);
-                            img.GetFrameCount(thedimension);
-                            // A second Image is built from the same stream and returned. The probe
-                            // image is not the one handed back.
-                            return System.Drawing.Image.FromStream(msintercept);
+                            using (Image img = System.Drawing.Image.FromStream(msintercept))
+                            {
+                                // Reading the first frame dimension and the frame count makes
+                                // unsupported data throw here, which sends control to the temp-file
+                                // branch.
+                                FrameDimension thedimension = new FrameDimension(img.FrameDimensionsList[0]);
+                                img.GetFrameCount(thedimension);
+                                // A second Image is built from the same stream and returned. The
+                                // probe image is not the one handed back, and is disposed.
+                                return System.Drawing.Image.FromStream(msintercept);
+                            }
                         }
                         catch
                         {

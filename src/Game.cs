@@ -168,7 +168,7 @@ namespace Rags
 				}
 				catch
 				{
-					CurrentObjectVersionNumber = ((double)info.GetValue("Game.CurrentObjectVersionNumber", ObjectVersionNumber.GetType())).ToString();
+					CurrentObjectVersionNumber = ((double)info.GetValue("Game.CurrentObjectVersionNumber", typeof(double))).ToString();
 				}
 				try
 				{
@@ -337,7 +337,7 @@ namespace Rags
 			}
 			catch(Exception ex)
 			{
-				throw new System.Exception("I am unable to open this file.", ex.InnerException);
+				throw new System.Exception("I am unable to open this file.", ex);
 			}			
 		}
 		public static SqlCeConnection GetDBConnection()
@@ -381,9 +381,10 @@ namespace Rags
 				string password = EncDec.RagsZone("<LEGACY_DATABASE_PASSWORD_KEY>");
 				string constr = "Data Source=" + DBName + ";Password=" + EncDec.RagsZone("<LEGACY_DATABASE_PASSWORD_KEY>") + "";
 				//upgrade
-				SqlCeEngine en = new SqlCeEngine(constr);
-				en.Compact("Data Source=" + DBName + ";Password="+EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + ";Persist Security Info=False");
-				en.Dispose();				
+				using (SqlCeEngine en = new SqlCeEngine(constr))
+				{
+					en.Compact("Data Source=" + DBName + ";Password="+EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + ";Persist Security Info=False");
+				}
 				constr = "Data Source=" + DBName + ";Password="+EncDec.RagsZone("get_full_<DATABASE_PASSWORD_KEY>") + ";Persist Security Info=False";
 				if (TheCon != null)
 				{
