@@ -293,6 +293,11 @@ namespace Rags
 
             string s = (string)e.Data.GetData(DataFormats.StringFormat);
             TreeViewHitTestInfo hitTestInfo = tvActionsConditions.HitTest(tvActionsConditions.PointToClient(new System.Drawing.Point(e.X, e.Y)));
+            // A drop on the tree's empty space has no target node, and nothing is inserted.
+            if (hitTestInfo.Node == null)
+            {
+                return;
+            }
 
             // Each later branch test reads SelectedNode again, so when an earlier branch has set
             // it to the hit node, the next test sees the drop target rather than the node the drag

@@ -270,7 +270,7 @@ namespace Rags.Tests
 		}
 
 		[Fact]
-		public void ACommandDraggedToTheFailBranchMovesInTheDataAndTheTree()
+		public void ACommandDraggedToTheFailBranchMovesThereButNotWhenDroppedOnEmptySpace()
 		{
 			Ui.Run(delegate
 			{
@@ -291,12 +291,18 @@ namespace Rags.Tests
 					tree.ExpandAll();
 					Application.DoEvents();
 					System.Drawing.Rectangle from = Find(tree.Nodes, a).Bounds;
-					Ui.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
-					typeof(ActionControl).GetMethod("CopyDragged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, null);
 					System.Drawing.Rectangle to = Find(tree.Nodes, b).Bounds;
-					System.Drawing.Point at = tree.PointToScreen(new System.Drawing.Point(to.X + 2, to.Y + 2));
 					DataObject marker = new DataObject(DataFormats.StringFormat, Game.StringTable.GetString(12479));
-					Ui.Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
+					// First released on the empty space under the nodes, then on the fail command.
+					foreach (System.Drawing.Point drop in new System.Drawing.Point[] { new System.Drawing.Point(2, tree.ClientSize.Height - 2), new System.Drawing.Point(to.X + 2, to.Y + 2) })
+					{
+						Assert.Same(a, enter.PassCommands[0]);
+						Assert.Single(enter.FailCommands);
+						Ui.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
+						typeof(ActionControl).GetMethod("CopyDragged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, null);
+						System.Drawing.Point at = tree.PointToScreen(drop);
+						Ui.Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
+					}
 
 					Assert.Empty(enter.PassCommands);
 					Assert.Equal(2, enter.FailCommands.Count);
