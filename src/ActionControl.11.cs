@@ -267,8 +267,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					}
 					break;
 			}
-			// The tree node is removed whether or not a data owner was found.
+			// The tree node is removed whether or not a data owner was found. Removing the last
+			// node leaves none selected and raises no AfterSelect, so the panels are set here.
 			this.tvActionsConditions.Nodes.Remove(GetSelectedNode());
+			updateControlState();
 			return;
 		}
 

@@ -172,6 +172,28 @@ namespace Rags.Tests
 		}
 
 		[Fact]
+		public void DeletingTheLastActionHidesTheActionPanel()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					Ui.Pick(frm, hall);
+					TreeView tree = frm.actionControl1.tvActionsConditions;
+					GroupBox panel = Ui.Field<GroupBox>(frm.actionControl1, "groupBox2");
+					while (tree.Nodes.Count > 0)
+					{
+						tree.SelectedNode = tree.Nodes[0];
+						Assert.True(panel.Visible);
+						Key(frm, Keys.Delete);
+					}
+					Assert.Empty(hall.Actions);
+					Assert.False(panel.Visible);
+				}
+			});
+		}
+
+		[Fact]
 		public void ASecondActionOfTheSameNameIsRefusedButTheNameCheckHeedsCase()
 		{
 			Ui.Run(delegate
