@@ -564,7 +564,10 @@ namespace Rags
 
 		private void btAdvancedOverlay_Click(object sender, EventArgs e)
 		{
-			// Only a Command node opens the dialog; other tags leave all overlay data untouched.
+			// Only a Command node opens the dialog; other tags, or no selection, leave all overlay
+			// data untouched.
+			if(tvActionsConditions.SelectedNode == null)
+				return;
 			Command c = tvActionsConditions.SelectedNode.Tag as Command;
 			if(c != null)
 			{

@@ -338,6 +338,8 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (tvActionsConditions.SelectedNode==null)
+				return;
 			// When the selected node's Tag is not a Condition, the parent node is tried, so a
 			// child node still edits its owning condition.
 			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
@@ -373,7 +375,7 @@ namespace Rags
 			if (tvActionsConditions.SelectedNode==null)
 				return;
 			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a==null)
+			if (a==null && tvActionsConditions.SelectedNode.Parent != null)
 			{
 				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
 			}
@@ -403,14 +405,17 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep3_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (tvActionsConditions.SelectedNode==null)
+				return;
 			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a==null)
+			if (a==null && tvActionsConditions.SelectedNode.Parent != null)
 			{
 				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
 			}
 			// Same rule as step 2: room items store their UniqueID, other text is stored verbatim
 			// and validated.
 			RoomComboItem rc = cbConditionStep3.SelectedItem as RoomComboItem;
+			if (a != null)
 			{
 				if (rc != null)
 				{
@@ -431,8 +436,10 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void tbConditionStep4_TextChanged(object sender, System.EventArgs e)
 		{
+			if (tvActionsConditions.SelectedNode==null)
+				return;
 			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a==null)
+			if (a==null && tvActionsConditions.SelectedNode.Parent != null)
 			{
 				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
 			}

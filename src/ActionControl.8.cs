@@ -386,7 +386,12 @@ namespace Rags
             }
 
             // Every path reaches this point except the empty-name and bad-date returns. The
-            // current box text, including any reset, is written and the node relabelled.
+            // current box text, including any reset, is written to the selected command, if any,
+            // and the node relabelled.
+            if (tvActionsConditions.SelectedNode == null || !(tvActionsConditions.SelectedNode.Tag is Command))
+            {
+                return;
+            }
             Command c = tvActionsConditions.SelectedNode.Tag as Command;
             c.CommandPart4 = txtCommandStep4.Text;
             tvActionsConditions.SelectedNode.Text = GetCommandText(c);
