@@ -509,7 +509,7 @@ namespace Rags
                     GameVariable gv = CurrentGame.GetVariableByName(var);
                     if (gv != null && gv.vartype == GameVariable.VarType.VT_DATETIME)
                     {
-                        if (cbCommandStep3.SelectedItem.ToString() == Game.StringTable.GetString(6151))
+                        if (cbCommandStep3.SelectedItem != null && cbCommandStep3.SelectedItem.ToString() == Game.StringTable.GetString(6151))
                         {
                             Command c1 = tvActionsConditions.SelectedNode.Tag as Command;
                             // With an empty CommandPart4, the variable's current date is shown and

@@ -315,9 +315,9 @@ namespace Rags
                             case GameVariable.VarType.VT_DATETIME:
                             case GameVariable.VarType.VT_DATETIMEARRAY:
                                 // The expected format depends on the comparison text: Is Equal
-                                // calls for a date and time, and any other choice calls for a
-                                // whole number.
-                                if (cbCommandStep3.SelectedItem.ToString() == Strings.Is__Equal_)
+                                // calls for a date and time, and any other choice, or none,
+                                // calls for a whole number.
+                                if (cbCommandStep3.SelectedItem != null && cbCommandStep3.SelectedItem.ToString() == Strings.Is__Equal_)
                                 {
                                     try
                                     {

@@ -344,6 +344,35 @@ namespace Rags.Tests
 		}
 
 		[Fact]
+		public void SetVariableCommandsOnADateVariableWithNoStep3ChoiceAreShownAndTakeAValue()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					GameVariable when = new GameVariable("When");
+					when.vartype = GameVariable.VarType.VT_DATETIME;
+					Program.DATA.VariableList.Add(when);
+					List<Command> set = new List<Command>();
+					foreach (Command.CommandType type in new Command.CommandType[] { Command.CommandType.CT_VARIABLE_SET_JAVASCRIPT,
+						Command.CommandType.CT_SETVARIABLE, Command.CommandType.CT_Variable_VariableAssignment })
+					{
+						Command c = new Command();
+						c.cmdtype = type;
+						c.CommandPart2 = "When";
+						((Action)kitchen.Actions[0]).PassCommands.Add(c);
+						set.Add(c);
+					}
+					ActionControl ac = Ui.Pick(frm, kitchen);
+					foreach (Command c in set)
+						Assert.Same(c, Select(ac, c).Tag);
+					Ui.Field<TextBox>(ac, "txtCommandStep4").Text = "5";
+					Assert.Equal("5", set[2].CommandPart4);
+				}
+			});
+		}
+
+		[Fact]
 		public void AStringEqualityTypeIsRefusedOnAConditionWithTwoChecks()
 		{
 			Ui.Run(delegate
