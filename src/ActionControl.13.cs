@@ -533,7 +533,7 @@ namespace Rags
         /// For CT_Variable_Comparison or CT_RoomIs conditions that name a date-time variable, this
         /// fills tbConditionStep4 and then calls cmdApplyCondition_Click. Unknown
         /// names and other variable types leave all controls unchanged. The check is read at the
-        /// list's selected index, so a row must be selected.
+        /// list's selected index, so with no condition or no row selected nothing changes.
         /// </summary>
         private void UpdateConArgsAfterConditionStep1Changed(object sender, System.EventArgs e)
         {
@@ -544,6 +544,10 @@ namespace Rags
                 if (gv != null)
                 {
                     if (gv.vartype != GameVariable.VarType.VT_DATETIME)
+                    {
+                        return;
+                    }
+                    if (GetSelectedCondition() == null || listBox3.SelectedIndex == -1)
                     {
                         return;
                     }

@@ -504,8 +504,9 @@ namespace Rags
 			// Write it to the clipboard
 			mStream.Seek (0, SeekOrigin.Begin);
 			// Serializing and then deserializing the list builds a new object graph, so later
-			// edits to the source element don't change the stored copy.
-			alItems = (ArrayList)bFormatter.Deserialize(mStream);
+			// edits to the source element don't change the stored copy. When no element was found
+			// nothing was written, and nothing is stored for pasteProg.
+			alItems = mStream.Length > 0 ? (ArrayList)bFormatter.Deserialize(mStream) : null;
 		}
 
 		void pasteProg()

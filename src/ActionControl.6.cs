@@ -60,7 +60,7 @@ namespace Rags
 
             while (MySDR.Read())
             {
-                CBox1.Items.Add(MySDR["NAME"].ToString());
+                CBox1.Items.Add(MySDR["A_FILENAME"].ToString());
             }
 		}
 

@@ -144,7 +144,7 @@ namespace Rags {
         }
 
 		private void cancel_Click(object sender, System.EventArgs e) {
-			this.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 		}
 	}
 }
