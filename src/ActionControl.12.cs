@@ -662,6 +662,7 @@ namespace Rags
         {
             AddActionWizard wizard = new AddActionWizard();
             DialogResult result = wizard.ShowDialog();
+            wizard.Dispose();
         }
 
         /// <summary>

@@ -74,6 +74,7 @@ namespace Rags
 					result = ivf.lbVariables.SelectedItem.ToString ();
 				}
 			}
+			ivf.Dispose ();
 
 			return result;
 		}
@@ -321,6 +322,7 @@ namespace Rags
 						refreshAction();
 					}
 				}
+				gn.Dispose ();
 			}
 		}
 
@@ -352,6 +354,7 @@ namespace Rags
 						refreshAction();
 					}
 				}
+				gn.Dispose ();
 			}
 		}
 

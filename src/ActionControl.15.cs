@@ -394,6 +394,7 @@ namespace Rags
 			if(a !=null)
 			{
 				DialogResult r = a.ShowDialog();
+				a.Dispose();
 			}
 		}
 
@@ -416,6 +417,7 @@ namespace Rags
 			if(a !=null)
 			{
 				a.ShowDialog();
+				a.Dispose();
 			}
 		}
 
@@ -441,6 +443,7 @@ namespace Rags
 					if(caller !=null)
 					{
 						DialogResult di = caller.ShowDialog();
+						caller.Dispose();
 					}
 				}
 			}

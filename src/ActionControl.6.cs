@@ -35,14 +35,15 @@ namespace Rags
             CBox1.Items.Clear();
 
             SqlCeConnection MyConnection = Game.GetDBConnection();
-            SqlCeCommand MyCommand = new SqlCeCommand("SELECT NAME FROM SoundElement", MyConnection);
-            SqlCeDataReader MySDR = MyCommand.ExecuteReader();
-
-            // Read advances one row at a time and returns false after the last row, so a table
-            // with no rows leaves the box empty.
-            while (MySDR.Read())
+            using (SqlCeCommand MyCommand = new SqlCeCommand("SELECT NAME FROM SoundElement", MyConnection))
+            using (SqlCeDataReader MySDR = MyCommand.ExecuteReader())
             {
-                CBox1.Items.Add(MySDR["NAME"].ToString());
+                // Read advances one row at a time and returns false after the last row, so a table
+                // with no rows leaves the box empty.
+                while (MySDR.Read())
+                {
+                    CBox1.Items.Add(MySDR["NAME"].ToString());
+                }
             }
 		}
 
@@ -55,12 +56,13 @@ namespace Rags
             CBox1.Items.Clear();
 
             SqlCeConnection MyConnection = Game.GetDBConnection();
-            SqlCeCommand MyCommand = new SqlCeCommand("SELECT A_FILENAME FROM MovieElement", MyConnection);
-            SqlCeDataReader MySDR = MyCommand.ExecuteReader();
-
-            while (MySDR.Read())
+            using (SqlCeCommand MyCommand = new SqlCeCommand("SELECT A_FILENAME FROM MovieElement", MyConnection))
+            using (SqlCeDataReader MySDR = MyCommand.ExecuteReader())
             {
-                CBox1.Items.Add(MySDR["A_FILENAME"].ToString());
+                while (MySDR.Read())
+                {
+                    CBox1.Items.Add(MySDR["A_FILENAME"].ToString());
+                }
             }
 		}
 
