@@ -293,6 +293,11 @@ namespace Rags
 
             string s = (string)e.Data.GetData(DataFormats.StringFormat);
             TreeViewHitTestInfo hitTestInfo = tvActionsConditions.HitTest(tvActionsConditions.PointToClient(new System.Drawing.Point(e.X, e.Y)));
+            // A drop on the tree's empty space has no target node, and nothing is inserted.
+            if (hitTestInfo.Node == null)
+            {
+                return;
+            }
 
             // Each later branch test reads SelectedNode again, so when an earlier branch has set
             // it to the hit node, the next test sees the drop target rather than the node the drag
@@ -504,7 +509,7 @@ namespace Rags
                     GameVariable gv = CurrentGame.GetVariableByName(var);
                     if (gv != null && gv.vartype == GameVariable.VarType.VT_DATETIME)
                     {
-                        if (cbCommandStep3.SelectedItem.ToString() == Game.StringTable.GetString(6151))
+                        if (cbCommandStep3.SelectedItem != null && cbCommandStep3.SelectedItem.ToString() == Game.StringTable.GetString(6151))
                         {
                             Command c1 = tvActionsConditions.SelectedNode.Tag as Command;
                             // With an empty CommandPart4, the variable's current date is shown and
@@ -528,7 +533,7 @@ namespace Rags
         /// For CT_Variable_Comparison or CT_RoomIs conditions that name a date-time variable, this
         /// fills tbConditionStep4 and then calls cmdApplyCondition_Click. Unknown
         /// names and other variable types leave all controls unchanged. The check is read at the
-        /// list's selected index, so a row must be selected.
+        /// list's selected index, so with no condition or no row selected nothing changes.
         /// </summary>
         private void UpdateConArgsAfterConditionStep1Changed(object sender, System.EventArgs e)
         {
@@ -539,6 +544,10 @@ namespace Rags
                 if (gv != null)
                 {
                     if (gv.vartype != GameVariable.VarType.VT_DATETIME)
+                    {
+                        return;
+                    }
+                    if (GetSelectedCondition() == null || listBox3.SelectedIndex == -1)
                     {
                         return;
                     }

@@ -74,6 +74,7 @@ namespace Rags
 					result = ivf.lbVariables.SelectedItem.ToString ();
 				}
 			}
+			ivf.Dispose ();
 
 			return result;
 		}
@@ -321,6 +322,7 @@ namespace Rags
 						refreshAction();
 					}
 				}
+				gn.Dispose ();
 			}
 		}
 
@@ -352,6 +354,7 @@ namespace Rags
 						refreshAction();
 					}
 				}
+				gn.Dispose ();
 			}
 		}
 
@@ -504,8 +507,9 @@ namespace Rags
 			// Write it to the clipboard
 			mStream.Seek (0, SeekOrigin.Begin);
 			// Serializing and then deserializing the list builds a new object graph, so later
-			// edits to the source element don't change the stored copy.
-			alItems = (ArrayList)bFormatter.Deserialize(mStream);
+			// edits to the source element don't change the stored copy. When no element was found
+			// nothing was written, and nothing is stored for pasteProg.
+			alItems = mStream.Length > 0 ? (ArrayList)bFormatter.Deserialize(mStream) : null;
 		}
 
 		void pasteProg()

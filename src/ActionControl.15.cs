@@ -394,6 +394,7 @@ namespace Rags
 			if(a !=null)
 			{
 				DialogResult r = a.ShowDialog();
+				a.Dispose();
 			}
 		}
 
@@ -416,6 +417,7 @@ namespace Rags
 			if(a !=null)
 			{
 				a.ShowDialog();
+				a.Dispose();
 			}
 		}
 
@@ -441,6 +443,7 @@ namespace Rags
 					if(caller !=null)
 					{
 						DialogResult di = caller.ShowDialog();
+						caller.Dispose();
 					}
 				}
 			}
@@ -564,7 +567,10 @@ namespace Rags
 
 		private void btAdvancedOverlay_Click(object sender, EventArgs e)
 		{
-			// Only a Command node opens the dialog; other tags leave all overlay data untouched.
+			// Only a Command node opens the dialog; other tags, or no selection, leave all overlay
+			// data untouched.
+			if(tvActionsConditions.SelectedNode == null)
+				return;
 			Command c = tvActionsConditions.SelectedNode.Tag as Command;
 			if(c != null)
 			{

@@ -315,9 +315,9 @@ namespace Rags
                             case GameVariable.VarType.VT_DATETIME:
                             case GameVariable.VarType.VT_DATETIMEARRAY:
                                 // The expected format depends on the comparison text: Is Equal
-                                // calls for a date and time, and any other choice calls for a
-                                // whole number.
-                                if (cbCommandStep3.SelectedItem.ToString() == Strings.Is__Equal_)
+                                // calls for a date and time, and any other choice, or none,
+                                // calls for a whole number.
+                                if (cbCommandStep3.SelectedItem != null && cbCommandStep3.SelectedItem.ToString() == Strings.Is__Equal_)
                                 {
                                     try
                                     {
@@ -386,7 +386,12 @@ namespace Rags
             }
 
             // Every path reaches this point except the empty-name and bad-date returns. The
-            // current box text, including any reset, is written and the node relabelled.
+            // current box text, including any reset, is written to the selected command, if any,
+            // and the node relabelled.
+            if (tvActionsConditions.SelectedNode == null || !(tvActionsConditions.SelectedNode.Tag is Command))
+            {
+                return;
+            }
             Command c = tvActionsConditions.SelectedNode.Tag as Command;
             c.CommandPart4 = txtCommandStep4.Text;
             tvActionsConditions.SelectedNode.Text = GetCommandText(c);

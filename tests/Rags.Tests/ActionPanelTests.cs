@@ -270,7 +270,7 @@ namespace Rags.Tests
 		}
 
 		[Fact]
-		public void ACommandDraggedToTheFailBranchMovesInTheDataAndTheTree()
+		public void ACommandDraggedToTheFailBranchMovesThereButNotWhenDroppedOnEmptySpace()
 		{
 			Ui.Run(delegate
 			{
@@ -291,12 +291,18 @@ namespace Rags.Tests
 					tree.ExpandAll();
 					Application.DoEvents();
 					System.Drawing.Rectangle from = Find(tree.Nodes, a).Bounds;
-					Ui.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
-					typeof(ActionControl).GetMethod("CopyDragged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, null);
 					System.Drawing.Rectangle to = Find(tree.Nodes, b).Bounds;
-					System.Drawing.Point at = tree.PointToScreen(new System.Drawing.Point(to.X + 2, to.Y + 2));
 					DataObject marker = new DataObject(DataFormats.StringFormat, Game.StringTable.GetString(12479));
-					Ui.Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
+					// First released on the empty space under the nodes, then on the fail command.
+					foreach (System.Drawing.Point drop in new System.Drawing.Point[] { new System.Drawing.Point(2, tree.ClientSize.Height - 2), new System.Drawing.Point(to.X + 2, to.Y + 2) })
+					{
+						Assert.Same(a, enter.PassCommands[0]);
+						Assert.Single(enter.FailCommands);
+						Ui.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
+						typeof(ActionControl).GetMethod("CopyDragged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, null);
+						System.Drawing.Point at = tree.PointToScreen(drop);
+						Ui.Raise(tree, "OnDragDrop", new DragEventArgs(marker, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
+					}
 
 					Assert.Empty(enter.PassCommands);
 					Assert.Equal(2, enter.FailCommands.Count);
@@ -333,6 +339,35 @@ namespace Rags.Tests
 					Assert.Equal("", ((Check)c.Checks[0]).ConditionStep4);
 					value.Text = "12";
 					Assert.Equal("12", ((Check)c.Checks[0]).ConditionStep4);
+				}
+			});
+		}
+
+		[Fact]
+		public void SetVariableCommandsOnADateVariableWithNoStep3ChoiceAreShownAndTakeAValue()
+		{
+			Ui.Run(delegate
+			{
+				using (MainFrm frm = Open())
+				{
+					GameVariable when = new GameVariable("When");
+					when.vartype = GameVariable.VarType.VT_DATETIME;
+					Program.DATA.VariableList.Add(when);
+					List<Command> set = new List<Command>();
+					foreach (Command.CommandType type in new Command.CommandType[] { Command.CommandType.CT_VARIABLE_SET_JAVASCRIPT,
+						Command.CommandType.CT_SETVARIABLE, Command.CommandType.CT_Variable_VariableAssignment })
+					{
+						Command c = new Command();
+						c.cmdtype = type;
+						c.CommandPart2 = "When";
+						((Action)kitchen.Actions[0]).PassCommands.Add(c);
+						set.Add(c);
+					}
+					ActionControl ac = Ui.Pick(frm, kitchen);
+					foreach (Command c in set)
+						Assert.Same(c, Select(ac, c).Tag);
+					Ui.Field<TextBox>(ac, "txtCommandStep4").Text = "5";
+					Assert.Equal("5", set[2].CommandPart4);
 				}
 			});
 		}
