@@ -200,8 +200,8 @@ namespace Rags
 			catch(Exception ex)
 			{
 				// A failure on a required entry is rethrown as a generic exception carrying
-				// ex.InnerException.
-				throw (new System.Exception("Deserialization Failed",ex.InnerException));
+				// ex itself.
+				throw (new System.Exception("Deserialization Failed",ex));
 			}
 		}
 		#endregion
@@ -261,7 +261,7 @@ namespace Rags
             // update custom properties in database
             foreach (CustomProperty cp in CustomProperties)
             {
-                cmd = new SqlCeCommand("REPLACE CustomProperties SET Value=@Value WHERE CharacterName = @name AND Name = @pname", cn);
+                cmd = new SqlCeCommand("UPDATE CustomProperties SET Value=@Value WHERE CharacterName = @name AND Name = @pname", cn);
                 spName = cmd.Parameters.AddWithValue("@name", Charname);
                 spName = cmd.Parameters.AddWithValue("@pname", cp.Name);
                 spName = cmd.Parameters.AddWithValue("@Value", cp.Value);

@@ -144,8 +144,12 @@ namespace Rags.Tests
 			game.ObjectList.Add(chest);
 			game.ThePlayer.Name = "Ann";
 			game.ThePlayer.CurrentRoom = hall;
-			// Its actions are written through the statement that names @actionName.
-			game.CharacterList.Add(new Character("Bob"));
+			// Its actions are written through the statement that names @actionName, and the value
+			// of a property it has a row for through the one that names @pname.
+			Character bob = new Character("Bob");
+			bob.CustomProperties.Add(new CustomProperty("Mood", "angry"));
+			game.CharacterList.Add(bob);
+			Sql("INSERT INTO CustomProperties (CharacterName, Name, Value) VALUES ('Bob', 'Mood', 'calm')");
 
 			Ui.Run(delegate
 			{
@@ -165,6 +169,7 @@ namespace Rags.Tests
 			SqlCeDataReader player = Row("select * from PlayerInfo");
 			Assert.Equal("Ann", player["Name"]);
 			Assert.Equal(hall.UniqueID.ToString(), player["CurrentRoom"]);
+			Assert.Equal("angry", Row("select Value from CustomProperties where CharacterName = 'Bob' and Name = 'Mood'")["Value"]);
 		}
 
 		[Fact]
