@@ -58,6 +58,10 @@ namespace Rags
                 {
                     components.Dispose();
                 }
+                MyPen.Dispose();
+                myBrush.Dispose();
+                CurrentFont.Dispose();
+                myFontFamily.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -493,7 +497,7 @@ namespace Rags
         /// the occupant included, one grid step further in the exit direction. Example: for North
         /// into an occupied (0,-120), every room with Y at or below -120 moves to Y minus 120. The
         /// occupant goes to (0,-240) and rooms south of the slot stay put. Diagonal exits shift
-        /// both axes.
+        /// both axes. The group's bounds grow to take in each placed room that moves.
         /// </summary>
         private void AdjustAdjacentRoomCords(Point RoomPos, Exit.Directions RoomExitDirection, RoomGroup TheGroup)
         {
@@ -593,6 +597,15 @@ namespace Rags
                         }
                     }
 
+                    // A placed room may now lie past the bounds already recorded for it.
+                    if (rd.DrawThisRoom)
+                    {
+                        TheGroup.minx = Math.Min(TheGroup.minx, rd.pos.X);
+                        TheGroup.miny = Math.Min(TheGroup.miny, rd.pos.Y);
+                        TheGroup.maxx = Math.Max(TheGroup.maxx, rd.pos.X + 100);
+                        TheGroup.maxy = Math.Max(TheGroup.maxy, rd.pos.Y + 100);
+                    }
+
                 }
             }
         }
@@ -635,6 +648,7 @@ namespace Rags
 
                 DrawExits(g, CurrentGroup);
             }
+            g.Dispose();
         }
 
         /// <summary>

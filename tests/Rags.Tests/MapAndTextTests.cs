@@ -109,6 +109,40 @@ namespace Rags.Tests
 		}
 
 		[Fact]
+		public void RoomsPushedAsideByALaterExitStayInsideTheMap()
+		{
+			Ui.Run(delegate
+			{
+				// Echo, west of Delta, takes Bravo's place, so Alpha and Bravo move a step west
+				// after Bravo has been laid out.
+				Game game = new Game();
+				Room alpha = AddRoom(game, "Alpha");
+				Room bravo = AddRoom(game, "Bravo");
+				Room charlie = AddRoom(game, "Charlie");
+				Room delta = AddRoom(game, "Delta");
+				Room echo = AddRoom(game, "Echo");
+				Join(alpha, Exit.Directions.North, bravo);
+				Join(alpha, Exit.Directions.East, charlie);
+				Join(charlie, Exit.Directions.North, delta);
+				Join(delta, Exit.Directions.West, echo);
+				game.ThePlayer.StartingRoom = alpha;
+				Program.DATA = game;
+
+				using (MainFrm frm = new MainFrm())
+				{
+					RoomGroup main = (RoomGroup)ShowMap(frm, "Main")[0];
+					Assert.Equal(5, main.DrawRooms.Count);
+					foreach (RoomData rd in main.DrawRooms)
+					{
+						Assert.InRange(rd.pos.X, 0, main.maxx - 100);
+						Assert.InRange(rd.pos.Y, 0, main.maxy - 100);
+					}
+					Assert.Equal(new Size(360, 240), frm.mapRooms.Controls.Find("panel1", true)[0].Size);
+				}
+			});
+		}
+
+		[Fact]
 		public void PickingAnElementShowsItsDescriptionAfterTheTextReplacements()
 		{
 			Ui.Run(delegate
