@@ -105,7 +105,7 @@ namespace Rags
             }
             catch (Exception publicexception)
             {
-                throw new Exception(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionSerializeError), publicexception.InnerException);
+                throw new Exception(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionSerializeError), publicexception);
             }
         }
 
@@ -460,9 +460,10 @@ namespace Rags
         {
             for (int i = 0; i < PassCommands.Count; ++i)
             {
-                if (String.Compare(cmdname, ((Command)this.PassCommands[i]).CommandName, true) == 0)
+                Command c = this.PassCommands[i] as Command;
+                if (c != null && String.Compare(cmdname, c.CommandName, true) == 0)
                 {
-                    return (Command)this.PassCommands[i];
+                    return c;
                 }
             }
             return null;
@@ -475,9 +476,10 @@ namespace Rags
         {
             for (int i = 0; i < FailCommands.Count; ++i)
             {
-                if (String.Compare(cmdname, ((Command)this.FailCommands[i]).CommandName, true) == 0)
+                Command c = this.FailCommands[i] as Command;
+                if (c != null && String.Compare(cmdname, c.CommandName, true) == 0)
                 {
-                    return (Command)this.FailCommands[i];
+                    return c;
                 }
             }
             return null;

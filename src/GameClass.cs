@@ -209,22 +209,32 @@ namespace Rags
                                         // the short date pattern "d" when sSpecial is empty, with
                                         // myDTFI as the provider.
                                         case GameVariable.VarType.VT_DATETIMEARRAY:
-                                            if (nIndex2 > -1)
+                                            try
                                             {
-                                                String f = (((ArrayList)gv.VarArray[nIndex])[nIndex2]).ToString();
-                                                DateTime dt = Convert.ToDateTime(f);
-                                                if (sSpecial != string.Empty)
-                                                    sRetVal = dt.ToString(sSpecial, myDTFI);
+                                                if (nIndex2 > -1)
+                                                {
+                                                    String f = (((ArrayList)gv.VarArray[nIndex])[nIndex2]).ToString();
+                                                    DateTime dt = Convert.ToDateTime(f);
+                                                    if (sSpecial != string.Empty)
+                                                        sRetVal = dt.ToString(sSpecial, myDTFI);
+                                                    else
+                                                        sRetVal = dt.ToString("d", myDTFI);
+                                                }
                                                 else
-                                                    sRetVal = dt.ToString("d", myDTFI);
-                                            }
-                                            else
-                                            {
+                                                {
 
-                                                if (sSpecial != string.Empty)
-                                                    sRetVal = ((DateTime)gv.VarArray[nIndex]).ToString(sSpecial, myDTFI);
-                                                else
-                                                    sRetVal = ((DateTime)gv.VarArray[nIndex]).ToString("d", myDTFI);
+                                                    if (sSpecial != string.Empty)
+                                                        sRetVal = ((DateTime)gv.VarArray[nIndex]).ToString(sSpecial, myDTFI);
+                                                    else
+                                                        sRetVal = ((DateTime)gv.VarArray[nIndex]).ToString("d", myDTFI);
+                                                }
+                                            }
+                                            catch
+                                            {
+                                                // An element that is no date, or a format the date
+                                                // cannot take, is reported and inserts nothing.
+                                                sError += "Invalid date or date format in: " + gv.varname + "\n\n";
+                                                bError = true;
                                             }
                                             break;
                                     }
@@ -275,10 +285,18 @@ namespace Rags
                                     break;
 
                                 case GameVariable.VarType.VT_DATETIME:
-                                    if (sSpecial != string.Empty)
-                                        dummy = gv.dtDateTime.ToString(sSpecial, myDTFI);
-                                    else
-                                        dummy = gv.dtDateTime.ToString("d", myDTFI);
+                                    try
+                                    {
+                                        if (sSpecial != string.Empty)
+                                            dummy = gv.dtDateTime.ToString(sSpecial, myDTFI);
+                                        else
+                                            dummy = gv.dtDateTime.ToString("d", myDTFI);
+                                    }
+                                    catch
+                                    {
+                                        sError += "Invalid date or date format in: " + gv.varname + "\n\n";
+                                        bError = true;
+                                    }
                                     break;
                             }
                             

@@ -29,6 +29,7 @@ namespace Rags
 		{
 			if(jsengine != null)
 				jsengine.Close();
+			jsengine = null;
 		}
 
 		public static void EvaluateString(ref object result, string sStringToEvaluate)

@@ -288,8 +288,18 @@ namespace Rags.Tests
 					Assert.Empty(shown);
 
 					game.ValidateText("{varGold// and {varNope// and {varGold}x[] //");
+
+					GameVariable when = new GameVariable("When");
+					when.vartype = GameVariable.VarType.VT_DATETIME;
+					GameVariable dates = new GameVariable("Dates");
+					dates.vartype = GameVariable.VarType.VT_DATETIMEARRAY;
+					dates.VarArray.Add(new ArrayList(new string[] { "soon", "later" }));
+					game.VariableList.Add(when);
+					game.VariableList.Add(dates);
+					game.ValidateText("{varWhen.q// on {varDates}0[]1[ //");
 				}
-				Assert.Equal(new string[] { "Errors detected during conversation validation:\n\nInvalid integer index [x]\n\nCould not find variable: Nope\n\n" }, shown);
+				Assert.Equal(new string[] { "Errors detected during conversation validation:\n\nInvalid integer index [x]\n\nCould not find variable: Nope\n\n",
+					"Errors detected during conversation validation:\n\nInvalid date or date format in: Dates\n\nInvalid date or date format in: When\n\n" }, shown);
 			});
 		}
 
@@ -330,6 +340,14 @@ namespace Rags.Tests
 			Assert.Same(lamp, game.GetObjectByNameOld("lamp"));
 			Assert.Null(game.GetTimerByName("Clock"));
 			Assert.Equal(Exit.Directions.SouthWest, Exit.GetOppositeDir(Exit.Directions.NorthEast));
+			Condition cond = new Condition();
+			Command say = NewCommand(Command.CommandType.CT_DISPLAYTEXT, "Hi");
+			say.CommandName = "Say";
+			cond.PassCommands.Add(new Condition("Lit"));
+			cond.PassCommands.Add(say);
+			cond.FailCommands.Add(new Condition("Lit"));
+			Assert.Same(say, cond.GetPassCommandByName("say"));
+			Assert.Null(cond.GetFailCommandByName("say"));
 
 			Exit down = hall.Exits.Cast<Exit>().First(e => e.Direction == Exit.Directions.Down);
 			down.DestinationRoom = cellar.UniqueID.ToString();
@@ -364,6 +382,10 @@ namespace Rags.Tests
 			Assert.IsType<string>(result);
 			MathEval.EvaluateString(ref result, "!1+1");
 			Assert.Equal(2.0, Convert.ToDouble(result));
+			MathEval.Close();
+			MathEval.Initialize();
+			MathEval.EvaluateString(ref result, "3*3");
+			Assert.Equal(9.0, Convert.ToDouble(result));
 		}
 	}
 
