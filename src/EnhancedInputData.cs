@@ -12,6 +12,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 using Rags;
@@ -84,15 +85,18 @@ namespace Rags
 
 		public void SetXMLData(ref XmlNode CurNode)
 		{
+			// AddXMLData writes Color.ToString, "Color [Black]" or "Color [A=140, R=255, G=255,
+			// B=255]": the Color converter reads the name or the numbers inside the brackets.
+			TypeConverter colorconverter = TypeDescriptor.GetConverter(typeof(Color));
 			XmlNode xmlSection = Game.GetXMLSection(ref CurNode, "BackgroundColor");
 			if (xmlSection != null)
 			{
-				BackgroundColor = Color.FromName(xmlSection.InnerText);
+				BackgroundColor = (Color)colorconverter.ConvertFromInvariantString(Regex.Replace(xmlSection.InnerText, @"Color \[|[ARGB]=|\]", string.Empty));
 			}
 			xmlSection = Game.GetXMLSection(ref CurNode, "TextColor");
 			if (xmlSection != null)
 			{
-				TextColor = Color.FromName(xmlSection.InnerText);
+				TextColor = (Color)colorconverter.ConvertFromInvariantString(Regex.Replace(xmlSection.InnerText, @"Color \[|[ARGB]=|\]", string.Empty));
 			}
 			xmlSection = Game.GetXMLSection(ref CurNode, "Imagename");
 			if (xmlSection != null)

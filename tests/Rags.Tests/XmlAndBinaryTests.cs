@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml;
@@ -152,6 +154,24 @@ namespace Rags.Tests
 			Assert.Equal(2, game.RoomList.Count);
 			Assert.Equal("Hero", game.ThePlayer.Name);
 			Assert.Equal(3, game.LayeredClothingZones.Count);
+		}
+
+		[Fact]
+		public void InputLookColoursComeBackFromTheirXml()
+		{
+			EnhancedInputData made = new EnhancedInputData();
+			made.TextColor = Color.Navy;
+			StringBuilder sb = new StringBuilder("<EnhInputData>");
+			typeof(EnhancedInputData).GetMethod("AddXMLData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(made, new object[] { sb });
+			XmlNode doc = new XmlDocument();
+			((XmlDocument)doc).LoadXml(sb.Append("</EnhInputData>").ToString());
+			XmlNode node = doc.FirstChild;
+
+			EnhancedInputData read = new EnhancedInputData();
+			read.SetXMLData(ref node);
+
+			Assert.Equal(Color.Navy, read.TextColor);
+			Assert.Equal(Color.FromArgb(140, Color.White), read.BackgroundColor);
 		}
 
 		[Fact]
