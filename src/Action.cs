@@ -179,7 +179,7 @@ namespace Rags
 			catch (Exception exc)
 			{
 				// Any failure in the block above is reported as a version mismatch.
-				throw new Exception("Error in Serialization due to incompatible versions", exc.InnerException);
+				throw new Exception("Error in Serialization due to incompatible versions", exc);
 			}
 		}
 

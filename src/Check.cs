@@ -82,7 +82,7 @@ namespace Rags
 			{
 				// Any failure reading the remaining fields is rethrown as a general
 				// deserialization exception.
-				throw new System.Exception("Error Deserializing Check object.", e.InnerException);
+				throw new System.Exception("Error Deserializing Check object.", e);
 			}
 		}
 

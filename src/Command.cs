@@ -367,7 +367,7 @@ namespace Rags
             {
                 // Gives the caller a single exception type with a fixed message for every
                 // deserialization problem inside this command.
-                throw new Exception("Failed to deserialize Command in .rag file.", exc.InnerException);
+                throw new Exception("Failed to deserialize Command in .rag file.", exc);
             }
         }   // DESERIALIZE Constructor
 

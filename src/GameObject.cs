@@ -287,7 +287,7 @@ namespace Rags
 			{
 				// Any failure outside the inner try blocks surfaces as this single exception type
 				// with a fixed message.
-				throw new Exception("error in deserialize of gameobject",ex.InnerException);
+				throw new Exception("error in deserialize of gameobject",ex);
 			}
 		}
 
@@ -502,6 +502,9 @@ namespace Rags
 			{
 				this.GroupName = dr["GroupName"].ToString();
 			}
+			dr.Close();
+			dr.Dispose();
+			cmd.Dispose();
 		}
 		/// <summary>
 		/// Only inserts rows; it never updates or deletes them. The item row comes first, then one

@@ -899,6 +899,7 @@ namespace Rags
 					retstring = ivf.lbVariables.SelectedItem.ToString();
 				}
 			}
+			ivf.Dispose();
 			return (retstring);
 		}
 
