@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml;
@@ -161,6 +163,24 @@ namespace Rags.Tests
 			gamenode = Game.GetXMLSection(ref doc, "RagsGame");
 			game.SetXMLData(ref gamenode);
 			Assert.Same(game.GetRoomByID(hall), game.ThePlayer.StartingRoom);
+		}
+
+		[Fact]
+		public void InputLookColoursComeBackFromTheirXml()
+		{
+			EnhancedInputData made = new EnhancedInputData();
+			made.TextColor = Color.Navy;
+			StringBuilder sb = new StringBuilder("<EnhInputData>");
+			typeof(EnhancedInputData).GetMethod("AddXMLData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(made, new object[] { sb });
+			XmlNode doc = new XmlDocument();
+			((XmlDocument)doc).LoadXml(sb.Append("</EnhInputData>").ToString());
+			XmlNode node = doc.FirstChild;
+
+			EnhancedInputData read = new EnhancedInputData();
+			read.SetXMLData(ref node);
+
+			Assert.Equal(Color.Navy, read.TextColor);
+			Assert.Equal(Color.FromArgb(140, Color.White), read.BackgroundColor);
 		}
 
 		[Fact]
