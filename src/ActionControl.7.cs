@@ -338,15 +338,9 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (tvActionsConditions.SelectedNode==null)
-				return;
 			// When the selected node's Tag is not a Condition, the parent node is tried, so a
-			// child node still edits its owning condition.
-			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a == null && tvActionsConditions.SelectedNode.Parent != null) 
-			{
-				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
-			}
+			// child node still edits its owning condition; with no node selected there is none.
+			Condition a = GetSelectedCondition();
 			if (a != null)
 			{
 				((Check)(a.Checks[listBox3.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
@@ -370,15 +364,7 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep2_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Returns early with no tree selection, because the Tag lookups below would otherwise
-			// fail.
-			if (tvActionsConditions.SelectedNode==null)
-				return;
-			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a==null && tvActionsConditions.SelectedNode.Parent != null)
-			{
-				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
-			}
+			Condition a = GetSelectedCondition();
 			if (a != null)
 			{
 				// A room choice is stored by its UniqueID string so the check refers to the room
@@ -405,13 +391,7 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep3_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (tvActionsConditions.SelectedNode==null)
-				return;
-			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a==null && tvActionsConditions.SelectedNode.Parent != null)
-			{
-				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
-			}
+			Condition a = GetSelectedCondition();
 			// Same rule as step 2: room items store their UniqueID, other text is stored verbatim
 			// and validated.
 			RoomComboItem rc = cbConditionStep3.SelectedItem as RoomComboItem;
@@ -438,11 +418,7 @@ namespace Rags
 		{
 			if (tvActionsConditions.SelectedNode==null)
 				return;
-			Condition a = tvActionsConditions.SelectedNode.Tag as Condition;
-			if (a==null && tvActionsConditions.SelectedNode.Parent != null)
-			{
-				a = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
-			}
+			Condition a = GetSelectedCondition();
 			// The numeric guard applies only to the variable comparison and comp_char_file condition
 			// types; all others skip straight to storing the text.
 			if (((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex==Condition.ConditionType.CT_Variable_Comparison||
