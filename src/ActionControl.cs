@@ -1,7 +1,7 @@
 /*
  * Sets up the action editor panel and holds the context it edits against. The constructor builds
  * the designer controls, fills the command and condition pickers, and hides the second pane of
- * splitContainer6. Three static clipboard formats give actions, conditions and commands their own
+ * splitContainer6. The formats in ActionControl.ClipboardFormats.cs give actions, conditions and commands their own
  * registered clipboard types. The setter methods only store the game, page type and object name
  * that the host passes in; they do not refresh any control.
  */
