@@ -143,7 +143,7 @@ namespace Rags
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				bDirty = true;
+				bActionChoiceDragArmed = true;
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace Rags
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				if (bDirty)
+				if (bActionChoiceDragArmed)
 				{
 					if (listBox2.SelectedItems.Count > 0)
 					{
@@ -166,7 +166,7 @@ namespace Rags
 
 		void lbChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			bDirty = false;
+			bActionChoiceDragArmed = false;
 		}
 
 		void lbChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
@@ -218,7 +218,7 @@ namespace Rags
 			{
 				// Same arming pattern as the choice list, but with its own flag so the two drags
 				// don't interfere.
-				bChanging = true;
+				bCommandChoiceDragArmed = true;
 			}
 		}
 
@@ -226,7 +226,7 @@ namespace Rags
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				if (bChanging)
+				if (bCommandChoiceDragArmed)
 				{
 					if (listBox1.SelectedItems.Count > 0)
 					{
@@ -240,7 +240,7 @@ namespace Rags
 
 		void lvActions_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			bChanging = false;
+			bCommandChoiceDragArmed = false;
 		}
 
 		void lvActions_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)

@@ -151,7 +151,7 @@ namespace Rags
             listBox3.SelectedIndex = 0;
         }
         /// <summary>
-        /// Starts a drag only while the left button is held, bLoading is
+        /// Starts a drag only while the left button is held, bTreeDragArmed is
         /// true and a tree node is selected. The payload is only a marker text from the string
         /// table; the drop handler reads the real item from the clipboard.
         /// </summary>
@@ -159,7 +159,7 @@ namespace Rags
         {
             if (e.Button == MouseButtons.Left)
             {
-                if (bLoading)
+                if (bTreeDragArmed)
                 {
                     TreeNode tn = tvActionsConditions.SelectedNode;
                     if (tn != null)

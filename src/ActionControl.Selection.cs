@@ -366,14 +366,14 @@ namespace Rags
 		/// </summary>
 		private void tvActionsConditions_MouseDown(object sender, MouseEventArgs e)
 		{
-			bLoading = false;
+			bTreeDragArmed = false;
 			tnDragged = null;
 			TreeNode tn = tvActionsConditions.GetNodeAt(e.X, e.Y);
 			if (e.Button != MouseButtons.Left || tn == null || tn.Tag == null)
 				return;
 			tvActionsConditions.SelectedNode = tn;
 			tnDragged = tn;
-			bLoading = true;
+			bTreeDragArmed = true;
 		}
 
 		/// <summary>
@@ -395,7 +395,7 @@ namespace Rags
 
 		private void tvActionsConditions_MouseUp(object sender, MouseEventArgs e)
 		{
-			bLoading = false;
+			bTreeDragArmed = false;
 		}
 
 		/// <summary>
@@ -405,7 +405,7 @@ namespace Rags
 		/// </summary>
 		private void tvActionsConditions_DragMoved(object sender, DragEventArgs e)
 		{
-			bLoading = false;
+			bTreeDragArmed = false;
 			TreeNode tn = tnDragged;
 			tnDragged = null;
 			if (tn == null || tn.TreeView == null || tvActionsConditions.GetNodeCount(true) <= iDragNodes)

@@ -20,11 +20,11 @@ namespace Rags
         private Misspelling currentMisspelling;
         private ComboBox cbCurrent;
         private object objCurrent;
-        private bool bLoading;
+        private bool bTreeDragArmed;
         private Game CurrentGame;
         private PageType objPageType;
-        private bool bDirty;
-        private bool bChanging;
+        private bool bActionChoiceDragArmed;
+        private bool bCommandChoiceDragArmed;
         private ArrayList alItems;
         private IContainer components;
         private GroupBox groupBox1;
