@@ -79,13 +79,13 @@ namespace Rags
 			return result;
 		}
 
-		void lvActions_Click(object sender, System.EventArgs e)
+		void lbCommandChoices_Click(object sender, System.EventArgs e)
 		{
 			// Records the clicked control in objCurrent.
 			this.objCurrent = sender;
 		}
 
-		void lvActions_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		void lbCommandChoices_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 		}
 
@@ -94,7 +94,7 @@ namespace Rags
 		/// Alt+V from any other control still opens the picker but inserts nothing. The boxes hand
 		/// on their key-down: under Mono, MainFrm's menu takes the key-up of Alt+V.
 		/// </summary>
-		void lvActions_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		void InsertVariable_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// Doing InsertVariable command
 			if (e.KeyData == (Keys.V | Keys.Alt))
@@ -212,7 +212,7 @@ namespace Rags
 			}
 		}
 
-		void lvActions_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbCommandChoices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
@@ -222,7 +222,7 @@ namespace Rags
 			}
 		}
 
-		void lvActions_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbCommandChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
@@ -230,7 +230,7 @@ namespace Rags
 				{
 					if (listBox1.SelectedItems.Count > 0)
 					{
-						// Uses a different marker from the choice list, so lvActions_DragEnter
+						// Uses a different marker from the choice list, so lbCommandChoices_DragEnter
 						// refuses drags started from the choice list and vice versa.
 						DragDropEffects results = DoDragDrop("d48167cbd3aa78f6bf740dea3eb4fe24", DragDropEffects.All);
 					}
@@ -238,12 +238,12 @@ namespace Rags
 			}
 		}
 
-		void lvActions_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbCommandChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			bCommandChoiceDragArmed = false;
 		}
 
-		void lvActions_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbCommandChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
@@ -256,7 +256,7 @@ namespace Rags
 			}
 		}
 
-		void lvActions_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbCommandChoices_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
@@ -293,7 +293,7 @@ namespace Rags
 		/// GetNameFrm, keeping its position. Blank or whitespace-only entries are ignored, while
 		/// the stored text keeps any surrounding spaces.
 		/// </summary>
-		void lbRenameAction_Click(object sender, System.EventArgs e)
+		void cmdRenameCommandChoice_Click(object sender, System.EventArgs e)
 		{
 			// Check an action is selected
 			if (listBox1.SelectedIndex != -1)
@@ -327,10 +327,10 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Same rename flow as lbRenameAction_Click, applied to the Action on the selected tree
+		/// Same rename flow as cmdRenameCommandChoice_Click, applied to the Action on the selected tree
 		/// node.
 		/// </summary>
-		void tbRenameChoice_Click(object sender, System.EventArgs e)
+		void cmdRenameActionChoice_Click(object sender, System.EventArgs e)
 		{
 			if (listBox2.SelectedIndex != -1)
 			{

@@ -386,7 +386,7 @@ else
         /// Copies the checked state of checkBox1 onto the current action
         /// each time the check changes.
         /// </summary>
-        private void rbFailOnFirst_CheckedChanged(object sender, EventArgs e)
+        private void chkFailOnFirst_CheckedChanged(object sender, EventArgs e)
         {
 			// When no action is current, the change is ignored and nothing is recorded.
 			Action currentAction = this.GetSelectedAction();

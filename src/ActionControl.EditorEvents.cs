@@ -2,7 +2,7 @@
  * Handles the editor's clicks, list changes and tree drag and drop for the current action. It
  * adds, loads, saves and removes the Or checks of a condition, and keeps the custom choice lists
  * of commands and actions in step with their list boxes. A drag starts in
- * lstCommandChoices_MouseMove and carries only a marker string. tvActionsConditions_DragEnter
+ * tvActionsConditions_MouseMove and carries only a marker string. tvActionsConditions_DragEnter
  * accepts it for certain pairs of hovered node and selected node, and tvActionsConditions_DragDrop
  * then inserts the item held on the clipboard into both the model ArrayList and the tree at the
  * matched index. Several steps briefly change tvActionsConditions.SelectedNode so that helpers
@@ -27,7 +27,7 @@ namespace Rags
         /// of type CT_RoomIs, CT_NounIs, CT_Loop_Characters or CT_In_Room. In that case a message
         /// is shown and nothing is added; with no current condition the click does nothing.
         /// </summary>
-        private void cmdAddCon_Click(object sender, System.EventArgs e)
+        private void cmdAddOrCheck_Click(object sender, System.EventArgs e)
         {
             Condition c1 = GetSelectedCondition();
 
@@ -65,7 +65,7 @@ namespace Rags
         /// The row index is used directly as the index into the current condition's Checks, so the
         /// list rows and Checks must stay in the same order.
         /// </summary>
-        private void cmdAddCon1_Click(object sender, System.EventArgs e)
+        private void listBox3_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             int iIndex = listBox3.SelectedIndex;
             if (iIndex == -1)
@@ -133,7 +133,7 @@ namespace Rags
         /// the two aligned. Row 0 is refused with a message, so this handler never removes a
         /// condition's first check.
         /// </summary>
-        private void cmdRemCon_Click(object sender, System.EventArgs e)
+        private void cmdRemCheck_Click(object sender, System.EventArgs e)
         {
             if (listBox3.SelectedIndex == -1)
             {
@@ -155,7 +155,7 @@ namespace Rags
         /// true and a tree node is selected. The payload is only a marker text from the string
         /// table; the drop handler reads the real item from the clipboard.
         /// </summary>
-        private void lstCommandChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void tvActionsConditions_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -492,7 +492,7 @@ namespace Rags
         /// variable with string table entry 6151 chosen in cbCommandStep3,
         /// txtCommandStep4 is filled with a value.
         /// </summary>
-        private void cbConditionCommandStep1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void cbCommandStep1_FillDateDefault(object sender, System.EventArgs e)
         {
             switch (((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex)
             {
@@ -679,7 +679,7 @@ namespace Rags
         /// <summary>
         /// Stores in CommandPart4 either the selected RoomComboItem's UniqueID as a Guid string or,
         /// when no such item is selected, the typed text. This is the same Guid-or-text form that
-        /// cmdAddCon1_Click reads for checks. The node caption is then rebuilt from the command.
+        /// listBox3_SelectedIndexChanged reads for checks. The node caption is then rebuilt from the command.
         /// </summary>
         private void cmdSaveCommand_Click(object sender, System.EventArgs e)
         {

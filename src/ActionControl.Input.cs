@@ -292,7 +292,7 @@ namespace Rags
 			tvCommands.Width=cbCommandStep1.Width;
 		}
 
-		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		private void tvCommands_LayoutChoices(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
 			// tvCommands nodes carry a Command.CommandType in Tag. Any other Tag, including null,
 			// makes the unboxing cast throw, so the node is treated as CT_UNINITIALIZED and the
@@ -374,7 +374,7 @@ namespace Rags
 			}
 		}
 
-		private void activity_MouseClick(object sender, MouseEventArgs e)
+		private void OpenRagsEditor_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
 			// Shared by text boxes and combo boxes: the sender is passed by ref to a modal
 			// RagsEditor together with parent. Any other sender type opens nothing.
@@ -398,9 +398,9 @@ namespace Rags
 			}
 		}
 
-		private void activity_KeyDown(object sender, EventArgs e)
+		private void OpenRagsEditor_KeyDown(object sender, EventArgs e)
 		{
-			// Whenever it is raised, this opens the same RagsEditor as activity_MouseClick.
+			// Whenever it is raised, this opens the same RagsEditor as OpenRagsEditor_MouseDoubleClick.
 			TextBox tb = sender as TextBox;
 			ComboBox comboBox = sender as ComboBox;	
 			RagsEditor a = null;

@@ -362,7 +362,7 @@ namespace Rags
 
 		/// <summary>
 		/// A left press on a command, condition or action node selects it and arms the drag that
-		/// lstCommandChoices_MouseMove starts.
+		/// tvActionsConditions_MouseMove starts.
 		/// </summary>
 		private void tvActionsConditions_MouseDown(object sender, MouseEventArgs e)
 		{
@@ -498,7 +498,7 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Shows a command part in its step combo: the item whose id it is, as cmdAddCon1_Click
+		/// Shows a command part in its step combo: the item whose id it is, as listBox3_SelectedIndexChanged
 		/// shows a check's steps, and text that is no item's id as it is.
 		/// </summary>
 		private static void ShowCommandPart(ComboBox cb, string part)
@@ -537,8 +537,8 @@ namespace Rags
 			cbCommandStep1_SelectedIndexChanged(sender, e);
 			cbCommandStep2_SelectedIndexChanged(sender, e);
 			cbCommandStep3_SelectedIndexChanged(sender, e);
-			tbCommandStep4_TextChanged(sender, e);
-			cbCondtionStep2_TextChanged(sender, e);
+			txtCommandText_TextChanged(sender, e);
+			txtCommandStep4_TextChanged(sender, e);
 		}
 
 		/// <summary>

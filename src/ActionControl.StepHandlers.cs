@@ -270,7 +270,7 @@ namespace Rags
         /// On every text change, copies txtCommandText into the selected
         /// command's CommandText and relabels the node. The text is saved before ValidateText runs.
         /// </summary>
-        private void tbCommandStep4_TextChanged(object sender, EventArgs e)
+        private void txtCommandText_TextChanged(object sender, EventArgs e)
         {
             if (tvActionsConditions.SelectedNode != null)
             {
@@ -288,7 +288,7 @@ namespace Rags
         /// variable named in cbCommandStep2. Other command kinds are saved
         /// without any check.
         /// </summary>
-        private void cbCondtionStep2_TextChanged(object sender, EventArgs e)
+        private void txtCommandStep4_TextChanged(object sender, EventArgs e)
         {
             if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Variable_VariableAssignment ||
                 (cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Walkthrough_RunStep)

@@ -671,7 +671,7 @@ namespace Rags
         /// or exits. ArrayList.Add returns the new check's index, and after addConditionLine that
         /// index is selected in listBox3.
         /// </summary>
-        private void checks_Click(object sender, EventArgs e)
+        private void cmdAddAndCheck_Click(object sender, EventArgs e)
         {
             Condition cond = GetSelectedCondition();
             if (cond != null)
