@@ -383,7 +383,7 @@ else
         }
 
         /// <summary>
-        /// Copies the checked state of checkBox1 onto the current action
+        /// Copies the checked state of chkFailOnFirst onto the current action
         /// each time the check changes.
         /// </summary>
         private void chkFailOnFirst_CheckedChanged(object sender, EventArgs e)
@@ -393,7 +393,7 @@ else
 
 			if (currentAction != null)
 			{
-				currentAction.bConditionFailOnFirst = checkBox1.Checked;
+				currentAction.bConditionFailOnFirst = chkFailOnFirst.Checked;
 			}
         }
 

@@ -77,7 +77,7 @@ namespace Rags
 			// action panel
 			this.groupBox2 = new System.Windows.Forms.GroupBox();
 			this.cbActive = new System.Windows.Forms.CheckBox();
-			this.checkBox1 = new System.Windows.Forms.CheckBox();
+			this.chkFailOnFirst = new System.Windows.Forms.CheckBox();
 			this.groupBox3 = new System.Windows.Forms.GroupBox();
 			this.radioButton3 = new System.Windows.Forms.RadioButton();
 			this.radioButton4 = new System.Windows.Forms.RadioButton();
@@ -259,9 +259,9 @@ namespace Rags
 			this.cbActive.Text = "Active";
 			Put(this.groupBox2, this.cbActive, 10, 20, 120, 22);
 			this.cbActive.CheckedChanged += new System.EventHandler(this.cbActive_CheckedChanged);
-			this.checkBox1.Text = "Fail on first condition";
-			Put(this.groupBox2, this.checkBox1, 140, 20, 200, 22);
-			this.checkBox1.CheckedChanged += new System.EventHandler(this.chkFailOnFirst_CheckedChanged);
+			this.chkFailOnFirst.Text = "Fail on first condition";
+			Put(this.groupBox2, this.chkFailOnFirst, 140, 20, 200, 22);
+			this.chkFailOnFirst.CheckedChanged += new System.EventHandler(this.chkFailOnFirst_CheckedChanged);
 			this.groupBox3.Text = "Input type";
 			Put(this.groupBox2, this.groupBox3, 10, 48, 180, 200);
 			this.radioButton3.Text = "None";

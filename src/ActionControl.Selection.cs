@@ -458,7 +458,7 @@ namespace Rags
 			if (a != null)
 			{
 				cbActive.Checked = a.bActive;
-				checkBox1.Checked = a.bConditionFailOnFirst;
+				chkFailOnFirst.Checked = a.bConditionFailOnFirst;
 				radioButton3.Checked = a.InputType == Action.ActionInputType.None;
 				radioButton4.Checked = a.InputType == Action.ActionInputType.Character;
 				radioButton5.Checked = a.InputType == Action.ActionInputType.ObjectOrCharacter;

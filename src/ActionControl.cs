@@ -37,7 +37,7 @@ namespace Rags
         private RadioButton radioButton5;
         private RadioButton radioButton6;
         private RadioButton radioButton7;
-        private CheckBox checkBox1;
+        private CheckBox chkFailOnFirst;
         public TreeView tvActionsConditions;
         private GroupBox groupBox4;
         private Label label1;

@@ -180,7 +180,7 @@ namespace Rags.Tests
 					Action enter = (Action)kitchen.Actions[0];
 					Select(ac, enter);
 					Ui.Field<RadioButton>(ac, "radioButton8").Checked = true;
-					Ui.Field<CheckBox>(ac, "checkBox1").Checked = true;
+					Ui.Field<CheckBox>(ac, "chkFailOnFirst").Checked = true;
 					Ui.Field<TextBox>(ac, "txCustomChoicePopupTitle").Text = "Which way?";
 					Assert.Equal(Action.ActionInputType.Custom, enter.InputType);
 					Assert.True(enter.bConditionFailOnFirst);
