@@ -423,7 +423,7 @@ namespace Rags
 				appendCommandToTree(objPageType, "paste");
 				return;
 			}
-			if (d.GetData(ConditonFormat.Name) is Condition)
+			if (d.GetData(ConditionFormat.Name) is Condition)
 			{
 				appendCommandToTree(objPageType, "cpaste");
 				return;

@@ -10,7 +10,7 @@ namespace Rags
         /// instance can be pasted in another. Static initialisation runs once per process.
         /// </summary>
         public static DataFormats.Format ActionFormat = DataFormats.GetFormat ("A5A16069ABFC4ca8887C5504D3B20D12");
-        public static DataFormats.Format ConditonFormat = DataFormats.GetFormat ("EF3263200EB348dba61AAFE4BE1BEF9B");
+        public static DataFormats.Format ConditionFormat = DataFormats.GetFormat ("EF3263200EB348dba61AAFE4BE1BEF9B");
         public static DataFormats.Format CommandFormat = DataFormats.GetFormat ("CE33526E6FA047188F2B569931C0A7B2");
     }
 }

@@ -264,7 +264,7 @@ namespace Rags
             }
 
             IDataObject iData = Clipboard.GetDataObject();
-            Condition _condition = iData.GetData(ConditonFormat.Name) as Condition;
+            Condition _condition = iData.GetData(ConditionFormat.Name) as Condition;
             // On an empty list, Add and Insert at 0 both leave the condition at index 0, which
             // matches the tree position used below.
             if (clist.Count == 0)
@@ -440,7 +440,7 @@ namespace Rags
                 }
 
                 IDataObject iData = Clipboard.GetDataObject();
-                Condition _condition = iData.GetData(ConditonFormat.Name) as Condition;
+                Condition _condition = iData.GetData(ConditionFormat.Name) as Condition;
                 // This uses the same Add-or-Insert step as PasteCondition, and the tree insert
                 // then uses the same index.
                 if (clist.Count == 0)

@@ -177,8 +177,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		{
 			Condition c = GetSelectedCondition();
 			if (c == null) return;
-			// Uses the same clipboard scheme as CopyAction, under ConditonFormat.Name.
-			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ConditonFormat.Name, c));
+			// Uses the same clipboard scheme as CopyAction, under ConditionFormat.Name.
+			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ConditionFormat.Name, c));
 			return;
 		}
 		if (currentObject == "PasteCondition")
@@ -186,7 +186,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// Only probes the clipboard for a Condition. The actual paste is done by
 			// PasteConditionFromClipboard.
 			IDataObject d = Clipboard.GetDataObject();
-			Condition pCond = d.GetData(ConditonFormat.Name) as Condition;
+			Condition pCond = d.GetData(ConditionFormat.Name) as Condition;
 			if (pCond == null) return;
 			PasteCondition();
 			return;

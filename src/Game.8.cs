@@ -457,7 +457,7 @@ namespace Rags
             }
             else if (condition != null)
             {
-                Clipboard.SetDataObject(new DataObject(ActionControl.ConditonFormat.Name, condition));
+                Clipboard.SetDataObject(new DataObject(ActionControl.ConditionFormat.Name, condition));
                 success = true;
             }
             else if (a != null)

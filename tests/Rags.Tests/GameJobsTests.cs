@@ -322,7 +322,7 @@ namespace Rags.Tests
 				Assert.True(game.SetClipboardData(0));
 				Assert.True(Clipboard.GetDataObject().GetDataPresent(ActionControl.CommandFormat.Name));
 				Assert.True(game.SetClipboardData(1));
-				Assert.Equal("Lit", ((Condition)Clipboard.GetDataObject().GetData(ActionControl.ConditonFormat.Name)).conditionname);
+				Assert.Equal("Lit", ((Condition)Clipboard.GetDataObject().GetData(ActionControl.ConditionFormat.Name)).conditionname);
 				Assert.False(game.SetClipboardData(2));
 				Assert.False(game.SetClipboardData(3));
 			});
