@@ -173,7 +173,7 @@ namespace Rags
 			this.imageList1.Images.Add(Square(System.Drawing.Color.LimeGreen));
 			// 
 			// contextMenuStrip1: each entry's text is the key QuickMenuItem_Click hands to
-			// mnuActionAdd_Click; RemoveCommand goes to removeCommand
+			// RunMenuEntry; RemoveCommand goes to removeCommand
 			// 
 			this.toolStripMenuItem1.Text = "NewAction";
 			this.toolStripMenuItem2.Text = "RemoveAction";

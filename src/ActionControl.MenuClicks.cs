@@ -188,7 +188,7 @@ namespace Rags
 			{
 				this.BeforeChangeAction();
 				// Non-template entries pass the current page and the entry's visible text.
-				this.mnuActionAdd_Click(this.objPageType, toolStripMenuItem.Text);
+				this.RunMenuEntry(this.objPageType, toolStripMenuItem.Text);
 			}
 		}
 	}

@@ -1,6 +1,6 @@
 /*
  * Handles every context-menu command of the actions tree. The command is chosen by the string
- * currentObject and, in some branches, by the page type e. Each branch edits two things in step:
+ * entry and, in some branches, by the page type pageType. Each branch edits two things in step:
  * the Actions, Conditions or command lists of the game data reached through CurrentGame, and the
  * matching nodes of tvActionsConditions, whose Tag holds the data object. Copy and paste move
  * Action, Condition and Command objects through the Windows clipboard under custom format names.
@@ -21,13 +21,13 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 {
 	#region context menus
 	/// <summary>
-	/// Dispatches on currentObject with a chain of string comparisons. Every matched branch ends
+	/// Dispatches on entry with a chain of string comparisons. Every matched branch ends
 	/// the method, so at most one branch runs per call, and an unknown string does nothing. Some
-	/// branches read the parameter e and others read the field objPageType for the page type.
+	/// branches read the parameter pageType and others read the field objPageType for the page type.
 	/// </summary>
-	private void mnuActionAdd_Click(ActionControl.PageType e, string currentObject)
+	private void RunMenuEntry(ActionControl.PageType pageType, string entry)
 	{
-		if (currentObject == "QuickCommands")
+		if (entry == "QuickCommands")
 		{
 			// Under QuickCommands this prompt renames the selected action instead of creating one.
 			// CheckForDuplicates returns true when the name is still free.
@@ -52,7 +52,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 		// NewAction on the timers page takes a separate path from the other pages.
-		if (currentObject == "NewAction")
+		if (entry == "NewAction")
 		{
 			Action a = null;
 			// Timer actions are not named by the user. They are picked from a list that
@@ -93,10 +93,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			}
 			// Ordinary pages name the action through a dialog, and the duplicate check uses the
-			// page type e.
+			// page type pageType.
 			GetNameFrm frmName = new GetNameFrm("Enter the name for the Action:");
 			if (frmName.ShowDialog() != DialogResult.OK) return;
-			if (checkCondScriptNameSame(e, frmName.txtEntry.Text))
+			if (checkCondScriptNameSame(pageType, frmName.txtEntry.Text))
 			{
 				a = new Action();
 				a.name = frmName.txtEntry.Text;
@@ -119,7 +119,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			return;
 		}
-		if (currentObject == "CopyAction")
+		if (entry == "CopyAction")
 		{
 			Action k = this.GetSelectedAction();
 			if (k == null) return;
@@ -130,17 +130,17 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		}
 
 		// ExpandAll and CollapseAll only change the tree view and touch no data.
-		if (currentObject == "ExpandAll")
+		if (entry == "ExpandAll")
 		{
 			this.tvActionsConditions.ExpandAll();
 			return;
 		}
-		if (currentObject == "CollapseAll")
+		if (entry == "CollapseAll")
 		{
 			this.tvActionsConditions.CollapseAll();
 			return;
 		}
-		if (currentObject == "PasteAction")
+		if (entry == "PasteAction")
 		{
 			// GetData with the as-cast yields null when the clipboard holds no Action in this
 			// format, and the branch then does nothing.
@@ -148,7 +148,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			Action pAct = d.GetData(ActionFormat.Name) as Action;
 			if (pAct == null) return;
 			// A free name is added directly, and ListAddNode with -1 and true builds its node.
-			if (checkCondScriptNameSame(e, pAct.name))
+			if (checkCondScriptNameSame(pageType, pAct.name))
 			{
 				FindActionList().Add(pAct);
 				createActionNode(pAct, -1, true);
@@ -161,7 +161,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			GetNameFrm x = new GetNameFrm("Enter the name for the Action:");
 			if (x.ShowDialog() != DialogResult.OK) return;
 			// The new name is checked again, so a second clash only shows a warning.
-			if (checkCondScriptNameSame(e, x.txtEntry.Text))
+			if (checkCondScriptNameSame(pageType, x.txtEntry.Text))
 			{
 				pAct.name = x.txtEntry.Text;
 				FindActionList().Add(pAct);
@@ -173,7 +173,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			return;
 		}
-		if (currentObject == "CopyCondition")
+		if (entry == "CopyCondition")
 		{
 			Condition c = GetSelectedCondition();
 			if (c == null) return;
@@ -181,7 +181,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ConditionFormat.Name, c));
 			return;
 		}
-		if (currentObject == "PasteCondition")
+		if (entry == "PasteCondition")
 		{
 			// Only probes the clipboard for a Condition. The actual paste is done by
 			// PasteConditionFromClipboard.
@@ -191,7 +191,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			PasteCondition();
 			return;
 		}
-		if (currentObject == "CopyCommand")
+		if (entry == "CopyCommand")
 		{
 			// The selected node's Tag must hold a Command. Label nodes have no Tag, and action or
 			// condition nodes hold other types, so all of these end the branch.
@@ -200,7 +200,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(CommandFormat.Name, c));
 			return;
 		}
-		if (currentObject == "PasteCommand")
+		if (entry == "PasteCommand")
 		{
 			// Commands may only be pasted where a command or a label node is selected, never onto
 			// an Action or Condition node.
@@ -223,11 +223,11 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			AddCommandToTree(pCmd, objPageType);
 			return;
 		}
-		if (currentObject == "RemoveAction")
+		if (entry == "RemoveAction")
 		{
-			// The selected action is removed from the owner's Actions list for the page type e.
+			// The selected action is removed from the owner's Actions list for the page type pageType.
 			// Owners that cannot be found are skipped.
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.objects:
 					// Objects and characters are looked up by strObjName as a name.
@@ -274,7 +274,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "RemoveCondition")
+		if (entry == "RemoveCondition")
 		{
 			// Only nodes whose Tag is exactly of type Condition go on. The GetType comparison
 			// rejects subclasses as well as Actions and Commands.
@@ -311,7 +311,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "AddCondition")
+		if (entry == "AddCondition")
 		{
 			GetNameFrm x = new GetNameFrm("Please enter the name of this condition:");
 			if (x.ShowDialog() != DialogResult.OK) return;
@@ -362,35 +362,35 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "AddPassCommand")
+		if (entry == "AddPassCommand")
 		{
 			// These three entries reuse the menu click handlers, passing null for sender and
 			// arguments.
 			addElse(null, null);
 			return;
 		}
-		if (currentObject == "AddFailCommand")
+		if (entry == "AddFailCommand")
 		{
 			addCommand(null, null);
 			return;
 		}
-		if (currentObject == "EditCommand")
+		if (entry == "EditCommand")
 		{
 			tvActionsConditions_Click(null, null);
 			return;
 		}
 
-		if (currentObject == "Examine")
+		if (entry == "Examine")
 		{
 			// Builds an "Examine" action whose pass command shows the description of the page's
 			// own item. Each page type puts it into its owner's Actions list.
 			Action aLook = null;
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.characters:
 					Character ch = CurrentGame.GetCharacterByName(strObjName);
 					// The character's description command is targeted by Charname.
-					if (ch != null && checkCondScriptNameSame(e, "Examine"))
+					if (ch != null && checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						ch.Actions.Add(aLook);
@@ -405,7 +405,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 				case PageType.objects:
 					GameObject go = CurrentGame.GetObjectByName(strObjName);
-					if (go != null && checkCondScriptNameSame(e, "Examine"))
+					if (go != null && checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						go.Actions.Add(aLook);
@@ -419,7 +419,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					}
 					break;
 				case PageType.player:
-					if (checkCondScriptNameSame(e, "Examine"))
+					if (checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						CurrentGame.ThePlayer.Actions.Add(aLook);
@@ -435,7 +435,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					// The room version adds two pass commands, description then picture. Both
 					// target Room.CurrentRoomGuid as text rather than strObjName.
 					Room rm = CurrentGame.GetRoomByID(new Guid(strObjName));
-					if (rm != null && checkCondScriptNameSame(e, "Examine"))
+					if (rm != null && checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						rm.Actions.Add(aLook);
@@ -458,7 +458,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Openable")
+		if (entry == "Openable")
 		{
 			// Open and Close go into GetCurrentActions, so this template works on any page. Only
 			// object pages ask to set bOpenable first, and declining ends the branch.
@@ -479,7 +479,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			// Open and Close are checked for duplicates separately, so an existing one does not
 			// block the other.
-			if (checkCondScriptNameSame(e, "Open"))
+			if (checkCondScriptNameSame(pageType, "Open"))
 			{
 				// Open's pass commands set the object open and then print a result. The "Check if
 				// Closed" condition carries fail text for an object that is already open. For
@@ -517,7 +517,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(aOpenObject, -1, true);
 			}
 
-			if (checkCondScriptNameSame(e, "Close"))
+			if (checkCondScriptNameSame(pageType, "Close"))
 			{
 				// Close mirrors Open, with "Closed" and "Open" swapped in the command and in the
 				// check.
@@ -554,20 +554,20 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Encumbrance")
+		if (entry == "Encumbrance")
 		{
 			// Encumbrance reuses mnuObjectEncumber_Click with null arguments.
 			mnuObjectEncumber_Click(null, null);
 			return;
 		}
 
-		if (currentObject == "Wearable")
+		if (entry == "Wearable")
 		{
 			ArrayList apc = null;
 			string objname = "";
 			// Wear and Remove only apply to objects. Other pages get a message, and nothing is
 			// built.
-			if (e != PageType.objects)
+			if (pageType != PageType.objects)
 			{
 				DialogResult r = MessageBox.Show("That cannot go here.");
 				return;
@@ -585,7 +585,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			apc = go.Actions;
 			objname = go.name;
 
-			if (this.checkCondScriptNameSame(e, "Wear"))
+			if (this.checkCondScriptNameSame(pageType, "Wear"))
 			{
 				// Wear starts active. Its pass commands mark the item worn and set two object
 				// actions to "false" before printing the result.
@@ -641,7 +641,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(awear, -1, true);
 			}
 
-			if (checkCondScriptNameSame(e, "Remove"))
+			if (checkCondScriptNameSame(pageType, "Remove"))
 			{
 				// Remove starts inactive (bActive false) and reverses Wear: it sets the item not
 				// worn, sets the two object actions to "true", then prints the result text.
@@ -697,7 +697,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Lockable")
+		if (entry == "Lockable")
 		{
 			// Only object pages prompt to set bLockable. Character pages skip the prompt.
 			if (this.objPageType == PageType.objects)
@@ -715,7 +715,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			string objname = "";
 			// apc and objname come from an object or a character. objname is the object's name or
 			// the character's Charname.
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.objects:
 					apc = CurrentGame.GetObjectByName(this.strObjName).Actions;
@@ -728,7 +728,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			// Lock is guarded by a state check for "Unlocked", and Unlock by one for "Locked",
 			// each with its own fail text.
-			if (this.checkCondScriptNameSame(e, "Lock"))
+			if (this.checkCondScriptNameSame(pageType, "Lock"))
 			{
 				Action aLock = new Action();
 				apc.Add(aLock);
@@ -760,7 +760,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(aLock, -1, true);
 			}
 
-			if (checkCondScriptNameSame(e, "Unlock"))
+			if (checkCondScriptNameSame(pageType, "Unlock"))
 			{
 				Action aLock = new Action();
 				apc.Add(aLock);
@@ -793,7 +793,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Carryable")
+		if (entry == "Carryable")
 		{
 			// Object pages get the same prompt pattern, here for bCarryable.
 			if (this.objPageType == PageType.objects)
@@ -810,7 +810,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			ArrayList apc = null;
 			String objname = "";
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.objects:
 					apc = CurrentGame.GetObjectByName(this.strObjName).Actions;
@@ -822,7 +822,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 			}
 
-			if (checkCondScriptNameSame(e, "Take"))
+			if (checkCondScriptNameSame(pageType, "Take"))
 			{
 				// Take starts active. It moves the item to inventory, prints the result, then sets
 				// two object actions to "false" and "true"; the commands are named for turning
@@ -855,7 +855,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				atake.PassCommands.Add(cTake);
 				createActionNode(atake, -1, true);
 			}
-			if (checkCondScriptNameSame(e, "Drop"))
+			if (checkCondScriptNameSame(pageType, "Drop"))
 			{
 				// Drop starts inactive and mirrors Take. It moves the item to the room whose GUID
 				// is Room.CurrentRoomGuid, then sets the two object actions the other way round.

@@ -211,15 +211,15 @@ namespace Rags
 		{
 			if (mode == "apaste")
 			{
-				mnuActionAdd_Click(pt, "PasteAction");
+				RunMenuEntry(pt, "PasteAction");
 				return;
 			}
 			if (tvActionsConditions.SelectedNode == null)
 				return;
 			if (mode == "paste")
-				mnuActionAdd_Click(pt, "PasteCommand");
+				RunMenuEntry(pt, "PasteCommand");
 			else if (mode == "cpaste")
-				mnuActionAdd_Click(pt, "PasteCondition");
+				RunMenuEntry(pt, "PasteCondition");
 		}
 
 		/// <summary>
@@ -234,13 +234,13 @@ namespace Rags
 					removeCommand(null, null);
 					break;
 				case "Condition":
-					mnuActionAdd_Click(pt, "RemoveCondition");
+					RunMenuEntry(pt, "RemoveCondition");
 					break;
 				case "Action":
-					mnuActionAdd_Click(pt, "RemoveAction");
+					RunMenuEntry(pt, "RemoveAction");
 					break;
 				default:
-					mnuActionAdd_Click(pt, what);
+					RunMenuEntry(pt, what);
 					break;
 			}
 		}
@@ -385,11 +385,11 @@ namespace Rags
 			if (tnDragged == null)
 				return;
 			if (tnDragged.Tag is Command)
-				mnuActionAdd_Click(objPageType, "CopyCommand");
+				RunMenuEntry(objPageType, "CopyCommand");
 			else if (tnDragged.Tag is Condition)
-				mnuActionAdd_Click(objPageType, "CopyCondition");
+				RunMenuEntry(objPageType, "CopyCondition");
 			else
-				mnuActionAdd_Click(objPageType, "CopyAction");
+				RunMenuEntry(objPageType, "CopyAction");
 			iDragNodes = tvActionsConditions.GetNodeCount(true);
 		}
 
