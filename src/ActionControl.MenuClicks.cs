@@ -13,21 +13,19 @@ namespace Rags
 {
 	public sealed partial class ActionControl : UserControl
 	{
-		private void QuickMenuItem_Click(object e, EventArgs g)
+		private void QuickMenuItem_Click(object sender, EventArgs e)
 		{
-			ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)e;
+			ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)sender;
 			// Template entries carry a QuickMenuItem in Tag and plain entries do not, so this test
 			// picks the branch.
-			bool flag = toolStripMenuItem.Tag is QuickMenuItem;
-			if (flag)
+			if (toolStripMenuItem.Tag is QuickMenuItem)
 			{
 				// Called before any action is added, the same as at the start of the plain branch.
 				this.BeforeChangeAction();
 				QuickMenuItem quickMenuItem = toolStripMenuItem.Tag as QuickMenuItem;
 				foreach (Action action in quickMenuItem.Actions)
 				{
-					bool bOverwrite = quickMenuItem.bOverwrite;
-					if (bOverwrite)
+					if (quickMenuItem.bOverwrite)
 					{
 						ArrayList arrayList = this.FindActionList();
 						int num = 0;
@@ -36,8 +34,7 @@ namespace Rags
 						// case-sensitive string equality, so "Open" does not replace "open".
 						while (num < arrayList.Count)
 						{
-							bool flag3 = action.name == ((Action)arrayList[num]).name;
-							if (flag3)
+							if (action.name == ((Action)arrayList[num]).name)
 							{
 								arrayList.RemoveAt(num);
 								this.RefreshActions();
@@ -48,8 +45,7 @@ namespace Rags
 					}
 					// An action that fails this check for the current page is not added; the else
 					// branch shows a message with its name instead.
-					bool flag4 = this.checkCondScriptNameSame(this.objPageType, action.name);
-					if (flag4)
+					if (this.checkCondScriptNameSame(this.objPageType, action.name))
 					{
 						// The action is placed on the clipboard in the editor's action format and
 						// read back. The later steps work on the read-back object, and whatever
@@ -59,8 +55,7 @@ namespace Rags
 						Action action2 = dataObject.GetData(ActionControl.ActionFormat.Name) as Action;
 						// If the read-back is not an Action, nothing is added and no message is
 						// shown.
-						bool flag5 = action2 != null;
-						if (flag5)
+						if (action2 != null)
 						{
 							int num2 = 0;
 							while (num2 < action2.PassCommands.Count)
@@ -69,13 +64,11 @@ namespace Rags
 								// tried and each non-null result goes to its own helper.
 								Command command = action2.PassCommands[num2] as Command;
 								Condition condition = action2.PassCommands[num2] as Condition;
-								bool flag6 = command != null;
-								if (flag6)
+								if (command != null)
 								{
 									this.ReconcileCommand(ref command);
 								}
-								bool flag7 = condition != null;
-								if (flag7)
+								if (condition != null)
 								{
 									this.ReconcileCondition(ref condition);
 								}
@@ -85,13 +78,11 @@ namespace Rags
 							{
 								Command command = action2.FailCommands[i] as Command;
 								Condition condition = action2.FailCommands[i] as Condition;
-								bool flag8 = command != null;
-								if (flag8)
+								if (command != null)
 								{
 									this.ReconcileCommand(ref command);
 								}
-								bool flag9 = condition != null;
-								if (flag9)
+								if (condition != null)
 								{
 									this.ReconcileCondition(ref condition);
 								}
@@ -105,12 +96,10 @@ namespace Rags
 							}
 							this.FindActionList().Add(action2);
 							this.createActionNode(action2, -1, false);
-							bool flag10 = this.objPageType == ActionControl.PageType.Passive;
-							if (flag10)
+							if (this.objPageType == ActionControl.PageType.Passive)
 							{
 								GameObject objectByName = this.CurrentGame.GetObjectByName(this.strObjName);
-								bool flag11 = objectByName != null;
-								if (flag11)
+								if (objectByName != null)
 								{
 									string text = string.Empty;
 									// Each trait is set only when the template needs it and the
@@ -118,59 +107,44 @@ namespace Rags
 									// For example, a template needing carryable and openable, used
 									// on an object that is already openable, sets only carryable
 									// and adds one text fragment.
-									bool flag12 = quickMenuItem.bCarryable && !objectByName.bCarryable;
-									if (flag12)
+									if (quickMenuItem.bCarryable && !objectByName.bCarryable)
 									{
 										objectByName.bCarryable = true;
-										string text2 = text;
-										text = text2 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7393);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7393);
 									}
-									bool flag13 = quickMenuItem.bContainer && !objectByName.bContainer;
-									if (flag13)
+									if (quickMenuItem.bContainer && !objectByName.bContainer)
 									{
 										objectByName.bContainer = true;
-										string text3 = text;
-										text = text3 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7486);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7486);
 									}
-									bool flag14 = quickMenuItem.bEnterable && !objectByName.bEnterable;
-									if (flag14)
+									if (quickMenuItem.bEnterable && !objectByName.bEnterable)
 									{
 										objectByName.bEnterable = true;
-										string text4 = text;
-										text = text4 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7579);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7579);
 									}
-									bool flag15 = quickMenuItem.bLockable && !objectByName.bLockable;
-									if (flag15)
+									if (quickMenuItem.bLockable && !objectByName.bLockable)
 									{
 										objectByName.bLockable = true;
-										string text5 = text;
-										text = text5 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7672);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7672);
 									}
-									bool flag16 = quickMenuItem.bOpenable && !objectByName.bOpenable;
-									if (flag16)
+									if (quickMenuItem.bOpenable && !objectByName.bOpenable)
 									{
 										objectByName.bOpenable = true;
-										string text6 = text;
-										text = text6 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7763);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7763);
 									}
-									bool flag17 = quickMenuItem.bReadable && !objectByName.bReadable;
-									if (flag17)
+									if (quickMenuItem.bReadable && !objectByName.bReadable)
 									{
 										objectByName.bReadable = true;
-										string text7 = text;
-										text = text7 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7854);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7854);
 									}
-									bool flag18 = quickMenuItem.bWearable && !objectByName.bWearable;
-									if (flag18)
+									if (quickMenuItem.bWearable && !objectByName.bWearable)
 									{
 										objectByName.bWearable = true;
-										string text8 = text;
-										text = text8 + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7945);
+										text += A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(7945);
 									}
 									// The dialog appears at most once per added action, and only
 									// when at least one trait was switched on.
-									bool flag19 = text != string.Empty;
-									if (flag19)
+									if (text != string.Empty)
 									{
 										MessageBox.Show(text, A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(8036));
 									}
@@ -180,7 +154,7 @@ namespace Rags
 					}
 					else
 					{
-						DialogResult dialogResult = MessageBox.Show(A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(8073) + action.name + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(8142));
+						MessageBox.Show(A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(8073) + action.name + A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(8142));
 					}
 				}
 			}
