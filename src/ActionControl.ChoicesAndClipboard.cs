@@ -29,7 +29,7 @@ namespace Rags
 		/// string.Empty when the dialog is cancelled or closed with nothing selected, and callers
 		/// treat that as "insert nothing".
 		/// </summary>
-		public string insertVariableToolStripMenuItem()
+		public string ChooseVariable()
 		{
 			string result = string.Empty;
 
@@ -116,7 +116,7 @@ namespace Rags
 					caretPos = tb.SelectionStart;
 				}
 
-				string varName = insertVariableToolStripMenuItem ();
+				string varName = ChooseVariable ();
 
 				if (varName != string.Empty)
 				{
@@ -414,7 +414,7 @@ namespace Rags
 		/// match to appendCommandToTree with a mode string of "paste", "cpaste" or "apaste", and
 		/// ignores clipboard data of none of these types.
 		/// </summary>
-		void pasteItemToolStripMenuItem()
+		void PasteFromClipboard()
 		{
 			IDataObject d = Clipboard.GetDataObject();
 

@@ -246,7 +246,7 @@ namespace Rags
                     tnode = tvActionsConditions.SelectedNode;
                     tvActionsConditions.SelectedNode = tvActionsConditions.SelectedNode.Parent;
                 }
-                clist = getCurActionsArray(GetCurCommanCanBeNegated());
+                clist = getCurActionsArray(SelectionIsUnderPass());
 
                 if (tnode != null)
                 {
@@ -395,7 +395,7 @@ namespace Rags
                         tnode = tvActionsConditions.SelectedNode;
                         tvActionsConditions.SelectedNode = tvActionsConditions.SelectedNode.Parent;
                     }
-                    clist = getCurActionsArray(GetCurCommanCanBeNegated());
+                    clist = getCurActionsArray(SelectionIsUnderPass());
 
                     if (tnode != null)
                     {

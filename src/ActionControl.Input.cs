@@ -1,7 +1,7 @@
 /*
  * Handles user input for the action editor panel. Key presses in the actions/conditions tree are
  * mapped to paste, copy, cut, delete, undo, hotkey assignment and numbered clipboard slots, each
- * routed through DelSomething with objPageType, BeforeChangeAction (the undo snapshot), pasteItemToolStripMenuItem or methods on
+ * routed through DelSomething with objPageType, BeforeChangeAction (the undo snapshot), PasteFromClipboard or methods on
  * CurrentGame. Selection and combo changes resize tvCommands and show or hide the string-table controls.
  * Text edits write straight into the Action or Command held in the selected tree node's Tag.
  * Clicks on operand fields open a modal RagsEditor bound to the sending control, and the
@@ -31,9 +31,9 @@ namespace Rags
 			if(e.KeyData == (Keys.Control | Keys.V))
 			{
 				// Paste needs no selection for an action; it takes the undo snapshot and then pastes what
-				// the clipboard holds with pasteItemToolStripMenuItem.
+				// the clipboard holds with PasteFromClipboard.
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Z))
 			{
@@ -198,7 +198,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D1))
 			{	
@@ -206,7 +206,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D2))
 			{	
@@ -214,7 +214,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D3))
 			{	
@@ -222,7 +222,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D4))
 			{	
@@ -230,7 +230,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D5))
 			{	
@@ -238,7 +238,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D6))
 			{
@@ -246,7 +246,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D7))
 			{	
@@ -254,7 +254,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D8))
 			{	
@@ -262,7 +262,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D9))
 			{
@@ -272,7 +272,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 		}
 

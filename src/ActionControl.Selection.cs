@@ -142,7 +142,7 @@ namespace Rags
 		/// <summary>
 		/// True when the nearest branch label at or above the selection is "Pass".
 		/// </summary>
-		private bool GetCurCommanCanBeNegated()
+		private bool SelectionIsUnderPass()
 		{
 			for (TreeNode tn = tvActionsConditions.SelectedNode; tn != null; tn = tn.Parent)
 			{

@@ -277,7 +277,7 @@ namespace Rags
 		/// </summary>
 		/// <param name="isPass">Whether it should be pass (true) or fail (false)</param>
 		/// <returns>The class of commands that should be iterated over</returns>
-		private ArrayList GetMyPSSCommands(bool isPass)
+		private ArrayList GetPassOrFailCommands(bool isPass)
 		{
 			ArrayList result = null;
 			// In action mode the list comes straight from FindAction. In condition mode a missing
