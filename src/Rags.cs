@@ -418,7 +418,7 @@ namespace Rags
 		public TextBox txtEntry;
 		private Button btnOK;
 		private Button btnCancel;
-		private Game CurDatabase;
+		private Game currentGame;
 		private Container components;
 
 		/// <summary>
@@ -428,7 +428,7 @@ namespace Rags
 		public GetNameFrm(string caption, ref Game CurGame)
 		{
 			InitializeComponent();
-			CurDatabase = CurGame;
+			currentGame = CurGame;
 			label1.Text = caption;
 		}
 		public GetNameFrm(string caption)
@@ -466,8 +466,8 @@ namespace Rags
 			this.txtEntry.Name = "txtEntry";
 			this.txtEntry.Size = new Size(192, 20);
 			this.txtEntry.TabIndex = 1;
-			this.txtEntry.KeyDown += new KeyEventHandler(this.txtAlteredText_KeyDownV);
-			this.txtEntry.KeyDown += new KeyEventHandler(this.txtAlteredText_KeyDown);
+			this.txtEntry.KeyDown += new KeyEventHandler(this.txtEntry_InsertVariable);
+			this.txtEntry.KeyDown += new KeyEventHandler(this.txtEntry_KeyDown);
 			this.btnOK.Location = new Point(24, 72);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new Size(75, 23);
@@ -481,14 +481,14 @@ namespace Rags
 			this.btnCancel.TabIndex = 3;
 			this.btnCancel.Text = "Cancel";
 			this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
-			this.AcceptButton = (IButtonControl) this.btnOK;
+			this.AcceptButton = this.btnOK;
 			this.AutoScaleBaseSize = new Size(5, 13);
-			this.CancelButton = (IButtonControl) this.btnCancel;
+			this.CancelButton = this.btnCancel;
 			this.ClientSize = new Size(224, 110);
-			this.Controls.Add((Control) this.btnCancel);
-			this.Controls.Add((Control) this.btnOK);
-			this.Controls.Add((Control) this.txtEntry);
-			this.Controls.Add((Control) this.label1);
+			this.Controls.Add(this.btnCancel);
+			this.Controls.Add(this.btnOK);
+			this.Controls.Add(this.txtEntry);
+			this.Controls.Add(this.label1);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.Icon = (Icon) resources.GetObject("$this.Icon");
 			this.Name = "InputFrm";
@@ -517,7 +517,7 @@ namespace Rags
 			}
 		}
 
-		private void txtAlteredText_KeyDown(object sender, KeyEventArgs e)
+		private void txtEntry_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return)
 			{
@@ -529,7 +529,7 @@ namespace Rags
 		/// Alt+V opens the variable picker and inserts the chosen name at the caret. With "Hello "
 		/// and the caret at 6, choosing "[score]" gives "Hello [score]".
 		/// </summary>
-		private void txtAlteredText_KeyDownV(object sender, KeyEventArgs e)
+		private void txtEntry_InsertVariable(object sender, KeyEventArgs e)
 		{
 			if ((e.KeyData == (Keys.V | Keys.Alt)))
 			{
@@ -558,12 +558,12 @@ namespace Rags
 		private string ShowInsertVar()
 		{
 			string varName = string.Empty;
-			InsertVariableFrm frm1 = new InsertVariableFrm();
-			LoadVariables(frm1.lbVariables);
-			if (frm1.ShowDialog() == DialogResult.OK)
+			InsertVariableFrm picker = new InsertVariableFrm();
+			LoadVariables(picker.lbVariables);
+			if (picker.ShowDialog() == DialogResult.OK)
 			{
-				if (frm1.lbVariables.SelectedItem != null)
-					varName = frm1.lbVariables.SelectedItem.ToString();
+				if (picker.lbVariables.SelectedItem != null)
+					varName = picker.lbVariables.SelectedItem.ToString();
 			}
 			return varName;
 		}
@@ -576,10 +576,10 @@ namespace Rags
 		private void LoadVariables(ListBox listBox)
 		{
 			listBox.Items.Clear();
-			if (CurDatabase == null) return;
-			for(int i = 0; i < CurDatabase.VariableList.Count;i++)
+			if (currentGame == null) return;
+			for(int i = 0; i < currentGame.VariableList.Count;i++)
 			{
-				GameVariable gv = (GameVariable) CurDatabase.VariableList[i];
+				GameVariable gv = (GameVariable) currentGame.VariableList[i];
 				if (gv.vartype == GameVariable.VarType.VT_DATETIMEARRAY || 
 					gv.vartype == GameVariable.VarType.VT_NUMBERARRAY ||
 					gv.vartype == GameVariable.VarType.VT_STRINGARRAY)
