@@ -277,7 +277,7 @@ namespace Rags
 				{
 					DirectoryInfo di = Directory.CreateDirectory(datapath);
 				}
-				string testfile = System.IO.Path.Combine( datapath, @TestCommentsEditor.CommandsKeyFile);
+				string testfile = System.IO.Path.Combine( datapath, QuickCommandsFile.Name);
 				BinaryFormatter formatter = new BinaryFormatter();
 				if (!File.Exists(testfile))
 				{

@@ -50,9 +50,9 @@ namespace Rags
 	/// <summary>
 	/// The file, in the per-user data folder, that holds the quick menu's entries.
 	/// </summary>
-	public static class TestCommentsEditor
+	public static class QuickCommandsFile
 	{
-		public static string CommandsKeyFile = "QuickCommands.dat";
+		public static string Name = "QuickCommands.dat";
 	}
 
 	public static class AppImageLists
