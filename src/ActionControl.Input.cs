@@ -432,9 +432,9 @@ namespace Rags
 			// For example, with a 500 ms setting, clicks 300 ms apart open the editor and clicks
 			// 600 ms apart do not.
 			ComboBox currentComboBox = sender as ComboBox;
-			if(cbCurrent==currentComboBox)
+			if(cbLastClicked==currentComboBox)
 			{
-				TimeSpan myTimeSpan = DateTime.Now - dtLastChange;
+				TimeSpan myTimeSpan = DateTime.Now - dtLastComboClick;
 				TimeSpan myDoubleClickSpan = TimeSpan.FromMilliseconds( SystemInformation.DoubleClickTime ) ;
 				if (myTimeSpan.TotalMilliseconds  <= myDoubleClickSpan.TotalMilliseconds)
 				{
@@ -449,10 +449,10 @@ namespace Rags
 			}
 			else
 				// Single Click
-				cbCurrent = currentComboBox;
-			// dtLastChange is updated on every click, so the interval is always measured from the
+				cbLastClicked = currentComboBox;
+			// dtLastComboClick is updated on every click, so the interval is always measured from the
 			// previous click on any combo.
-			dtLastChange = DateTime.Now;
+			dtLastComboClick = DateTime.Now;
 		}
 
 		private void rbEpisodic_CheckedChanged(object sender, System.EventArgs e)

@@ -18,7 +18,7 @@ namespace Rags
     {
         #region Private Fields
         private Misspelling currentMisspelling;
-        private ComboBox cbCurrent;
+        private ComboBox cbLastClicked;
         private object objCurrent;
         private bool bTreeDragArmed;
         private Game CurrentGame;
@@ -109,7 +109,7 @@ namespace Rags
         /// Set when the control is created, so it holds the construction time until other code
         /// assigns it.
         /// </summary>
-        private DateTime dtLastChange = DateTime.Now;
+        private DateTime dtLastComboClick = DateTime.Now;
         /// <summary>
         /// Starts as an empty string rather than null, so it stays non-null unless SetObjectName is
         /// given null.
