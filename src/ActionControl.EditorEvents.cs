@@ -29,12 +29,12 @@ namespace Rags
         /// </summary>
         private void cmdAddOrCheck_Click(object sender, System.EventArgs e)
         {
-            Condition c1 = GetSelectedCondition();
+            Condition cond = GetSelectedCondition();
 
             bool containsOr = false;
-            if (c1 != null)
+            if (cond != null)
             {
-                foreach (Check c in c1.Checks)
+                foreach (Check c in cond.Checks)
                 {
                     // The loop stops at the first blocking check, so the message is shown only
                     // once however many such checks exist.
@@ -42,12 +42,12 @@ namespace Rags
                         c.CondType == Condition.ConditionType.CT_Loop_Characters ||c.CondType == Condition.ConditionType.CT_In_Room)
                     {
                         containsOr = true;
-                        DialogResult result1 = MessageBox.Show(Game.StringTable.GetString(12279));
+                        MessageBox.Show(Game.StringTable.GetString(12279));
                         break;
                     }
                 }
             }
-            if (c1 != null && containsOr == false)
+            if (cond != null && containsOr == false)
             {
                 Check c = new Check();
                 c.CkType = CheckType.Or;
@@ -55,9 +55,9 @@ namespace Rags
                 // Add returns the new index, which is the old count, e.g. 2 when two checks
                 // existed. The list is rebuilt by ReloadConditions and that index is then
                 // selected, so the new check is the one shown.
-                int i1 = GetSelectedCondition().Checks.Add(c);
+                int newIndex = GetSelectedCondition().Checks.Add(c);
                 ReloadConditions(GetSelectedCondition());
-                listBox3.SelectedIndex = i1;
+                listBox3.SelectedIndex = newIndex;
             }
         }
         /// <summary>
@@ -73,56 +73,56 @@ namespace Rags
                 return;
             }
 
-            Condition c2 = GetSelectedCondition();
+            Condition cond = GetSelectedCondition();
             // The as cast gives null for an entry that is not a Check, and then no control is
             // changed.
-            Check c1 = c2.Checks[listBox3.SelectedIndex] as Check;
+            Check check = cond.Checks[listBox3.SelectedIndex] as Check;
 
-            if (c1 != null)
+            if (check != null)
             {
-                cbConditionStep1.SelectedItem = Condition.GetConditionItem(cbConditionStep1, c1.CondType);
+                cbConditionStep1.SelectedItem = Condition.GetConditionItem(cbConditionStep1, check.CondType);
                 try
                 {
                     // ConditionStep2 holds either a Guid or plain text. If it parses, the
                     // RoomComboItem with that UniqueID is selected, and if none matches, the
                     // selection is left as it was. If the Guid constructor throws, or an item is
                     // not a RoomComboItem, the catch shows the raw text instead.
-                    Guid g1 = new Guid(c1.ConditionStep2);
-                    foreach (RoomComboItem i1 in cbConditionStep2.Items)
+                    Guid id = new Guid(check.ConditionStep2);
+                    foreach (RoomComboItem item in cbConditionStep2.Items)
                     {
-                        if (i1.UniqueID == g1)
+                        if (item.UniqueID == id)
                         {
-                            cbConditionStep2.SelectedItem = i1;
+                            cbConditionStep2.SelectedItem = item;
                             break;
                         }
                     }
                 }
                 catch
                 {
-                    cbConditionStep2.Text = c1.ConditionStep2;
+                    cbConditionStep2.Text = check.ConditionStep2;
                 }
                 try
                 {
                     // ConditionStep3 is loaded the same way, with the same Guid-or-text fallback,
                     // into cbConditionStep3.
-                    Guid g2 = new Guid(c1.ConditionStep3);
-                    foreach (RoomComboItem i2 in cbConditionStep3.Items)
+                    Guid id = new Guid(check.ConditionStep3);
+                    foreach (RoomComboItem item in cbConditionStep3.Items)
                     {
-                        if (i2.UniqueID == g2)
+                        if (item.UniqueID == id)
                         {
-                            cbConditionStep3.SelectedItem = i2;
+                            cbConditionStep3.SelectedItem = item;
                             break;
                         }
                     }
                 }
                 catch
                 {
-                    cbConditionStep3.Text = c1.ConditionStep3;
+                    cbConditionStep3.Text = check.ConditionStep3;
                 }
                 // ConditionStep4 is written to both tbConditionStep4 and
                 // textBox2, so each holds the stored value.
-                tbConditionStep4.Text = c1.ConditionStep4;
-                textBox2.Text = c1.ConditionStep4;
+                tbConditionStep4.Text = check.ConditionStep4;
+                textBox2.Text = check.ConditionStep4;
                 // Called only after every step value is in place, with null arguments, as a direct
                 // call rather than a real event.
                 UpdateConArgsAfterConditionStep1Changed(null, null);
@@ -141,7 +141,7 @@ namespace Rags
             }
             if (listBox3.SelectedIndex == 0)
             {
-                DialogResult res = MessageBox.Show(Game.StringTable.GetString(12382));
+                MessageBox.Show(Game.StringTable.GetString(12382));
                 return;
             }
             GetSelectedCondition().Checks.RemoveAt(listBox3.SelectedIndex);
@@ -165,7 +165,7 @@ namespace Rags
                     if (tn != null)
                     {
                         CopyDragged();
-                        DragDropEffects z = this.DoDragDrop(Game.StringTable.GetString(12479), DragDropEffects.All);
+                        this.DoDragDrop(Game.StringTable.GetString(12479), DragDropEffects.All);
                     }
                 }
             }
@@ -269,7 +269,7 @@ namespace Rags
             // matches the tree position used below.
             if (clist.Count == 0)
             {
-                int i = clist.Add(_condition);
+                clist.Add(_condition);
             }
             else
             {
@@ -291,7 +291,6 @@ namespace Rags
             }
             BeforeChangeAction();
 
-            string s = (string)e.Data.GetData(DataFormats.StringFormat);
             TreeViewHitTestInfo hitTestInfo = tvActionsConditions.HitTest(tvActionsConditions.PointToClient(new System.Drawing.Point(e.X, e.Y)));
             // A drop on the tree's empty space has no target node, and nothing is inserted.
             if (hitTestInfo.Node == null)
@@ -304,10 +303,10 @@ namespace Rags
             // began with.
             if (tvActionsConditions.SelectedNode.Tag is Command) //this is for clipboard paste
             {
-                Command c1 = hitTestInfo.Node.Tag as Command;
-                Command c2 = tvActionsConditions.SelectedNode.Tag as Command;
-                if (c1 == c2) return; //dont let the user insert a command into itself
-                if (c1 != null || hitTestInfo.Node.Text == Game.StringTable.GetString(719) || hitTestInfo.Node.Text == Game.StringTable.GetString(758))
+                Command targetCommand = hitTestInfo.Node.Tag as Command;
+                Command draggedCommand = tvActionsConditions.SelectedNode.Tag as Command;
+                if (targetCommand == draggedCommand) return; //dont let the user insert a command into itself
+                if (targetCommand != null || hitTestInfo.Node.Text == Game.StringTable.GetString(719) || hitTestInfo.Node.Text == Game.StringTable.GetString(758))
                 {
                     // The two SelectTreeViewLevel calls run before the hit node becomes the
                     // selection. The GetCurConditions calls below then read their context from the
@@ -328,7 +327,7 @@ namespace Rags
                     {
                         clist = getCurActionsArray(false);
                     }
-                    if (c1 != null)
+                    if (targetCommand != null)
                     {
                         // Finds the target command, and index ends at its position, e.g. 1 for the
                         // second entry, so the new command goes before it. If the command is not
@@ -336,7 +335,7 @@ namespace Rags
                         // heading, index stays 0 and the command goes first.
                         for (index = 0; index < clist.Count; index++)
                         {
-                            if ((clist[index] as Command) == c1) //they dropped it on a command
+                            if ((clist[index] as Command) == targetCommand) //they dropped it on a command
                             {
                                 break;
                             }
@@ -355,7 +354,7 @@ namespace Rags
                     // parent. On a heading, it is inserted as a child of the heading. The same
                     // index is used as for clist, so tree and list positions match when the
                     // children mirror the list.
-                    if (c1 != null)
+                    if (targetCommand != null)
                     {
                         hitTestInfo.Node.Parent.Nodes.Insert(index, node2);
                     }
@@ -367,13 +366,14 @@ namespace Rags
                 }
             }
             // Inserts the clipboard condition before the drop target, which may be a condition
-            // (c1) or a command (c). A drop on the node being dragged stops the whole drop.
+            // (targetCondition) or a command (targetCommand). A drop on the node being dragged
+            // stops the whole drop.
             if (tvActionsConditions.SelectedNode.Tag is Condition)
             {
-                Condition c1 = hitTestInfo.Node.Tag as Condition;
-                Condition c2 = tvActionsConditions.SelectedNode.Tag as Condition;
-                if (c1 == c2) return; //dont let the user insert a condition into itself
-                Command c = hitTestInfo.Node.Tag as Command;
+                Condition targetCondition = hitTestInfo.Node.Tag as Condition;
+                Condition draggedCondition = tvActionsConditions.SelectedNode.Tag as Condition;
+                if (targetCondition == draggedCondition) return; //dont let the user insert a condition into itself
+                Command targetCommand = hitTestInfo.Node.Tag as Command;
                 ArrayList clist = null;
                 TreeNode pnode = null;
                 int index = 0;
@@ -403,17 +403,17 @@ namespace Rags
                     }
 
                     pnode = GetConditionsNode();
-                    if (c != null || c1 != null)
+                    if (targetCommand != null || targetCondition != null)
                     {
                         // Stops at whichever target matches first. If neither is found, index ends
                         // at clist.Count and the condition is appended.
                         for (index = 0; index < clist.Count; index++)
                         {
-                            if (c != null && (clist[index] as Command) == c) //they dropped it on a command
+                            if (targetCommand != null && (clist[index] as Command) == targetCommand) //they dropped it on a command
                             {
                                 break;
                             }
-                            if (c1 != null && (clist[index] as Condition) == c1) //they dropped it on a condition
+                            if (targetCondition != null && (clist[index] as Condition) == targetCondition) //they dropped it on a condition
                             {
                                 break;
                             }
@@ -427,11 +427,11 @@ namespace Rags
                     // index 0 (front).
                     clist = a.Conditions;
                     pnode = GetSelectedNode();
-                    if (c != null || c1 != null)
+                    if (targetCommand != null || targetCondition != null)
                     {
                         for (index = 0; index < clist.Count; index++)
                         {
-                            if ((Condition)a.Conditions[index] == c1) //they dropped it on a condition
+                            if ((Condition)a.Conditions[index] == targetCondition) //they dropped it on a condition
                             {
                                 break;
                             }
@@ -445,7 +445,7 @@ namespace Rags
                 // then uses the same index.
                 if (clist.Count == 0)
                 {
-                    int i = clist.Add(_condition);
+                    clist.Add(_condition);
                 }
                 else
                 {
@@ -457,11 +457,11 @@ namespace Rags
             // action onto its own node is ignored.
             if (tvActionsConditions.SelectedNode.Tag is Action) //this is for clipboard paste
             {
-                Action a1 = tvActionsConditions.SelectedNode.Tag as Action;
-                if (a1 != null)
+                Action draggedAction = tvActionsConditions.SelectedNode.Tag as Action;
+                if (draggedAction != null)
                 {
-                    Action a2 = hitTestInfo.Node.Tag as Action;
-                    if (a1 == a2) return; //dont let the user insert a command into itself
+                    Action targetAction = hitTestInfo.Node.Tag as Action;
+                    if (draggedAction == targetAction) return; //dont let the user insert a command into itself
                     SelectTreeViewLevel(objPageType, Game.StringTable.GetString(584));
                     SelectTreeViewLevel(objPageType, Game.StringTable.GetString(378));
                     tvActionsConditions.SelectedNode = hitTestInfo.Node;
@@ -469,7 +469,7 @@ namespace Rags
                     ArrayList clist = FindActionList();
                     for (index = 0; index < clist.Count; index++)
                     {
-                        if ((Action)clist[index] == a2) //they dropped it on a action
+                        if ((Action)clist[index] == targetAction) //they dropped it on a action
                         {
                             break;
                         }
@@ -511,18 +511,18 @@ namespace Rags
                     {
                         if (cbCommandStep3.SelectedItem != null && cbCommandStep3.SelectedItem.ToString() == Game.StringTable.GetString(6151))
                         {
-                            Command c1 = tvActionsConditions.SelectedNode.Tag as Command;
+                            Command cmd = tvActionsConditions.SelectedNode.Tag as Command;
                             // With an empty CommandPart4, the variable's current date is shown and
                             // cmdApplyCommand_Click is called at once. An existing value is only
                             // shown and is not reapplied.
-                            if (c1.CommandPart4 == string.Empty)
+                            if (cmd.CommandPart4 == string.Empty)
                             {
                                 txtCommandStep4.Text = gv.dtDateTime.ToString();
                                 cmdApplyCommand_Click(null, null);
                             }
                             else
                             {
-                                txtCommandStep4.Text = c1.CommandPart4;
+                                txtCommandStep4.Text = cmd.CommandPart4;
                             }
                         }
                     }
@@ -556,12 +556,12 @@ namespace Rags
                     // date, entry 6330 gives entry 12492, and anything else gives entry 12505.
                     if (((Check)GetSelectedCondition().Checks[listBox3.SelectedIndex]).ConditionStep4 == string.Empty)
                     {
-                        string s1 = CurrentGame.PerformTextReplacements(cbConditionStep3.Text, null);
-                        if (s1 == Game.StringTable.GetString(6151) || s1 == Game.StringTable.GetString(6164) || s1 == Game.StringTable.GetString(6202) || s1 == Game.StringTable.GetString(6227))
+                        string step3Text = CurrentGame.PerformTextReplacements(cbConditionStep3.Text, null);
+                        if (step3Text == Game.StringTable.GetString(6151) || step3Text == Game.StringTable.GetString(6164) || step3Text == Game.StringTable.GetString(6202) || step3Text == Game.StringTable.GetString(6227))
                         {
                             tbConditionStep4.Text = gv.dtDateTime.ToString();
                         }
-                        else if (s1 == Game.StringTable.GetString(6330))
+                        else if (step3Text == Game.StringTable.GetString(6330))
                         {
                             tbConditionStep4.Text = Game.StringTable.GetString(12492);
                         }
@@ -595,11 +595,11 @@ namespace Rags
             {
                 if (f.txtEntry.Text.Trim() != string.Empty)
                 {
-                    int i1 = listBox1.Items.Add(f.txtEntry.Text);
+                    listBox1.Items.Add(f.txtEntry.Text);
                     Command c = tvActionsConditions.SelectedNode.Tag as Command;
                     if (c != null)
                     {
-                        int i2 = c.CustomChoices.Add(f.txtEntry.Text);
+                        c.CustomChoices.Add(f.txtEntry.Text);
                     }
                 }
             }
@@ -608,17 +608,17 @@ namespace Rags
         {
             // Walks SelectedItems from last to first because removing an item from Items also
             // shrinks SelectedItems, and a forward walk would skip entries.
-            for (int i1 = listBox1.SelectedItems.Count - 1; i1 >= 0; i1--)
+            for (int i = listBox1.SelectedItems.Count - 1; i >= 0; i--)
             {
-                string snil = listBox1.SelectedItems[i1].ToString();
+                string choice = listBox1.SelectedItems[i].ToString();
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
                 if (c != null)
                 {
                     // Both removals go by text and delete the first equal entry, so with
                     // duplicates one copy goes per selected row.
-                    c.CustomChoices.Remove(snil);
+                    c.CustomChoices.Remove(choice);
                 }
-                listBox1.Items.Remove(snil);
+                listBox1.Items.Remove(choice);
             }
         }
         /// <summary>
@@ -650,11 +650,11 @@ namespace Rags
             {
                 if (f.txtEntry.Text.Trim() != string.Empty)
                 {
-                    int i1 = listBox2.Items.Add(f.txtEntry.Text);
+                    listBox2.Items.Add(f.txtEntry.Text);
                     Action a = tvActionsConditions.SelectedNode.Tag as Action;
                     if (a != null)
                     {
-                        int i2 = a.CustomChoices.Add(f.txtEntry.Text);
+                        a.CustomChoices.Add(f.txtEntry.Text);
                     }
                 }
             }
@@ -665,15 +665,15 @@ namespace Rags
         /// </summary>
         private void cmdRemActionChoice_Click(object sender, System.EventArgs e)
         {
-            for (int i1 = listBox2.SelectedItems.Count - 1; i1 >= 0; i1--)
+            for (int i = listBox2.SelectedItems.Count - 1; i >= 0; i--)
             {
-                string snil = listBox2.SelectedItems[i1].ToString();
+                string choice = listBox2.SelectedItems[i].ToString();
                 Action a = tvActionsConditions.SelectedNode.Tag as Action;
                 if (a != null)
                 {
-                    a.CustomChoices.Remove(snil);
+                    a.CustomChoices.Remove(choice);
                 }
-                listBox2.Items.Remove(snil);
+                listBox2.Items.Remove(choice);
             }
         }
         /// <summary>
@@ -713,7 +713,6 @@ namespace Rags
                 c = tvActionsConditions.SelectedNode.Parent.Tag as Condition;
             }
 
-            Action a = GetSelectedAction();
             ((Check)c.Checks[listBox3.SelectedIndex]).ConditionStep4 = textBox2.Text;
         }
         private void btnClearContent_Click(object sender, EventArgs e)
