@@ -158,7 +158,7 @@ namespace Rags
 						// The payload is only a marker string for lbChoices_DragEnter to check;
 						// the moved entry itself is read from the list's SelectedIndex at drop
 						// time.
-						DragDropEffects results = DoDragDrop("enbf7ce007b7c4934b59a6eaeec344bc9", DragDropEffects.All);
+						DoDragDrop("enbf7ce007b7c4934b59a6eaeec344bc9", DragDropEffects.All);
 					}
 				}
 			}
@@ -232,7 +232,7 @@ namespace Rags
 					{
 						// Uses a different marker from the choice list, so lbCommandChoices_DragEnter
 						// refuses drags started from the choice list and vice versa.
-						DragDropEffects results = DoDragDrop("d48167cbd3aa78f6bf740dea3eb4fe24", DragDropEffects.All);
+						DoDragDrop("d48167cbd3aa78f6bf740dea3eb4fe24", DragDropEffects.All);
 					}
 				}
 			}

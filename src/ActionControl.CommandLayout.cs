@@ -1784,8 +1784,8 @@ namespace Rags
 					for (int i = 0; i < CurrentGame.ThePlayer.Actions.Count;i++ )
 					{
 						Action theAction = (Action)CurrentGame.ThePlayer.Actions[i];
-						int ind = cbCommandStep3.Items.Add(theAction.name + " is visible");
-						int ind2 = cbCommandStep3.Items.Add(theAction.name + " has a number label");
+						cbCommandStep3.Items.Add(theAction.name + " is visible");
+						cbCommandStep3.Items.Add(theAction.name + " has a number label");
 					}
 					lblCommandText.Text = "";
 					lblCommandText.Visible = false;

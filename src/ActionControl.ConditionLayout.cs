@@ -130,9 +130,9 @@ namespace Rags
 					// duplicates. The list then holds exactly Male, Female and Neuter at indexes
 					// 0, 1 and 2.
 					cbConditionValue2.Items.Clear();
-					int  M = cbConditionValue2.Items.Add("Male");
-					int  F = cbConditionValue2.Items.Add("Female");
-					int  N = cbConditionValue2.Items.Add("Neuter");
+					cbConditionValue2.Items.Add("Male");
+					cbConditionValue2.Items.Add("Female");
+					cbConditionValue2.Items.Add("Neuter");
 
 					lblConditionMember2.Text = "is";
 					lblConditionMember2.Visible=true;

@@ -20,7 +20,7 @@ namespace Rags {
 					// here.
 					if (cnd.Checks.Count > 1)
 					{
-						DialogResult dialogResult = MessageBox.Show(Language.getLangString(942));
+						MessageBox.Show(Language.getLangString(942));
 						// Setting SelectedItem to a different item raises this event again, and
 						// that run passes the check and refreshes the labels.
 						cbConditionStep1.SelectedItem = Condition.GetConditionItem(cbConditionStep1, Condition.ConditionType.CT_Character_In_Room);

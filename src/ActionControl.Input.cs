@@ -354,7 +354,7 @@ namespace Rags
 			HelpFrm p = new HelpFrm();
 			p.lblTitle.Text = cbCommandStep1.Text;
 			p.rtText.AppendText(Command.GetCommandHelpText(((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex));
-			DialogResult dr = p.ShowDialog();
+			p.ShowDialog();
 			p.Dispose();
 
 		}
@@ -393,7 +393,7 @@ namespace Rags
 			}
 			if(a !=null)
 			{
-				DialogResult r = a.ShowDialog();
+				a.ShowDialog();
 				a.Dispose();
 			}
 		}
@@ -442,7 +442,7 @@ namespace Rags
 					RagsEditor caller = new RagsEditor(ref currentComboBox, CurrentGame);
 					if(caller !=null)
 					{
-						DialogResult di = caller.ShowDialog();
+						caller.ShowDialog();
 						caller.Dispose();
 					}
 				}
@@ -562,7 +562,7 @@ namespace Rags
 		{
 			// no node selection
 			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref GetSelectedAction().EnhInputData, ref CurrentGame);
-			DialogResult dr = f.ShowDialog();
+			f.ShowDialog();
 		}
 
 		private void btAdvancedOverlay_Click(object sender, EventArgs e)
@@ -575,7 +575,7 @@ namespace Rags
 			if(c != null)
 			{
 				AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref c.EnhInputData, ref CurrentGame);
-				DialogResult dr = f.ShowDialog();
+				f.ShowDialog();
 			}
 		}
 

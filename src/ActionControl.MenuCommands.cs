@@ -45,7 +45,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				}
 				else
 				{
-					DialogResult result1 = MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
+					MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
 				}
 				return;
 			}
@@ -80,12 +80,12 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					TreeNode tnA = new TreeNode(a.name, (int)AppImageLists.ActionIcons.DarkBlueGear, (int)AppImageLists.ActionIcons.DarkBlueGear);
 					tnA.Tag = a;
 					tnA.ForeColor = Color.DarkBlue;
-					int nA = this.tvActionsConditions.Nodes.Add(tnA);
+					this.tvActionsConditions.Nodes.Add(tnA);
 					TreeNode tnC = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
-					int nC = tnA.Nodes.Add(tnC);
+					tnA.Nodes.Add(tnC);
 					tnC.ForeColor = Color.Gray;
 					TreeNode tnP = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
-					int nP = tnA.Nodes.Add(tnP);
+					tnA.Nodes.Add(tnP);
 					tnP.ForeColor = Color.Gray;
 					this.tvActionsConditions.SelectedNode = tnA;
 				}
@@ -104,18 +104,18 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				TreeNode tnA = new TreeNode(a.name, (int)AppImageLists.ActionIcons.DarkBlueGear, (int)AppImageLists.ActionIcons.DarkBlueGear);
 				tnA.Tag = a;
 				tnA.ForeColor = Color.DarkBlue;
-				int nA = this.tvActionsConditions.Nodes.Add(tnA);
+				this.tvActionsConditions.Nodes.Add(tnA);
 				TreeNode tnC = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
-				int nC = tnA.Nodes.Add(tnC);
+				tnA.Nodes.Add(tnC);
 				tnC.ForeColor = Color.Gray;
 				TreeNode tnP = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
-				int nP = tnA.Nodes.Add(tnP);
+				tnA.Nodes.Add(tnP);
 				tnP.ForeColor = Color.Gray;
 				this.tvActionsConditions.SelectedNode = tnA;
 			}
 			else
 			{
-				DialogResult result2 = MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
+				MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
 			}
 			return;
 		}
@@ -217,7 +217,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// command is appended to.
 			ArrayList al = getCurActionsArray(tvActionsConditions.SelectedNode.Parent.Text == "Pass" || tvActionsConditions.SelectedNode.Text == "Pass");
 			if (al == null) return;
-			int n = al.Add(pCmd);
+			al.Add(pCmd);
 			// The tree is updated from the pasted Command and the current page type after the data
 			// list already holds it.
 			AddCommandToTree(pCmd, objPageType);
@@ -353,7 +353,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				n.Nodes.Add(tnC);
 			// The condition node gets the same two label children as an action node.
 			TreeNode tnCA = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
-			int nca = tnC.Nodes.Add(tnCA);
+			tnC.Nodes.Add(tnCA);
 			tnCA.ForeColor = Color.Gray;
 			TreeNode tnPC = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
 			tnC.Nodes.Add(tnPC);
@@ -499,7 +499,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdOpenAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cmdOpenAction.CommandName = "Display Result Text";
 				cmdOpenAction.CommandText = "The " + objname + " is now open.";
-				int n = aOpenObject.PassCommands.Add(cmdOpenAction);
+				aOpenObject.PassCommands.Add(cmdOpenAction);
 
 				Condition condPass = new Condition("Check if Closed");
 				aOpenObject.Conditions.Add(condPass);
@@ -512,7 +512,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdOpenAction.CommandName = "Display Fail Text";
 				cmdOpenAction.CommandText = "The " + objname + " is already open!";
 				cmdOpenAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
-				n = condPass.FailCommands.Add(cmdOpenAction);
+				condPass.FailCommands.Add(cmdOpenAction);
 
 				createActionNode(aOpenObject, -1, true);
 			}
@@ -526,7 +526,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				aCloseObject.name = "Close";
 				aCloseObject.bActive = true;
 				Command cmdCloseAction = new Command();
-				int n = aCloseObject.PassCommands.Add(cmdCloseAction);
+				aCloseObject.PassCommands.Add(cmdCloseAction);
 				cmdCloseAction.CommandName = "Set Object to Closed";
 				cmdCloseAction.cmdtype = Command.CommandType.CT_SETOPENCLOSED;
 				cmdCloseAction.CommandPart2 = objname;
@@ -535,10 +535,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdCloseAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cmdCloseAction.CommandName = "Display Result Text";
 				cmdCloseAction.CommandText = "The " + objname + " is now closed.";
-				n = aCloseObject.PassCommands.Add(cmdCloseAction);
+				aCloseObject.PassCommands.Add(cmdCloseAction);
 
 				Condition condPass = new Condition("Check if Open");
-				n = aCloseObject.Conditions.Add(condPass);
+				aCloseObject.Conditions.Add(condPass);
 				Check objectCheck = condPass.Checks[0] as Check;
 				objectCheck.CondType = Condition.ConditionType.CT_Item_State_Check;
 				objectCheck.ConditionStep2 = objname;
@@ -548,7 +548,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdCloseAction.CommandName = "Display Fail Text";
 				cmdCloseAction.CommandText = "The " + objname + " is already closed!";
 				cmdCloseAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
-				n = condPass.FailCommands.Add(cmdCloseAction);
+				condPass.FailCommands.Add(cmdCloseAction);
 				createActionNode(aCloseObject, -1, true);
 			}
 			return;
@@ -569,7 +569,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// built.
 			if (pageType != PageType.objects)
 			{
-				DialogResult r = MessageBox.Show("That cannot go here.");
+				MessageBox.Show("That cannot go here.");
 				return;
 			}
 			GameObject go = CurrentGame.GetObjectByName(this.strObjName);

@@ -334,7 +334,7 @@ namespace Rags
             // Create new command, add to data store within appropriate action
             Command c = new Command();
             c.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
-            int newposition = addto.Add(c);
+            addto.Add(c);
             // Add to node data store
             TreeNode curTreeNode = getCurTreeNode(false);
             TreeNode newNode = new TreeNode(Command.GetCommandName(Command.CommandType.CT_DISPLAYTEXT), 3, 3);
@@ -342,7 +342,7 @@ namespace Rags
             // made through the tree change the stored data.
             newNode.Tag = c;
             newNode.ForeColor = System.Drawing.Color.DarkGoldenrod;
-            int pos = curTreeNode.Nodes.Add(newNode);
+            curTreeNode.Nodes.Add(newNode);
             tvActionsConditions.SelectedNode = newNode;
             // Choosing the display-text item in cbCommandStep1 and calling its change handler
             // directly makes the command editor show the new command's fields, just as a user
@@ -478,13 +478,13 @@ namespace Rags
             c = new Command();
             c.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 
-            int newposition = addto.Add(c);
+            addto.Add(c);
             // Add to node data store
             TreeNode curTreeNode = getCurTreeNode(true);
             TreeNode newNode = new TreeNode(Command.GetCommandName(Command.CommandType.CT_DISPLAYTEXT), 3, 3);
             newNode.Tag = c;
             newNode.ForeColor = System.Drawing.Color.DarkGoldenrod;
-            int pos = curTreeNode.Nodes.Add(newNode);
+            curTreeNode.Nodes.Add(newNode);
 
             tvActionsConditions.SelectedNode = newNode;
             this.cbCommandStep1.SelectedItem = Command.GetCommandItem(cbCommandStep1, Command.CommandType.CT_DISPLAYTEXT);
@@ -507,7 +507,7 @@ namespace Rags
             newCondNode.Nodes.Add(passNode);
             passNode.ForeColor = System.Drawing.Color.Gray;
             TreeNode failNode = new TreeNode("Fail", 4, 4);
-            int pos = newCondNode.Nodes.Add(failNode);
+            newCondNode.Nodes.Add(failNode);
             failNode.ForeColor = System.Drawing.Color.Gray;
             // add sub-command branches
             for (int downline = 0; downline < cond.PassCommands.Count; downline++)
@@ -582,10 +582,10 @@ namespace Rags
             }
             // add Pass and Fail commands
             TreeNode passNode = new TreeNode("Pass", 5, 5);
-            int pos = newActionNode.Nodes.Add(passNode);
+            newActionNode.Nodes.Add(passNode);
             passNode.ForeColor = System.Drawing.Color.Gray;
             TreeNode failNode = new TreeNode("Fail", 4, 4);
-            pos = newActionNode.Nodes.Add(failNode);
+            newActionNode.Nodes.Add(failNode);
             failNode.ForeColor = System.Drawing.Color.Gray;
             // add sub-command branches
             for (int downline = 0; downline < act.PassCommands.Count; downline++)
@@ -661,7 +661,7 @@ namespace Rags
         private void addActionWizard_Click(object sender, EventArgs e)
         {
             AddActionWizard wizard = new AddActionWizard();
-            DialogResult result = wizard.ShowDialog();
+            wizard.ShowDialog();
             wizard.Dispose();
         }
 
@@ -683,7 +683,7 @@ namespace Rags
                     if (c.CondType == Condition.ConditionType.CT_Loop_Items || c.CondType == Condition.ConditionType.CT_Loop_Rooms || c.CondType == Condition.ConditionType.CT_Loop_Characters || c.CondType == Condition.ConditionType.CT_Loop_Exits)
                     {
                         foundLoop = true;
-                        DialogResult dr = MessageBox.Show("You cannot add another loop");
+                        MessageBox.Show("You cannot add another loop");
                         break;
                     }
                 } 
