@@ -49,13 +49,13 @@ namespace Rags
                 // Less Than sits at index 4, while in the number list below it sits at index 3, so
                 // indexes are not shared between lists.
                 cbConditionStep3.Items.Clear();
-                int nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                cbConditionStep3.Items.Add(Strings.Is__Equal_);
                 cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
                 cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                cbConditionStep3.Items.Add(Strings.Contains);
             }
 
             else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Variable_Comparison ||
@@ -85,22 +85,22 @@ namespace Rags
                             // the occurred and did-not-occur checks. There is no plain Is Greater
                             // Than entry.
                             cbConditionStep3.Items.Clear();
-                            int nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
                             cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Does_Not_Contain);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_Before);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_After);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_At_Least);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_Before_At_Least);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_After_At_Least);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur_Before);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur_After);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Does_Not_Contain);
+                            cbConditionStep3.Items.Add(Strings.Occurred);
+                            cbConditionStep3.Items.Add(Strings.Occurred_Before);
+                            cbConditionStep3.Items.Add(Strings.Occurred_After);
+                            cbConditionStep3.Items.Add(Strings.Occurred_At_Least);
+                            cbConditionStep3.Items.Add(Strings.Occurred_Before_At_Least);
+                            cbConditionStep3.Items.Add(Strings.Occurred_After_At_Least);
+                            cbConditionStep3.Items.Add(Strings.Did_Not_Occur);
+                            cbConditionStep3.Items.Add(Strings.Did_Not_Occur_Before);
+                            cbConditionStep3.Items.Add(Strings.Did_Not_Occur_After);
                             break;
                         case GameVariable.VarType.VT_NUMBER:
                         case GameVariable.VarType.VT_NUMBERARRAY:
@@ -114,12 +114,12 @@ namespace Rags
                             // Number variables get six choices, again with no plain Is Greater
                             // Than entry.
                             cbConditionStep3.Items.Clear();
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
                             cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Contains);
                             break;
                         case GameVariable.VarType.VT_STRING:
                         case GameVariable.VarType.VT_STRINGARRAY:
@@ -132,11 +132,11 @@ namespace Rags
 
                             // String variables get five choices and no Contains entry.
                             cbConditionStep3.Items.Clear();
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
                             cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
                             break;
                     }
                 }
@@ -164,11 +164,11 @@ namespace Rags
 
                             cbConditionStep3.Items.Clear();
                             cbConditionStep3.Items.Add(Strings.Is__Equal_);
-                            int nextindex = cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Contains);
 
                             break;
                         case GameVariable.VarType.VT_STRING:
@@ -324,7 +324,7 @@ namespace Rags
                                         // The parsed value is thrown away; the conversion serves
                                         // only as a test. Replacements are applied for the check,
                                         // but the raw box text is what gets saved.
-                                        DateTime t = Convert.ToDateTime(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null), Game.myDTFI);
+                                        Convert.ToDateTime(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null), Game.myDTFI);
                                     }
                                     catch
                                     {
@@ -340,14 +340,14 @@ namespace Rags
                                 {
                                     try
                                     {
-                                        int t = Convert.ToInt32(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
+                                        Convert.ToInt32(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
                                     }
                                     catch
                                     {
                                         // A non-integer is reported and the box is reset to
                                         // Strings._0. The method then goes on to save that reset
                                         // text.
-                                        DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
+                                        MessageBox.Show(Strings.Variable_values_must_be_numbers);
                                         txtCommandStep4.Text = Strings._0;
                                     }
                                 }
@@ -360,7 +360,7 @@ namespace Rags
                                     // any text passes.
                                     if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex != Command.CommandType.CT_Walkthrough_RunStep)
                                     {
-                                        double t = Convert.ToDouble(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
+                                        Convert.ToDouble(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
                                     }
 
                                 }
@@ -368,7 +368,7 @@ namespace Rags
                                 {
                                     // As with whole numbers, a failed number is replaced by
                                     // Strings._0, which is then saved.
-                                    DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
+                                    MessageBox.Show(Strings.Variable_values_must_be_numbers);
                                     txtCommandStep4.Text = Strings._0;
                                 }
                                 break;
