@@ -340,16 +340,16 @@ namespace Rags
 		{
 			// When the selected node's Tag is not a Condition, the parent node is tried, so a
 			// child node still edits its owning condition; with no node selected there is none.
-			Condition a = GetSelectedCondition();
-			if (a != null)
+			Condition cond = GetSelectedCondition();
+			if (cond != null)
 			{
-				((Check)(a.Checks[listBox3.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
+				((Check)(cond.Checks[listBox3.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
 				// The first list entry shows only the condition text. Later entries are prefixed
 				// with the check's CkType name and a colon, which keeps the joining type visible
 				// in the list.
 				if (listBox3.SelectedIndex>0)
 				{
-					listBox3.Items[listBox3.SelectedIndex] = ((Check)(a.Checks[listBox3.SelectedIndex])).CkType.ToString() + ":" + cbConditionStep1.Text;
+					listBox3.Items[listBox3.SelectedIndex] = ((Check)(cond.Checks[listBox3.SelectedIndex])).CkType.ToString() + ":" + cbConditionStep1.Text;
 				}
 				else
 					listBox3.Items[listBox3.SelectedIndex] = cbConditionStep1.Text;
@@ -364,8 +364,8 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep2_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			Condition a = GetSelectedCondition();
-			if (a != null)
+			Condition cond = GetSelectedCondition();
+			if (cond != null)
 			{
 				// A room choice is stored by its UniqueID string so the check refers to the room
 				// by id. Any other item, or free text, is stored as typed and passed to
@@ -373,11 +373,11 @@ namespace Rags
 				RoomComboItem rc = cbConditionStep2.SelectedItem as RoomComboItem;
 				if (rc != null)
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep2 = rc.UniqueID.ToString();
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep2 = rc.UniqueID.ToString();
 				}
 				else
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep2 = cbConditionStep2.Text;
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep2 = cbConditionStep2.Text;
 					CurrentGame.ValidateText(cbConditionStep2.Text);
 				}
 			}
@@ -391,19 +391,19 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep3_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			Condition a = GetSelectedCondition();
+			Condition cond = GetSelectedCondition();
 			// Same rule as step 2: room items store their UniqueID, other text is stored verbatim
 			// and validated.
 			RoomComboItem rc = cbConditionStep3.SelectedItem as RoomComboItem;
-			if (a != null)
+			if (cond != null)
 			{
 				if (rc != null)
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep3 = rc.UniqueID.ToString();
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep3 = rc.UniqueID.ToString();
 				}
 				else
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep3 = cbConditionStep3.Text;
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep3 = cbConditionStep3.Text;
 					CurrentGame.ValidateText(cbConditionStep3.Text);
 				}
 			}						
@@ -418,7 +418,7 @@ namespace Rags
 		{
 			if (tvActionsConditions.SelectedNode==null)
 				return;
-			Condition a = GetSelectedCondition();
+			Condition cond = GetSelectedCondition();
 			// The numeric guard applies only to the variable comparison and comp_char_file condition
 			// types; all others skip straight to storing the text.
 			if (((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex==Condition.ConditionType.CT_Variable_Comparison||
@@ -446,9 +446,9 @@ namespace Rags
 			}
 			// The text is stored even after a rejected value was cleared, so the check ends up
 			// holding the cleared text rather than the rejected one.
-			if (a != null)
+			if (cond != null)
 			{
-				((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep4 = tbConditionStep4.Text;
+				((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep4 = tbConditionStep4.Text;
 				CurrentGame.ValidateText(tbConditionStep4.Text);
 			}
 		}
