@@ -225,10 +225,10 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                RoomComboItem o = cbCommandStep2.SelectedItem as RoomComboItem;
-                if (o != null)
+                RoomComboItem item = cbCommandStep2.SelectedItem as RoomComboItem;
+                if (item != null)
                 {
-                    c.CommandPart2 = o.UniqueID.ToString();
+                    c.CommandPart2 = item.UniqueID.ToString();
                 }
                 else
                 {
@@ -251,10 +251,10 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                RoomComboItem o = cbCommandStep3.SelectedItem as RoomComboItem;
-                if (o != null)
+                RoomComboItem item = cbCommandStep3.SelectedItem as RoomComboItem;
+                if (item != null)
                 {
-                    c.CommandPart3 = o.UniqueID.ToString();
+                    c.CommandPart3 = item.UniqueID.ToString();
                 }
                 else
                 {
@@ -296,18 +296,18 @@ namespace Rags
                 // With no variable name entered, these two command kinds save nothing.
                 if (cbCommandStep2.Text != string.Empty)
                 {
-                    string o = CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null);
+                    string varName = CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null);
                     // Six characters are cut starting at the first place Strings.MY_at_ occurs,
                     // and only there. For example, with a match at index 0, the first six
                     // characters of the name are dropped before lookup.
-                    int a = o.IndexOf(Strings.MY_at_);
-                    if (a >= 0)
+                    int markerAt = varName.IndexOf(Strings.MY_at_);
+                    if (markerAt >= 0)
                     {
-                        o = o.Remove(a, 6);
+                        varName = varName.Remove(markerAt, 6);
                     }
                     // An unknown name, or a kind other than date or number, skips the checks, and
                     // the value is saved as typed.
-                    GameVariable v = CurrentGame.GetVariableByName(o);
+                    GameVariable v = CurrentGame.GetVariableByName(varName);
                     if (v != null)
                     {
                         switch (v.vartype)
