@@ -244,11 +244,11 @@ else
 
 			// Unlike CT_SETVARIABLE, this case strips no "{PRE" marker and does not check for a
 			// null selection before reading the text.
-			GameVariable var2 = this.CurrentGame.GetVariableByName(this.CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null));
-			if(var2 == null) break;
+			GameVariable assignedVar = this.CurrentGame.GetVariableByName(this.CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null));
+			if(assignedVar == null) break;
 			// Only scalar datetime and number variables are handled. Arrays and strings leave the
 			// controls as they were.
-			switch(var2.vartype)
+			switch(assignedVar.vartype)
 			{
 				case GameVariable.VarType.VT_DATETIME:
 				lblCommandStep3.Visible = true;
@@ -295,9 +295,9 @@ else
 	// The caption is only changed for datetime variables. Number and string variables hide the
 	// whole value area.
 	case Command.CommandType.CT_DISPLAYVARIABLE:
-			GameVariable var3 = this.CurrentGame.GetVariableByName(this.CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null));
-			if(var3 == null) break;
-			switch(var3.vartype)
+			GameVariable shownVar = this.CurrentGame.GetVariableByName(this.CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null));
+			if(shownVar == null) break;
+			switch(shownVar.vartype)
 			{
 				case GameVariable.VarType.VT_DATETIME:
 				lblCommandStep3.Text = "Date Format";
