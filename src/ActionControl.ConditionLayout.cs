@@ -642,7 +642,7 @@ namespace Rags
 				#region Action AdditionalDataCheck
 				case Rags.Condition.ConditionType.CT_AdditionalDataCheck:
 					// If the condition hasn't been configured yet, prompt the user to configure it
-					if(this.GetSelectedAction().InputType==0)
+					if(this.GetSelectedAction().InputType==Action.ActionInputType.None)
 					{
 						// Shown only while the current condition's InputType is still zero. Yes
 						// leads on to the inner switch with that same InputType, after selecting
