@@ -397,19 +397,19 @@ namespace Rags
             CBox1.Items.Clear();
             foreach (Room MyRoom in CurrentGame.RoomList)
             {
-                RoomComboItem ItemPuke = new RoomComboItem();
-                ItemPuke.UniqueID = MyRoom.UniqueID;
+                RoomComboItem roomItem = new RoomComboItem();
+                roomItem.UniqueID = MyRoom.UniqueID;
                 // A room "Hall" with SDesc "a dusty hall" is shown as "Hall - a dusty hall". An
                 // SDesc that is only spaces trims to length 0, so that room shows as just "Hall".
                 if (MyRoom.SDesc.Trim().Length > 0)
                 {
-                    ItemPuke.RoomName = MyRoom.Name + " - " + MyRoom.SDesc;
+                    roomItem.RoomName = MyRoom.Name + " - " + MyRoom.SDesc;
                 }
                 else
                 {
-                    ItemPuke.RoomName = MyRoom.Name;
+                    roomItem.RoomName = MyRoom.Name;
                 }
-                CBox1.Items.Add(ItemPuke);
+                CBox1.Items.Add(roomItem);
             }
         }
 
