@@ -366,12 +366,12 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		{
 			// These three entries reuse the menu click handlers, passing null for sender and
 			// arguments.
-			addElse(null, null);
+			addPassCommand(null, null);
 			return;
 		}
 		if (entry == "AddFailCommand")
 		{
-			addCommand(null, null);
+			addFailCommand(null, null);
 			return;
 		}
 		if (entry == "EditCommand")

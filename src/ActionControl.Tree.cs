@@ -323,7 +323,7 @@ namespace Rags
         /// selected first. createCondNode always adds "Pass" before "Fail", so that child is the
         /// Pass node, and the branch lookup then starts from a node under the condition.
         /// </summary>
-        private void addCommand(object sender, System.EventArgs e)
+        private void addFailCommand(object sender, System.EventArgs e)
         {
             if (this.tvActionsConditions.SelectedNode.Tag is Condition)
                 this.tvActionsConditions.SelectedNode = this.tvActionsConditions.SelectedNode.Nodes[0];
@@ -461,11 +461,11 @@ namespace Rags
         }
 
         /// <summary>
-        /// Mirrors addCommand but passes true, so the new display-text command goes into the branch
+        /// Mirrors addFailCommand but passes true, so the new display-text command goes into the branch
         /// titled "Pass". A selected condition is first swapped for its first child, the Pass node,
-        /// just as addCommand does.
+        /// just as addFailCommand does.
         /// </summary>
-        private void addElse(object sender, System.EventArgs e)
+        private void addPassCommand(object sender, System.EventArgs e)
         {
             Condition curActiveCond = tvActionsConditions.SelectedNode.Tag as Condition;
             if (curActiveCond != null)
