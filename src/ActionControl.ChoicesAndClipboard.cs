@@ -136,10 +136,10 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Arms the choice drag on a left press only. lbChoices_MouseUp disarms it, so a drag
+		/// Arms the choice drag on a left press only. lbActionChoices_MouseUp disarms it, so a drag
 		/// starts only while the left button stays down after a press on this list.
 		/// </summary>
-		void lbChoices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbActionChoices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
@@ -147,7 +147,7 @@ namespace Rags
 			}
 		}
 
-		void lbChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbActionChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
@@ -155,7 +155,7 @@ namespace Rags
 				{
 					if (listBox2.SelectedItems.Count > 0)
 					{
-						// The payload is only a marker string for lbChoices_DragEnter to check;
+						// The payload is only a marker string for lbActionChoices_DragEnter to check;
 						// the moved entry itself is read from the list's SelectedIndex at drop
 						// time.
 						DoDragDrop("enbf7ce007b7c4934b59a6eaeec344bc9", DragDropEffects.All);
@@ -164,12 +164,12 @@ namespace Rags
 			}
 		}
 
-		void lbChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbActionChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			bActionChoiceDragArmed = false;
 		}
 
-		void lbChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbActionChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			// Only a drag carrying the choices marker gets an effect. Any other data leaves Effect
 			// at None, so the list refuses the drop.
@@ -184,7 +184,7 @@ namespace Rags
 			}
 		}
 
-		void lbChoices_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbActionChoices_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{

@@ -297,11 +297,11 @@ namespace Rags
 			this.listBox2.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
 			this.listBox2.AllowDrop = true;
 			Put(this.groupActions, this.listBox2, 10, 46, 250, 130);
-			this.listBox2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lbChoices_MouseDown);
-			this.listBox2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lbChoices_MouseMove);
-			this.listBox2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lbChoices_MouseUp);
-			this.listBox2.DragEnter += new System.Windows.Forms.DragEventHandler(this.lbChoices_DragEnter);
-			this.listBox2.DragDrop += new System.Windows.Forms.DragEventHandler(this.lbChoices_DragDrop);
+			this.listBox2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lbActionChoices_MouseDown);
+			this.listBox2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lbActionChoices_MouseMove);
+			this.listBox2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lbActionChoices_MouseUp);
+			this.listBox2.DragEnter += new System.Windows.Forms.DragEventHandler(this.lbActionChoices_DragEnter);
+			this.listBox2.DragDrop += new System.Windows.Forms.DragEventHandler(this.lbActionChoices_DragDrop);
 			this.button16.Text = "Add";
 			Put(this.groupActions, this.button16, 270, 46, 85, 25);
 			this.button16.Click += new System.EventHandler(this.cmdAddActionChoice_Click);

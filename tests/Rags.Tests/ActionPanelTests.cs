@@ -199,7 +199,7 @@ namespace Rags.Tests
 					choices.SelectedIndex = 2;
 					System.Drawing.Rectangle top = choices.GetItemRectangle(0);
 					System.Drawing.Point at = choices.PointToScreen(new System.Drawing.Point(top.X + 2, top.Y + 2));
-					typeof(ActionControl).GetMethod("lbChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, new object[] { choices,
+					typeof(ActionControl).GetMethod("lbActionChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, new object[] { choices,
 						new DragEventArgs(new DataObject(DataFormats.StringFormat, "enbf7ce007b7c4934b59a6eaeec344bc9"), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All) });
 					Assert.Equal(new object[] { "West", "Up", "South" }, enter.CustomChoices.ToArray());
 					Assert.Equal("West", choices.Items[0]);
