@@ -20,12 +20,12 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible custom properties to interact with from the scripting engine - using the scripted object list
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateCustomPropertiesScriptedObjects(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateCustomPropertiesScriptedObjects(ref ComboBox cb)
 		{
 			// Clearing first means opening the box again rebuilds the list rather than appending
 			// duplicates.
-			e.Items.Clear();
+			cb.Items.Clear();
 			if (CurrentGame.ObjectList.Count>0) 
 			{
 				int b = 0;
@@ -39,7 +39,7 @@ namespace Rags
 					{
 						foreach (CustomProperty cp in o.CustomProperties)
 						{
-							e.Items.Add(cp.Name);
+							cb.Items.Add(cp.Name);
 							b++;
 						}
 					}
@@ -47,7 +47,7 @@ namespace Rags
 					// when the block above already added them bare.
 					foreach (CustomProperty cp in o.CustomProperties)
 					{
-						e.Items.Add(o.name + ": " + cp.Name);
+						cb.Items.Add(o.name + ": " + cp.Name);
 					}
 				}
 			}
@@ -56,25 +56,25 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible custom properties to interact with from the scripting engine - player property management
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateCustomPropertiesPlayer(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateCustomPropertiesPlayer(ref ComboBox cb)
 		{
 			// Unlike the object version, this lists only the player's own properties, unprefixed,
 			// with no count guard.
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (CustomProperty cp in CurrentGame.ThePlayer.CustomProperties)
 			{
-				e.Items.Add(cp.Name);
+				cb.Items.Add(cp.Name);
 			}
 		}
 
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - all variables, with array entries
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesAll(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesAll(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// The three array types are expanded element by element so a single entry can be
@@ -90,18 +90,18 @@ namespace Rags
 							// The inner list's last index is Count - 1, so element 2 holding an
 							// ArrayList of 5 items shows as "name[2, 0 to 4]". An empty inner list
 							// shows "0 to -1".
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
 				else
 				{
 					// Scalar and any other non-array types appear under their bare name.
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 			}
 		}
@@ -109,25 +109,25 @@ namespace Rags
 		/// <summary>
 		/// Read out the names of all variables from the scripting engine
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesNamesOnly(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesNamesOnly(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Lists every variable once regardless of type, with no array expansion, for
 				// places that need a whole variable rather than an element.
-				e.Items.Add(v.varname);
+				cb.Items.Add(v.varname);
 			}
 		}
 
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - numbers and dates
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesNumbersAndDates(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesNumbersAndDates(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Only number and date types are offered here; string and string-array variables
@@ -135,7 +135,7 @@ namespace Rags
 				if ((v.vartype==GameVariable.VarType.VT_DATETIME)||
 					(v.vartype==GameVariable.VarType.VT_NUMBER))
 				{
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 				else if ((v.vartype==GameVariable.VarType.VT_NUMBERARRAY)||
 					(v.vartype==GameVariable.VarType.VT_DATETIMEARRAY))
@@ -144,11 +144,11 @@ namespace Rags
 					{
 						if (v.VarArray[b] is ArrayList)
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
@@ -158,10 +158,10 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - classic look up table variables
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesClassic(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesClassic(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			if (CurrentGame.VariableList.Count>0)
 			{
 				foreach (GameVariable v in CurrentGame.VariableList)
@@ -171,7 +171,7 @@ namespace Rags
 					if ((v.vartype==GameVariable.VarType.VT_STRING)||
 						(v.vartype==GameVariable.VarType.VT_NUMBER))
 					{
-						e.Items.Add(v.varname);
+						cb.Items.Add(v.varname);
 					}
 					else if ((v.vartype==GameVariable.VarType.VT_STRINGARRAY)||
 						(v.vartype==GameVariable.VarType.VT_NUMBERARRAY))
@@ -180,11 +180,11 @@ namespace Rags
 						{
 							if (v.VarArray[b] is ArrayList)
 							{
-								e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+								cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 							}
 							else
 							{
-								e.Items.Add(v.varname + "[" + b.ToString() + "]");
+								cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 							}
 						}
 					}
@@ -195,17 +195,17 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - strings
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesStrings(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesStrings(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Strings only; the array branch below uses the same element format as the other
 				// Populate methods.
 				if (v.vartype==GameVariable.VarType.VT_STRING)
 				{
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 				else if (v.vartype==GameVariable.VarType.VT_STRINGARRAY)
 				{
@@ -213,11 +213,11 @@ namespace Rags
 					{
 						if (v.VarArray[b] is ArrayList)
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
@@ -227,16 +227,16 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - numbers
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesNumbers(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesNumbers(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Numbers only; dates are excluded here, unlike PopulateVariablesNumbersAndDates.
 				if (v.vartype==GameVariable.VarType.VT_NUMBER)
 				{
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 				else if (v.vartype==GameVariable.VarType.VT_NUMBERARRAY)
 				{
@@ -244,11 +244,11 @@ namespace Rags
 					{
 						if (v.VarArray[b] is ArrayList)
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
