@@ -351,11 +351,11 @@ namespace Rags
 			// Opens a modal HelpFrm titled with the step-one combo text and filled from
 			// Command.GetCommandHelpText, using the selected item's ctindex. ShowDialog does not
 			// dispose the form on close, so Dispose is called explicitly.
-			HelpFrm p = new HelpFrm();
-			p.lblTitle.Text = cbCommandStep1.Text;
-			p.rtText.AppendText(Command.GetCommandHelpText(((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex));
-			p.ShowDialog();
-			p.Dispose();
+			HelpFrm help = new HelpFrm();
+			help.lblTitle.Text = cbCommandStep1.Text;
+			help.rtText.AppendText(Command.GetCommandHelpText(((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex));
+			help.ShowDialog();
+			help.Dispose();
 
 		}
 
@@ -377,24 +377,24 @@ namespace Rags
 		private void OpenRagsEditor_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
 			// Shared by text boxes and combo boxes: the sender is passed by ref to a modal
-			// RagsEditor together with parent. Any other sender type opens nothing.
+			// RagsEditor together with CurrentGame. Any other sender type opens nothing.
 			TextBox tb = sender as TextBox;
 			ComboBox comboBox = sender as ComboBox;	
-			Form a = null;
+			Form editor = null;
 			if(tb != null)
 			{
-				a = new RagsEditor(ref tb, CurrentGame);
+				editor = new RagsEditor(ref tb, CurrentGame);
 				
 			}
 			else if(comboBox !=null)
 			{
-				a = new RagsEditor(ref comboBox, CurrentGame);
+				editor = new RagsEditor(ref comboBox, CurrentGame);
 				
 			}
-			if(a !=null)
+			if(editor !=null)
 			{
-				a.ShowDialog();
-				a.Dispose();
+				editor.ShowDialog();
+				editor.Dispose();
 			}
 		}
 
@@ -403,21 +403,21 @@ namespace Rags
 			// Whenever it is raised, this opens the same RagsEditor as OpenRagsEditor_MouseDoubleClick.
 			TextBox tb = sender as TextBox;
 			ComboBox comboBox = sender as ComboBox;	
-			RagsEditor a = null;
+			RagsEditor editor = null;
 			if(tb != null)
 			{
-				a = new RagsEditor(ref tb, CurrentGame);
+				editor = new RagsEditor(ref tb, CurrentGame);
 				
 			}
 			else if(comboBox !=null)
 			{
-				a = new RagsEditor(ref comboBox, CurrentGame);
+				editor = new RagsEditor(ref comboBox, CurrentGame);
 				
 			}
-			if(a !=null)
+			if(editor !=null)
 			{
-				a.ShowDialog();
-				a.Dispose();
+				editor.ShowDialog();
+				editor.Dispose();
 			}
 		}
 
@@ -510,9 +510,9 @@ namespace Rags
 			}
 
 			// Add custom options to the bottom of the list
-			MenuItem m = mnu.MenuItems.Add("-");
-			MenuItem add = mnu.MenuItems.Add("Add To Dictionary", new EventHandler(AddToDictionary));
-			MenuItem ignore = mnu.MenuItems.Add("Ignore All", new EventHandler(IgnoreWord));
+			mnu.MenuItems.Add("-");
+			mnu.MenuItems.Add("Add To Dictionary", new EventHandler(AddToDictionary));
+			mnu.MenuItems.Add("Ignore All", new EventHandler(IgnoreWord));
 
 			// The menu opens at the mouse position reported by SharpSpell, over the checked text
 			// box.
@@ -556,7 +556,7 @@ namespace Rags
 		/// <summary>
 		/// Edits the engine-wide overlay data from GetSelectedAction() and needs no tree
 		/// selection. btAdvancedOverlay_Click edits the selected Command's EnhInputData instead;
-		/// both pass parent by ref.
+		/// both pass CurrentGame by ref.
 		/// </summary>
 		private void buttonAdvancedOverlay_Click(object sender, EventArgs e)
 		{
