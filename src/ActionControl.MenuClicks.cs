@@ -52,18 +52,18 @@ namespace Rags
 						// the clipboard held before is replaced.
 						Clipboard.SetDataObject(new DataObject(ActionControl.ActionFormat.Name, action));
 						IDataObject dataObject = Clipboard.GetDataObject();
-						Action action2 = dataObject.GetData(ActionControl.ActionFormat.Name) as Action;
+						Action readBack = dataObject.GetData(ActionControl.ActionFormat.Name) as Action;
 						// If the read-back is not an Action, nothing is added and no message is
 						// shown.
-						if (action2 != null)
+						if (readBack != null)
 						{
 							int num2 = 0;
-							while (num2 < action2.PassCommands.Count)
+							while (num2 < readBack.PassCommands.Count)
 							{
 								// A list entry may be a Command or a Condition, so both casts are
 								// tried and each non-null result goes to its own helper.
-								Command command = action2.PassCommands[num2] as Command;
-								Condition condition = action2.PassCommands[num2] as Condition;
+								Command command = readBack.PassCommands[num2] as Command;
+								Condition condition = readBack.PassCommands[num2] as Condition;
 								if (command != null)
 								{
 									this.ReconcileCommand(ref command);
@@ -74,10 +74,10 @@ namespace Rags
 								}
 								num2++;
 							}
-							for (int i = 0; i < action2.FailCommands.Count; i++)
+							for (int i = 0; i < readBack.FailCommands.Count; i++)
 							{
-								Command command = action2.FailCommands[i] as Command;
-								Condition condition = action2.FailCommands[i] as Condition;
+								Command command = readBack.FailCommands[i] as Command;
+								Condition condition = readBack.FailCommands[i] as Condition;
 								if (command != null)
 								{
 									this.ReconcileCommand(ref command);
@@ -89,13 +89,13 @@ namespace Rags
 							}
 							// Top-level conditions are cast directly, so an entry of any other
 							// type here throws InvalidCastException.
-							for (int j = 0; j < action2.Conditions.Count; j++)
+							for (int j = 0; j < readBack.Conditions.Count; j++)
 							{
-								Condition condition2 = (Condition)action2.Conditions[j];
+								Condition condition2 = (Condition)readBack.Conditions[j];
 								this.ReconcileCondition(ref condition2);
 							}
-							this.FindActionList().Add(action2);
-							this.createActionNode(action2, -1, false);
+							this.FindActionList().Add(readBack);
+							this.createActionNode(readBack, -1, false);
 							if (this.objPageType == ActionControl.PageType.Passive)
 							{
 								GameObject objectByName = this.CurrentGame.GetObjectByName(this.strObjName);
