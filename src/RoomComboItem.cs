@@ -75,10 +75,10 @@ namespace Rags
 		public int beginningindex;
 		public System.Drawing.Color colorval = System.Drawing.Color.Black;
 
-		public ColorFormat(int x, int y, System.Drawing.Color clr)
+		public ColorFormat(int start, int length, System.Drawing.Color clr)
 		{
-			start = x;
-			length = y;
+			this.start = start;
+			this.length = length;
 			colorval = clr;
 		}
 
