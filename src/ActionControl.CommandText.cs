@@ -21,7 +21,7 @@ namespace Rags
             // The command is read before refreshAction runs, so the label is
             // built from the node that was selected when editing ended. A Tag that is not a
             // Command gives null, and GetCommandText then returns an empty string.
-            Command tag = this.tvActionsConditions.SelectedNode.Tag as Command;
+            Command command = this.tvActionsConditions.SelectedNode.Tag as Command;
             this.refreshAction();
             TreeNode selectedNode = this.tvActionsConditions.SelectedNode;
             // If refreshAction leaves no node selected, the label update is
@@ -30,7 +30,7 @@ namespace Rags
             {
                 return;
             }
-            this.tvActionsConditions.SelectedNode.Text = GetCommandText(tag);
+            this.tvActionsConditions.SelectedNode.Text = GetCommandText(command);
         }
 
         /// <summary>
