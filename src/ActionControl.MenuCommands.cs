@@ -38,10 +38,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				{
 					// The Action and its tree node are renamed together, so the label shown stays
 					// equal to the stored name.
-					Action t = GetSelectedAction();
-					TreeNode p = GetSelectedNode();
-					t.name = x.txtEntry.Text;
-					p.Text = x.txtEntry.Text;
+					Action action = GetSelectedAction();
+					TreeNode node = GetSelectedNode();
+					action.name = x.txtEntry.Text;
+					node.Text = x.txtEntry.Text;
 				}
 				else
 				{
@@ -121,11 +121,11 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		}
 		if (entry == "CopyAction")
 		{
-			Action k = this.GetSelectedAction();
-			if (k == null) return;
+			Action action = this.GetSelectedAction();
+			if (action == null) return;
 			// The Action is placed on the clipboard under ActionFormat.Name, and PasteAction reads
 			// the same format back.
-			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ActionFormat.Name, k));
+			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ActionFormat.Name, action));
 			return;
 		}
 
@@ -284,11 +284,11 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// then lives in the list from GetCurrentItemsActionArray and under GetConditionsNode.
 			if (tvActionsConditions.SelectedNode.Level > 1)
 			{
-				TreeNode b = tvActionsConditions.SelectedNode;
-				Object o = tvActionsConditions.SelectedNode.Tag;
+				TreeNode condNode = tvActionsConditions.SelectedNode;
+				Object cond = tvActionsConditions.SelectedNode.Tag;
 				// With nested conditions on, the selection is moved up one level for any condition
 				// deeper than level 2 before GetCurrentItemsActionArray is called. It is then
-				// restored from b, so the condition's own node is the one removed.
+				// restored from condNode, so the condition's own node is the one removed.
 				if (bNestedConditions)
 				{
 					if (tvActionsConditions.SelectedNode.Tag is Condition)
@@ -299,8 +299,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				}
 				ArrayList ap = GetCurrentItemsActionArray(this.objPageType);
 				if (ap == null) return;
-				tvActionsConditions.SelectedNode = b;
-				ap.Remove(o);
+				tvActionsConditions.SelectedNode = condNode;
+				ap.Remove(cond);
 				GetConditionsNode().Nodes.Remove(tvActionsConditions.SelectedNode);
 				return;
 			}
