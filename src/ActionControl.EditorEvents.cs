@@ -6,7 +6,7 @@
  * accepts it for certain pairs of hovered node and selected node, and tvActionsConditions_DragDrop
  * then inserts the item held on the clipboard into both the model ArrayList and the tree at the
  * matched index. Several steps briefly change tvActionsConditions.SelectedNode so that helpers
- * such as GetCurConditions read the right context.
+ * such as getCurActionsArray read the right context.
  */
 using System;
 using System.Collections;
@@ -224,8 +224,8 @@ namespace Rags
         }
         /// <summary>
         /// Inserts the clipboard condition at index 0 of one of two lists. For nodes deeper than
-        /// level 1 it is the list returned by GetCurConditions, under GetAvailabeCommandsTree.
-        /// Otherwise it is the action's own Conditions, under GetAvailableConditionsTree. The index
+        /// level 1 it is the list returned by getCurActionsArray, under GetConditionsNode.
+        /// Otherwise it is the action's own Conditions, under GetSelectedNode. The index
         /// is 0 on both paths, so a pasted condition always goes first.
         /// </summary>
         private void PasteCondition()
@@ -239,7 +239,7 @@ namespace Rags
             {
                 TreeNode tnode = null;
                 // When the selected node has a Tag, selection moves to its parent only for the
-                // GetCurConditions call and is then restored. The list is read for the parent's
+                // getCurActionsArray call and is then restored. The list is read for the parent's
                 // context, while the user's selection ends unchanged.
                 if (tvActionsConditions.SelectedNode.Tag != null)
                 {
@@ -309,7 +309,7 @@ namespace Rags
                 if (targetCommand != null || hitTestInfo.Node.Text == Game.StringTable.GetString(719) || hitTestInfo.Node.Text == Game.StringTable.GetString(758))
                 {
                     // The two SelectTreeViewLevel calls run before the hit node becomes the
-                    // selection. The GetCurConditions calls below then read their context from the
+                    // selection. The getCurActionsArray calls below then read their context from the
                     // drop target.
                     SelectTreeViewLevel(objPageType, Game.StringTable.GetString(638));
                     SelectTreeViewLevel(objPageType, Game.StringTable.GetString(555));

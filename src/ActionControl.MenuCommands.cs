@@ -5,7 +5,7 @@
  * matching nodes of tvActionsConditions, whose Tag holds the data object. Copy and paste move
  * Action, Condition and Command objects through the Windows clipboard under custom format names.
  * The template branches (Examine, Openable, Wearable, Lockable, Carryable) build complete actions
- * with pass commands, a guarding condition and fail text, then show each one through ListAddNode.
+ * with pass commands, a guarding condition and fail text, then show each one through createActionNode.
  */
 using System;
 using System.Collections;
@@ -30,7 +30,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		if (entry == "QuickCommands")
 		{
 			// Under QuickCommands this prompt renames the selected action instead of creating one.
-			// CheckForDuplicates returns true when the name is still free.
+			// checkCondScriptNameSame returns true when the name is still free.
 			GetNameFrm x = new GetNameFrm("Enter the name for the Custom Command:");
 			if (x.ShowDialog() == DialogResult.OK)
 			{
@@ -147,7 +147,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			IDataObject d = Clipboard.GetDataObject();
 			Action pAct = d.GetData(ActionFormat.Name) as Action;
 			if (pAct == null) return;
-			// A free name is added directly, and ListAddNode with -1 and true builds its node.
+			// A free name is added directly, and createActionNode with -1 and true builds its node.
 			if (checkCondScriptNameSame(pageType, pAct.name))
 			{
 				FindActionList().Add(pAct);
@@ -184,7 +184,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 		if (entry == "PasteCondition")
 		{
 			// Only probes the clipboard for a Condition. The actual paste is done by
-			// PasteConditionFromClipboard.
+			// PasteCondition.
 			IDataObject d = Clipboard.GetDataObject();
 			Condition pCond = d.GetData(ConditionFormat.Name) as Condition;
 			if (pCond == null) return;
@@ -460,7 +460,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 		if (entry == "Openable")
 		{
-			// Open and Close go into GetCurrentActions, so this template works on any page. Only
+			// Open and Close go into FindActionList, so this template works on any page. Only
 			// object pages ask to set bOpenable first, and declining ends the branch.
 			ArrayList apc = FindActionList();
 			string objname = this.strObjName;

@@ -2,7 +2,7 @@
  * Builds and edits a tree view of a game item's actions, in which each action node holds its
  * condition nodes followed by "Pass" and "Fail" branches, and each condition node again holds
  * "Pass" and "Fail" branches of commands and nested conditions. RefreshActions rebuilds the whole
- * tree from getActionsArray through createActionNode, createCondNode and createCommandNode,
+ * tree from FindActionList through createActionNode, createCondNode and createCommandNode,
  * tagging every node with the Action, Condition or Command it shows. The add and remove handlers
  * change both the data list from getCurActionsArray and the matching tree branch from
  * getCurTreeNode, so the tree stays a mirror of the data. The reconcile methods walk a command or
@@ -551,7 +551,7 @@ namespace Rags
             tvActionsConditions.SelectedNode = newCondNode;
         }
         /// <summary>
-        /// Command nodes use image 3, take their text from getCommandNodeText, and carry the
+        /// Command nodes use image 3, take their text from GetCommandText, and carry the
         /// Command itself as Tag so edits reach the data.
         /// </summary>
         private void createCommandNode(Command cmd, TreeNode parentNode)
@@ -625,7 +625,7 @@ namespace Rags
         }
             
         /// <summary>
-        /// Clears and rebuilds the whole tree from getActionsArray, appending one unselected action
+        /// Clears and rebuilds the whole tree from FindActionList, appending one unselected action
         /// node per entry. Each entry must be an Action, or the cast throws. Clearing first means
         /// repeated calls never duplicate nodes. BeginUpdate and EndUpdate sit in try and finally
         /// so drawing resumes even if the build fails, and updateControlState runs last so the

@@ -265,7 +265,7 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbActive_CheckedChanged(object sender, System.EventArgs e)
 		{
-			// FindAction can return null, in which case the checkbox change is not stored
+			// GetSelectedAction can return null, in which case the checkbox change is not stored
 			// anywhere.
 			Action a = GetSelectedAction();
 			if (a!=null)
@@ -280,7 +280,7 @@ namespace Rags
 		private ArrayList GetPassOrFailCommands(bool isPass)
 		{
 			ArrayList result = null;
-			// In action mode the list comes straight from FindAction. In condition mode a missing
+			// In action mode the list comes straight from GetSelectedAction. In condition mode a missing
 			// condition leaves result null, so callers must handle a null return.
 			if (selectedNodeIsActionLevel())
 			{
