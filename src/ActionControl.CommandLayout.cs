@@ -63,8 +63,8 @@ namespace Rags
 			switch (theCommandType)
 			{
 				#region get random group
-				// The container list comes from FillGroupCombo and the count list from
-				// FillAllNumberCombo. The command-text row and step 4 are hidden and their
+				// The container list comes from GetRoomGroups and the count list from
+				// PopulateVariablesNumbers. The command-text row and step 4 are hidden and their
 				// captions blanked.
 				case Command.CommandType.CT_ITEM_GETRANDOMGROUP:
 					lblCommandStep2.Text = "Container:";
@@ -85,7 +85,7 @@ namespace Rags
 				#endregion
 				#region mm action
 				// Same layout as the item random group above, but step 3 is captioned "percentage"
-				// and is filled by FillRealNumberCombo rather than the whole-number list.
+				// and is filled by PopulateVariablesNumbers, as the count list is.
 				case Command.CommandType.CT_MM_GETRANDOMGROUP:
 					lblCommandStep2.Text = "Container:";
 					lblCommandStep2.Visible = true;
@@ -177,7 +177,7 @@ namespace Rags
 				#endregion
 				#region add and remove layer
 				// Add and remove share one layout. Step 2 is cleared before filling, and both step
-				// 2 and step 3 are filled by FillRoomImageCombo, so the "layer #:" list offers the
+				// 2 and step 3 are filled by GetPictureNames, so the "layer #:" list offers the
 				// same image entries as the image list.
 				case Command.CommandType.CT_LAYEREDIMAGE_ADD:
 				case Command.CommandType.CT_LAYEREDIMAGE_REMOVE:
@@ -201,7 +201,7 @@ namespace Rags
 				#region replace layer
 				// This is one of the few cases that shows cbCommandStep4, which the reset hid. Its
 				// caption becomes "replace with:" while txtCommandStep4 is hidden, and all three
-				// lists are filled from FillRoomImageCombo.
+				// lists are filled from GetPictureNames.
 				case Command.CommandType.CT_LAYEREDIMAGE_REPLACE:
 					lblCommandStep2.Text = "image:";
 					lblCommandStep2.Visible = true;
@@ -243,7 +243,7 @@ namespace Rags
 					break;
 				#endregion
 				#region make item visible
-				// Step 2 lists items from FillRoomObjectItemCombo, and step 3 is rebuilt with a
+				// Step 2 lists items from GetRoomObjList, and step 3 is rebuilt with a
 				// fixed two-entry visibility list.
 				case Command.CommandType.CT_ITEM_SET_VISIBILITY:
 					lblCommandStep2.Text = "item:";
@@ -276,7 +276,7 @@ namespace Rags
 				#endregion
 				#region item layered state wear
 				// Wearing a layered item needs only the item. Step 2 is filled by
-				// FillWearableItemCombo without an explicit Clear here, and the caption texts of
+				// GetWearableObjs without an explicit Clear here, and the caption texts of
 				// step 4 and the command-text row are not rewritten.
 				case Command.CommandType.CT_ITEM_LAYERED_WEAR:
 					lblCommandStep2.Text = "item:";
@@ -321,7 +321,7 @@ namespace Rags
 					break;
 				#endregion
 				#region move for each loop
-				// Both lists are cleared and filled by FillContainerCombo, so the source and
+				// Both lists are cleared and filled by GetRoomContainerList, so the source and
 				// destination offer the same containers in the same order.
 				case Command.CommandType.CT_ITEMS_MOVE_CONTAINER_TO_CONTAINER:
 					lblCommandStep2.Text = "source container:";
@@ -356,7 +356,7 @@ namespace Rags
 				#endregion
 				#region create random number from interval
 				// Only the minimum row is shown. Step 2 is cleared and filled with
-				// FillDecimalNumberCombo, while step 3 and step 4 stay hidden.
+				// PopulateVariablesNumbers, while step 3 and step 4 stay hidden.
 				case Command.CommandType.CT_VARIABLE_SET_RANDOMLY:
 					lblCommandStep2.Text = "minimum:";
 					lblCommandStep2.Visible = true;
@@ -442,7 +442,7 @@ namespace Rags
 					break;
 				#endregion
 				#region char set gender
-				// The characters come from FillCharacterCombo. Step 3 is rebuilt with the same
+				// The characters come from GetCharacterList. Step 3 is rebuilt with the same
 				// three genders in the same order as the player gender case, so index 0 is "male"
 				// and index 2 is "neuter".
 				case Command.CommandType.CT_CHAR_SET_GENDER:
@@ -483,7 +483,7 @@ namespace Rags
 					break;
 				#endregion
 				#region room set name override
-				// Same layout as setting a character name, with FillAllRoomsCombo supplying the
+				// Same layout as setting a character name, with GetRoomList supplying the
 				// rooms. No "current room" entry is added in this case.
 				case Command.CommandType.CT_ROOM_SET_NAME_OVERRIDE:
 					lblCommandStep2.Text = "room:";
@@ -501,7 +501,7 @@ namespace Rags
 					break;
 				#endregion
 				#region item set name override
-				// The item list comes from FillRoomObjectItemCombo with no "yourself" entry, even
+				// The item list comes from GetRoomObjList with no "yourself" entry, even
 				// on a settings page, unlike the other item cases here.
 				case Command.CommandType.CT_ITEM_SET_NAME_OVERRIDE:
 					lblCommandStep2.Text = "item:";
@@ -600,7 +600,7 @@ namespace Rags
 				#region set variable by input
 				// This is the only case that shows the input caption, prompt and hint controls,
 				// which the reset hid. Step 2 is a fixed list of value kinds, step 3 comes from
-				// FillGroupCombo captioned "field name:", and step 4 is the default-value text
+				// GetRoomGroups captioned "field name:", and step 4 is the default-value text
 				// box.
 				case Command.CommandType.CT_SETVARIABLEBYINPUT:
 					lblInputCaption.Visible = true;
@@ -650,7 +650,7 @@ namespace Rags
 					break;
 				#endregion
 				#region room description
-				// FillAllRoomsCombo fills the list first. A "current room" entry carrying
+				// GetRoomList fills the list first. A "current room" entry carrying
 				// Room.CurrentRoomGuid is then inserted at index 0, so it comes before every real
 				// room.
 				case Command.CommandType.CT_SETROOMDESCRIPTION:
@@ -734,7 +734,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set variable with room property value
-				// The first of five cases with one shape: FillPropertyVariableCombo fills step 2
+				// The first of five cases with one shape: PopulateVariablesAll fills step 2
 				// and a property list fills step 3. Only the step-3 source differs between them:
 				// rooms, characters, timers, variables, items or the player.
 				case Command.CommandType.CT_VARIABLE_SET_WITH_ROOMPROPERTYVALUE:
@@ -754,7 +754,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set variable with character property value
-				// Same shape, with FillCharPropertyCombo supplying the step-3 list.
+				// Same shape, with GetCharacterCustomPropertyNamesOnly supplying the step-3 list.
 				case Command.CommandType.CT_VARIABLE_SET_WITH_CHARPROPERTYVALUE:
 					lblCommandStep2.Text = "";
 					lblCommandStep3.Text = "";
@@ -772,7 +772,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set variable with timer property value
-				// Same shape, with FillTimerPropertyCombo supplying the step-3 list.
+				// Same shape, with GetTimerCustomPropertyNamesOnly supplying the step-3 list.
 				case Command.CommandType.CT_VARIABLE_SET_WITH_TIMERPROPERTYVALUE:
 					lblCommandStep2.Text = "";
 					lblCommandStep3.Text = "";
@@ -790,7 +790,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set variable with variable property value
-				// Same shape, with FillVariablePropertyCombo supplying the step-3 list.
+				// Same shape, with GetVariableCustomPropertyNamesOnly supplying the step-3 list.
 				case Command.CommandType.CT_VARIABLE_SET_WITH_VARIABLEPROPERTYVALUE:
 					lblCommandStep2.Text = "";
 					lblCommandStep3.Text = "";
@@ -808,7 +808,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set variable with item property value
-				// Same shape, with FillItemPropertyCombo supplying the step-3 list.
+				// Same shape, with PopulateCustomPropertiesScriptedObjects supplying the step-3 list.
 				case Command.CommandType.CT_VARIABLE_SET_WITH_ITEMPROPERTYVALUE:
 					lblCommandStep2.Text = "";
 					lblCommandStep3.Text = "";
@@ -826,7 +826,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set variable with player property value
-				// Same shape, with FillPlayerPropertyCombo supplying the step-3 list.
+				// Same shape, with PopulateCustomPropertiesPlayer supplying the step-3 list.
 				case Command.CommandType.CT_VARIABLE_SET_WITH_PLAYERPROPERTYVALUE:
 					lblCommandStep2.Text = "";
 					lblCommandStep3.Text = "";
@@ -941,7 +941,7 @@ namespace Rags
 						lblCommandStep4.Visible = false;
 						txtCommandStep4.Visible = false;
 					}
-					// FillVariableCombo supplies the base list for both types, and the JavaScript
+					// PopulateVariablesAll supplies the base list for both types, and the JavaScript
 					// type appends to it.
 					PopulateVariablesAll(ref cbCommandStep2);
 					// Only the JavaScript type appends the number, text and date-time list
@@ -964,7 +964,7 @@ namespace Rags
 					break;
 				#endregion
 				#region room set custom property
-				// Same part-4-driven layout as the variable case, with FillRoomPropertyCombo
+				// Same part-4-driven layout as the variable case, with GetRoomCustomPropertyNamesOnly
 				// supplying step 2. The plain and JavaScript variants look the same.
 				case Command.CommandType.CT_ROOM_SET_CUSTOM_PROPERTY:
 				case Command.CommandType.CT_ROOM_SET_CUSTOM_PROPERTY_JS:
@@ -1005,7 +1005,7 @@ namespace Rags
 				#endregion
 				#region timer set custom property
 				// Same layout rules as the room property case, with the timer's custom properties
-				// from FillTimerPropertyCombo in step 2.
+				// from GetTimerCustomPropertyNamesOnly in step 2.
 				case Command.CommandType.CT_TIMER_SET_CUSTOM_PROPERTY:
 				case Command.CommandType.CT_TIMER_SET_CUSTOM_PROPERTY_JS:
 					lblCommandStep2.Text = "";
@@ -1045,7 +1045,7 @@ namespace Rags
 				#endregion
 				#region variable set custom property
 				// Same layout rules again, with variable custom properties from
-				// FillVariablePropertyCombo in step 2.
+				// GetVariableCustomPropertyNamesOnly in step 2.
 				case Command.CommandType.CT_VARIABLE_SET_CUSTOM_PROPERTY:
 				case Command.CommandType.CT_VARIABLE_SET_CUSTOM_PROPERTY_JS:
 					lblCommandStep2.Text = "";
@@ -1084,7 +1084,7 @@ namespace Rags
 					break;
 				#endregion
 				#region character set custom property
-				// Same layout rules, with character custom properties from FillCharPropertyCombo
+				// Same layout rules, with character custom properties from GetCharacterCustomPropertyNamesOnly
 				// in step 2.
 				case Command.CommandType.CT_CHAR_SET_CUSTOM_PROPERTY:
 				case Command.CommandType.CT_CHAR_SET_CUSTOM_PROPERTY_JS:
@@ -1145,7 +1145,7 @@ namespace Rags
 				#endregion
 				#region player set custom property
 				// Same part-4-driven layout as the room, timer, variable and character cases, with
-				// player properties from FillPlayerPropertyCombo.
+				// player properties from PopulateCustomPropertiesPlayer.
 				case Command.CommandType.CT_PLAYER_SET_CUSTOM_PROPERTY:
 				case Command.CommandType.CT_PLAYER_SET_CUSTOM_PROPERTY_JS:
 					lblCommandStep2.Text = "";
@@ -1184,7 +1184,7 @@ namespace Rags
 					break;
 				#endregion
 				#region import variable
-				// Every row is hidden, yet FillVariableCombo still fills the hidden step-2 list.
+				// Every row is hidden, yet PopulateVariablesAll still fills the hidden step-2 list.
 				case Command.CommandType.CT_IMPORTVARIABLE:
 					lblCommandStep2.Text = "";
 					lblCommandStep2.Visible = false;
@@ -1200,7 +1200,7 @@ namespace Rags
 					break;
 				#endregion
 				#region export variable
-				// Only step 2 is shown, filled by FillExportVariableCombo instead of the general
+				// Only step 2 is shown, filled by PopulateVariablesNamesOnly instead of the general
 				// variable list.
 				case Command.CommandType.CT_EXPORTVARIABLE:
 					lblCommandStep2.Text = "";
@@ -1307,7 +1307,7 @@ namespace Rags
 					break;
 				#endregion
 				#region move inventory to character
-				// Only the target character is picked, from FillCharacterCombo.
+				// Only the target character is picked, from GetCharacterList.
 				case Command.CommandType.CT_MOVEINVENTORYTOCHAR:
 					lblCommandStep2.Text = "";
 					lblCommandStep2.Visible = true;
@@ -1324,7 +1324,7 @@ namespace Rags
 				#endregion
 				#region move item to object
 				// Step 2 is the item, with "yourself" at the top on a settings page, and step 3 is
-				// the target container from FillContainerCombo.
+				// the target container from GetRoomContainerList.
 				case Command.CommandType.CT_MOVEITEMTOOBJ:
 					lblCommandStep2.Text = "";
 					lblCommandStep2.Visible = true;
@@ -1426,7 +1426,7 @@ namespace Rags
 				#endregion
 				#region move item to character
 				// The item list with the settings-page "yourself", and step 3 filled with
-				// characters from FillCharacterCombo.
+				// characters from GetCharacterList.
 				case Command.CommandType.CT_MOVEITEMTOCHAR:
 					lblCommandStep2.Text = "";
 					lblCommandStep2.Visible = true;
@@ -1463,7 +1463,7 @@ namespace Rags
 					lblCommandStep4.Visible = false;
 					txtCommandStep4.Visible = false;
 					GetRoomList(ref cbCommandStep2);
-					// This relies on FillAllRoomsCombo leaving at least one entry. Setting
+					// This relies on GetRoomList leaving at least one entry. Setting
 					// SelectedIndex to 0 on an empty list throws ArgumentOutOfRangeException, and
 					// the cast then needs the first entry to be a RoomComboItem.
 					cbCommandStep2.SelectedIndex = 0;
@@ -1496,7 +1496,7 @@ namespace Rags
 					break;
 				#endregion
 				#region display variable
-				// Only the variable list is shown, filled by FillVariableCombo.
+				// Only the variable list is shown, filled by PopulateVariablesAll.
 				case Command.CommandType.CT_DISPLAYVARIABLE:
 					lblCommandStep2.Text = "";
 					lblCommandStep2.Visible = true;
@@ -1514,7 +1514,7 @@ namespace Rags
 				#endregion
 				#region set room picture
 				// The rooms with "current room" first, and step 3 listing images from
-				// FillRoomImageCombo.
+				// GetPictureNames.
 				case Command.CommandType.CT_SETROOMPIC:
 					lblCommandStep2.Text = "room:";
 					lblCommandStep2.Visible = true;
@@ -1577,7 +1577,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set main compass
-				// The compass image list is filled by FillRoomImageCombo, then a blank entry is
+				// The compass image list is filled by GetPictureNames, then a blank entry is
 				// inserted at index 0.
 				case Command.CommandType.CT_MM_SET_MAIN_COMPASS:
 					lblCommandStep2.Text = "filename:";
@@ -1649,7 +1649,7 @@ namespace Rags
 					break;
 				#endregion
 				#region set background music
-				// The music file is picked from the same FillRoomImageCombo list that the image
+				// The music file is picked from the same GetPictureNames list that the image
 				// commands use.
 				case Command.CommandType.CT_MM_SET_BACKGROUND_MUSIC:
 					lblCommandStep2.Text = "filename:";
@@ -1668,7 +1668,7 @@ namespace Rags
 				#endregion
 				#region stop background music
 				// All rows are hidden, but the hidden step-2 list is still filled by
-				// FillRoomImageCombo.
+				// GetPictureNames.
 				case Command.CommandType.CT_MM_STOP_BACKGROUND_MUSIC:
 					lblCommandStep2.Text = "filename:";
 					lblCommandStep2.Visible = false;
@@ -1685,7 +1685,7 @@ namespace Rags
 					break;
 				#endregion
 				#region play sound effect
-				// The sound file is picked from the FillRoomImageCombo list, as for background
+				// The sound file is picked from the GetPictureNames list, as for background
 				// music.
 				case Command.CommandType.CT_MM_PLAY_SOUNDEFFECT:
 					lblCommandStep2.Text = "filename:";
@@ -1980,7 +1980,7 @@ namespace Rags
 					break;
 				#endregion
 				#region move to char
-				// Only the character to move to is picked, from FillCharacterCombo.
+				// Only the character to move to is picked, from GetCharacterList.
 				case Command.CommandType.CT_MOVETOCHAR:
 					lblCommandStep2.Text = "character:";
 					lblCommandStep2.Visible = true;
@@ -1997,7 +1997,7 @@ namespace Rags
 					break;
 				#endregion
 				#region move to item
-				// Only the item to move to is picked, from FillRoomObjectItemCombo, with no
+				// Only the item to move to is picked, from GetRoomObjList, with no
 				// "yourself" entry.
 				case Command.CommandType.CT_MOVETOOBJ:
 					lblCommandStep2.Text = "item:";

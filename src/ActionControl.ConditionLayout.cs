@@ -248,7 +248,7 @@ namespace Rags
 					cbConditionValue2.Visible = true;
 					GetRoomList(ref cbConditionValue2);
 					// Same "current room" entry as the character-in-room case. It is inserted at
-					// index 0 after FillRoomCombo, so it heads the list.
+					// index 0 after GetRoomList, so it heads the list.
 					RoomComboItem item = new RoomComboItem();
 					item.UniqueID = Room.CurrentRoomGuid;
 					item.RoomName = "current room";

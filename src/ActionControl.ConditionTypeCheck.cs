@@ -1,6 +1,6 @@
 /*
  * Checks a newly picked condition type against how many checks the current condition holds, then
- * refreshes the dependent labels through FillInListLabels.
+ * refreshes the dependent labels through ConditionChanged.
  */
 using System;
 using System.Windows.Forms;

@@ -4,7 +4,7 @@
  * cbConditionStep3 and sets which value controls show. For variable-based checks,
  * the list depends on the kind of the game variable named in cbConditionStep2.
  * When a command part changes, the handlers write it into the Command held in the selected tree
- * node's Tag, relabel that node through GetTextForCommandListItem, and pass the entered text to
+ * node's Tag, relabel that node through GetCommandText, and pass the entered text to
  * ValidateText. The handlers keep no state of their own: each reads the tree selection and the
  * boxes at the moment its event fires.
  */

@@ -158,7 +158,7 @@ namespace Rags
             {
                 Check c = (Check)cond.Checks[i];
                 string newname = string.Empty;
-                // CT_OPENEXIT checks take the object name and CT_PLAYER_IN_ROOM checks take the
+                // CT_OPENEXIT checks take the object name and CT_Player_In_Room checks take the
                 // room name. Every other check type leaves newname empty and falls back to
                 // getOldNameTranslation for the current page.
                 switch (c.CondType)
@@ -668,7 +668,7 @@ namespace Rags
         /// <summary>
         /// Appends an And check to the selected condition. It refuses with a message, and adds
         /// nothing, when the condition already holds a loop check over objects, rooms, characters
-        /// or exits. ArrayList.Add returns the new check's index, and after addConditionLine that
+        /// or exits. ArrayList.Add returns the new check's index, and after ReloadConditions that
         /// index is selected in listBox3.
         /// </summary>
         private void cmdAddAndCheck_Click(object sender, EventArgs e)
