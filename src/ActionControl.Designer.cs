@@ -23,7 +23,7 @@ namespace Rags
 		private System.Windows.Forms.ComboBox cbUseCustomValue1;
 		private System.Windows.Forms.TextBox tbConditionStep4;
 		private System.Windows.Forms.CheckBox cbActive;
-		private System.Windows.Forms.TextBox tbOverideName;
+		private System.Windows.Forms.TextBox tbOverrideName;
 		private System.Windows.Forms.TextBox txCustomChoicePopupTitle;
 		private System.Windows.Forms.GroupBox groupActions;
 		private System.Windows.Forms.Button button13;
@@ -97,7 +97,7 @@ namespace Rags
 			this.button14 = new System.Windows.Forms.Button();
 			this.button13 = new System.Windows.Forms.Button();
 			this.label14 = new System.Windows.Forms.Label();
-			this.tbOverideName = new System.Windows.Forms.TextBox();
+			this.tbOverrideName = new System.Windows.Forms.TextBox();
 			this.btnEditAction = new System.Windows.Forms.Button();
 			// condition panel
 			this.groupBox4 = new System.Windows.Forms.GroupBox();
@@ -313,8 +313,8 @@ namespace Rags
 			this.button13.Click += new System.EventHandler(this.cmdRenameActionChoice_Click);
 			this.label14.Text = "Override name";
 			Put(this.groupBox2, this.label14, 200, 128, 180, 20);
-			Put(this.groupBox2, this.tbOverideName, 200, 150, 180, 22);
-			this.tbOverideName.TextChanged += new System.EventHandler(this.tbOverideName_TextChanged);
+			Put(this.groupBox2, this.tbOverrideName, 200, 150, 180, 22);
+			this.tbOverrideName.TextChanged += new System.EventHandler(this.tbOverrideName_TextChanged);
 			this.btnEditAction.Text = "Input overlay...";
 			Put(this.groupBox2, this.btnEditAction, 200, 180, 180, 25);
 			this.btnEditAction.Click += new System.EventHandler(this.buttonAdvancedOverlay_Click);

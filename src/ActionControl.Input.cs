@@ -579,14 +579,14 @@ namespace Rags
 			}
 		}
 
-		private void tbOverideName_TextChanged(object sender, EventArgs e)
+		private void tbOverrideName_TextChanged(object sender, EventArgs e)
 		{
 			// The override name is written into the selected Action's overridename on every text
 			// change; non-Action nodes ignore it.
 			Action a =  tvActionsConditions.SelectedNode.Tag as Action;
 			if(a!=null)
 			{
-				a.overridename = tbOverideName.Text;
+				a.overridename = tbOverrideName.Text;
 			}
 		}
 

@@ -470,7 +470,7 @@ namespace Rags
 				foreach (object choice in a.CustomChoices)
 					listBox2.Items.Add(choice.ToString());
 				txCustomChoicePopupTitle.Text = a.CustomChoiceTitle;
-				tbOverideName.Text = a.overridename;
+				tbOverrideName.Text = a.overridename;
 				return;
 			}
 			Condition c = tvActionsConditions.SelectedNode.Tag as Condition;
