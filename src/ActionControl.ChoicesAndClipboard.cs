@@ -370,15 +370,15 @@ namespace Rags
 
 			TreeNode tn = tvActionsConditions.SelectedNode;
 
-			string tag = tn.Text;
+			string text = tn.Text;
 
-			while (tag != "conditions" && tag != "commands" && tn.Parent != null)
+			while (text != "conditions" && text != "commands" && tn.Parent != null)
 			{
 				tn = tn.Parent;
-				tag = tn.Text;
+				text = tn.Text;
 			}
 
-			if (tag == "conditions")
+			if (text == "conditions")
 			{
 				result = true;
 			}
@@ -393,17 +393,17 @@ namespace Rags
 		TreeNode getParentProgRoot()
 		{
 			TreeNode result = tvActionsConditions.SelectedNode;
-			string tag = result.Text;
+			string text = result.Text;
 
 			while (result.Parent != null)
 			{
-				if (tag == "conditions" || tag == "commands")
+				if (text == "conditions" || text == "commands")
 				{
 					break;
 				}
 
 				result = result.Parent;
-				tag = result.Text;
+				text = result.Text;
 			}
 
 			return result;
