@@ -23,7 +23,7 @@ namespace Rags
 		private System.Windows.Forms.ComboBox cbUseCustomValue1;
 		private System.Windows.Forms.TextBox tbConditionStep4;
 		private System.Windows.Forms.CheckBox cbActive;
-		private System.Windows.Forms.TextBox tbOverideName;
+		private System.Windows.Forms.TextBox tbOverrideName;
 		private System.Windows.Forms.TextBox txCustomChoicePopupTitle;
 		private System.Windows.Forms.GroupBox groupActions;
 		private System.Windows.Forms.Button button13;
@@ -77,7 +77,7 @@ namespace Rags
 			// action panel
 			this.groupBox2 = new System.Windows.Forms.GroupBox();
 			this.cbActive = new System.Windows.Forms.CheckBox();
-			this.checkBox1 = new System.Windows.Forms.CheckBox();
+			this.chkFailOnFirst = new System.Windows.Forms.CheckBox();
 			this.groupBox3 = new System.Windows.Forms.GroupBox();
 			this.radioButton3 = new System.Windows.Forms.RadioButton();
 			this.radioButton4 = new System.Windows.Forms.RadioButton();
@@ -97,7 +97,7 @@ namespace Rags
 			this.button14 = new System.Windows.Forms.Button();
 			this.button13 = new System.Windows.Forms.Button();
 			this.label14 = new System.Windows.Forms.Label();
-			this.tbOverideName = new System.Windows.Forms.TextBox();
+			this.tbOverrideName = new System.Windows.Forms.TextBox();
 			this.btnEditAction = new System.Windows.Forms.Button();
 			// condition panel
 			this.groupBox4 = new System.Windows.Forms.GroupBox();
@@ -173,7 +173,7 @@ namespace Rags
 			this.imageList1.Images.Add(Square(System.Drawing.Color.LimeGreen));
 			// 
 			// contextMenuStrip1: each entry's text is the key QuickMenuItem_Click hands to
-			// mnuActionAdd_Click; RemoveCommand goes to removeCommand
+			// RunMenuEntry; RemoveCommand goes to removeCommand
 			// 
 			this.toolStripMenuItem1.Text = "NewAction";
 			this.toolStripMenuItem2.Text = "RemoveAction";
@@ -245,7 +245,7 @@ namespace Rags
 			this.tvActionsConditions.DragDrop += new System.Windows.Forms.DragEventHandler(this.tvActionsConditions_DragDrop);
 			this.tvActionsConditions.DragDrop += new System.Windows.Forms.DragEventHandler(this.tvActionsConditions_DragMoved);
 			this.tvActionsConditions.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tvActionsConditions_MouseDown);
-			this.tvActionsConditions.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lstCommandChoices_MouseMove);
+			this.tvActionsConditions.MouseMove += new System.Windows.Forms.MouseEventHandler(this.tvActionsConditions_MouseMove);
 			this.tvActionsConditions.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tvActionsConditions_MouseUp);
 			this.tvActionsConditions.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.tvActionsConditions_AfterLabelEdit);
 			this.tvActionsConditions.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvActionsConditions_Click);
@@ -259,9 +259,9 @@ namespace Rags
 			this.cbActive.Text = "Active";
 			Put(this.groupBox2, this.cbActive, 10, 20, 120, 22);
 			this.cbActive.CheckedChanged += new System.EventHandler(this.cbActive_CheckedChanged);
-			this.checkBox1.Text = "Fail on first condition";
-			Put(this.groupBox2, this.checkBox1, 140, 20, 200, 22);
-			this.checkBox1.CheckedChanged += new System.EventHandler(this.rbFailOnFirst_CheckedChanged);
+			this.chkFailOnFirst.Text = "Fail on first condition";
+			Put(this.groupBox2, this.chkFailOnFirst, 140, 20, 200, 22);
+			this.chkFailOnFirst.CheckedChanged += new System.EventHandler(this.chkFailOnFirst_CheckedChanged);
 			this.groupBox3.Text = "Input type";
 			Put(this.groupBox2, this.groupBox3, 10, 48, 180, 200);
 			this.radioButton3.Text = "None";
@@ -297,11 +297,11 @@ namespace Rags
 			this.listBox2.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
 			this.listBox2.AllowDrop = true;
 			Put(this.groupActions, this.listBox2, 10, 46, 250, 130);
-			this.listBox2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lbChoices_MouseDown);
-			this.listBox2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lbChoices_MouseMove);
-			this.listBox2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lbChoices_MouseUp);
-			this.listBox2.DragEnter += new System.Windows.Forms.DragEventHandler(this.lbChoices_DragEnter);
-			this.listBox2.DragDrop += new System.Windows.Forms.DragEventHandler(this.lbChoices_DragDrop);
+			this.listBox2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lbActionChoices_MouseDown);
+			this.listBox2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lbActionChoices_MouseMove);
+			this.listBox2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lbActionChoices_MouseUp);
+			this.listBox2.DragEnter += new System.Windows.Forms.DragEventHandler(this.lbActionChoices_DragEnter);
+			this.listBox2.DragDrop += new System.Windows.Forms.DragEventHandler(this.lbActionChoices_DragDrop);
 			this.button16.Text = "Add";
 			Put(this.groupActions, this.button16, 270, 46, 85, 25);
 			this.button16.Click += new System.EventHandler(this.cmdAddActionChoice_Click);
@@ -310,11 +310,11 @@ namespace Rags
 			this.button14.Click += new System.EventHandler(this.cmdRemActionChoice_Click);
 			this.button13.Text = "Rename";
 			Put(this.groupActions, this.button13, 270, 106, 85, 25);
-			this.button13.Click += new System.EventHandler(this.tbRenameChoice_Click);
+			this.button13.Click += new System.EventHandler(this.cmdRenameActionChoice_Click);
 			this.label14.Text = "Override name";
 			Put(this.groupBox2, this.label14, 200, 128, 180, 20);
-			Put(this.groupBox2, this.tbOverideName, 200, 150, 180, 22);
-			this.tbOverideName.TextChanged += new System.EventHandler(this.tbOverideName_TextChanged);
+			Put(this.groupBox2, this.tbOverrideName, 200, 150, 180, 22);
+			this.tbOverrideName.TextChanged += new System.EventHandler(this.tbOverrideName_TextChanged);
 			this.btnEditAction.Text = "Input overlay...";
 			Put(this.groupBox2, this.btnEditAction, 200, 180, 180, 25);
 			this.btnEditAction.Click += new System.EventHandler(this.buttonAdvancedOverlay_Click);
@@ -329,16 +329,16 @@ namespace Rags
 			Put(this.groupBox4, this.textBox1, 105, 20, 260, 22);
 			this.textBox1.TextChanged += new System.EventHandler(this.cond_name_changed);
 			Put(this.groupBox4, this.listBox3, 10, 48, 260, 80);
-			this.listBox3.SelectedIndexChanged += new System.EventHandler(this.cmdAddCon1_Click);
+			this.listBox3.SelectedIndexChanged += new System.EventHandler(this.listBox3_SelectedIndexChanged);
 			this.button2.Text = "Add And";
 			Put(this.groupBox4, this.button2, 280, 48, 85, 25);
-			this.button2.Click += new System.EventHandler(this.checks_Click);
+			this.button2.Click += new System.EventHandler(this.cmdAddAndCheck_Click);
 			this.button1.Text = "Add Or";
 			Put(this.groupBox4, this.button1, 280, 76, 85, 25);
-			this.button1.Click += new System.EventHandler(this.cmdAddCon_Click);
+			this.button1.Click += new System.EventHandler(this.cmdAddOrCheck_Click);
 			this.button3.Text = "Remove";
 			Put(this.groupBox4, this.button3, 280, 104, 85, 25);
-			this.button3.Click += new System.EventHandler(this.cmdRemCon_Click);
+			this.button3.Click += new System.EventHandler(this.cmdRemCheck_Click);
 			this.label5.Text = "Check";
 			Put(this.groupBox4, this.label5, 10, 140, 90, 20);
 			this.cbConditionStep1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
@@ -352,17 +352,17 @@ namespace Rags
 			Put(this.groupBox4, this.cbConditionStep2, 105, 166, 260, 22);
 			this.cbConditionStep2.SelectedIndexChanged += new System.EventHandler(this.cbConditionStep2_SelectedIndexChanged);
 			this.cbConditionStep2.SelectedIndexChanged += new System.EventHandler(this.cbConditionStep1_FillComparisons);
-			this.cbConditionStep2.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
+			this.cbConditionStep2.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
 			this.label3.Text = "Step 3";
 			Put(this.groupBox4, this.label3, 10, 196, 90, 20);
 			Put(this.groupBox4, this.cbConditionStep3, 105, 194, 260, 22);
 			this.cbConditionStep3.SelectedIndexChanged += new System.EventHandler(this.cbConditionStep3_SelectedIndexChanged);
-			this.cbConditionStep3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
+			this.cbConditionStep3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
 			this.label2.Text = "Value";
 			Put(this.groupBox4, this.label2, 10, 224, 90, 20);
 			Put(this.groupBox4, this.tbConditionStep4, 105, 222, 260, 22);
 			this.tbConditionStep4.TextChanged += new System.EventHandler(this.tbConditionStep4_TextChanged);
-			this.tbConditionStep4.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
+			this.tbConditionStep4.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
 			Put(this.groupBox4, this.textBox2, 105, 250, 170, 22);
 			this.button4.Text = "Save";
 			Put(this.groupBox4, this.button4, 280, 249, 85, 25);
@@ -399,7 +399,7 @@ namespace Rags
 			Put(p1, this.cbCommandStep1, 100, 5, 230, 22);
 			this.cbCommandStep1.SelectedIndexChanged += new System.EventHandler(this.cbCommandStep1_SelectedIndexChanged);
 			this.cbCommandStep1.SelectedIndexChanged += new System.EventHandler(this.cbCommandType_SelectedIndexChanged);
-			this.cbCommandStep1.SelectedIndexChanged += new System.EventHandler(this.cbConditionCommandStep1_SelectedIndexChanged);
+			this.cbCommandStep1.SelectedIndexChanged += new System.EventHandler(this.cbCommandStep1_FillDateDefault);
 			this.cbCommandStep1.SelectedIndexChanged += delegate { this.CommandConditionComboSelectedIndexChanged(); };
 			this.button9.Text = "Help";
 			Put(p1, this.button9, 335, 4, 50, 24);
@@ -408,30 +408,30 @@ namespace Rags
 			Put(p1, this.groupBox1, 5, 32, 385, 95);
 			Put(this.groupBox1, this.tvCommands, 5, 18, 230, 69);
 			this.tvCommands.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvCommands_AfterSelect);
-			this.tvCommands.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterSelect);
+			this.tvCommands.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvCommands_LayoutChoices);
 			this.tvCommands.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.tvCommands_ItemDrag);
 			Put(p1, this.lblCommandStep2, 5, 135, 90, 20);
 			Put(p1, this.cbCommandStep2, 100, 133, 285, 22);
 			this.cbCommandStep2.SelectedIndexChanged += new System.EventHandler(this.cbCommandStep2_SelectedIndexChanged);
 			this.cbCommandStep2.SelectedIndexChanged += new System.EventHandler(this.cbCommandStep2_LayoutStep3);
-			this.cbCommandStep2.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
+			this.cbCommandStep2.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
 			Put(p1, this.lblCommandStep3, 5, 163, 90, 20);
 			Put(p1, this.cbCommandStep3, 100, 161, 285, 22);
 			this.cbCommandStep3.SelectedIndexChanged += new System.EventHandler(this.cbCommandStep3_SelectedIndexChanged);
-			this.cbCommandStep3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
+			this.cbCommandStep3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
 			Put(p1, this.lblCommandStep4, 5, 191, 90, 20);
 			Put(p1, this.txtCommandStep4, 100, 189, 285, 22);
-			this.txtCommandStep4.TextChanged += new System.EventHandler(this.cbCondtionStep2_TextChanged);
-			this.txtCommandStep4.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
+			this.txtCommandStep4.TextChanged += new System.EventHandler(this.txtCommandStep4_TextChanged);
+			this.txtCommandStep4.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
 			Put(p1, this.cbCommandStep4, 100, 189, 285, 22);
 			this.cbCommandStep4.Visible = false;
 			Put(p1, this.lblCommandText, 5, 219, 90, 20);
 			this.txtCommandText.Multiline = true;
 			this.txtCommandText.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			Put(p1, this.txtCommandText, 100, 217, 285, 60);
-			this.txtCommandText.TextChanged += new System.EventHandler(this.tbCommandStep4_TextChanged);
-			this.txtCommandText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lvActions_KeyUp);
-			this.txtCommandText.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.activity_MouseClick);
+			this.txtCommandText.TextChanged += new System.EventHandler(this.txtCommandText_TextChanged);
+			this.txtCommandText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InsertVariable_KeyDown);
+			this.txtCommandText.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OpenRagsEditor_MouseDoubleClick);
 			this.sharpSpellLive1 = new TachyonLabs.SharpSpell.UI.SharpSpellLive();
 			this.sharpSpellLive1.TextBox = this.txtCommandText;
 			this.sharpSpellLive1.DisplayMenu += new System.EventHandler<TachyonLabs.SharpSpell.DisplayMenuEventArgs>(this.SharpSpellLive1_DisplayMenu);
@@ -464,13 +464,13 @@ namespace Rags
 			this.listBox1.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
 			this.listBox1.AllowDrop = true;
 			Put(p2, this.listBox1, 100, 5, 200, 90);
-			this.listBox1.Click += new System.EventHandler(this.lvActions_Click);
-			this.listBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.lvActions_KeyPress);
-			this.listBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lvActions_MouseDown);
-			this.listBox1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lvActions_MouseMove);
-			this.listBox1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lvActions_MouseUp);
-			this.listBox1.DragEnter += new System.Windows.Forms.DragEventHandler(this.lvActions_DragEnter);
-			this.listBox1.DragDrop += new System.Windows.Forms.DragEventHandler(this.lvActions_DragDrop);
+			this.listBox1.Click += new System.EventHandler(this.lbCommandChoices_Click);
+			this.listBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.lbCommandChoices_KeyPress);
+			this.listBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lbCommandChoices_MouseDown);
+			this.listBox1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lbCommandChoices_MouseMove);
+			this.listBox1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lbCommandChoices_MouseUp);
+			this.listBox1.DragEnter += new System.Windows.Forms.DragEventHandler(this.lbCommandChoices_DragEnter);
+			this.listBox1.DragDrop += new System.Windows.Forms.DragEventHandler(this.lbCommandChoices_DragDrop);
 			this.buttonAddNewItem.Text = "Add";
 			Put(p2, this.buttonAddNewItem, 305, 5, 80, 24);
 			this.buttonAddNewItem.Click += new System.EventHandler(this.cmdAddCommandChoice_Click);
@@ -479,7 +479,7 @@ namespace Rags
 			this.buttonDelSelected.Click += new System.EventHandler(this.cmdRemCommandChoice_Click);
 			this.btSaveStringTable.Text = "Rename";
 			Put(p2, this.btSaveStringTable, 305, 61, 80, 24);
-			this.btSaveStringTable.Click += new System.EventHandler(this.lbRenameAction_Click);
+			this.btSaveStringTable.Click += new System.EventHandler(this.cmdRenameCommandChoice_Click);
 			// 
 			// ActionControl
 			// 

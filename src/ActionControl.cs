@@ -1,7 +1,7 @@
 /*
  * Sets up the action editor panel and holds the context it edits against. The constructor builds
  * the designer controls, fills the command and condition pickers, and hides the second pane of
- * splitContainer6. Three static clipboard formats give actions, conditions and commands their own
+ * splitContainer6. The formats in ActionControl.ClipboardFormats.cs give actions, conditions and commands their own
  * registered clipboard types. The setter methods only store the game, page type and object name
  * that the host passes in; they do not refresh any control.
  */
@@ -18,13 +18,13 @@ namespace Rags
     {
         #region Private Fields
         private Misspelling currentMisspelling;
-        private ComboBox cbCurrent;
+        private ComboBox cbLastClicked;
         private object objCurrent;
-        private bool bLoading;
+        private bool bTreeDragArmed;
         private Game CurrentGame;
         private PageType objPageType;
-        private bool bDirty;
-        private bool bChanging;
+        private bool bActionChoiceDragArmed;
+        private bool bCommandChoiceDragArmed;
         private ArrayList alItems;
         private IContainer components;
         private GroupBox groupBox1;
@@ -37,7 +37,7 @@ namespace Rags
         private RadioButton radioButton5;
         private RadioButton radioButton6;
         private RadioButton radioButton7;
-        private CheckBox checkBox1;
+        private CheckBox chkFailOnFirst;
         public TreeView tvActionsConditions;
         private GroupBox groupBox4;
         private Label label1;
@@ -109,7 +109,7 @@ namespace Rags
         /// Set when the control is created, so it holds the construction time until other code
         /// assigns it.
         /// </summary>
-        private DateTime dtLastChange = DateTime.Now;
+        private DateTime dtLastComboClick = DateTime.Now;
         /// <summary>
         /// Starts as an empty string rather than null, so it stays non-null unless SetObjectName is
         /// given null.

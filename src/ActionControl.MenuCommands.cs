@@ -1,11 +1,11 @@
 /*
  * Handles every context-menu command of the actions tree. The command is chosen by the string
- * currentObject and, in some branches, by the page type e. Each branch edits two things in step:
+ * entry and, in some branches, by the page type pageType. Each branch edits two things in step:
  * the Actions, Conditions or command lists of the game data reached through CurrentGame, and the
  * matching nodes of tvActionsConditions, whose Tag holds the data object. Copy and paste move
  * Action, Condition and Command objects through the Windows clipboard under custom format names.
  * The template branches (Examine, Openable, Wearable, Lockable, Carryable) build complete actions
- * with pass commands, a guarding condition and fail text, then show each one through ListAddNode.
+ * with pass commands, a guarding condition and fail text, then show each one through createActionNode.
  */
 using System;
 using System.Collections;
@@ -21,16 +21,16 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 {
 	#region context menus
 	/// <summary>
-	/// Dispatches on currentObject with a chain of string comparisons. Every matched branch ends
+	/// Dispatches on entry with a chain of string comparisons. Every matched branch ends
 	/// the method, so at most one branch runs per call, and an unknown string does nothing. Some
-	/// branches read the parameter e and others read the field objPageType for the page type.
+	/// branches read the parameter pageType and others read the field objPageType for the page type.
 	/// </summary>
-	private void mnuActionAdd_Click(ActionControl.PageType e, string currentObject)
+	private void RunMenuEntry(ActionControl.PageType pageType, string entry)
 	{
-		if (currentObject == "QuickCommands")
+		if (entry == "QuickCommands")
 		{
 			// Under QuickCommands this prompt renames the selected action instead of creating one.
-			// CheckForDuplicates returns true when the name is still free.
+			// checkCondScriptNameSame returns true when the name is still free.
 			GetNameFrm x = new GetNameFrm("Enter the name for the Custom Command:");
 			if (x.ShowDialog() == DialogResult.OK)
 			{
@@ -38,21 +38,21 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				{
 					// The Action and its tree node are renamed together, so the label shown stays
 					// equal to the stored name.
-					Action t = GetSelectedAction();
-					TreeNode p = GetSelectedNode();
-					t.name = x.txtEntry.Text;
-					p.Text = x.txtEntry.Text;
+					Action action = GetSelectedAction();
+					TreeNode node = GetSelectedNode();
+					action.name = x.txtEntry.Text;
+					node.Text = x.txtEntry.Text;
 				}
 				else
 				{
-					DialogResult result1 = MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
+					MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
 				}
 				return;
 			}
 			return;
 		}
 		// NewAction on the timers page takes a separate path from the other pages.
-		if (currentObject == "NewAction")
+		if (entry == "NewAction")
 		{
 			Action a = null;
 			// Timer actions are not named by the user. They are picked from a list that
@@ -80,12 +80,12 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					TreeNode tnA = new TreeNode(a.name, (int)AppImageLists.ActionIcons.DarkBlueGear, (int)AppImageLists.ActionIcons.DarkBlueGear);
 					tnA.Tag = a;
 					tnA.ForeColor = Color.DarkBlue;
-					int nA = this.tvActionsConditions.Nodes.Add(tnA);
+					this.tvActionsConditions.Nodes.Add(tnA);
 					TreeNode tnC = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
-					int nC = tnA.Nodes.Add(tnC);
+					tnA.Nodes.Add(tnC);
 					tnC.ForeColor = Color.Gray;
 					TreeNode tnP = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
-					int nP = tnA.Nodes.Add(tnP);
+					tnA.Nodes.Add(tnP);
 					tnP.ForeColor = Color.Gray;
 					this.tvActionsConditions.SelectedNode = tnA;
 				}
@@ -93,10 +93,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			}
 			// Ordinary pages name the action through a dialog, and the duplicate check uses the
-			// page type e.
+			// page type pageType.
 			GetNameFrm frmName = new GetNameFrm("Enter the name for the Action:");
 			if (frmName.ShowDialog() != DialogResult.OK) return;
-			if (checkCondScriptNameSame(e, frmName.txtEntry.Text))
+			if (checkCondScriptNameSame(pageType, frmName.txtEntry.Text))
 			{
 				a = new Action();
 				a.name = frmName.txtEntry.Text;
@@ -104,51 +104,51 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				TreeNode tnA = new TreeNode(a.name, (int)AppImageLists.ActionIcons.DarkBlueGear, (int)AppImageLists.ActionIcons.DarkBlueGear);
 				tnA.Tag = a;
 				tnA.ForeColor = Color.DarkBlue;
-				int nA = this.tvActionsConditions.Nodes.Add(tnA);
+				this.tvActionsConditions.Nodes.Add(tnA);
 				TreeNode tnC = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
-				int nC = tnA.Nodes.Add(tnC);
+				tnA.Nodes.Add(tnC);
 				tnC.ForeColor = Color.Gray;
 				TreeNode tnP = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
-				int nP = tnA.Nodes.Add(tnP);
+				tnA.Nodes.Add(tnP);
 				tnP.ForeColor = Color.Gray;
 				this.tvActionsConditions.SelectedNode = tnA;
 			}
 			else
 			{
-				DialogResult result2 = MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
+				MessageBox.Show("You already have an Action with that name.  This may cause untold errors, so please don't do it.");
 			}
 			return;
 		}
-		if (currentObject == "CopyAction")
+		if (entry == "CopyAction")
 		{
-			Action k = this.GetSelectedAction();
-			if (k == null) return;
+			Action action = this.GetSelectedAction();
+			if (action == null) return;
 			// The Action is placed on the clipboard under ActionFormat.Name, and PasteAction reads
 			// the same format back.
-			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ActionFormat.Name, k));
+			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ActionFormat.Name, action));
 			return;
 		}
 
 		// ExpandAll and CollapseAll only change the tree view and touch no data.
-		if (currentObject == "ExpandAll")
+		if (entry == "ExpandAll")
 		{
 			this.tvActionsConditions.ExpandAll();
 			return;
 		}
-		if (currentObject == "CollapseAll")
+		if (entry == "CollapseAll")
 		{
 			this.tvActionsConditions.CollapseAll();
 			return;
 		}
-		if (currentObject == "PasteAction")
+		if (entry == "PasteAction")
 		{
 			// GetData with the as-cast yields null when the clipboard holds no Action in this
 			// format, and the branch then does nothing.
 			IDataObject d = Clipboard.GetDataObject();
 			Action pAct = d.GetData(ActionFormat.Name) as Action;
 			if (pAct == null) return;
-			// A free name is added directly, and ListAddNode with -1 and true builds its node.
-			if (checkCondScriptNameSame(e, pAct.name))
+			// A free name is added directly, and createActionNode with -1 and true builds its node.
+			if (checkCondScriptNameSame(pageType, pAct.name))
 			{
 				FindActionList().Add(pAct);
 				createActionNode(pAct, -1, true);
@@ -161,7 +161,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			GetNameFrm x = new GetNameFrm("Enter the name for the Action:");
 			if (x.ShowDialog() != DialogResult.OK) return;
 			// The new name is checked again, so a second clash only shows a warning.
-			if (checkCondScriptNameSame(e, x.txtEntry.Text))
+			if (checkCondScriptNameSame(pageType, x.txtEntry.Text))
 			{
 				pAct.name = x.txtEntry.Text;
 				FindActionList().Add(pAct);
@@ -173,25 +173,25 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			return;
 		}
-		if (currentObject == "CopyCondition")
+		if (entry == "CopyCondition")
 		{
 			Condition c = GetSelectedCondition();
 			if (c == null) return;
-			// Uses the same clipboard scheme as CopyAction, under ConditonFormat.Name.
-			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ConditonFormat.Name, c));
+			// Uses the same clipboard scheme as CopyAction, under ConditionFormat.Name.
+			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(ConditionFormat.Name, c));
 			return;
 		}
-		if (currentObject == "PasteCondition")
+		if (entry == "PasteCondition")
 		{
 			// Only probes the clipboard for a Condition. The actual paste is done by
-			// PasteConditionFromClipboard.
+			// PasteCondition.
 			IDataObject d = Clipboard.GetDataObject();
-			Condition pCond = d.GetData(ConditonFormat.Name) as Condition;
+			Condition pCond = d.GetData(ConditionFormat.Name) as Condition;
 			if (pCond == null) return;
 			PasteCondition();
 			return;
 		}
-		if (currentObject == "CopyCommand")
+		if (entry == "CopyCommand")
 		{
 			// The selected node's Tag must hold a Command. Label nodes have no Tag, and action or
 			// condition nodes hold other types, so all of these end the branch.
@@ -200,7 +200,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(CommandFormat.Name, c));
 			return;
 		}
-		if (currentObject == "PasteCommand")
+		if (entry == "PasteCommand")
 		{
 			// Commands may only be pasted where a command or a label node is selected, never onto
 			// an Action or Condition node.
@@ -217,17 +217,17 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// command is appended to.
 			ArrayList al = getCurActionsArray(tvActionsConditions.SelectedNode.Parent.Text == "Pass" || tvActionsConditions.SelectedNode.Text == "Pass");
 			if (al == null) return;
-			int n = al.Add(pCmd);
+			al.Add(pCmd);
 			// The tree is updated from the pasted Command and the current page type after the data
 			// list already holds it.
 			AddCommandToTree(pCmd, objPageType);
 			return;
 		}
-		if (currentObject == "RemoveAction")
+		if (entry == "RemoveAction")
 		{
-			// The selected action is removed from the owner's Actions list for the page type e.
+			// The selected action is removed from the owner's Actions list for the page type pageType.
 			// Owners that cannot be found are skipped.
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.objects:
 					// Objects and characters are looked up by strObjName as a name.
@@ -274,7 +274,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "RemoveCondition")
+		if (entry == "RemoveCondition")
 		{
 			// Only nodes whose Tag is exactly of type Condition go on. The GetType comparison
 			// rejects subclasses as well as Actions and Commands.
@@ -284,11 +284,11 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			// then lives in the list from GetCurrentItemsActionArray and under GetConditionsNode.
 			if (tvActionsConditions.SelectedNode.Level > 1)
 			{
-				TreeNode b = tvActionsConditions.SelectedNode;
-				Object o = tvActionsConditions.SelectedNode.Tag;
+				TreeNode condNode = tvActionsConditions.SelectedNode;
+				Object cond = tvActionsConditions.SelectedNode.Tag;
 				// With nested conditions on, the selection is moved up one level for any condition
 				// deeper than level 2 before GetCurrentItemsActionArray is called. It is then
-				// restored from b, so the condition's own node is the one removed.
+				// restored from condNode, so the condition's own node is the one removed.
 				if (bNestedConditions)
 				{
 					if (tvActionsConditions.SelectedNode.Tag is Condition)
@@ -299,8 +299,8 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				}
 				ArrayList ap = GetCurrentItemsActionArray(this.objPageType);
 				if (ap == null) return;
-				tvActionsConditions.SelectedNode = b;
-				ap.Remove(o);
+				tvActionsConditions.SelectedNode = condNode;
+				ap.Remove(cond);
 				GetConditionsNode().Nodes.Remove(tvActionsConditions.SelectedNode);
 				return;
 			}
@@ -311,7 +311,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "AddCondition")
+		if (entry == "AddCondition")
 		{
 			GetNameFrm x = new GetNameFrm("Please enter the name of this condition:");
 			if (x.ShowDialog() != DialogResult.OK) return;
@@ -353,7 +353,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				n.Nodes.Add(tnC);
 			// The condition node gets the same two label children as an action node.
 			TreeNode tnCA = new TreeNode("Pass", (int)AppImageLists.ActionIcons.GreenQuestion, (int)AppImageLists.ActionIcons.GreenQuestion);
-			int nca = tnC.Nodes.Add(tnCA);
+			tnC.Nodes.Add(tnCA);
 			tnCA.ForeColor = Color.Gray;
 			TreeNode tnPC = new TreeNode("Fail", (int)AppImageLists.ActionIcons.YellowWrench, (int)AppImageLists.ActionIcons.YellowWrench);
 			tnC.Nodes.Add(tnPC);
@@ -362,35 +362,35 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "AddPassCommand")
+		if (entry == "AddPassCommand")
 		{
 			// These three entries reuse the menu click handlers, passing null for sender and
 			// arguments.
-			addElse(null, null);
+			addPassCommand(null, null);
 			return;
 		}
-		if (currentObject == "AddFailCommand")
+		if (entry == "AddFailCommand")
 		{
-			addCommand(null, null);
+			addFailCommand(null, null);
 			return;
 		}
-		if (currentObject == "EditCommand")
+		if (entry == "EditCommand")
 		{
 			tvActionsConditions_Click(null, null);
 			return;
 		}
 
-		if (currentObject == "Examine")
+		if (entry == "Examine")
 		{
 			// Builds an "Examine" action whose pass command shows the description of the page's
 			// own item. Each page type puts it into its owner's Actions list.
 			Action aLook = null;
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.characters:
 					Character ch = CurrentGame.GetCharacterByName(strObjName);
 					// The character's description command is targeted by Charname.
-					if (ch != null && checkCondScriptNameSame(e, "Examine"))
+					if (ch != null && checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						ch.Actions.Add(aLook);
@@ -405,7 +405,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 				case PageType.objects:
 					GameObject go = CurrentGame.GetObjectByName(strObjName);
-					if (go != null && checkCondScriptNameSame(e, "Examine"))
+					if (go != null && checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						go.Actions.Add(aLook);
@@ -419,7 +419,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					}
 					break;
 				case PageType.player:
-					if (checkCondScriptNameSame(e, "Examine"))
+					if (checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						CurrentGame.ThePlayer.Actions.Add(aLook);
@@ -435,7 +435,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					// The room version adds two pass commands, description then picture. Both
 					// target Room.CurrentRoomGuid as text rather than strObjName.
 					Room rm = CurrentGame.GetRoomByID(new Guid(strObjName));
-					if (rm != null && checkCondScriptNameSame(e, "Examine"))
+					if (rm != null && checkCondScriptNameSame(pageType, "Examine"))
 					{
 						aLook = new Action();
 						rm.Actions.Add(aLook);
@@ -458,9 +458,9 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Openable")
+		if (entry == "Openable")
 		{
-			// Open and Close go into GetCurrentActions, so this template works on any page. Only
+			// Open and Close go into FindActionList, so this template works on any page. Only
 			// object pages ask to set bOpenable first, and declining ends the branch.
 			ArrayList apc = FindActionList();
 			string objname = this.strObjName;
@@ -479,7 +479,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			// Open and Close are checked for duplicates separately, so an existing one does not
 			// block the other.
-			if (checkCondScriptNameSame(e, "Open"))
+			if (checkCondScriptNameSame(pageType, "Open"))
 			{
 				// Open's pass commands set the object open and then print a result. The "Check if
 				// Closed" condition carries fail text for an object that is already open. For
@@ -499,7 +499,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdOpenAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cmdOpenAction.CommandName = "Display Result Text";
 				cmdOpenAction.CommandText = "The " + objname + " is now open.";
-				int n = aOpenObject.PassCommands.Add(cmdOpenAction);
+				aOpenObject.PassCommands.Add(cmdOpenAction);
 
 				Condition condPass = new Condition("Check if Closed");
 				aOpenObject.Conditions.Add(condPass);
@@ -512,12 +512,12 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdOpenAction.CommandName = "Display Fail Text";
 				cmdOpenAction.CommandText = "The " + objname + " is already open!";
 				cmdOpenAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
-				n = condPass.FailCommands.Add(cmdOpenAction);
+				condPass.FailCommands.Add(cmdOpenAction);
 
 				createActionNode(aOpenObject, -1, true);
 			}
 
-			if (checkCondScriptNameSame(e, "Close"))
+			if (checkCondScriptNameSame(pageType, "Close"))
 			{
 				// Close mirrors Open, with "Closed" and "Open" swapped in the command and in the
 				// check.
@@ -526,7 +526,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				aCloseObject.name = "Close";
 				aCloseObject.bActive = true;
 				Command cmdCloseAction = new Command();
-				int n = aCloseObject.PassCommands.Add(cmdCloseAction);
+				aCloseObject.PassCommands.Add(cmdCloseAction);
 				cmdCloseAction.CommandName = "Set Object to Closed";
 				cmdCloseAction.cmdtype = Command.CommandType.CT_SETOPENCLOSED;
 				cmdCloseAction.CommandPart2 = objname;
@@ -535,10 +535,10 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdCloseAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 				cmdCloseAction.CommandName = "Display Result Text";
 				cmdCloseAction.CommandText = "The " + objname + " is now closed.";
-				n = aCloseObject.PassCommands.Add(cmdCloseAction);
+				aCloseObject.PassCommands.Add(cmdCloseAction);
 
 				Condition condPass = new Condition("Check if Open");
-				n = aCloseObject.Conditions.Add(condPass);
+				aCloseObject.Conditions.Add(condPass);
 				Check objectCheck = condPass.Checks[0] as Check;
 				objectCheck.CondType = Condition.ConditionType.CT_Item_State_Check;
 				objectCheck.ConditionStep2 = objname;
@@ -548,28 +548,28 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				cmdCloseAction.CommandName = "Display Fail Text";
 				cmdCloseAction.CommandText = "The " + objname + " is already closed!";
 				cmdCloseAction.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
-				n = condPass.FailCommands.Add(cmdCloseAction);
+				condPass.FailCommands.Add(cmdCloseAction);
 				createActionNode(aCloseObject, -1, true);
 			}
 			return;
 		}
 
-		if (currentObject == "Encumbrance")
+		if (entry == "Encumbrance")
 		{
 			// Encumbrance reuses mnuObjectEncumber_Click with null arguments.
 			mnuObjectEncumber_Click(null, null);
 			return;
 		}
 
-		if (currentObject == "Wearable")
+		if (entry == "Wearable")
 		{
 			ArrayList apc = null;
 			string objname = "";
 			// Wear and Remove only apply to objects. Other pages get a message, and nothing is
 			// built.
-			if (e != PageType.objects)
+			if (pageType != PageType.objects)
 			{
-				DialogResult r = MessageBox.Show("That cannot go here.");
+				MessageBox.Show("That cannot go here.");
 				return;
 			}
 			GameObject go = CurrentGame.GetObjectByName(this.strObjName);
@@ -585,7 +585,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			apc = go.Actions;
 			objname = go.name;
 
-			if (this.checkCondScriptNameSame(e, "Wear"))
+			if (this.checkCondScriptNameSame(pageType, "Wear"))
 			{
 				// Wear starts active. Its pass commands mark the item worn and set two object
 				// actions to "false" before printing the result.
@@ -641,7 +641,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(awear, -1, true);
 			}
 
-			if (checkCondScriptNameSame(e, "Remove"))
+			if (checkCondScriptNameSame(pageType, "Remove"))
 			{
 				// Remove starts inactive (bActive false) and reverses Wear: it sets the item not
 				// worn, sets the two object actions to "true", then prints the result text.
@@ -697,7 +697,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Lockable")
+		if (entry == "Lockable")
 		{
 			// Only object pages prompt to set bLockable. Character pages skip the prompt.
 			if (this.objPageType == PageType.objects)
@@ -715,7 +715,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			string objname = "";
 			// apc and objname come from an object or a character. objname is the object's name or
 			// the character's Charname.
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.objects:
 					apc = CurrentGame.GetObjectByName(this.strObjName).Actions;
@@ -728,7 +728,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			}
 			// Lock is guarded by a state check for "Unlocked", and Unlock by one for "Locked",
 			// each with its own fail text.
-			if (this.checkCondScriptNameSame(e, "Lock"))
+			if (this.checkCondScriptNameSame(pageType, "Lock"))
 			{
 				Action aLock = new Action();
 				apc.Add(aLock);
@@ -760,7 +760,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				createActionNode(aLock, -1, true);
 			}
 
-			if (checkCondScriptNameSame(e, "Unlock"))
+			if (checkCondScriptNameSame(pageType, "Unlock"))
 			{
 				Action aLock = new Action();
 				apc.Add(aLock);
@@ -793,7 +793,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 			return;
 		}
 
-		if (currentObject == "Carryable")
+		if (entry == "Carryable")
 		{
 			// Object pages get the same prompt pattern, here for bCarryable.
 			if (this.objPageType == PageType.objects)
@@ -810,7 +810,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 
 			ArrayList apc = null;
 			String objname = "";
-			switch (e)
+			switch (pageType)
 			{
 				case PageType.objects:
 					apc = CurrentGame.GetObjectByName(this.strObjName).Actions;
@@ -822,7 +822,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 					break;
 			}
 
-			if (checkCondScriptNameSame(e, "Take"))
+			if (checkCondScriptNameSame(pageType, "Take"))
 			{
 				// Take starts active. It moves the item to inventory, prints the result, then sets
 				// two object actions to "false" and "true"; the commands are named for turning
@@ -855,7 +855,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				atake.PassCommands.Add(cTake);
 				createActionNode(atake, -1, true);
 			}
-			if (checkCondScriptNameSame(e, "Drop"))
+			if (checkCondScriptNameSame(pageType, "Drop"))
 			{
 				// Drop starts inactive and mirrors Take. It moves the item to the room whose GUID
 				// is Room.CurrentRoomGuid, then sets the two object actions the other way round.

@@ -2,7 +2,7 @@
  * Builds and edits a tree view of a game item's actions, in which each action node holds its
  * condition nodes followed by "Pass" and "Fail" branches, and each condition node again holds
  * "Pass" and "Fail" branches of commands and nested conditions. RefreshActions rebuilds the whole
- * tree from getActionsArray through createActionNode, createCondNode and createCommandNode,
+ * tree from FindActionList through createActionNode, createCondNode and createCommandNode,
  * tagging every node with the Action, Condition or Command it shows. The add and remove handlers
  * change both the data list from getCurActionsArray and the matching tree branch from
  * getCurTreeNode, so the tree stays a mirror of the data. The reconcile methods walk a command or
@@ -158,7 +158,7 @@ namespace Rags
             {
                 Check c = (Check)cond.Checks[i];
                 string newname = string.Empty;
-                // CT_OPENEXIT checks take the object name and CT_PLAYER_IN_ROOM checks take the
+                // CT_OPENEXIT checks take the object name and CT_Player_In_Room checks take the
                 // room name. Every other check type leaves newname empty and falls back to
                 // getOldNameTranslation for the current page.
                 switch (c.CondType)
@@ -323,7 +323,7 @@ namespace Rags
         /// selected first. createCondNode always adds "Pass" before "Fail", so that child is the
         /// Pass node, and the branch lookup then starts from a node under the condition.
         /// </summary>
-        private void addCommand(object sender, System.EventArgs e)
+        private void addFailCommand(object sender, System.EventArgs e)
         {
             if (this.tvActionsConditions.SelectedNode.Tag is Condition)
                 this.tvActionsConditions.SelectedNode = this.tvActionsConditions.SelectedNode.Nodes[0];
@@ -334,7 +334,7 @@ namespace Rags
             // Create new command, add to data store within appropriate action
             Command c = new Command();
             c.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
-            int newposition = addto.Add(c);
+            addto.Add(c);
             // Add to node data store
             TreeNode curTreeNode = getCurTreeNode(false);
             TreeNode newNode = new TreeNode(Command.GetCommandName(Command.CommandType.CT_DISPLAYTEXT), 3, 3);
@@ -342,7 +342,7 @@ namespace Rags
             // made through the tree change the stored data.
             newNode.Tag = c;
             newNode.ForeColor = System.Drawing.Color.DarkGoldenrod;
-            int pos = curTreeNode.Nodes.Add(newNode);
+            curTreeNode.Nodes.Add(newNode);
             tvActionsConditions.SelectedNode = newNode;
             // Choosing the display-text item in cbCommandStep1 and calling its change handler
             // directly makes the command editor show the new command's fields, just as a user
@@ -461,11 +461,11 @@ namespace Rags
         }
 
         /// <summary>
-        /// Mirrors addCommand but passes true, so the new display-text command goes into the branch
+        /// Mirrors addFailCommand but passes true, so the new display-text command goes into the branch
         /// titled "Pass". A selected condition is first swapped for its first child, the Pass node,
-        /// just as addCommand does.
+        /// just as addFailCommand does.
         /// </summary>
-        private void addElse(object sender, System.EventArgs e)
+        private void addPassCommand(object sender, System.EventArgs e)
         {
             Condition curActiveCond = tvActionsConditions.SelectedNode.Tag as Condition;
             if (curActiveCond != null)
@@ -478,13 +478,13 @@ namespace Rags
             c = new Command();
             c.cmdtype = Command.CommandType.CT_DISPLAYTEXT;
 
-            int newposition = addto.Add(c);
+            addto.Add(c);
             // Add to node data store
             TreeNode curTreeNode = getCurTreeNode(true);
             TreeNode newNode = new TreeNode(Command.GetCommandName(Command.CommandType.CT_DISPLAYTEXT), 3, 3);
             newNode.Tag = c;
             newNode.ForeColor = System.Drawing.Color.DarkGoldenrod;
-            int pos = curTreeNode.Nodes.Add(newNode);
+            curTreeNode.Nodes.Add(newNode);
 
             tvActionsConditions.SelectedNode = newNode;
             this.cbCommandStep1.SelectedItem = Command.GetCommandItem(cbCommandStep1, Command.CommandType.CT_DISPLAYTEXT);
@@ -507,7 +507,7 @@ namespace Rags
             newCondNode.Nodes.Add(passNode);
             passNode.ForeColor = System.Drawing.Color.Gray;
             TreeNode failNode = new TreeNode("Fail", 4, 4);
-            int pos = newCondNode.Nodes.Add(failNode);
+            newCondNode.Nodes.Add(failNode);
             failNode.ForeColor = System.Drawing.Color.Gray;
             // add sub-command branches
             for (int downline = 0; downline < cond.PassCommands.Count; downline++)
@@ -551,7 +551,7 @@ namespace Rags
             tvActionsConditions.SelectedNode = newCondNode;
         }
         /// <summary>
-        /// Command nodes use image 3, take their text from getCommandNodeText, and carry the
+        /// Command nodes use image 3, take their text from GetCommandText, and carry the
         /// Command itself as Tag so edits reach the data.
         /// </summary>
         private void createCommandNode(Command cmd, TreeNode parentNode)
@@ -582,10 +582,10 @@ namespace Rags
             }
             // add Pass and Fail commands
             TreeNode passNode = new TreeNode("Pass", 5, 5);
-            int pos = newActionNode.Nodes.Add(passNode);
+            newActionNode.Nodes.Add(passNode);
             passNode.ForeColor = System.Drawing.Color.Gray;
             TreeNode failNode = new TreeNode("Fail", 4, 4);
-            pos = newActionNode.Nodes.Add(failNode);
+            newActionNode.Nodes.Add(failNode);
             failNode.ForeColor = System.Drawing.Color.Gray;
             // add sub-command branches
             for (int downline = 0; downline < act.PassCommands.Count; downline++)
@@ -625,7 +625,7 @@ namespace Rags
         }
             
         /// <summary>
-        /// Clears and rebuilds the whole tree from getActionsArray, appending one unselected action
+        /// Clears and rebuilds the whole tree from FindActionList, appending one unselected action
         /// node per entry. Each entry must be an Action, or the cast throws. Clearing first means
         /// repeated calls never duplicate nodes. BeginUpdate and EndUpdate sit in try and finally
         /// so drawing resumes even if the build fails, and updateControlState runs last so the
@@ -661,17 +661,17 @@ namespace Rags
         private void addActionWizard_Click(object sender, EventArgs e)
         {
             AddActionWizard wizard = new AddActionWizard();
-            DialogResult result = wizard.ShowDialog();
+            wizard.ShowDialog();
             wizard.Dispose();
         }
 
         /// <summary>
         /// Appends an And check to the selected condition. It refuses with a message, and adds
         /// nothing, when the condition already holds a loop check over objects, rooms, characters
-        /// or exits. ArrayList.Add returns the new check's index, and after addConditionLine that
+        /// or exits. ArrayList.Add returns the new check's index, and after ReloadConditions that
         /// index is selected in listBox3.
         /// </summary>
-        private void checks_Click(object sender, EventArgs e)
+        private void cmdAddAndCheck_Click(object sender, EventArgs e)
         {
             Condition cond = GetSelectedCondition();
             if (cond != null)
@@ -683,7 +683,7 @@ namespace Rags
                     if (c.CondType == Condition.ConditionType.CT_Loop_Items || c.CondType == Condition.ConditionType.CT_Loop_Rooms || c.CondType == Condition.ConditionType.CT_Loop_Characters || c.CondType == Condition.ConditionType.CT_Loop_Exits)
                     {
                         foundLoop = true;
-                        DialogResult dr = MessageBox.Show("You cannot add another loop");
+                        MessageBox.Show("You cannot add another loop");
                         break;
                     }
                 } 

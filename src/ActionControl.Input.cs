@@ -1,7 +1,7 @@
 /*
  * Handles user input for the action editor panel. Key presses in the actions/conditions tree are
  * mapped to paste, copy, cut, delete, undo, hotkey assignment and numbered clipboard slots, each
- * routed through DelSomething with objPageType, BeforeChangeAction (the undo snapshot), pasteItemToolStripMenuItem or methods on
+ * routed through DelSomething with objPageType, BeforeChangeAction (the undo snapshot), PasteFromClipboard or methods on
  * CurrentGame. Selection and combo changes resize tvCommands and show or hide the string-table controls.
  * Text edits write straight into the Action or Command held in the selected tree node's Tag.
  * Clicks on operand fields open a modal RagsEditor bound to the sending control, and the
@@ -31,9 +31,9 @@ namespace Rags
 			if(e.KeyData == (Keys.Control | Keys.V))
 			{
 				// Paste needs no selection for an action; it takes the undo snapshot and then pastes what
-				// the clipboard holds with pasteItemToolStripMenuItem.
+				// the clipboard holds with PasteFromClipboard.
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.Z))
 			{
@@ -198,7 +198,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D1))
 			{	
@@ -206,7 +206,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D2))
 			{	
@@ -214,7 +214,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D3))
 			{	
@@ -222,7 +222,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D4))
 			{	
@@ -230,7 +230,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D5))
 			{	
@@ -238,7 +238,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D6))
 			{
@@ -246,7 +246,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D7))
 			{	
@@ -254,7 +254,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D8))
 			{	
@@ -262,7 +262,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 			else if (e.KeyData == (Keys.Control | Keys.D9))
 			{
@@ -272,7 +272,7 @@ namespace Rags
 				if(success ==false)
 					return; // don't delete those nodes!
 				BeforeChangeAction();
-				pasteItemToolStripMenuItem();
+				PasteFromClipboard();
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace Rags
 			tvCommands.Width=cbCommandStep1.Width;
 		}
 
-		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		private void tvCommands_LayoutChoices(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
 			// tvCommands nodes carry a Command.CommandType in Tag. Any other Tag, including null,
 			// makes the unboxing cast throw, so the node is treated as CT_UNINITIALIZED and the
@@ -351,11 +351,11 @@ namespace Rags
 			// Opens a modal HelpFrm titled with the step-one combo text and filled from
 			// Command.GetCommandHelpText, using the selected item's ctindex. ShowDialog does not
 			// dispose the form on close, so Dispose is called explicitly.
-			HelpFrm p = new HelpFrm();
-			p.lblTitle.Text = cbCommandStep1.Text;
-			p.rtText.AppendText(Command.GetCommandHelpText(((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex));
-			DialogResult dr = p.ShowDialog();
-			p.Dispose();
+			HelpFrm help = new HelpFrm();
+			help.lblTitle.Text = cbCommandStep1.Text;
+			help.rtText.AppendText(Command.GetCommandHelpText(((CommandConditionComboItem)cbCommandStep1.SelectedItem).ctindex));
+			help.ShowDialog();
+			help.Dispose();
 
 		}
 
@@ -374,50 +374,50 @@ namespace Rags
 			}
 		}
 
-		private void activity_MouseClick(object sender, MouseEventArgs e)
+		private void OpenRagsEditor_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
 			// Shared by text boxes and combo boxes: the sender is passed by ref to a modal
-			// RagsEditor together with parent. Any other sender type opens nothing.
+			// RagsEditor together with CurrentGame. Any other sender type opens nothing.
 			TextBox tb = sender as TextBox;
 			ComboBox comboBox = sender as ComboBox;	
-			Form a = null;
+			Form editor = null;
 			if(tb != null)
 			{
-				a = new RagsEditor(ref tb, CurrentGame);
+				editor = new RagsEditor(ref tb, CurrentGame);
 				
 			}
 			else if(comboBox !=null)
 			{
-				a = new RagsEditor(ref comboBox, CurrentGame);
+				editor = new RagsEditor(ref comboBox, CurrentGame);
 				
 			}
-			if(a !=null)
+			if(editor !=null)
 			{
-				DialogResult r = a.ShowDialog();
-				a.Dispose();
+				editor.ShowDialog();
+				editor.Dispose();
 			}
 		}
 
-		private void activity_KeyDown(object sender, EventArgs e)
+		private void OpenRagsEditor_KeyDown(object sender, EventArgs e)
 		{
-			// Whenever it is raised, this opens the same RagsEditor as activity_MouseClick.
+			// Whenever it is raised, this opens the same RagsEditor as OpenRagsEditor_MouseDoubleClick.
 			TextBox tb = sender as TextBox;
 			ComboBox comboBox = sender as ComboBox;	
-			RagsEditor a = null;
+			RagsEditor editor = null;
 			if(tb != null)
 			{
-				a = new RagsEditor(ref tb, CurrentGame);
+				editor = new RagsEditor(ref tb, CurrentGame);
 				
 			}
 			else if(comboBox !=null)
 			{
-				a = new RagsEditor(ref comboBox, CurrentGame);
+				editor = new RagsEditor(ref comboBox, CurrentGame);
 				
 			}
-			if(a !=null)
+			if(editor !=null)
 			{
-				a.ShowDialog();
-				a.Dispose();
+				editor.ShowDialog();
+				editor.Dispose();
 			}
 		}
 
@@ -432,9 +432,9 @@ namespace Rags
 			// For example, with a 500 ms setting, clicks 300 ms apart open the editor and clicks
 			// 600 ms apart do not.
 			ComboBox currentComboBox = sender as ComboBox;
-			if(cbCurrent==currentComboBox)
+			if(cbLastClicked==currentComboBox)
 			{
-				TimeSpan myTimeSpan = DateTime.Now - dtLastChange;
+				TimeSpan myTimeSpan = DateTime.Now - dtLastComboClick;
 				TimeSpan myDoubleClickSpan = TimeSpan.FromMilliseconds( SystemInformation.DoubleClickTime ) ;
 				if (myTimeSpan.TotalMilliseconds  <= myDoubleClickSpan.TotalMilliseconds)
 				{
@@ -442,17 +442,17 @@ namespace Rags
 					RagsEditor caller = new RagsEditor(ref currentComboBox, CurrentGame);
 					if(caller !=null)
 					{
-						DialogResult di = caller.ShowDialog();
+						caller.ShowDialog();
 						caller.Dispose();
 					}
 				}
 			}
 			else
 				// Single Click
-				cbCurrent = currentComboBox;
-			// dtLastChange is updated on every click, so the interval is always measured from the
+				cbLastClicked = currentComboBox;
+			// dtLastComboClick is updated on every click, so the interval is always measured from the
 			// previous click on any combo.
-			dtLastChange = DateTime.Now;
+			dtLastComboClick = DateTime.Now;
 		}
 
 		private void rbEpisodic_CheckedChanged(object sender, System.EventArgs e)
@@ -510,9 +510,9 @@ namespace Rags
 			}
 
 			// Add custom options to the bottom of the list
-			MenuItem m = mnu.MenuItems.Add("-");
-			MenuItem add = mnu.MenuItems.Add("Add To Dictionary", new EventHandler(AddToDictionary));
-			MenuItem ignore = mnu.MenuItems.Add("Ignore All", new EventHandler(IgnoreWord));
+			mnu.MenuItems.Add("-");
+			mnu.MenuItems.Add("Add To Dictionary", new EventHandler(AddToDictionary));
+			mnu.MenuItems.Add("Ignore All", new EventHandler(IgnoreWord));
 
 			// The menu opens at the mouse position reported by SharpSpell, over the checked text
 			// box.
@@ -556,13 +556,13 @@ namespace Rags
 		/// <summary>
 		/// Edits the engine-wide overlay data from GetSelectedAction() and needs no tree
 		/// selection. btAdvancedOverlay_Click edits the selected Command's EnhInputData instead;
-		/// both pass parent by ref.
+		/// both pass CurrentGame by ref.
 		/// </summary>
 		private void buttonAdvancedOverlay_Click(object sender, EventArgs e)
 		{
 			// no node selection
 			AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref GetSelectedAction().EnhInputData, ref CurrentGame);
-			DialogResult dr = f.ShowDialog();
+			f.ShowDialog();
 		}
 
 		private void btAdvancedOverlay_Click(object sender, EventArgs e)
@@ -575,18 +575,18 @@ namespace Rags
 			if(c != null)
 			{
 				AdvancedOverlayFrm f = new AdvancedOverlayFrm(ref c.EnhInputData, ref CurrentGame);
-				DialogResult dr = f.ShowDialog();
+				f.ShowDialog();
 			}
 		}
 
-		private void tbOverideName_TextChanged(object sender, EventArgs e)
+		private void tbOverrideName_TextChanged(object sender, EventArgs e)
 		{
 			// The override name is written into the selected Action's overridename on every text
 			// change; non-Action nodes ignore it.
 			Action a =  tvActionsConditions.SelectedNode.Tag as Action;
 			if(a!=null)
 			{
-				a.overridename = tbOverideName.Text;
+				a.overridename = tbOverrideName.Text;
 			}
 		}
 

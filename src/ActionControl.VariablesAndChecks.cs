@@ -20,12 +20,12 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible custom properties to interact with from the scripting engine - using the scripted object list
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateCustomPropertiesScriptedObjects(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateCustomPropertiesScriptedObjects(ref ComboBox cb)
 		{
 			// Clearing first means opening the box again rebuilds the list rather than appending
 			// duplicates.
-			e.Items.Clear();
+			cb.Items.Clear();
 			if (CurrentGame.ObjectList.Count>0) 
 			{
 				int b = 0;
@@ -39,7 +39,7 @@ namespace Rags
 					{
 						foreach (CustomProperty cp in o.CustomProperties)
 						{
-							e.Items.Add(cp.Name);
+							cb.Items.Add(cp.Name);
 							b++;
 						}
 					}
@@ -47,7 +47,7 @@ namespace Rags
 					// when the block above already added them bare.
 					foreach (CustomProperty cp in o.CustomProperties)
 					{
-						e.Items.Add(o.name + ": " + cp.Name);
+						cb.Items.Add(o.name + ": " + cp.Name);
 					}
 				}
 			}
@@ -56,25 +56,25 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible custom properties to interact with from the scripting engine - player property management
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateCustomPropertiesPlayer(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateCustomPropertiesPlayer(ref ComboBox cb)
 		{
 			// Unlike the object version, this lists only the player's own properties, unprefixed,
 			// with no count guard.
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (CustomProperty cp in CurrentGame.ThePlayer.CustomProperties)
 			{
-				e.Items.Add(cp.Name);
+				cb.Items.Add(cp.Name);
 			}
 		}
 
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - all variables, with array entries
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesAll(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesAll(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// The three array types are expanded element by element so a single entry can be
@@ -90,18 +90,18 @@ namespace Rags
 							// The inner list's last index is Count - 1, so element 2 holding an
 							// ArrayList of 5 items shows as "name[2, 0 to 4]". An empty inner list
 							// shows "0 to -1".
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
 				else
 				{
 					// Scalar and any other non-array types appear under their bare name.
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 			}
 		}
@@ -109,25 +109,25 @@ namespace Rags
 		/// <summary>
 		/// Read out the names of all variables from the scripting engine
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesNamesOnly(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesNamesOnly(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Lists every variable once regardless of type, with no array expansion, for
 				// places that need a whole variable rather than an element.
-				e.Items.Add(v.varname);
+				cb.Items.Add(v.varname);
 			}
 		}
 
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - numbers and dates
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesNumbersAndDates(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesNumbersAndDates(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Only number and date types are offered here; string and string-array variables
@@ -135,7 +135,7 @@ namespace Rags
 				if ((v.vartype==GameVariable.VarType.VT_DATETIME)||
 					(v.vartype==GameVariable.VarType.VT_NUMBER))
 				{
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 				else if ((v.vartype==GameVariable.VarType.VT_NUMBERARRAY)||
 					(v.vartype==GameVariable.VarType.VT_DATETIMEARRAY))
@@ -144,11 +144,11 @@ namespace Rags
 					{
 						if (v.VarArray[b] is ArrayList)
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
@@ -158,10 +158,10 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - classic look up table variables
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesClassic(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesClassic(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			if (CurrentGame.VariableList.Count>0)
 			{
 				foreach (GameVariable v in CurrentGame.VariableList)
@@ -171,7 +171,7 @@ namespace Rags
 					if ((v.vartype==GameVariable.VarType.VT_STRING)||
 						(v.vartype==GameVariable.VarType.VT_NUMBER))
 					{
-						e.Items.Add(v.varname);
+						cb.Items.Add(v.varname);
 					}
 					else if ((v.vartype==GameVariable.VarType.VT_STRINGARRAY)||
 						(v.vartype==GameVariable.VarType.VT_NUMBERARRAY))
@@ -180,11 +180,11 @@ namespace Rags
 						{
 							if (v.VarArray[b] is ArrayList)
 							{
-								e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+								cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 							}
 							else
 							{
-								e.Items.Add(v.varname + "[" + b.ToString() + "]");
+								cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 							}
 						}
 					}
@@ -195,17 +195,17 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - strings
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesStrings(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesStrings(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Strings only; the array branch below uses the same element format as the other
 				// Populate methods.
 				if (v.vartype==GameVariable.VarType.VT_STRING)
 				{
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 				else if (v.vartype==GameVariable.VarType.VT_STRINGARRAY)
 				{
@@ -213,11 +213,11 @@ namespace Rags
 					{
 						if (v.VarArray[b] is ArrayList)
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
@@ -227,16 +227,16 @@ namespace Rags
 		/// <summary>
 		/// Read out the possible variables to interact with from the scripting engine - numbers
 		/// </summary>
-		/// <param name="e">The combo box to update</param>
-		private void PopulateVariablesNumbers(ref ComboBox e)
+		/// <param name="cb">The combo box to update</param>
+		private void PopulateVariablesNumbers(ref ComboBox cb)
 		{
-			e.Items.Clear();
+			cb.Items.Clear();
 			foreach (GameVariable v in CurrentGame.VariableList)
 			{
 				// Numbers only; dates are excluded here, unlike PopulateVariablesNumbersAndDates.
 				if (v.vartype==GameVariable.VarType.VT_NUMBER)
 				{
-					e.Items.Add(v.varname);
+					cb.Items.Add(v.varname);
 				}
 				else if (v.vartype==GameVariable.VarType.VT_NUMBERARRAY)
 				{
@@ -244,11 +244,11 @@ namespace Rags
 					{
 						if (v.VarArray[b] is ArrayList)
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + ", 0 to " + (((ArrayList)(v.VarArray[b])).Count - 1).ToString() + "]");
 						}
 						else
 						{
-							e.Items.Add(v.varname + "[" + b.ToString() + "]");
+							cb.Items.Add(v.varname + "[" + b.ToString() + "]");
 						}
 					}
 				}
@@ -265,7 +265,7 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbActive_CheckedChanged(object sender, System.EventArgs e)
 		{
-			// FindAction can return null, in which case the checkbox change is not stored
+			// GetSelectedAction can return null, in which case the checkbox change is not stored
 			// anywhere.
 			Action a = GetSelectedAction();
 			if (a!=null)
@@ -277,10 +277,10 @@ namespace Rags
 		/// </summary>
 		/// <param name="isPass">Whether it should be pass (true) or fail (false)</param>
 		/// <returns>The class of commands that should be iterated over</returns>
-		private ArrayList GetMyPSSCommands(bool isPass)
+		private ArrayList GetPassOrFailCommands(bool isPass)
 		{
 			ArrayList result = null;
-			// In action mode the list comes straight from FindAction. In condition mode a missing
+			// In action mode the list comes straight from GetSelectedAction. In condition mode a missing
 			// condition leaves result null, so callers must handle a null return.
 			if (selectedNodeIsActionLevel())
 			{
@@ -340,16 +340,16 @@ namespace Rags
 		{
 			// When the selected node's Tag is not a Condition, the parent node is tried, so a
 			// child node still edits its owning condition; with no node selected there is none.
-			Condition a = GetSelectedCondition();
-			if (a != null)
+			Condition cond = GetSelectedCondition();
+			if (cond != null)
 			{
-				((Check)(a.Checks[listBox3.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
+				((Check)(cond.Checks[listBox3.SelectedIndex])).CondType = ((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex;
 				// The first list entry shows only the condition text. Later entries are prefixed
 				// with the check's CkType name and a colon, which keeps the joining type visible
 				// in the list.
 				if (listBox3.SelectedIndex>0)
 				{
-					listBox3.Items[listBox3.SelectedIndex] = ((Check)(a.Checks[listBox3.SelectedIndex])).CkType.ToString() + ":" + cbConditionStep1.Text;
+					listBox3.Items[listBox3.SelectedIndex] = ((Check)(cond.Checks[listBox3.SelectedIndex])).CkType.ToString() + ":" + cbConditionStep1.Text;
 				}
 				else
 					listBox3.Items[listBox3.SelectedIndex] = cbConditionStep1.Text;
@@ -364,8 +364,8 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep2_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			Condition a = GetSelectedCondition();
-			if (a != null)
+			Condition cond = GetSelectedCondition();
+			if (cond != null)
 			{
 				// A room choice is stored by its UniqueID string so the check refers to the room
 				// by id. Any other item, or free text, is stored as typed and passed to
@@ -373,11 +373,11 @@ namespace Rags
 				RoomComboItem rc = cbConditionStep2.SelectedItem as RoomComboItem;
 				if (rc != null)
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep2 = rc.UniqueID.ToString();
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep2 = rc.UniqueID.ToString();
 				}
 				else
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep2 = cbConditionStep2.Text;
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep2 = cbConditionStep2.Text;
 					CurrentGame.ValidateText(cbConditionStep2.Text);
 				}
 			}
@@ -391,19 +391,19 @@ namespace Rags
 		/// <param name="e">Ignored...only exists because Visual Studio says it needs to exist</param>
 		void cbConditionStep3_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			Condition a = GetSelectedCondition();
+			Condition cond = GetSelectedCondition();
 			// Same rule as step 2: room items store their UniqueID, other text is stored verbatim
 			// and validated.
 			RoomComboItem rc = cbConditionStep3.SelectedItem as RoomComboItem;
-			if (a != null)
+			if (cond != null)
 			{
 				if (rc != null)
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep3 = rc.UniqueID.ToString();
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep3 = rc.UniqueID.ToString();
 				}
 				else
 				{
-					((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep3 = cbConditionStep3.Text;
+					((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep3 = cbConditionStep3.Text;
 					CurrentGame.ValidateText(cbConditionStep3.Text);
 				}
 			}						
@@ -418,7 +418,7 @@ namespace Rags
 		{
 			if (tvActionsConditions.SelectedNode==null)
 				return;
-			Condition a = GetSelectedCondition();
+			Condition cond = GetSelectedCondition();
 			// The numeric guard applies only to the variable comparison and comp_char_file condition
 			// types; all others skip straight to storing the text.
 			if (((CommandConditionComboItem)cbConditionStep1.SelectedItem).cndindex==Condition.ConditionType.CT_Variable_Comparison||
@@ -446,9 +446,9 @@ namespace Rags
 			}
 			// The text is stored even after a rejected value was cleared, so the check ends up
 			// holding the cleared text rather than the rejected one.
-			if (a != null)
+			if (cond != null)
 			{
-				((Check)(a.Checks[listBox3.SelectedIndex])).ConditionStep4 = tbConditionStep4.Text;
+				((Check)(cond.Checks[listBox3.SelectedIndex])).ConditionStep4 = tbConditionStep4.Text;
 				CurrentGame.ValidateText(tbConditionStep4.Text);
 			}
 		}

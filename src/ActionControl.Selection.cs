@@ -142,7 +142,7 @@ namespace Rags
 		/// <summary>
 		/// True when the nearest branch label at or above the selection is "Pass".
 		/// </summary>
-		private bool GetCurCommanCanBeNegated()
+		private bool SelectionIsUnderPass()
 		{
 			for (TreeNode tn = tvActionsConditions.SelectedNode; tn != null; tn = tn.Parent)
 			{
@@ -211,15 +211,15 @@ namespace Rags
 		{
 			if (mode == "apaste")
 			{
-				mnuActionAdd_Click(pt, "PasteAction");
+				RunMenuEntry(pt, "PasteAction");
 				return;
 			}
 			if (tvActionsConditions.SelectedNode == null)
 				return;
 			if (mode == "paste")
-				mnuActionAdd_Click(pt, "PasteCommand");
+				RunMenuEntry(pt, "PasteCommand");
 			else if (mode == "cpaste")
-				mnuActionAdd_Click(pt, "PasteCondition");
+				RunMenuEntry(pt, "PasteCondition");
 		}
 
 		/// <summary>
@@ -234,13 +234,13 @@ namespace Rags
 					removeCommand(null, null);
 					break;
 				case "Condition":
-					mnuActionAdd_Click(pt, "RemoveCondition");
+					RunMenuEntry(pt, "RemoveCondition");
 					break;
 				case "Action":
-					mnuActionAdd_Click(pt, "RemoveAction");
+					RunMenuEntry(pt, "RemoveAction");
 					break;
 				default:
-					mnuActionAdd_Click(pt, what);
+					RunMenuEntry(pt, what);
 					break;
 			}
 		}
@@ -362,18 +362,18 @@ namespace Rags
 
 		/// <summary>
 		/// A left press on a command, condition or action node selects it and arms the drag that
-		/// lstCommandChoices_MouseMove starts.
+		/// tvActionsConditions_MouseMove starts.
 		/// </summary>
 		private void tvActionsConditions_MouseDown(object sender, MouseEventArgs e)
 		{
-			bLoading = false;
+			bTreeDragArmed = false;
 			tnDragged = null;
 			TreeNode tn = tvActionsConditions.GetNodeAt(e.X, e.Y);
 			if (e.Button != MouseButtons.Left || tn == null || tn.Tag == null)
 				return;
 			tvActionsConditions.SelectedNode = tn;
 			tnDragged = tn;
-			bLoading = true;
+			bTreeDragArmed = true;
 		}
 
 		/// <summary>
@@ -385,17 +385,17 @@ namespace Rags
 			if (tnDragged == null)
 				return;
 			if (tnDragged.Tag is Command)
-				mnuActionAdd_Click(objPageType, "CopyCommand");
+				RunMenuEntry(objPageType, "CopyCommand");
 			else if (tnDragged.Tag is Condition)
-				mnuActionAdd_Click(objPageType, "CopyCondition");
+				RunMenuEntry(objPageType, "CopyCondition");
 			else
-				mnuActionAdd_Click(objPageType, "CopyAction");
+				RunMenuEntry(objPageType, "CopyAction");
 			iDragNodes = tvActionsConditions.GetNodeCount(true);
 		}
 
 		private void tvActionsConditions_MouseUp(object sender, MouseEventArgs e)
 		{
-			bLoading = false;
+			bTreeDragArmed = false;
 		}
 
 		/// <summary>
@@ -405,7 +405,7 @@ namespace Rags
 		/// </summary>
 		private void tvActionsConditions_DragMoved(object sender, DragEventArgs e)
 		{
-			bLoading = false;
+			bTreeDragArmed = false;
 			TreeNode tn = tnDragged;
 			tnDragged = null;
 			if (tn == null || tn.TreeView == null || tvActionsConditions.GetNodeCount(true) <= iDragNodes)
@@ -458,7 +458,7 @@ namespace Rags
 			if (a != null)
 			{
 				cbActive.Checked = a.bActive;
-				checkBox1.Checked = a.bConditionFailOnFirst;
+				chkFailOnFirst.Checked = a.bConditionFailOnFirst;
 				radioButton3.Checked = a.InputType == Action.ActionInputType.None;
 				radioButton4.Checked = a.InputType == Action.ActionInputType.Character;
 				radioButton5.Checked = a.InputType == Action.ActionInputType.ObjectOrCharacter;
@@ -470,7 +470,7 @@ namespace Rags
 				foreach (object choice in a.CustomChoices)
 					listBox2.Items.Add(choice.ToString());
 				txCustomChoicePopupTitle.Text = a.CustomChoiceTitle;
-				tbOverideName.Text = a.overridename;
+				tbOverrideName.Text = a.overridename;
 				return;
 			}
 			Condition c = tvActionsConditions.SelectedNode.Tag as Condition;
@@ -498,7 +498,7 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Shows a command part in its step combo: the item whose id it is, as cmdAddCon1_Click
+		/// Shows a command part in its step combo: the item whose id it is, as listBox3_SelectedIndexChanged
 		/// shows a check's steps, and text that is no item's id as it is.
 		/// </summary>
 		private static void ShowCommandPart(ComboBox cb, string part)
@@ -537,8 +537,8 @@ namespace Rags
 			cbCommandStep1_SelectedIndexChanged(sender, e);
 			cbCommandStep2_SelectedIndexChanged(sender, e);
 			cbCommandStep3_SelectedIndexChanged(sender, e);
-			tbCommandStep4_TextChanged(sender, e);
-			cbCondtionStep2_TextChanged(sender, e);
+			txtCommandText_TextChanged(sender, e);
+			txtCommandStep4_TextChanged(sender, e);
 		}
 
 		/// <summary>

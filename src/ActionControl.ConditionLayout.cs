@@ -130,9 +130,9 @@ namespace Rags
 					// duplicates. The list then holds exactly Male, Female and Neuter at indexes
 					// 0, 1 and 2.
 					cbConditionValue2.Items.Clear();
-					int  M = cbConditionValue2.Items.Add("Male");
-					int  F = cbConditionValue2.Items.Add("Female");
-					int  N = cbConditionValue2.Items.Add("Neuter");
+					cbConditionValue2.Items.Add("Male");
+					cbConditionValue2.Items.Add("Female");
+					cbConditionValue2.Items.Add("Neuter");
 
 					lblConditionMember2.Text = "is";
 					lblConditionMember2.Visible=true;
@@ -248,7 +248,7 @@ namespace Rags
 					cbConditionValue2.Visible = true;
 					GetRoomList(ref cbConditionValue2);
 					// Same "current room" entry as the character-in-room case. It is inserted at
-					// index 0 after FillRoomCombo, so it heads the list.
+					// index 0 after GetRoomList, so it heads the list.
 					RoomComboItem item = new RoomComboItem();
 					item.UniqueID = Room.CurrentRoomGuid;
 					item.RoomName = "current room";
@@ -642,7 +642,7 @@ namespace Rags
 				#region Action AdditionalDataCheck
 				case Rags.Condition.ConditionType.CT_AdditionalDataCheck:
 					// If the condition hasn't been configured yet, prompt the user to configure it
-					if(this.GetSelectedAction().InputType==0)
+					if(this.GetSelectedAction().InputType==Action.ActionInputType.None)
 					{
 						// Shown only while the current condition's InputType is still zero. Yes
 						// leads on to the inner switch with that same InputType, after selecting

@@ -4,7 +4,7 @@
  * cbConditionStep3 and sets which value controls show. For variable-based checks,
  * the list depends on the kind of the game variable named in cbConditionStep2.
  * When a command part changes, the handlers write it into the Command held in the selected tree
- * node's Tag, relabel that node through GetTextForCommandListItem, and pass the entered text to
+ * node's Tag, relabel that node through GetCommandText, and pass the entered text to
  * ValidateText. The handlers keep no state of their own: each reads the tree selection and the
  * boxes at the moment its event fires.
  */
@@ -49,13 +49,13 @@ namespace Rags
                 // Less Than sits at index 4, while in the number list below it sits at index 3, so
                 // indexes are not shared between lists.
                 cbConditionStep3.Items.Clear();
-                int nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                cbConditionStep3.Items.Add(Strings.Is__Equal_);
                 cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
                 cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                cbConditionStep3.Items.Add(Strings.Contains);
             }
 
             else if ((cbConditionStep1.SelectedItem as CommandConditionComboItem).cndindex == Condition.ConditionType.CT_Variable_Comparison ||
@@ -85,22 +85,22 @@ namespace Rags
                             // the occurred and did-not-occur checks. There is no plain Is Greater
                             // Than entry.
                             cbConditionStep3.Items.Clear();
-                            int nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
                             cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Does_Not_Contain);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_Before);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_After);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_At_Least);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_Before_At_Least);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Occurred_After_At_Least);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur_Before);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Did_Not_Occur_After);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Does_Not_Contain);
+                            cbConditionStep3.Items.Add(Strings.Occurred);
+                            cbConditionStep3.Items.Add(Strings.Occurred_Before);
+                            cbConditionStep3.Items.Add(Strings.Occurred_After);
+                            cbConditionStep3.Items.Add(Strings.Occurred_At_Least);
+                            cbConditionStep3.Items.Add(Strings.Occurred_Before_At_Least);
+                            cbConditionStep3.Items.Add(Strings.Occurred_After_At_Least);
+                            cbConditionStep3.Items.Add(Strings.Did_Not_Occur);
+                            cbConditionStep3.Items.Add(Strings.Did_Not_Occur_Before);
+                            cbConditionStep3.Items.Add(Strings.Did_Not_Occur_After);
                             break;
                         case GameVariable.VarType.VT_NUMBER:
                         case GameVariable.VarType.VT_NUMBERARRAY:
@@ -114,12 +114,12 @@ namespace Rags
                             // Number variables get six choices, again with no plain Is Greater
                             // Than entry.
                             cbConditionStep3.Items.Clear();
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
                             cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Contains);
                             break;
                         case GameVariable.VarType.VT_STRING:
                         case GameVariable.VarType.VT_STRINGARRAY:
@@ -132,11 +132,11 @@ namespace Rags
 
                             // String variables get five choices and no Contains entry.
                             cbConditionStep3.Items.Clear();
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is__Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is__Equal_);
                             cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
                             break;
                     }
                 }
@@ -164,11 +164,11 @@ namespace Rags
 
                             cbConditionStep3.Items.Clear();
                             cbConditionStep3.Items.Add(Strings.Is__Equal_);
-                            int nextindex = cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
-                            nextindex = cbConditionStep3.Items.Add(Strings.Contains);
+                            cbConditionStep3.Items.Add(Strings.Is_Not__Not_Equal_);
+                            cbConditionStep3.Items.Add(Strings.Is_Greater_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_);
+                            cbConditionStep3.Items.Add(Strings.Is_Less_Than_or_Equal_to_);
+                            cbConditionStep3.Items.Add(Strings.Contains);
 
                             break;
                         case GameVariable.VarType.VT_STRING:
@@ -225,10 +225,10 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                RoomComboItem o = cbCommandStep2.SelectedItem as RoomComboItem;
-                if (o != null)
+                RoomComboItem item = cbCommandStep2.SelectedItem as RoomComboItem;
+                if (item != null)
                 {
-                    c.CommandPart2 = o.UniqueID.ToString();
+                    c.CommandPart2 = item.UniqueID.ToString();
                 }
                 else
                 {
@@ -251,10 +251,10 @@ namespace Rags
             if (tvActionsConditions.SelectedNode != null)
             {
                 Command c = tvActionsConditions.SelectedNode.Tag as Command;
-                RoomComboItem o = cbCommandStep3.SelectedItem as RoomComboItem;
-                if (o != null)
+                RoomComboItem item = cbCommandStep3.SelectedItem as RoomComboItem;
+                if (item != null)
                 {
-                    c.CommandPart3 = o.UniqueID.ToString();
+                    c.CommandPart3 = item.UniqueID.ToString();
                 }
                 else
                 {
@@ -270,7 +270,7 @@ namespace Rags
         /// On every text change, copies txtCommandText into the selected
         /// command's CommandText and relabels the node. The text is saved before ValidateText runs.
         /// </summary>
-        private void tbCommandStep4_TextChanged(object sender, EventArgs e)
+        private void txtCommandText_TextChanged(object sender, EventArgs e)
         {
             if (tvActionsConditions.SelectedNode != null)
             {
@@ -288,7 +288,7 @@ namespace Rags
         /// variable named in cbCommandStep2. Other command kinds are saved
         /// without any check.
         /// </summary>
-        private void cbCondtionStep2_TextChanged(object sender, EventArgs e)
+        private void txtCommandStep4_TextChanged(object sender, EventArgs e)
         {
             if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Variable_VariableAssignment ||
                 (cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex == Command.CommandType.CT_Walkthrough_RunStep)
@@ -296,18 +296,18 @@ namespace Rags
                 // With no variable name entered, these two command kinds save nothing.
                 if (cbCommandStep2.Text != string.Empty)
                 {
-                    string o = CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null);
+                    string varName = CurrentGame.PerformTextReplacements(cbCommandStep2.Text, null);
                     // Six characters are cut starting at the first place Strings.MY_at_ occurs,
                     // and only there. For example, with a match at index 0, the first six
                     // characters of the name are dropped before lookup.
-                    int a = o.IndexOf(Strings.MY_at_);
-                    if (a >= 0)
+                    int markerAt = varName.IndexOf(Strings.MY_at_);
+                    if (markerAt >= 0)
                     {
-                        o = o.Remove(a, 6);
+                        varName = varName.Remove(markerAt, 6);
                     }
                     // An unknown name, or a kind other than date or number, skips the checks, and
                     // the value is saved as typed.
-                    GameVariable v = CurrentGame.GetVariableByName(o);
+                    GameVariable v = CurrentGame.GetVariableByName(varName);
                     if (v != null)
                     {
                         switch (v.vartype)
@@ -324,7 +324,7 @@ namespace Rags
                                         // The parsed value is thrown away; the conversion serves
                                         // only as a test. Replacements are applied for the check,
                                         // but the raw box text is what gets saved.
-                                        DateTime t = Convert.ToDateTime(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null), Game.myDTFI);
+                                        Convert.ToDateTime(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null), Game.myDTFI);
                                     }
                                     catch
                                     {
@@ -340,14 +340,14 @@ namespace Rags
                                 {
                                     try
                                     {
-                                        int t = Convert.ToInt32(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
+                                        Convert.ToInt32(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
                                     }
                                     catch
                                     {
                                         // A non-integer is reported and the box is reset to
                                         // Strings._0. The method then goes on to save that reset
                                         // text.
-                                        DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
+                                        MessageBox.Show(Strings.Variable_values_must_be_numbers);
                                         txtCommandStep4.Text = Strings._0;
                                     }
                                 }
@@ -360,7 +360,7 @@ namespace Rags
                                     // any text passes.
                                     if ((cbCommandStep1.SelectedItem as CommandConditionComboItem).ctindex != Command.CommandType.CT_Walkthrough_RunStep)
                                     {
-                                        double t = Convert.ToDouble(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
+                                        Convert.ToDouble(CurrentGame.PerformTextReplacements(txtCommandStep4.Text, null));
                                     }
 
                                 }
@@ -368,7 +368,7 @@ namespace Rags
                                 {
                                     // As with whole numbers, a failed number is replaced by
                                     // Strings._0, which is then saved.
-                                    DialogResult result = MessageBox.Show(Strings.Variable_values_must_be_numbers);
+                                    MessageBox.Show(Strings.Variable_values_must_be_numbers);
                                     txtCommandStep4.Text = Strings._0;
                                 }
                                 break;

@@ -29,7 +29,7 @@ namespace Rags
 		/// string.Empty when the dialog is cancelled or closed with nothing selected, and callers
 		/// treat that as "insert nothing".
 		/// </summary>
-		public string insertVariableToolStripMenuItem()
+		public string ChooseVariable()
 		{
 			string result = string.Empty;
 
@@ -79,13 +79,13 @@ namespace Rags
 			return result;
 		}
 
-		void lvActions_Click(object sender, System.EventArgs e)
+		void lbCommandChoices_Click(object sender, System.EventArgs e)
 		{
 			// Records the clicked control in objCurrent.
 			this.objCurrent = sender;
 		}
 
-		void lvActions_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		void lbCommandChoices_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 		}
 
@@ -94,7 +94,7 @@ namespace Rags
 		/// Alt+V from any other control still opens the picker but inserts nothing. The boxes hand
 		/// on their key-down: under Mono, MainFrm's menu takes the key-up of Alt+V.
 		/// </summary>
-		void lvActions_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		void InsertVariable_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// Doing InsertVariable command
 			if (e.KeyData == (Keys.V | Keys.Alt))
@@ -116,7 +116,7 @@ namespace Rags
 					caretPos = tb.SelectionStart;
 				}
 
-				string varName = insertVariableToolStripMenuItem ();
+				string varName = ChooseVariable ();
 
 				if (varName != string.Empty)
 				{
@@ -136,40 +136,40 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Arms the choice drag on a left press only. lbChoices_MouseUp disarms it, so a drag
+		/// Arms the choice drag on a left press only. lbActionChoices_MouseUp disarms it, so a drag
 		/// starts only while the left button stays down after a press on this list.
 		/// </summary>
-		void lbChoices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbActionChoices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				bDirty = true;
+				bActionChoiceDragArmed = true;
 			}
 		}
 
-		void lbChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbActionChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				if (bDirty)
+				if (bActionChoiceDragArmed)
 				{
 					if (listBox2.SelectedItems.Count > 0)
 					{
-						// The payload is only a marker string for lbChoices_DragEnter to check;
+						// The payload is only a marker string for lbActionChoices_DragEnter to check;
 						// the moved entry itself is read from the list's SelectedIndex at drop
 						// time.
-						DragDropEffects results = DoDragDrop("enbf7ce007b7c4934b59a6eaeec344bc9", DragDropEffects.All);
+						DoDragDrop("enbf7ce007b7c4934b59a6eaeec344bc9", DragDropEffects.All);
 					}
 				}
 			}
 		}
 
-		void lbChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbActionChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			bDirty = false;
+			bActionChoiceDragArmed = false;
 		}
 
-		void lbChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbActionChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			// Only a drag carrying the choices marker gets an effect. Any other data leaves Effect
 			// at None, so the list refuses the drop.
@@ -184,7 +184,7 @@ namespace Rags
 			}
 		}
 
-		void lbChoices_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbActionChoices_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
@@ -212,38 +212,38 @@ namespace Rags
 			}
 		}
 
-		void lvActions_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbCommandChoices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
 				// Same arming pattern as the choice list, but with its own flag so the two drags
 				// don't interfere.
-				bChanging = true;
+				bCommandChoiceDragArmed = true;
 			}
 		}
 
-		void lvActions_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbCommandChoices_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				if (bChanging)
+				if (bCommandChoiceDragArmed)
 				{
 					if (listBox1.SelectedItems.Count > 0)
 					{
-						// Uses a different marker from the choice list, so lvActions_DragEnter
+						// Uses a different marker from the choice list, so lbCommandChoices_DragEnter
 						// refuses drags started from the choice list and vice versa.
-						DragDropEffects results = DoDragDrop("d48167cbd3aa78f6bf740dea3eb4fe24", DragDropEffects.All);
+						DoDragDrop("d48167cbd3aa78f6bf740dea3eb4fe24", DragDropEffects.All);
 					}
 				}
 			}
 		}
 
-		void lvActions_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		void lbCommandChoices_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			bChanging = false;
+			bCommandChoiceDragArmed = false;
 		}
 
-		void lvActions_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbCommandChoices_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
@@ -256,7 +256,7 @@ namespace Rags
 			}
 		}
 
-		void lvActions_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		void lbCommandChoices_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
@@ -293,7 +293,7 @@ namespace Rags
 		/// GetNameFrm, keeping its position. Blank or whitespace-only entries are ignored, while
 		/// the stored text keeps any surrounding spaces.
 		/// </summary>
-		void lbRenameAction_Click(object sender, System.EventArgs e)
+		void cmdRenameCommandChoice_Click(object sender, System.EventArgs e)
 		{
 			// Check an action is selected
 			if (listBox1.SelectedIndex != -1)
@@ -327,10 +327,10 @@ namespace Rags
 		}
 
 		/// <summary>
-		/// Same rename flow as lbRenameAction_Click, applied to the Action on the selected tree
+		/// Same rename flow as cmdRenameCommandChoice_Click, applied to the Action on the selected tree
 		/// node.
 		/// </summary>
-		void tbRenameChoice_Click(object sender, System.EventArgs e)
+		void cmdRenameActionChoice_Click(object sender, System.EventArgs e)
 		{
 			if (listBox2.SelectedIndex != -1)
 			{
@@ -370,15 +370,15 @@ namespace Rags
 
 			TreeNode tn = tvActionsConditions.SelectedNode;
 
-			string tag = tn.Text;
+			string text = tn.Text;
 
-			while (tag != "conditions" && tag != "commands" && tn.Parent != null)
+			while (text != "conditions" && text != "commands" && tn.Parent != null)
 			{
 				tn = tn.Parent;
-				tag = tn.Text;
+				text = tn.Text;
 			}
 
-			if (tag == "conditions")
+			if (text == "conditions")
 			{
 				result = true;
 			}
@@ -393,17 +393,17 @@ namespace Rags
 		TreeNode getParentProgRoot()
 		{
 			TreeNode result = tvActionsConditions.SelectedNode;
-			string tag = result.Text;
+			string text = result.Text;
 
 			while (result.Parent != null)
 			{
-				if (tag == "conditions" || tag == "commands")
+				if (text == "conditions" || text == "commands")
 				{
 					break;
 				}
 
 				result = result.Parent;
-				tag = result.Text;
+				text = result.Text;
 			}
 
 			return result;
@@ -414,7 +414,7 @@ namespace Rags
 		/// match to appendCommandToTree with a mode string of "paste", "cpaste" or "apaste", and
 		/// ignores clipboard data of none of these types.
 		/// </summary>
-		void pasteItemToolStripMenuItem()
+		void PasteFromClipboard()
 		{
 			IDataObject d = Clipboard.GetDataObject();
 
@@ -423,7 +423,7 @@ namespace Rags
 				appendCommandToTree(objPageType, "paste");
 				return;
 			}
-			if (d.GetData(ConditonFormat.Name) is Condition)
+			if (d.GetData(ConditionFormat.Name) is Condition)
 			{
 				appendCommandToTree(objPageType, "cpaste");
 				return;
