@@ -1,6 +1,6 @@
 /*
  * Lays out and draws a map of game rooms. When the control loads, GenerateAllMapRooms walks exits
- * depth-first from the player's starting room through CreateExitControls. Each newly reached room
+ * depth-first from the player's starting room through PlaceExitRooms. Each newly reached room
  * is placed 120 units from the room it was reached from, and AdjustAdjacentRoomCords pushes rooms
  * aside when that slot is taken. A room reached through an In, Out, Up or Down exit that no group
  * holds yet starts its own RoomGroup, so RoomGroups holds "Main" first and then one group per such
@@ -117,7 +117,7 @@ namespace Rags
             this.Controls.Add(this.panel1);
             this.Name = "MapCntrl";
             this.Size = new System.Drawing.Size(356, 260);
-            this.Load += new System.EventHandler(this.MapEditorControl_Load);
+            this.Load += new System.EventHandler(this.MapCntrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -129,7 +129,7 @@ namespace Rags
         /// positions. Example: a group with minx -240 and miny -120 has 240 added to every X and
         /// 120 to every Y, so its leftmost room sits at X 0 and maxx grows by 240.
         /// </summary>
-        private void MapEditorControl_Load(object sender, EventArgs e)
+        private void MapCntrl_Load(object sender, EventArgs e)
         {
             // The panel starts empty and is resized to the selected group when that group is
             // drawn.
@@ -213,7 +213,7 @@ namespace Rags
 
         /// <summary>
         /// Starts the Main group at the player's starting room. Further groups are added to
-        /// RoomGroups during this call, as CreateExitControls finds In, Out, Up and Down
+        /// RoomGroups during this call, as PlaceExitRooms finds In, Out, Up and Down
         /// destinations.
         /// </summary>
         private void GenerateAllMapRooms()
@@ -223,7 +223,7 @@ namespace Rags
                 Room StartingRoom = TheGame.ThePlayer.StartingRoom;
                 RoomGroup tmpGroup = new RoomGroup("Main");
 
-                // The group is added before it is filled, so HasBeenMapped can already see its
+                // The group is added before it is filled, so IsUnmapped can already see its
                 // rooms while the walk runs.
                 RoomGroups.Add(tmpGroup);
                 CreateMapGroup(StartingRoom, tmpGroup);
@@ -248,7 +248,7 @@ namespace Rags
             rd.DrawThisRoom = true;
 
             CreateRoomLabel(null, rd);
-            CreateExitControls(null, rd, TheGroup);
+            PlaceExitRooms(null, rd, TheGroup);
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace Rags
         /// away, recurses into it and widens the group bounds. The grid step is 120: a 100-unit box
         /// plus a 20-unit gap.
         /// </summary>
-        private void CreateExitControls(Graphics e, RoomData rd, RoomGroup TheGroup)
+        private void PlaceExitRooms(Graphics e, RoomData rd, RoomGroup TheGroup)
         {
             Point ExitLoc = new Point();
             foreach (Exit tmpex in rd.TheRoom.Exits)
@@ -376,7 +376,7 @@ namespace Rags
                     TheGroup.DrawRooms.Add(destRD);
                 }
                 else
-                    if (destRD == null && ((HasBeenMapped(TheGame.GetRoomByID(new Guid(tmpex.DestinationRoom)))) == true))
+                    if (destRD == null && ((IsUnmapped(TheGame.GetRoomByID(new Guid(tmpex.DestinationRoom)))) == true))
                 {
                     // Reached only when the destination is missing from this group and the exit is
                     // In, Out, Up or Down. If no group holds the room yet, it starts a new group
@@ -448,7 +448,7 @@ namespace Rags
 
                     // The recursion comes before the bounds update, so this room's position is
                     // recorded only after its whole subtree has been placed.
-                    CreateExitControls(e, destRD, TheGroup);
+                    PlaceExitRooms(e, destRD, TheGroup);
 
                     // maxx and maxy track the far edges of boxes (position plus 100), while minx
                     // and miny track top-left corners, which Load later shifts to zero.
@@ -653,9 +653,9 @@ namespace Rags
 
         /// <summary>
         /// Searches every group by UniqueID. Returns false as soon as any group holds TestRoom and
-        /// true only when none does; CreateExitControls starts a new group only on true.
+        /// true only when none does; PlaceExitRooms starts a new group only on true.
         /// </summary>
-        private bool HasBeenMapped(Room TestRoom)
+        private bool IsUnmapped(Room TestRoom)
         {
             foreach (RoomGroup TmpGroup in RoomGroups)
             {
