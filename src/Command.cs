@@ -491,7 +491,7 @@ namespace Rags
         /// no separator, so two bad targets return both messages run together. Types with no check,
         /// whether listed with a bare break or falling to default, always return empty.
         /// </summary>
-        public static string ValidateCommand(ref Command tempcmd, ref Game TheGame)
+        public static string ValidateCommand(ref Command cmd, ref Game TheGame)
         {
             //must return a non-empty string if it fails, for display as error to user
             String ret = String.Empty;
@@ -507,37 +507,37 @@ namespace Rags
             Timer tempTimer = null;
 
             // Replacement works on local copies, so validation never changes the fields of
-            // tempcmd.
-            String argtemp2 = TheGame.PerformTextReplacements(tempcmd.CommandPart2, null);
-            String argtemp3 = TheGame.PerformTextReplacements(tempcmd.CommandPart3, null);
-            String argtemp4 = TheGame.PerformTextReplacements(tempcmd.CommandPart4, null);
-            String ctext = TheGame.PerformTextReplacements(tempcmd.CommandText, null);
+            // cmd.
+            String part2 = TheGame.PerformTextReplacements(cmd.CommandPart2, null);
+            String part3 = TheGame.PerformTextReplacements(cmd.CommandPart3, null);
+            String part4 = TheGame.PerformTextReplacements(cmd.CommandPart4, null);
+            String ctext = TheGame.PerformTextReplacements(cmd.CommandText, null);
 
-	        switch (tempcmd.cmdtype) 
+	        switch (cmd.cmdtype) 
 	        {
                 // CommandPart2 must split on ':' into at least two pieces: "Go north:Cellar" gives
                 // two and passes, "Go north" gives one and fails. Only the count of pieces is
                 // checked, not what either piece names.
                 case CommandType.CT_ACTION_ADD_CUSTOMCHOICE:
-                    ctemp = argtemp2;
+                    ctemp = part2;
                     splitctemp = ctemp.Split(':');
                     if (splitctemp.Length < 2)
-                        ret = ret + "Insufficient parameters for Add Custom Choice command '" + argtemp2 + "', '" + ctext + "'";                        
+                        ret = ret + "Insufficient parameters for Add Custom Choice command '" + part2 + "', '" + ctext + "'";                        
                     break;
 
                 // Same colon rule as Add Custom Choice; Clear Custom Choice has no case and always
                 // passes.
                 case CommandType.CT_ACTION_REMOVE_CUSTOMCHOICE:
-                    ctemp = argtemp2;
+                    ctemp = part2;
                     splitctemp = ctemp.Split(':');
                     if (splitctemp.Length < 2)
-                        ret = ret + "Insufficient parameters for Remove Custom Choice command '" + argtemp2 + "', '" + ctext + "'";
+                        ret = ret + "Insufficient parameters for Remove Custom Choice command '" + part2 + "', '" + ctext + "'";
                     break;
 
                 // Characters are looked up only by name in CommandPart2; unlike items and rooms
                 // there is no special guid that skips the lookup.
                 case CommandType.CT_DISPLAYCHARDESC:
-                    tempchar = TheGame.GetCharacterByName(argtemp2);
+                    tempchar = TheGame.GetCharacterByName(part2);
                     if (tempchar == null)
                         ret = ret + "Invalid character specified in Display Character command";
                     break;
@@ -545,21 +545,21 @@ namespace Rags
                 // The character in CommandPart2 and the destination in CommandPart3 are checked
                 // independently, so both messages can appear together.
                 case CommandType.CT_MOVECHAR:
-                    tempchar = TheGame.GetCharacterByName(argtemp2);
+                    tempchar = TheGame.GetCharacterByName(part2);
                     if (tempchar == null)
                         ret = ret + "Invalid character specified in Move Character command";
                     // The void and current room guid strings pass without lookup; anything else
                     // must resolve as a room through GetRoomForValidation or, failing that, as a
                     // room name.
-                    if (argtemp3 != Room.VoidRoomGuid.ToString())
+                    if (part3 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp3 != Room.CurrentRoomGuid.ToString())
+                        if (part3 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp3);
+                            tempRoom = TheGame.GetRoomForValidation(part3);
                             if (tempRoom == null)
                             {
                                // legacy, if it's not the special guids then it's a room name
-                                tempRoom = TheGame.GetRoomByName(ref argtemp3);
+                                tempRoom = TheGame.GetRoomByName(ref part3);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Move Character command";
                             }
@@ -568,13 +568,13 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETCHARACTION:
-                    tempchar = TheGame.GetCharacterByName(argtemp2);
+                    tempchar = TheGame.GetCharacterByName(part2);
                     if (tempchar == null)
                         ret = ret + "Invalid character specified in Set Character Action command";
                     break;
 
                 case CommandType.CT_SETCHARDESC:
-                    tempchar = TheGame.GetCharacterByName(argtemp2);
+                    tempchar = TheGame.GetCharacterByName(part2);
                     if (tempchar == null)
                         ret = ret + "Invalid character specified in Set Character Description command";
                     break;
@@ -584,12 +584,12 @@ namespace Rags
                     // An item given as the self-object guid string passes without lookup.
                     // Otherwise GetObjectByName is tried, then GetObjectByNameOld, and the error
                     // is added only when both return null.
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);
+                            tempobject = TheGame.GetObjectByNameOld(part2);
                             if (tempobject == null)
                                 ret = ret + "Invalid character specified in Display Item Description command";
                         }
@@ -599,31 +599,31 @@ namespace Rags
                 // Item check on CommandPart2 as for Display Item Desc, followed by a character
                 // check on CommandPart3 that runs whether or not the item was found.
                 case CommandType.CT_MOVEITEMTOCHAR:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);
+                            tempobject = TheGame.GetObjectByNameOld(part2);
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Move Item to Char command";
                         }
                     }
                     // No self or special value applies here, so CommandPart3 must name an existing
                     // character.
-                    tempchar = TheGame.GetCharacterByName(argtemp3);
+                    tempchar = TheGame.GetCharacterByName(part3);
                     if (tempchar == null)
                         ret = ret + "Invalid character specified in Move Item to Char command";
                     break;
 
                 // Only the item in CommandPart2 is checked for this command.
                 case CommandType.CT_MOVEITEMTOINV:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);
+                            tempobject = TheGame.GetObjectByNameOld(part2);
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Move Item to Inventory command";
                         }
@@ -634,24 +634,24 @@ namespace Rags
                 // self-guid, name, old-name sequence; both failures carry the same message, so two
                 // failures repeat it.
                 case CommandType.CT_ITEMS_MOVE_CONTAINER_TO_CONTAINER:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid container item specified in Move Item from Container to Container command";
                         }
                     }
                     // tempobject is simply overwritten here; the second check does not depend on
                     // the outcome of the first.
-                    if (argtemp3 != GameObject.SelfObjectGuid.ToString())
+                    if (part3 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp3);
+                        tempobject = TheGame.GetObjectByName(part3);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp3);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part3);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid container item specified in Move Item from Container to Container command";
                         }
@@ -661,22 +661,22 @@ namespace Rags
                 // Same two-item pattern as the container move, with CommandPart3 as the receiving
                 // item.
                 case CommandType.CT_MOVEITEMTOOBJ:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Move Item to Other Item command";
                         }
                     }
-                    if (argtemp3 != GameObject.SelfObjectGuid.ToString())
+                    if (part3 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp3);
+                        tempobject = TheGame.GetObjectByName(part3);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp3);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part3);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Move Item to Other Item command";
                         }
@@ -686,25 +686,25 @@ namespace Rags
                 // Item in CommandPart2 and destination room in CommandPart3, each checked on its
                 // own with the void and current room exemptions used for Move Character.
                 case CommandType.CT_MOVEITEMTOROOM:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Move Item to Room command";
                         }
                     }
-                    if (argtemp3 != Room.VoidRoomGuid.ToString())
+                    if (part3 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp3 != Room.CurrentRoomGuid.ToString())
+                        if (part3 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp3);
+                            tempRoom = TheGame.GetRoomForValidation(part3);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp3);
+                                tempRoom = TheGame.GetRoomByName(ref part3);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Move Item to Room command";
                             }
@@ -714,12 +714,12 @@ namespace Rags
 
                 // Only the target item is resolved; the text being set is not examined.
                 case CommandType.CT_SETOBJECTACTION:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid object specified in Set Object Action command";
                         }
@@ -727,12 +727,12 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETITEMDESC:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Set Item Description command";
                         }
@@ -740,12 +740,12 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETLOCKEDUNLOCKED:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Set Lock/Unlock command";
                         }
@@ -755,12 +755,12 @@ namespace Rags
                 // Same item resolution as the other item cases, but the message tells the author
                 // to give the name rather than the description.
                 case CommandType.CT_SETOPENCLOSED:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret += "Name of object required in Set Open/Close command, not the description";
                         }
@@ -768,12 +768,12 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETITEMTOWORN:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Set Item Worn command";
                         }
@@ -781,12 +781,12 @@ namespace Rags
                     break;
 
                 case CommandType.CT_ITEM_SET_VISIBILITY:
-                    if (argtemp2 != GameObject.SelfObjectGuid.ToString())
+                    if (part2 != GameObject.SelfObjectGuid.ToString())
                     {
-                        tempobject = TheGame.GetObjectByName(argtemp2);
+                        tempobject = TheGame.GetObjectByName(part2);
                         if (tempobject == null)
                         {
-                            tempobject = TheGame.GetObjectByNameOld(argtemp2);  // legacy, if can't find it by name then is it a description
+                            tempobject = TheGame.GetObjectByNameOld(part2);  // legacy, if can't find it by name then is it a description
                             if (tempobject == null)
                                 ret = ret + "Invalid item specified in Set Item Visibility command";
                         }
@@ -796,7 +796,7 @@ namespace Rags
                 // The target character is in CommandPart2 here, whereas Move Item to Char takes it
                 // from CommandPart3.
                 case CommandType.CT_MOVEINVENTORYTOCHAR:
-                    tempchar = TheGame.GetCharacterByName(argtemp2);
+                    tempchar = TheGame.GetCharacterByName(part2);
                     if (tempchar == null)
                         ret = ret + "Invalid character specified in Move Inventory to Char command";
                     break;
@@ -804,15 +804,15 @@ namespace Rags
                 // CommandPart2 holds the room for the inventory and player moves, with the same
                 // void and current room exemptions and name fallback as the destinations above.
                 case CommandType.CT_MOVEINVENTORYTOROOM:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Move Inventory to Room command";
                             }
@@ -821,15 +821,15 @@ namespace Rags
                     break;
 
                 case CommandType.CT_MOVEPLAYER:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Move Player command";
                             }
@@ -843,7 +843,7 @@ namespace Rags
                 case CommandType.CT_SETPLAYERGENDER:
                     try
                     {
-                        Player.Gender g = (Player.Gender)Enum.Parse(typeof(Player.Gender), argtemp2);
+                        Player.Gender g = (Player.Gender)Enum.Parse(typeof(Player.Gender), part2);
                     }
                     catch
                     {
@@ -854,13 +854,13 @@ namespace Rags
                 case CommandType.CT_DISPLAYROOMDESCRIPTION:
                     // Written as one combined condition, but it behaves the same as the nested
                     // checks in the neighbouring room cases.
-                    if (argtemp2 != Room.VoidRoomGuid.ToString() && argtemp2 != Room.CurrentRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString() && part2 != Room.CurrentRoomGuid.ToString())
                     {
-                        tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                        tempRoom = TheGame.GetRoomForValidation(part2);
                         if (tempRoom == null)
                         {
                             // also allow existing name string
-                            tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                            tempRoom = TheGame.GetRoomByName(ref part2);
                             if (tempRoom == null)
                                 ret = ret + "Invalid room specified in Display Room Description command";
                         }
@@ -871,15 +871,15 @@ namespace Rags
                 // CommandPart2: the void or current guid string skips the lookup, otherwise a guid
                 // lookup and then a name lookup must succeed.
                 case CommandType.CT_DISPLAYROOMPICTURE:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid room specified in Display Room Picture command";
                             }
@@ -888,15 +888,15 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETROOMACTION:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Set Room Action command";
                             }
@@ -905,15 +905,15 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETROOMDESCRIPTION:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Set Room Description command";
                             }
@@ -924,15 +924,15 @@ namespace Rags
                 // Only the room whose exits change, given in CommandPart2, is checked; the other
                 // exit parameters are not looked up.
                 case CommandType.CT_SETEXIT:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Set Exit command";
                             }
@@ -941,15 +941,15 @@ namespace Rags
                     break;
 
                 case CommandType.CT_SETROOMPIC:
-                    if (argtemp2 != Room.VoidRoomGuid.ToString())
+                    if (part2 != Room.VoidRoomGuid.ToString())
                     {
-                        if (argtemp2 != Room.CurrentRoomGuid.ToString())
+                        if (part2 != Room.CurrentRoomGuid.ToString())
                         {
-                            tempRoom = TheGame.GetRoomForValidation(argtemp2);
+                            tempRoom = TheGame.GetRoomForValidation(part2);
                             if (tempRoom == null)
                             {
                                 // also allow existing name string
-                                tempRoom = TheGame.GetRoomByName(ref argtemp2);
+                                tempRoom = TheGame.GetRoomByName(ref part2);
                                 if (tempRoom == null)
                                     ret = ret + "Invalid destination room specified in Set Room Picture command";
                             }
@@ -959,19 +959,19 @@ namespace Rags
 
                 // Timers are looked up by name in CommandPart2 for execute, reset and set alike.
                 case CommandType.CT_EXECUTETIMER:
-                    tempTimer = TheGame.GetTimerByName(argtemp2);
+                    tempTimer = TheGame.GetTimerByName(part2);
                     if (tempTimer == null)
                         ret = ret + "Invalid Timer specified in Execute Timer command";
                     break;
 
                 case CommandType.CT_RESETTIMER:
-                    tempTimer = TheGame.GetTimerByName(argtemp2);
+                    tempTimer = TheGame.GetTimerByName(part2);
                     if (tempTimer == null)
                         ret = ret + "Invalid Timer specified in Execute Timer command";
                     break;
 
                 case CommandType.CT_SETTIMER:
-                    tempTimer = TheGame.GetTimerByName(argtemp2);
+                    tempTimer = TheGame.GetTimerByName(part2);
                     if (tempTimer == null)
                         ret = ret + "Invalid Timer specified in Set Timer command";
                     break;
@@ -979,26 +979,26 @@ namespace Rags
                 // Variables are looked up by name in CommandPart2 for display, set and set
                 // randomly.
                 case CommandType.CT_DISPLAYVARIABLE:
-                    tempvar = TheGame.GetVariableByName(argtemp2);
+                    tempvar = TheGame.GetVariableByName(part2);
                     if (tempvar == null)
                         ret = ret + "Invalid variable specified in Display Variable command";
                     break;
 
                 case CommandType.CT_SETVARIABLE:
-                    tempvar = TheGame.GetVariableByName(argtemp2);
+                    tempvar = TheGame.GetVariableByName(part2);
                     if (tempvar == null)
                         ret = ret + "Invalid variable specified in Set Variable command";
                     break;
 
                 // The variable for this command is taken from CommandPart3, not CommandPart2.
                 case CommandType.CT_SETVARIABLEBYINPUT:
-                    tempvar = TheGame.GetVariableByName(argtemp3);
+                    tempvar = TheGame.GetVariableByName(part3);
                     if (tempvar == null)
                         ret = ret + "Invalid variable specified in Set Variable By Input command";
                     break;
 
                 case CommandType.CT_VARIABLE_SET_RANDOMLY:
-                    tempvar = TheGame.GetVariableByName(argtemp2);
+                    tempvar = TheGame.GetVariableByName(part2);
                     if (tempvar == null)
                         ret = ret + "Invalid variable specified in Set Variable Randomly command";
                     break;
@@ -1068,7 +1068,7 @@ namespace Rags
                 // Only the destination variable in CommandPart2 is looked up; the other parameters
                 // are not.
                 case CommandType.CT_VARIABLE_SET_WITH_VARIABLE:
-                    tempvar = TheGame.GetVariableByName(argtemp2);
+                    tempvar = TheGame.GetVariableByName(part2);
                     if (tempvar == null)
                         ret = ret + "Invalid GameVariable specified in Set Variable command";
                     break;
