@@ -183,16 +183,16 @@ namespace Rags
 						text = text.Remove(poscomma, 4);
 						if (split.Length > 1)
 						{
-							double markta = 0;
+							double fontSize = 0;
 							try
 							{
-								markta = Convert.ToDouble(split[1]);
+								fontSize = Convert.ToDouble(split[1]);
 							}
 							catch
 							{
-								markta = 0;
+								fontSize = 0;
 							}
-							if (markta != 0)
+							if (fontSize != 0)
 							{
 								// split[0] becomes the font name; an empty name with a size makes
 								// ApplyStyle change only the size.
@@ -811,10 +811,10 @@ namespace Rags
 		/// Selects pos plus the length of strText and colours that range. Only the length of
 		/// strText matters, not its content.
 		/// </summary>
-		private static void ApplyColor(ref RichTextBox rtb, int idx, string strText, Color matrixColor, int pos)
+		private static void ApplyColor(ref RichTextBox rtb, int idx, string strText, Color color, int pos)
 		{
 			rtb.Select(pos, strText.Length);
-			rtb.SelectionColor = matrixColor;
+			rtb.SelectionColor = color;
 		}
 
 		/// <summary>
