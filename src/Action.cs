@@ -217,7 +217,7 @@ namespace Rags
 		/// </summary>
 		public void GetXMLData(ref System.Text.StringBuilder CurDoc)
 		{
-			StringBuilder tb = CurDoc.Append("<action>");
+			CurDoc.Append("<action>");
 			Game.AddXMLSection(ref CurDoc,"name",name);
 			Game.AddXMLSection(ref CurDoc,"overridename",overridename);
 			// bool.ToString gives "True" or "False", which Convert.ToBoolean in SetXMLData reads
@@ -232,29 +232,29 @@ namespace Rags
 			// and leaves that list as it was.
 			if (CustomChoices.Count > 0)
 			{
-				StringBuilder tb2 = CurDoc.Append("<customchoices>");
+				CurDoc.Append("<customchoices>");
 				foreach (string s in this.CustomChoices)
 				{					
-					StringBuilder tb3 = CurDoc.Append("<customchoice>");
+					CurDoc.Append("<customchoice>");
 					Game.AddXMLSection(ref CurDoc,"name",s);
-					StringBuilder te3 = CurDoc.Append("</customchoice>");
+					CurDoc.Append("</customchoice>");
 				}
-				StringBuilder te2 = CurDoc.Append("</customchoices>");				
+				CurDoc.Append("</customchoices>");				
 			}
 			if (Conditions.Count > 0)
 			{
-				StringBuilder tb2 = CurDoc.Append("<conditions>");
+				CurDoc.Append("<conditions>");
 				// Each Condition writes its own element, so the markup inside the conditions
 				// wrapper is defined by Condition.GetXMLData.
 				foreach (Condition c in Conditions)
 				{
 					c.GetXMLData(ref CurDoc);
 				}
-				StringBuilder te2 = CurDoc.Append("</conditions>");
+				CurDoc.Append("</conditions>");
 			}
 			if (PassCommands.Count > 0)
 			{
-				StringBuilder tb2 = CurDoc.Append("<passcommands>");
+				CurDoc.Append("<passcommands>");
 				// Each entry is tested as Command first, then as Condition, so a mixed list keeps
 				// its order in the output.
 				for (int x = 0; x < PassCommands.Count; x++)
@@ -270,11 +270,11 @@ namespace Rags
 						cc.GetXMLData (ref CurDoc);
 					}
 				}
-				StringBuilder te2 = CurDoc.Append("</passcommands>");
+				CurDoc.Append("</passcommands>");
 			}
 			if (FailCommands.Count > 0)
 			{
-				StringBuilder tb2 = CurDoc.Append("<failcommands>");
+				CurDoc.Append("<failcommands>");
 				for (int x=0;x<FailCommands.Count;x++)
 				{
 					Command c = FailCommands[x] as Command;
@@ -288,9 +288,9 @@ namespace Rags
 						cc.GetXMLData (ref CurDoc);
 					}
 				}
-				StringBuilder te2 = CurDoc.Append("</failcommands>");
+				CurDoc.Append("</failcommands>");
 			}
-			StringBuilder te = CurDoc.Append("</action>");
+			CurDoc.Append("</action>");
 		}
 
 		/// <summary>
@@ -485,12 +485,10 @@ namespace Rags
 		/// </summary>
 		public string ValidateCommandsAndConditions(Game g)
 		{
-			Action act = this;
 			string thelist = string.Empty;
-			for (int i = 0; i < act.PassCommands.Count; i++)
+			for (int i = 0; i < PassCommands.Count; i++)
 			{
-				Command apc = act.PassCommands[i] as Command;
-				Condition acond = act.PassCommands[i] as Condition;
+				Command apc = PassCommands[i] as Command;
 				if (apc != null)
 				{
 					// Messages from the action's own pass and fail commands are appended with no
@@ -498,22 +496,21 @@ namespace Rags
 					thelist += Command.ValidateCommand(ref apc, ref g);
 				}
 			}
-			for (int j = 0; j < act.FailCommands.Count; j++)
+			for (int j = 0; j < FailCommands.Count; j++)
 			{
-				Command afc = act.FailCommands[j] as Command;
-				Condition afcond = act.FailCommands[j] as Condition;
+				Command afc = FailCommands[j] as Command;
 				if (afc != null)
 				{
 					thelist += Command.ValidateCommand(ref afc, ref g);
 				}
 			}
-			for (int k = 0; k < act.Conditions.Count; k++)
+			for (int k = 0; k < Conditions.Count; k++)
 			{
 				// hastitle makes each condition's heading appear once, before its first message,
 				// and only when it has at least one. Example: a condition named OpenDoor with two
 				// failing checks adds a newline, "OpenDoor:", then both messages.
 				bool hastitle = false;
-				Condition thecond = (Condition)act.Conditions[k];
+				Condition thecond = (Condition)Conditions[k];
 				for (int j = 0; j < thecond.Checks.Count; j++)
 				{
 					Check achk = (Check)thecond.Checks[j];
@@ -534,7 +531,6 @@ namespace Rags
 				for (int j = 0; j < thecond.PassCommands.Count; j++)
 				{
 					Command apc2 = thecond.PassCommands[j] as Command;
-					Condition acond2 = thecond.PassCommands[j] as Condition;
 					if (apc2 != null)
 					{
 						string templist = Command.ValidateCommand(ref apc2, ref g);
@@ -553,7 +549,6 @@ namespace Rags
 				for (int j = 0; j < thecond.FailCommands.Count; j++)
 				{
 					Command afc2 = thecond.FailCommands[j] as Command;
-					Condition afcond2 = thecond.FailCommands[j] as Condition;
 					if (afc2 != null)
 					{
 						string templist = Command.ValidateCommand(ref afc2, ref g);
