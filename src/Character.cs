@@ -307,7 +307,7 @@ namespace Rags
         /// </summary>
         public void GetXMLData(ref StringBuilder CurDoc)
         {
-            CurDoc.Append(String.Format("<character>"));
+            CurDoc.Append("<character>");
 
             //charname
             Game.AddXMLSection(ref CurDoc, "Name", Charname);
@@ -331,7 +331,7 @@ namespace Rags
             foreach (CustomProperty cp in this.CustomProperties)
                 cp.GetXMLData(ref CurDoc);
             CurDoc.Append("</CustomProperties>");
-            CurDoc.Append(String.Format("</character>"));
+            CurDoc.Append("</character>");
         }
         /// <summary>
         /// Overwrites only the fields whose sections are present, leaving the rest at their current

@@ -43,8 +43,7 @@ namespace Rags
         /// </summary>
         protected Condition(SerializationInfo info, StreamingContext context)
         {
-            SerializationInfo tempinfo = info;
-            if (tempinfo == null)
+            if (info == null)
             {
                 throw new ArgumentNullException(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionNull));
             }
@@ -339,12 +338,12 @@ namespace Rags
         public Condition(string cname)
         {
             this.conditionname = cname;
-            this.Checks.Add((new Check()));
+            this.Checks.Add(new Check());
         }
 
         public Condition()
         {
-            this.Checks.Add((new Check()));
+            this.Checks.Add(new Check());
         }
 
         /// <summary>

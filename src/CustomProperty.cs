@@ -69,7 +69,7 @@ namespace Rags {
         }
 
         public void GetXMLData(ref StringBuilder CurDoc) {
-            CurDoc.Append(String.Format("<Custom>"));
+            CurDoc.Append("<Custom>");
             Game.AddXMLSection(ref CurDoc, "Name", Name);
             Game.AddXMLSection(ref CurDoc, "Value", Value);
             CurDoc.Append(@"</Custom>");

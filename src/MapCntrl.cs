@@ -162,8 +162,6 @@ namespace Rags
             {
                 // Setting the index raises SelectedIndexChanged, which draws the first group.
                 comboBox1.SelectedIndex = 0;
-
-                RoomGroup CurrentGroup = (RoomGroup)RoomGroups[0];
             }
         }
 

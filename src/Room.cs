@@ -336,7 +336,7 @@ namespace Rags
 		{
 
 
-			CurDoc.Append(String.Format("<Room>"));
+			CurDoc.Append("<Room>");
 
 			Game.AddXMLSection(ref CurDoc, "Name", Name);
 			Game.AddXMLSection(ref CurDoc, "Description", Description);

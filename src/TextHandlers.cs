@@ -131,9 +131,9 @@ namespace Rags
 						Int32.TryParse(temp, out colorValueR);
 						temp = colorstring.Substring(0, colorstring.IndexOf(StringTable.Get(26570)));
 						colorstring = colorstring.Remove(0, colorstring.IndexOf(StringTable.Get(26570)) + 1).Trim();
-						bool success = Int32.TryParse(temp, out colorValueG);
+						Int32.TryParse(temp, out colorValueG);
 						temp = colorstring;
-						success = Int32.TryParse(temp, out colorValueB);
+						Int32.TryParse(temp, out colorValueB);
 						c = Color.FromArgb(colorValueR, colorValueG, colorValueB);
 					}
 					else
@@ -846,7 +846,7 @@ namespace Rags
 				{
 					// Any exception from creating the font is shown in a message box, and the
 					// range keeps its previous font.
-					DialogResult result = MessageBox.Show(e.Message);
+					MessageBox.Show(e.Message);
 				}
 			}
 			else if ((fontName == string.Empty) && (fontSize > 0.0))
