@@ -91,7 +91,7 @@ namespace Rags
 		/// one CRLF-ended line per lookup that fails, so an item-in-object check with both items
 		/// missing yields "Object not found." twice.
 		/// </summary>
-		public static string ValidateCheck(ref Check tempcheck, ref Game TheGame)
+		public static string ValidateCheck(ref Check check, ref Game TheGame)
 		{
 			string ret = string.Empty;
 			Character tempc = null;
@@ -100,16 +100,16 @@ namespace Rags
 			GameVariable tempv = null;
 
 			//Perform any text replacements (like capitalization, command words, etc)
-			string CS2 = TheGame.PerformTextReplacements(tempcheck.ConditionStep2, null);
+			string CS2 = TheGame.PerformTextReplacements(check.ConditionStep2, null);
 			// Most object and room lookups use these replaced operands, while character lookups
 			// use the raw ConditionStep2.
-			string CS3 = TheGame.PerformTextReplacements(tempcheck.ConditionStep3, null);
+			string CS3 = TheGame.PerformTextReplacements(check.ConditionStep3, null);
 
 			//Make sure locations exist
-			switch(tempcheck.CondType)
+			switch(check.CondType)
 			{
 				case Condition.ConditionType.CT_Item_Held_By_Character:
-					tempc = TheGame.GetCharacterByName(tempcheck.ConditionStep2);
+					tempc = TheGame.GetCharacterByName(check.ConditionStep2);
 					if(tempc == null)
 						ret += "Character not found.\r\n";
 					// Each item lookup tries GetObjectByName first and falls back to
@@ -147,8 +147,8 @@ namespace Rags
 						ret += "Object not found.\r\n";
 					// An operand equal to the current-room or void-room GUID string is accepted
 					// without any room lookup.
-					if(tempcheck.ConditionStep3 != Room.CurrentRoomGuid.ToString()
-						&& tempcheck.ConditionStep3 != Room.VoidRoomGuid.ToString())
+					if(check.ConditionStep3 != Room.CurrentRoomGuid.ToString()
+						&& check.ConditionStep3 != Room.VoidRoomGuid.ToString())
 					{
 						// Tries GetRoomForValidation first, then falls back to a lookup by name.
 						// Because CS3 is passed by ref, that call can change it.
@@ -175,8 +175,8 @@ namespace Rags
 						ret += "Object not found.\r\n";
 					break;
 				case Condition.ConditionType.CT_Player_In_Room:
-					if(tempcheck.ConditionStep2 != Room.CurrentRoomGuid.ToString() &&
-						tempcheck.ConditionStep2 != Room.VoidRoomGuid.ToString())
+					if(check.ConditionStep2 != Room.CurrentRoomGuid.ToString() &&
+						check.ConditionStep2 != Room.VoidRoomGuid.ToString())
 					{
 						temproom = TheGame.GetRoomForValidation(CS2);
 						if(temproom == null)
@@ -188,26 +188,26 @@ namespace Rags
 				// The current-room and void-room GUIDs are skipped here too, even though the
 				// lookup is for a character.
 				case Condition.ConditionType.CT_Player_In_Same_Room_As:
-					if(tempcheck.ConditionStep2 != Room.CurrentRoomGuid.ToString()
-						&& tempcheck.ConditionStep2 != Room.VoidRoomGuid.ToString())
+					if(check.ConditionStep2 != Room.CurrentRoomGuid.ToString()
+						&& check.ConditionStep2 != Room.VoidRoomGuid.ToString())
 					{
-						tempc = TheGame.GetCharacterByName(tempcheck.ConditionStep2);
+						tempc = TheGame.GetCharacterByName(check.ConditionStep2);
 						if(tempc == null)
 							ret += "Character not found.\r\n";
 					}
 					break;
 				case Condition.ConditionType.CT_Variable_Comparison:
-					tempv = TheGame.GetVariableByName(TheGame.PerformTextReplacements(tempcheck.ConditionStep2, null));
+					tempv = TheGame.GetVariableByName(TheGame.PerformTextReplacements(check.ConditionStep2, null));
 					if(tempv == null)
 						ret += "Variable not found.\r\n";
 					break;
 				case Condition.ConditionType.CT_Variable_To_Variable_Comparison:
-					tempv = TheGame.GetVariableByName(TheGame.PerformTextReplacements(tempcheck.ConditionStep2, null));
+					tempv = TheGame.GetVariableByName(TheGame.PerformTextReplacements(check.ConditionStep2, null));
 					if(tempv == null)
 						ret += "Variable not found.\r\n";
 					// For a variable-to-variable test, the second variable's name is in
 					// ConditionStep4, not ConditionStep3.
-					tempv = TheGame.GetVariableByName(TheGame.PerformTextReplacements(tempcheck.ConditionStep4, null));
+					tempv = TheGame.GetVariableByName(TheGame.PerformTextReplacements(check.ConditionStep4, null));
 					if(tempv == null)
 						ret += "Variable not found.\r\n";
 					break;
