@@ -498,8 +498,7 @@ namespace Rags
 
             // Lookup results are tested only for null; a check passes as soon as its lookup
             // returns any object.
-            String ctemp = String.Empty;
-            String[] splitctemp = null;
+            String[] pieces = null;
             Character tempchar = null;
             GameObject tempobject = null;
             Room tempRoom = null;
@@ -519,18 +518,16 @@ namespace Rags
                 // two and passes, "Go north" gives one and fails. Only the count of pieces is
                 // checked, not what either piece names.
                 case CommandType.CT_ACTION_ADD_CUSTOMCHOICE:
-                    ctemp = part2;
-                    splitctemp = ctemp.Split(':');
-                    if (splitctemp.Length < 2)
+                    pieces = part2.Split(':');
+                    if (pieces.Length < 2)
                         ret = ret + "Insufficient parameters for Add Custom Choice command '" + part2 + "', '" + ctext + "'";                        
                     break;
 
                 // Same colon rule as Add Custom Choice; Clear Custom Choice has no case and always
                 // passes.
                 case CommandType.CT_ACTION_REMOVE_CUSTOMCHOICE:
-                    ctemp = part2;
-                    splitctemp = ctemp.Split(':');
-                    if (splitctemp.Length < 2)
+                    pieces = part2.Split(':');
+                    if (pieces.Length < 2)
                         ret = ret + "Insufficient parameters for Remove Custom Choice command '" + part2 + "', '" + ctext + "'";
                     break;
 
