@@ -263,8 +263,8 @@ namespace Rags
             {
                 cmd = new SqlCeCommand("UPDATE CustomProperties SET Value=@Value WHERE CharacterName = @name AND Name = @pname", cn);
                 spName = cmd.Parameters.AddWithValue("@name", Charname);
-                spName = cmd.Parameters.AddWithValue("@pname", cp.Name);
-                spName = cmd.Parameters.AddWithValue("@Value", cp.Value);
+                cmd.Parameters.AddWithValue("@pname", cp.Name);
+                cmd.Parameters.AddWithValue("@Value", cp.Value);
                 int r = cmd.ExecuteNonQuery();
                 cmd.Dispose();
             }
@@ -385,9 +385,9 @@ namespace Rags
             if (n != null)
                 for (int i = 0; i < n.ChildNodes.Count; i++)
                 {
-                    XmlNode nodeaction = n.ChildNodes[i];
+                    XmlNode nodeprop = n.ChildNodes[i];
                     CustomProperty cp = new CustomProperty();
-                    cp.SetXMLData(ref nodeaction);
+                    cp.SetXMLData(ref nodeprop);
                     this.CustomProperties.Add(cp);
                 }
             

@@ -82,20 +82,20 @@ namespace Rags
 		
 		public GameObject()
 		{
-			Action test = new Action();
-			test.name = "before";
-			Actions.Add(test);
-			test = new Action();
-			test.name = "after";
-			Actions.Add(test);
+			Action newaction = new Action();
+			newaction.name = "before";
+			Actions.Add(newaction);
+			newaction = new Action();
+			newaction.name = "after";
+			Actions.Add(newaction);
 			// The action is added before it is named, but the list holds the same reference, so
 			// the name set next still applies.
-			test = new Action();
-			Actions.Add(test);
-			test.name = "todo";
-			test = new Action();
-			Actions.Add(test);
-			test.name = "talk";
+			newaction = new Action();
+			Actions.Add(newaction);
+			newaction.name = "todo";
+			newaction = new Action();
+			Actions.Add(newaction);
+			newaction.name = "talk";
 		}
 
 

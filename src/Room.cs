@@ -157,41 +157,41 @@ namespace Rags
 
 			SqlCeCommand myCommandExits = new SqlCeCommand("select * from Exits where RoomID = @RoomID", myConnection);
 			myCommandExits.Parameters.AddWithValue("RoomID", UniqueID.ToString());
-			SqlCeDataReader drExits = myCommandExits.ExecuteReader();
+			SqlCeDataReader dr2 = myCommandExits.ExecuteReader();
 
-			while ( drExits.Read() )
+			while ( dr2.Read() )
 			{
-				Exits.Add(new Exit(drExits));
+				Exits.Add(new Exit(dr2));
 			}
 
-			drExits.Close();drExits.Dispose();
+			dr2.Close();dr2.Dispose();
 			myCommandExits.Dispose();
 
 			SqlCeCommand myCommandCustomProps = new SqlCeCommand("select * from CustomProperties where RoomID = @RoomID", myConnection);
 			SqlCeParameter myParm2 = myCommandCustomProps.Parameters.AddWithValue("RoomID", UniqueID.ToString());
-			drExits = myCommandCustomProps.ExecuteReader();
+			dr2 = myCommandCustomProps.ExecuteReader();
 
-			while ( drExits.Read() )
+			while ( dr2.Read() )
 			{
-				CustomProperties.Add(new CustomProperty(drExits));
+				CustomProperties.Add(new CustomProperty(dr2));
 			}
 
-			drExits.Close();drExits.Dispose();
+			dr2.Close();dr2.Dispose();
 			myCommandCustomProps.Dispose();
 
 
 			SqlCeCommand myCommandActions = new SqlCeCommand("select * from Actions where RoomID = @RoomID", myConnection);
 			myParm2 = myCommandActions.Parameters.AddWithValue("RoomID", UniqueID.ToString());
-			drExits = myCommandActions.ExecuteReader();
+			dr2 = myCommandActions.ExecuteReader();
 
-			while ( drExits.Read() )
+			while ( dr2.Read() )
 			{
 				// Each Actions row holds the XML text that UpdateDatabase produced with
 				// Action.GetXMLData, so the action is rebuilt from that string.
-				Actions.Add(new Action(drExits["ScriptDescription"].ToString()));
+				Actions.Add(new Action(dr2["ScriptDescription"].ToString()));
 			}
 
-			drExits.Close();drExits.Dispose();
+			dr2.Close();dr2.Dispose();
 			myCommandActions.Dispose();
 		}
 
