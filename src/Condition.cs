@@ -102,9 +102,9 @@ namespace Rags
                     this.Checks.Add(FinalCheck);
                 }
             }
-            catch (Exception publicexception)
+            catch (Exception ex)
             {
-                throw new Exception(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionSerializeError), publicexception);
+                throw new Exception(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionSerializeError), ex);
             }
         }
 

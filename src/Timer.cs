@@ -341,8 +341,8 @@ namespace Rags {
                 sqlUpdate = new SqlCeCommand(A.cad404c1fb42ece56868c101a14679d0a.cd2153e78b9a71234f45fec6fab6c38be(23825), con);
                 // @TimerName links the row to this timer, while @Name is the property's own name.
                 SqlCeParameter paramLineTN = sqlUpdate.Parameters.AddWithValue("@TimerName", Name);
-                SqlCeParameter paramTitle = sqlUpdate.Parameters.AddWithValue("@Name", CP.Name);
-                SqlCeParameter paramAuth = sqlUpdate.Parameters.AddWithValue("@Value", CP.Value);
+                sqlUpdate.Parameters.AddWithValue("@Name", CP.Name);
+                sqlUpdate.Parameters.AddWithValue("@Value", CP.Value);
                 rowsAffected = sqlUpdate.ExecuteNonQuery();
                 sqlUpdate.Dispose();
             }

@@ -32,7 +32,7 @@ namespace Rags
             string basepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Advantage");
             if (!Directory.Exists(basepath))
             {
-                DirectoryInfo BaseDir = Directory.CreateDirectory(basepath);
+                Directory.CreateDirectory(basepath);
             }
             // Our XML file is assumed to be at Advantage\\AdvConfig.xml
             string filepath = Path.Combine(basepath, "AdvConfig.xml");
@@ -66,9 +66,9 @@ namespace Rags
                 // itself: a condition element holding a child with name X yields X. Children
                 // without attributes, such as comments, and children without a name attribute are
                 // skipped.
-                foreach (XmlNode nodelist in forbiddenlist)
+                foreach (XmlNode forbiddennode in forbiddenlist)
                 {
-                    foreach (XmlNode item in nodelist.ChildNodes)
+                    foreach (XmlNode item in forbiddennode.ChildNodes)
                     {
                         XmlAttribute nameattribute = item.Attributes == null ? null : item.Attributes["name"];
                         if (nameattribute != null)
