@@ -43,8 +43,7 @@ namespace Rags
         /// </summary>
         protected Condition(SerializationInfo info, StreamingContext context)
         {
-            SerializationInfo tempinfo = info;
-            if (tempinfo == null)
+            if (info == null)
             {
                 throw new ArgumentNullException(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionNull));
             }
@@ -103,9 +102,9 @@ namespace Rags
                     this.Checks.Add(FinalCheck);
                 }
             }
-            catch (Exception publicexception)
+            catch (Exception ex)
             {
-                throw new Exception(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionSerializeError), publicexception);
+                throw new Exception(AdvCommands.GetTranslationForText(Advantage.TranslationSection.Condition, Advantage.TranslationKey.ConditionSerializeError), ex);
             }
         }
 
@@ -339,12 +338,12 @@ namespace Rags
         public Condition(string cname)
         {
             this.conditionname = cname;
-            this.Checks.Add((new Check()));
+            this.Checks.Add(new Check());
         }
 
         public Condition()
         {
-            this.Checks.Add((new Check()));
+            this.Checks.Add(new Check());
         }
 
         /// <summary>

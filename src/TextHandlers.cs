@@ -131,9 +131,9 @@ namespace Rags
 						Int32.TryParse(temp, out colorValueR);
 						temp = colorstring.Substring(0, colorstring.IndexOf(StringTable.Get(26570)));
 						colorstring = colorstring.Remove(0, colorstring.IndexOf(StringTable.Get(26570)) + 1).Trim();
-						bool success = Int32.TryParse(temp, out colorValueG);
+						Int32.TryParse(temp, out colorValueG);
 						temp = colorstring;
-						success = Int32.TryParse(temp, out colorValueB);
+						Int32.TryParse(temp, out colorValueB);
 						c = Color.FromArgb(colorValueR, colorValueG, colorValueB);
 					}
 					else
@@ -183,16 +183,16 @@ namespace Rags
 						text = text.Remove(poscomma, 4);
 						if (split.Length > 1)
 						{
-							double markta = 0;
+							double fontSize = 0;
 							try
 							{
-								markta = Convert.ToDouble(split[1]);
+								fontSize = Convert.ToDouble(split[1]);
 							}
 							catch
 							{
-								markta = 0;
+								fontSize = 0;
 							}
-							if (markta != 0)
+							if (fontSize != 0)
 							{
 								// split[0] becomes the font name; an empty name with a size makes
 								// ApplyStyle change only the size.
@@ -811,10 +811,10 @@ namespace Rags
 		/// Selects pos plus the length of strText and colours that range. Only the length of
 		/// strText matters, not its content.
 		/// </summary>
-		private static void ApplyColor(ref RichTextBox rtb, int idx, string strText, Color matrixColor, int pos)
+		private static void ApplyColor(ref RichTextBox rtb, int idx, string strText, Color color, int pos)
 		{
 			rtb.Select(pos, strText.Length);
-			rtb.SelectionColor = matrixColor;
+			rtb.SelectionColor = color;
 		}
 
 		/// <summary>
@@ -846,7 +846,7 @@ namespace Rags
 				{
 					// Any exception from creating the font is shown in a message box, and the
 					// range keeps its previous font.
-					DialogResult result = MessageBox.Show(e.Message);
+					MessageBox.Show(e.Message);
 				}
 			}
 			else if ((fontName == string.Empty) && (fontSize > 0.0))
