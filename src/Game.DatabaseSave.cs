@@ -1,3 +1,13 @@
+/*
+ * Writes the game back to its database file, and gives the binary formatter the game's values.
+ * UpdateDatabase shows a wait dialog and queues ThrdUpdateDatabase on a thread-pool thread, which
+ * writes the settings into the Game table, empties the content tables and has each item write its
+ * own rows, raising PercentageComplete under Lockobj after each step; it then compacts the file
+ * through a .temp copy and raises bDoneWithWaitDlg. A half-second timer moves the wait dialog's
+ * progress bar and closes the dialog once that flag is raised, after a save as after a load. A
+ * private method reads the quick commands from a file in the user's application data, writing the
+ * defaults there first. GetObjectData writes the keys the deserialization constructor reads.
+ */
 using System;
 using System.Collections;
 using System.ComponentModel;
