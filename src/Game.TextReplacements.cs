@@ -255,20 +255,20 @@ namespace Rags
         }
 
         /// <summary>
-        /// Puts the value of a variable in place of a plain token, pingString, as it stands at
+        /// Puts the value of a variable in place of the plain token as it stands at
         /// index: "SetValue[Gold]" gives Gold's value through GetMyFormattedVariableValue. An
         /// unknown name leaves the token out; a token whose head is not "SetValue[" is left as
         /// written. loopobject is not read: every caller passes null, and a plain token names a
         /// variable.
         /// </summary>
-        private void GoAndSetValue(ref string text, int index, string pingString, ref object loopobject)
+        private void GoAndSetValue(ref string text, int index, string token, ref object loopobject)
         {
-            if (!pingString.StartsWith("SetValue[", StringComparison.OrdinalIgnoreCase))
+            if (!token.StartsWith("SetValue[", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
-            text = text.Remove(index, pingString.Length);
-            GameVariable gv = GetVariableByName(pingString.Substring(9, pingString.Length - 10).Trim());
+            text = text.Remove(index, token.Length);
+            GameVariable gv = GetVariableByName(token.Substring(9, token.Length - 10).Trim());
             if (gv != null)
             {
                 text = text.Insert(index, GetMyFormattedVariableValue(ref gv));
@@ -294,17 +294,17 @@ namespace Rags
                 {
                     // The token runs from "SetValue" to the first "]" after it. With no "]", the
                     // occurrence is skipped.
-                    int nextpenisindex = text.IndexOf("]", index);
-                    if (nextpenisindex != -1)
+                    int endindex = text.IndexOf("]", index);
+                    if (endindex != -1)
                     {
-                        string stringathand = text.Substring(index, (nextpenisindex - index) + 1);
+                        string stringathand = text.Substring(index, (endindex - index) + 1);
 
                         string checkformodifier = "";
                         // A token holding an & is sent to a handler by its head, the text up to
                         // and including its first bracket, matched by its ending in any case:
                         // "SetValue&(" ends in "&(", and "SetValueTimer[" is a handler's whole head.
-                        int modifieriindex = stringathand.IndexOf("&", 0);
-                        if (modifieriindex != -1)
+                        int modifierindex = stringathand.IndexOf("&", 0);
+                        if (modifierindex != -1)
                         {
                             goAgain = true;
                             checkformodifier = stringathand.Substring(0, stringathand.IndexOfAny(new char[] { '(', '[' }) + 1);
@@ -351,7 +351,6 @@ namespace Rags
                         }
                         else
                         {
-                            string pingString = "";
                             // A token with no operator characters, such as "SetValue[Gold]", is a
                             // plain reference handed to GoAndSetValue with its brackets included.
                             if (stringathand.ToUpper().Contains("(") == false &&
@@ -367,8 +366,7 @@ namespace Rags
                                 stringathand.ToUpper().Contains("=") == false &&
                                 stringathand.ToUpper().Contains("!") == false)
                             {
-                                pingString = stringathand;
-                                GoAndSetValue(ref text, index, pingString, ref loopobject);
+                                GoAndSetValue(ref text, index, stringathand, ref loopobject);
                             }
                             else
                             {
