@@ -32,23 +32,23 @@ namespace Rags
         /// </summary>
         public string ValidateCommandsAndConditions()
         {
-            // Despite its name, this flag is true once the current owner's header has been
-            // written. It is reset before each owner so that every owner gets its own header.
-            bool bNoErrors = false;
+            // True once the current owner's header has been written. It is reset before each
+            // owner so that every owner gets its own header.
+            bool bHeaderWritten = false;
             string strError = string.Empty;
             for (int i = 0; i < this.RoomList.Count; i++)
             {
                 Room r = (Room)this.RoomList[i];
-                bNoErrors = false;
+                bHeaderWritten = false;
                 for (int j = 0; j < r.Actions.Count; j++)
                 {
                     Action a = (Action)r.Actions[j];
                     string retvalue = a.ValidateCommandsAndConditions(this);
                     if (retvalue.Length > 0)
                     {
-                        if (bNoErrors == false)
+                        if (bHeaderWritten == false)
                         {
-                            bNoErrors = true;
+                            bHeaderWritten = true;
                             strError += "Validations for the room:" + r.Name + "\r\n";
                         }
                         strError += retvalue;
@@ -76,16 +76,16 @@ namespace Rags
             for (int i = 0; i < this.ObjectList.Count; i++)
             {
                 GameObject go = (GameObject)this.ObjectList[i];
-                bNoErrors = false;
+                bHeaderWritten = false;
                 for (int j = 0; j < go.Actions.Count; j++)
                 {
                     Action a = (Action)go.Actions[j];
                     string retvalue = a.ValidateCommandsAndConditions(this);
                     if (retvalue.Length > 0)
                     {
-                        if (bNoErrors == false)
+                        if (bHeaderWritten == false)
                         {
-                            bNoErrors = true;
+                            bHeaderWritten = true;
                             strError += "Validations for the Object:" + go.name + "\r\n";
                         }
                         strError += retvalue;
@@ -94,16 +94,16 @@ namespace Rags
             }
             // The player is a single owner, so the flag is reset once here. Its header carries no
             // name.
-            bNoErrors = false;
+            bHeaderWritten = false;
             for (int j = 0; j < this.ThePlayer.Actions.Count; j++)
             {
                 Action a = (Action)this.ThePlayer.Actions[j];
                 string retvalue = a.ValidateCommandsAndConditions(this);
                 if (retvalue.Length > 0)
                 {
-                    if (bNoErrors == false)
+                    if (bHeaderWritten == false)
                     {
-                        bNoErrors = true;
+                        bHeaderWritten = true;
                         strError += "Validations for the player" + "\r\n";
                     }
                     strError += retvalue;
@@ -112,16 +112,16 @@ namespace Rags
             for (int i = 0; i < this.CharacterList.Count; i++)
             {
                 Character ch = (Character)this.CharacterList[i];
-                bNoErrors = false;
+                bHeaderWritten = false;
                 for (int j = 0; j < ch.Actions.Count; j++)
                 {
                     Action a = (Action)ch.Actions[j];
                     string retvalue = a.ValidateCommandsAndConditions(this);
                     if (retvalue.Length > 0)
                     {
-                        if (bNoErrors == false)
+                        if (bHeaderWritten == false)
                         {
-                            bNoErrors = true;
+                            bHeaderWritten = true;
                             strError += "Validations for the Character:" + ch.Charname + "\r\n";
                         }
                         strError += retvalue;
@@ -131,16 +131,16 @@ namespace Rags
             for (int i = 0; i < this.TimerList.Count; i++)
             {
                 Timer t = (Timer)this.TimerList[i];
-                bNoErrors = false;
+                bHeaderWritten = false;
                 for (int j = 0; j < t.Actions.Count; j++)
                 {
                     Action a = (Action)t.Actions[j];
                     string retvalue = a.ValidateCommandsAndConditions(this);
                     if (retvalue.Length > 0)
                     {
-                        if (bNoErrors == false)
+                        if (bHeaderWritten == false)
                         {
-                            bNoErrors = true;
+                            bHeaderWritten = true;
                             strError += "Validations for the Timer:" + t.Name + "\r\n";
                         }
                         strError += retvalue;
