@@ -168,15 +168,15 @@ namespace Rags
                                 return;
                             }
 
-            // v is the offset of the VARIABLENAMENAME marker inside Token, not inside LogEntry.
+            // iMarker is the offset of the VARIABLENAMENAME marker inside Token, not inside LogEntry.
             // This branch is entered whenever Token merely contains the marker, unlike the
             // exact-equality tests used elsewhere.
-            int v = Token.ToUpper().IndexOf("<<VARIABLENAMENAME", 0, StringComparison.OrdinalIgnoreCase);
-            if ((iPosition >= 0) && (v >= 0))
+            int iMarker = Token.ToUpper().IndexOf("<<VARIABLENAMENAME", 0, StringComparison.OrdinalIgnoreCase);
+            if ((iPosition >= 0) && (iMarker >= 0))
             {
-                // iPosition moves from the token's start to the marker's, v characters on in
+                // iPosition moves from the token's start to the marker's, iMarker characters on in
                 // LogEntry, and the search for ">>" in LogEntry below starts from this value.
-                iPosition += v;
+                iPosition += iMarker;
                 GameVariable gAddVariable = null;
                 // Without a closing ">>" after that point no lookup happens and gAddVariable stays
                 // null, which leads to the five-character removal in the else branch.
@@ -418,17 +418,16 @@ namespace Rags
             {
                 LogEntry = LogEntry.Remove(iPosition, 5);	// "<<PLAYER>>" is 10
                 // The search for ">>" starts at iPosition in the already shortened string.
-                int index2 = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
-                string s2 = string.Empty;
+                int iEnd = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
 
-                if (index2 > -1)
+                if (iEnd > -1)
                 {
-                    s2 = LogEntry.Substring(iPosition, index2 - iPosition).Trim();
-                    // Removes indexes iPosition through index2 inclusive; for example, iPosition 4
-                    // and index2 10 remove 7 characters.
-                    LogEntry = LogEntry.Remove(iPosition, index2 - iPosition + 1);
+                    string sVarName = LogEntry.Substring(iPosition, iEnd - iPosition).Trim();
+                    // Removes indexes iPosition through iEnd inclusive; for example, iPosition 4
+                    // and iEnd 10 remove 7 characters.
+                    LogEntry = LogEntry.Remove(iPosition, iEnd - iPosition + 1);
 
-                    GameVariable gv = GetVariableByName(s2);
+                    GameVariable gv = GetVariableByName(sVarName);
                     // An unknown name still has its text removed, with nothing inserted. Without
                     // any ">>", only the first five characters are removed.
                     if (gv != null)
@@ -457,17 +456,16 @@ namespace Rags
             {
                 LogEntry = LogEntry.Remove(iPosition, 4);	// this is *so* wrong, << property >> is 4, but << player >> is 5 characters
 
-                int index2 = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
-                if (index2 > -1)
+                int iEnd = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
+                if (iEnd > -1)
                 {
-                    string s2 = LogEntry.Substring(iPosition, index2 - iPosition).Trim();
-                    LogEntry = LogEntry.Remove(iPosition, index2 - iPosition + 1);
+                    string sOwnerProperty = LogEntry.Substring(iPosition, iEnd - iPosition).Trim();
+                    LogEntry = LogEntry.Remove(iPosition, iEnd - iPosition + 1);
 
-                    string[] sSplit = new string[0];
                     // The split keeps empty parts and only parts 0 and 1 are used, so text after a
                     // second "::" is ignored. Text with no "::" is removed and nothing is
                     // inserted.
-                    sSplit = s2.Split(new string[] { "::" }, StringSplitOptions.None);
+                    string[] sSplit = sOwnerProperty.Split(new string[] { "::" }, StringSplitOptions.None);
                     Room rProp = null;
                     if (sSplit.Length > 1)
                     {
@@ -515,14 +513,13 @@ namespace Rags
             {
                 LogEntry = LogEntry.Remove(iPosition, 4);	// this is *so* wrong, << property >> is 4, but << player >> is 5 characters
 
-                int index2 = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
-                if (index2 > -1)
+                int iEnd = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
+                if (iEnd > -1)
                 {
-                    string s2 = LogEntry.Substring(iPosition, index2 - iPosition).Trim();
-                    LogEntry = LogEntry.Remove(iPosition, index2 - iPosition + 1);
+                    string sOwnerProperty = LogEntry.Substring(iPosition, iEnd - iPosition).Trim();
+                    LogEntry = LogEntry.Remove(iPosition, iEnd - iPosition + 1);
 
-                    string[] sSplit = new string[0];
-                    sSplit = s2.Split(new string[] { "::" }, StringSplitOptions.None);
+                    string[] sSplit = sOwnerProperty.Split(new string[] { "::" }, StringSplitOptions.None);
                     GameObject gProp = null;
                     if (sSplit.Length > 1)
                     {
@@ -565,11 +562,11 @@ namespace Rags
             {
                 LogEntry = LogEntry.Remove(iPosition, 4);	// this is *so* wrong, << property >> is 4, but << player >> is 5 characters
 
-                int index2 = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
-                if (index2 > -1)
+                int iEnd = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
+                if (iEnd > -1)
                 {
-                    string sPropertyName = LogEntry.Substring(iPosition, index2 - iPosition).Trim();
-                    LogEntry = LogEntry.Remove(iPosition, index2 - iPosition + 1);
+                    string sPropertyName = LogEntry.Substring(iPosition, iEnd - iPosition).Trim();
+                    LogEntry = LogEntry.Remove(iPosition, iEnd - iPosition + 1);
 
                     // Matching is case-insensitive and the first match wins; an unmatched name
                     // leaves the token text removed with nothing inserted.
@@ -596,14 +593,13 @@ namespace Rags
             {
                 LogEntry = LogEntry.Remove(iPosition, 4);	// this is *so* wrong, << property >> is 4, but << player >> is 5 characters
 
-                int index2 = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
-                if (index2 > -1)
+                int iEnd = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
+                if (iEnd > -1)
                 {
-                    string s2 = LogEntry.Substring(iPosition, index2 - iPosition).Trim();
-                    LogEntry = LogEntry.Remove(iPosition, index2 - iPosition + 1);
+                    string sOwnerProperty = LogEntry.Substring(iPosition, iEnd - iPosition).Trim();
+                    LogEntry = LogEntry.Remove(iPosition, iEnd - iPosition + 1);
 
-                    string[] sSplit = new string[0];
-                    sSplit = s2.Split(new string[] { "::" }, StringSplitOptions.None);
+                    string[] sSplit = sOwnerProperty.Split(new string[] { "::" }, StringSplitOptions.None);
                     Character cProp = null;
                     if (sSplit.Length > 1)
                     {
@@ -638,14 +634,13 @@ namespace Rags
             if (iPosition >= 0)
             {
                 LogEntry = LogEntry.Remove(iPosition, 4);
-                int index2 = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
-                if (index2 > -1)
+                int iEnd = LogEntry.IndexOf(">>", iPosition, StringComparison.OrdinalIgnoreCase);
+                if (iEnd > -1)
                 {
-                    string s2 = LogEntry.Substring(iPosition, index2 - iPosition).Trim();
-                    LogEntry = LogEntry.Remove(iPosition, index2 - iPosition + 1);
+                    string sOwnerProperty = LogEntry.Substring(iPosition, iEnd - iPosition).Trim();
+                    LogEntry = LogEntry.Remove(iPosition, iEnd - iPosition + 1);
 
-                    string[] sSplit = new string[0];
-                    sSplit = s2.Split(new string[] { "::" }, StringSplitOptions.None);
+                    string[] sSplit = sOwnerProperty.Split(new string[] { "::" }, StringSplitOptions.None);
                     GameVariable vProp = null;
                     if (sSplit.Length > 1)
                     {
