@@ -258,7 +258,7 @@ public sealed partial class ActionControl : System.Windows.Forms.UserControl
 				case PageType.quickcommand:
 					// Quick commands find the action by the selected node's text rather than
 					// through GetSelectedAction.
-					QuickMenuItem qc = CurrentGame.GetMenuItemByName(strObjName);
+					QuickMenuItem qc = CurrentGame.GetMenuItemByID(strObjName);
 					if (qc != null)
 					{
 						Action qa = qc.GetActionByName(this.tvActionsConditions.SelectedNode.Text);

@@ -494,7 +494,7 @@ namespace Rags
 					}
 				case PageType.quickcommand:
 					{
-						QuickMenuItem selectedMenuItem = CurrentGame.GetMenuItemByName(strObjName);
+						QuickMenuItem selectedMenuItem = CurrentGame.GetMenuItemByID(strObjName);
 
 						if (selectedMenuItem != null)
 						{
@@ -576,7 +576,7 @@ namespace Rags
 						}
 					case PageType.quickcommand:
 						{
-							QuickMenuItem selectedMenuItem = CurrentGame.GetMenuItemByName(strObjName);
+							QuickMenuItem selectedMenuItem = CurrentGame.GetMenuItemByID(strObjName);
 
 							if (selectedMenuItem != null)
 							{

@@ -326,7 +326,7 @@ namespace Rags
 				case PageType.timers:
 					return CurrentGame.GetTimerByName(strObjName).Actions;
 				case PageType.quickcommand:
-					return CurrentGame.GetMenuItemByName(strObjName).Actions;
+					return CurrentGame.GetMenuItemByID(strObjName).Actions;
 			}
 			return null;
 		}

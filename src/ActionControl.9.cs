@@ -48,7 +48,7 @@ else if(this.cbCommandStep2.SelectedItem.ToString() == "Inventory" && this.objPa
 {
 	// Menu item actions are added right here rather than through o.
 	QuickMenuItem currentItem;
-	currentItem = this.CurrentGame.GetMenuItemByName(this.strObjName);
+	currentItem = this.CurrentGame.GetMenuItemByID(this.strObjName);
 	foreach(Action currentItemAction in currentItem.Actions)
 	{
 		cbCommandStep3.Items.Add(currentItemAction.name + " (true)");

@@ -216,7 +216,7 @@ namespace Rags
         /// Matches mnuitemguid against each QuickCommands entry's UniqueID text, ignoring case, and
         /// returns the first match or null.
         /// </summary>
-        public QuickMenuItem GetMenuItemByName(string mnuitemguid)
+        public QuickMenuItem GetMenuItemByID(string mnuitemguid)
         {
             for (int i = 0; i < this.QuickCommands.Count; i++)
             {
