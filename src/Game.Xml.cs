@@ -366,11 +366,11 @@ namespace Rags
 					Timer tim 	 = new Timer();
 					tim.SetXMLData(ref timernode);
 
-					foreach(Timer dupgv in TimerList)
+					foreach(Timer duptim in TimerList)
 					{
-						if (dupgv.Name==tim.Name)
+						if (duptim.Name==tim.Name)
 						{
-							TimerList.Remove(dupgv);
+							TimerList.Remove(duptim);
 							break;
 						}
 					}
@@ -405,18 +405,18 @@ namespace Rags
 				for (int i=0;i<node.ChildNodes.Count;i++)
 				{
 					XmlNode imagenode = node.ChildNodes[i];
-					GamePicture sbi 	 = new GamePicture();
-					sbi.SetXMLData(ref imagenode);
+					GamePicture gp 	 = new GamePicture();
+					gp.SetXMLData(ref imagenode);
 
 					foreach(GamePicture dupimg in PictureList)
 					{
-						if (dupimg.TheName==sbi.TheName)
+						if (dupimg.TheName==gp.TheName)
 						{
 							PictureList.Remove(dupimg);
 							break;
 						}
 					}
-					int res2 =PictureList.Add(sbi);
+					int res2 =PictureList.Add(gp);
 				}
 			}
 
