@@ -309,7 +309,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =CharacterList.Add(ch);
+					CharacterList.Add(ch);
 				}
 			}
 
@@ -330,7 +330,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =ObjectList.Add(obj);
+					ObjectList.Add(obj);
 				}
 			}
 
@@ -353,7 +353,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =VariableList.Add(gv);
+					VariableList.Add(gv);
 				}
 			}
 
@@ -374,7 +374,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =TimerList.Add(tim);
+					TimerList.Add(tim);
 				}
 			}
 
@@ -395,7 +395,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =StatusBarItems.Add(sbi);
+					StatusBarItems.Add(sbi);
 				}
 			}
 
@@ -416,7 +416,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =PictureList.Add(gp);
+					PictureList.Add(gp);
 				}
 			}
 
