@@ -4,9 +4,10 @@
  * writes the settings into the Game table, empties the content tables and has each item write its
  * own rows, raising PercentageComplete under Lockobj after each step; it then compacts the file
  * through a .temp copy and raises bDoneWithWaitDlg. A half-second timer moves the wait dialog's
- * progress bar and closes the dialog once that flag is raised, after a save as after a load. A
- * private method reads the quick commands from a file in the user's application data, writing the
- * defaults there first. GetObjectData writes the keys the deserialization constructor reads.
+ * progress bar and closes the dialog once that flag is raised, after a save as after a load.
+ * LoadQuickCommandsFile, which nothing calls, reads the quick commands from a file in the user's
+ * application data, writing the defaults there first. GetObjectData writes the keys the
+ * deserialization constructor reads.
  */
 using System;
 using System.Collections;
@@ -247,7 +248,7 @@ namespace Rags
 			checktimer.Start();
 		}
  
-		private void CheckComputationStatus(Object e, EventArgs st)
+		private void CheckComputationStatus(object sender, EventArgs e)
 		{
 			lock (Lockobj)
 			{if (Game.PercentageComplete>=100)
@@ -276,7 +277,7 @@ namespace Rags
 			CheckComputationStatus(sender, e);
 		}
 
-		private void doquickcommandstuff()
+		private void LoadQuickCommandsFile()
 		{
 
 			if (System.Windows.Forms.Application.ExecutablePath.ToUpper().IndexOf(@"HEADQUARTERS") > -1)
@@ -287,7 +288,7 @@ namespace Rags
 				{
 					DirectoryInfo di = Directory.CreateDirectory(datapath);
 				}
-				string testfile = System.IO.Path.Combine( datapath, @TestCommentsEditor.CommandsKeyFile);
+				string testfile = System.IO.Path.Combine( datapath, TestCommentsEditor.CommandsKeyFile);
 				BinaryFormatter formatter = new BinaryFormatter();
 				if (!File.Exists(testfile))
 				{
