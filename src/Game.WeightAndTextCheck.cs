@@ -70,12 +70,12 @@ namespace Rags
                 // earlier tag, so the loop ends even when a tag cannot be resolved.
                 text = text.Remove(nPos, 4);
 
-                int nPos3 = text.IndexOf(@"//", nPos, StringComparison.OrdinalIgnoreCase);
+                int nSlash = text.IndexOf(@"//", nPos, StringComparison.OrdinalIgnoreCase);
                 int nBrace = text.IndexOf("}", nPos, StringComparison.OrdinalIgnoreCase);
     
                 // The array form is chosen only when a '}' exists and comes before the next "//".
-                // If no "//" follows at all, nPos3 is -1 and neither branch acts on this tag.
-                if ( nBrace < nPos3 && nBrace != -1 )
+                // If no "//" follows at all, nSlash is -1 and neither branch acts on this tag.
+                if ( nBrace < nSlash && nBrace != -1 )
                 {
                     int nArray = text.IndexOf("[", nPos, StringComparison.OrdinalIgnoreCase);
 
@@ -249,10 +249,10 @@ namespace Rags
                 else
                 {
                     // In the scalar form, the name runs from the tag start up to the "//".
-                    if (nPos3 != -1)
+                    if (nSlash != -1)
                     {
-                        String sVarName = text.Substring(nPos, nPos3 - nPos).Trim();
-                        text = text.Remove(nPos, nPos3 - nPos + 1);
+                        String sVarName = text.Substring(nPos, nSlash - nPos).Trim();
+                        text = text.Remove(nPos, nSlash - nPos + 1);
 
                         String sSpecial = String.Empty;
 
@@ -270,27 +270,27 @@ namespace Rags
                         }
                         if (gv != null)
                         {
-                            String dummy = String.Empty;
+                            String sRetVal = String.Empty;
                             // Numbers use their default ToString, strings are inserted as they
                             // are, and dates follow the same format rule as the array case; other
                             // types insert an empty string.
                             switch (gv.vartype)
                             {
                                 case GameVariable.VarType.VT_NUMBER:
-                                    dummy = gv.dNumType.ToString();
+                                    sRetVal = gv.dNumType.ToString();
                                     break;
 
                                 case GameVariable.VarType.VT_STRING:
-                                    dummy = gv.sString;
+                                    sRetVal = gv.sString;
                                     break;
 
                                 case GameVariable.VarType.VT_DATETIME:
                                     try
                                     {
                                         if (sSpecial != string.Empty)
-                                            dummy = gv.dtDateTime.ToString(sSpecial, myDTFI);
+                                            sRetVal = gv.dtDateTime.ToString(sSpecial, myDTFI);
                                         else
-                                            dummy = gv.dtDateTime.ToString("d", myDTFI);
+                                            sRetVal = gv.dtDateTime.ToString("d", myDTFI);
                                     }
                                     catch
                                     {
@@ -300,7 +300,7 @@ namespace Rags
                                     break;
                             }
                             
-                            text = text.Insert(nPos, dummy);
+                            text = text.Insert(nPos, sRetVal);
                         }
                     }
                 }
