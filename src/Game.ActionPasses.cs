@@ -166,10 +166,10 @@ namespace Rags
                 {
                     Exit e = new Exit();
                     e.Direction = Exit.Directions.In;
-                    int index = r.Exits.Add((object)e);
+                    r.Exits.Add(e);
                     e = new Exit();
                     e.Direction = Exit.Directions.Out;
-                    index = r.Exits.Add((object)e);
+                    r.Exits.Add(e);
                 }
                 // Room actions are corrected in the same loop that adds the exits. Actions of the
                 // other owners are corrected after the character and object location fixes below.

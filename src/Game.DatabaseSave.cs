@@ -71,7 +71,7 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 
 
@@ -104,7 +104,7 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM objects", conn);
 			numrec = cmd.ExecuteNonQuery();
@@ -127,13 +127,13 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 			game.ThePlayer.UpdateDatabase();
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 
 			now = DateTime.Now;
@@ -154,7 +154,7 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Variables", conn);
 			numrec = cmd.ExecuteNonQuery();
@@ -171,7 +171,7 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Timers", conn);
@@ -189,7 +189,7 @@ namespace Rags
 			ts = then.Subtract(now);
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 
 			//SHRINK DB
@@ -207,12 +207,12 @@ namespace Rags
 					en.Compact("Data Source= " + Game.DBName + "; password=" + EncDec.RagsZone("2054214923458205") +";Temp File Directory=");
 					File.Delete(Game.DBName + ".temp");
 					lock (Lockobj)
-						Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+						Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 				}
 				finally
 				{
 					if (en!=null)
-						((IDisposable)en).Dispose();
+						en.Dispose();
 				}
 
 

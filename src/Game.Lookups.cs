@@ -47,7 +47,7 @@ namespace Rags
         /// </summary>
         public Room GetRoomByID(Guid roomid)
         {
-            foreach (Room room in ((IEnumerable) RoomList))
+            foreach (Room room in RoomList)
             {
                 if (roomid.CompareTo(room.UniqueID) == 0)
                 {
