@@ -111,7 +111,7 @@ namespace Rags
 			SetUpNames();
 			LayeredClothingZones.Add("head");
 			LayeredClothingZones.Add("upper_body");
-			int xtemp = LayeredClothingZones.Add("lower_body");
+			LayeredClothingZones.Add("lower_body");
 		}
 		
 		/// <summary>
@@ -126,9 +126,9 @@ namespace Rags
 		public Game(string dbname)
 		{
 			SetUpNames();
-			int xtemp = LayeredClothingZones.Add("head");
-			xtemp = LayeredClothingZones.Add("upper_body");
-			xtemp = LayeredClothingZones.Add("lower_body");
+			LayeredClothingZones.Add("head");
+			LayeredClothingZones.Add("upper_body");
+			LayeredClothingZones.Add("lower_body");
 			// Set before the worker is queued, so GetDBConnection sees the new path from then on.
 			DBName = dbname;
 			tempwaitdlg = new WaitDlg();
@@ -140,7 +140,7 @@ namespace Rags
 			tempwaitdlg.Show();
 			// Passes this instance as the work item's state; the constructor returns at once while
 			// the dialog stays on the UI thread. The queueing result is not checked.
-			bool xtemp2 = System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(ThrdLoadData),this);
+			System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(ThrdLoadData),this);
 
 			// 
 			// checktimer
@@ -195,7 +195,7 @@ namespace Rags
 				// and SetUpNames not called.
 				if (vcurrent > vcurrentapp)
 				{
-					DialogResult result = MessageBox.Show("This file was saved with " + CurrentObjectVersionNumber.ToString() + " and this version of the games only support " + ObjectVersionNumber.ToString() + " files, Please get an upgraded version.");
+					MessageBox.Show("This file was saved with " + CurrentObjectVersionNumber.ToString() + " and this version of the games only support " + ObjectVersionNumber.ToString() + " files, Please get an upgraded version.");
 					return;
 				}
 				try
@@ -248,9 +248,9 @@ namespace Rags
 						// Same three zones the other constructors add, so older saves behave like
 						// new games.
 						LayeredClothingZones = new ArrayList();
-						int xtemp = LayeredClothingZones.Add("head");
-						xtemp = LayeredClothingZones.Add("upper_body");
-						xtemp = LayeredClothingZones.Add("lower_body");
+						LayeredClothingZones.Add("head");
+						LayeredClothingZones.Add("upper_body");
+						LayeredClothingZones.Add("lower_body");
 					}
 					try
 					{
@@ -332,7 +332,7 @@ namespace Rags
 				{
 					// The error is shown but not rethrown, so the caller still gets a partly
 					// filled object.
-					DialogResult result = MessageBox.Show("Someone edited this files with a text editor and messed it up? or The file was saved with " + CurrentObjectVersionNumber + " and I am unable to return it back.");
+					MessageBox.Show("Someone edited this files with a text editor and messed it up? or The file was saved with " + CurrentObjectVersionNumber + " and I am unable to return it back.");
 				}
 			}
 			catch(Exception ex)
@@ -423,7 +423,7 @@ namespace Rags
 				{
 					// Returns without touching DBName or creating anything, so the previous
 					// database stays in use.
-					DialogResult result  = MessageBox.Show("Unable to delete file, means someone is using currently, check if another Game IDE is using the file or close the game you are playing");
+					MessageBox.Show("Unable to delete file, means someone is using currently, check if another Game IDE is using the file or close the game you are playing");
 					return;
 				}
 			}		    
@@ -442,34 +442,34 @@ namespace Rags
 			// disposed before the next; a failing statement throws and leaves the tables made so
 			// far in the file.
 			SqlCeCommand cmd = new SqlCeCommand("CREATE TABLE GAME(VERSION NCHAR(50),PASSWORD INT, PASSWORDENABLE INT,RESTORE INT, RESTARTGAME INT,SAVEENABLE INT, LOADENABLE INT, QUITENABLE INT,UNDO INT, SCORE INT, TURN INT, TURNSEQ INT, TURNENABLE INT, ERRMSG NCHAR(4000), ERRBUG NCHAR(4000),ERRFILE NCHAR(4000), HELPENABLE INT, HELPMSG NCHAR(4000), ABOUTENABLE INT, ABOUTMSG NCHAR(4000), SCOREENABLE INT, SCRNITEM INT, SCOREMSG NCHAR(50),STATUSENABLE INT,STATUSBTNENABLE INT, DBG INT,MSGON INT,HINTMSG NTEXT, ERRHDR NCHAR(500), COPYRIGHTMSG NCHAR(4000), COPYRIGHTENABLE INT, COPYRIGHTHDR NCHAR(500), TURNHDR NCHAR(500), GAMEINFOMSG NTEXT,GAMEINFOENABLE INT, GAMEINFOHDR NCHAR(500), CREDITSMSG NTEXT,CREDITSENABLE INT, CREDITSHDR NCHAR(500), OPENINGMSG NTEXT, OPENING INT, INLIVEUPDATE INT, CLIENTCONFIGURATION INT, AUTHOR NTEXT, INEDITOR INT,PLAYERNAME NTEXT, GREENARROW INT, UPLOADVERSIONNUMBER INT, BLDBYOTHERS TINYINT,BLDVERSIONNUMBER INT, CATEGORY NTEXT NULL, PARSERDELMTR NTEXT NULL, DIFFICULTY TINYINT NULL, RATING TINYINT NULL);", con);
-			int res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE PICTURE(ID INT, NAME NVARCHAR(4000), PIC IMAGE);", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE USERTBL(ID INT, NAME NVARCHAR(4000),PLURALNAME NVARCHAR(4000),DESCRIPTION NTEXT,PICTUREID INT,STARTINGLOC INT,VISIBLE INT,CAN_TAKE INT,INHAND INT,LOC INT);", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE ROOM(ID INT,NAME NVARCHAR(4000),DESCRIPTION NTEXT,PICTUREID INT,NORTH INT,SOUTH INT,EAST INT,WEST INT,NORTHWEST INT,NORTHEAST INT,SOUTHWEST INT,SOUTHEAST INT,UP INT,DOWN INT,ROOMID INT);", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE CHARACTER(ID INT,NAME NVARCHAR(4000),DESCRIPTION NTEXT,PICTUREID INT,LOC INT,INITIALLOC INT,WEARABLE INT,AGENT INT,INRIDE INT,TOPIC NVARCHAR(4000));", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE TIMERS(ID INT,NAME NVARCHAR(4000),DESCRIPTION NTEXT,TIME NVARCHAR(4000), TIMETICK INT, TIMELEFT INT, REOCCURING INT, ACTIVE INT, ACTION NVARCHAR(4000));", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE STATUSBARITEM(ID INT,NAME NVARCHAR(4000),COLOR NVARCHAR(255),EXPRESSION NVARCHAR(255),INIT NVARCHAR(255),INTERVAL INT);", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE CONSOLE(ID INT,BUTTONWIDTH INT,CONSOLEWIDTH INT,CONSOLEHEIGHT INT,CONSOLEBORDER INT, CONSOLEBKGND INT, CONSOLEFORECOLOR INT,PICWIDTH INT,PICHEIGHT INT);", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE CLOTHINGZONE(ID INT, VCLOTHINGZONEID INT,ZONENAME NVARCHAR(150));", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			cmd = new SqlCeCommand("CREATE TABLE ROOMGROUP(ID INT, VCLOTHINGZONEID INT,ZONENAME NVARCHAR(150));", con);
-			res = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd.Dispose();
 			// Runs only after every table exists.
 			FinishCreateDatabase();
