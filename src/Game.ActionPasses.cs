@@ -219,7 +219,7 @@ namespace Rags
                         // The parsed Guid is never used. The constructor only tests whether the
                         // stored location is already an identifier. A name, or any other text that
                         // is not a Guid, throws and falls into the catch.
-                        Guid gTest = new Guid(g.locationname);
+                        new Guid(g.locationname);
                     }
                     catch
                     {

@@ -50,7 +50,7 @@ namespace Rags
                 // Added as nullable, so rows already in tblGeneral hold NULL here, which the
                 // settings read in ThrdLoadData turns into an empty string through ToString.
                 newCommand = new SqlCeCommand("Alter Table tblGeneral Add ObjectVersionNumber nvarchar(20) NULL", aConnection);
-                int c = newCommand.ExecuteNonQuery();
+                newCommand.ExecuteNonQuery();
             }
 
             newCommand = new SqlCeCommand("select Count(*) from information_Schema.columns where table_name = 'tblObject' and column_name = 'Layering'", aConnection);
@@ -109,7 +109,7 @@ namespace Rags
             if (bMustUpgrade)
             {
                 newCommand = new SqlCeCommand("Alter Table tblObject Add OnTake nvarchar(2500)  NULL", aConnection);
-                int d = newCommand.ExecuteNonQuery();
+                newCommand.ExecuteNonQuery();
             }
 
             newCommand = new SqlCeCommand("select Count(*) from information_Schema.columns where table_name = 'tblCharacter' and column_name = 'OnItemGiven'", aConnection);
@@ -149,7 +149,7 @@ namespace Rags
                 // A NOT NULL column can only be added to a table with rows because of the default,
                 // which gives every existing character row 0.
                 newCommand = new SqlCeCommand("Alter Table tblCharacter Add PuzzlesSolved int Default '0' NOT NULL", aConnection);
-                int d = newCommand.ExecuteNonQuery();
+                newCommand.ExecuteNonQuery();
             }
 
             newCommand = new SqlCeCommand("select Count(*) from information_Schema.columns where table_name = 'tblPlayer' and column_name = 'PuzzlesSolved'", aConnection);
@@ -168,7 +168,7 @@ namespace Rags
             if (bMustUpgrade)
             {
                 newCommand = new SqlCeCommand("Alter Table tblPlayer Add PuzzlesSolved int Default '0' NOT NULL", aConnection);
-                int e = newCommand.ExecuteNonQuery();
+                newCommand.ExecuteNonQuery();
             }
 
             newCommand = new SqlCeCommand("select Count(*) from information_Schema.columns where table_name = 'tblObject' and column_name = 'Price'", aConnection);
@@ -188,7 +188,7 @@ namespace Rags
             {
                 // Same pattern as PuzzlesSolved: each existing object row gets a price of 0.
                 newCommand = new SqlCeCommand("Alter Table tblObject Add Price int Default '0' NOT NULL", aConnection);
-                int g = newCommand.ExecuteNonQuery();
+                newCommand.ExecuteNonQuery();
             }
         }
 

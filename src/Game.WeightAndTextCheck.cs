@@ -140,8 +140,7 @@ namespace Rags
                             String sSpecial = string.Empty;
                             // Text after the first '.' becomes a date format; for example, the
                             // name "Start.yyyy" looks up Start and formats it with yyyy.
-                            int nTemp = sName.IndexOf(".");
-                            if (nTemp > -1)
+                            if (sName.IndexOf(".") > -1)
                             {
                                 sSpecial = sName.Substring(sName.IndexOf(".") + 1);
                                 sName = sName.Substring(0, sName.IndexOf("."));
@@ -313,7 +312,7 @@ namespace Rags
             // problems; nothing is shown when no error was found.
             if (bError)
             {
-                DialogResult dr = MessageBox.Show($"Errors detected during conversation validation:\n\n{sError}", "R.A.G.S.");
+                MessageBox.Show($"Errors detected during conversation validation:\n\n{sError}", "R.A.G.S.");
             }
         }
         #endregion
