@@ -35,24 +35,24 @@ namespace Rags
 
 			// clear some things
 			SqlCeCommand cmd = new SqlCeCommand(@"DELETE from QuickCommands where GameKey = 1", conn);
-			int QCint = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 
 			cmd = new SqlCeCommand(@"INSERT INTO Game (GameKey,Title,OpeningMessage,bHideMainPicDisplay, bUseInlineImages, bHidePortrait, AuthorName, GameVersion, GameInformation, bgMusic, bRepeatbgMusic, bPasswordProtected, GamePassword, Version, GameFont, Groups, LayeredClothingZones, bTurnOffNotifications) VALUES (1,@Title,@OpeningMessage,@bHideMainPicDisplay, @bUseInlineImages, @bHidePortrait, @AuthorName, @GameVersion, @GameInformation, @bgMusic, @bRepeatbgMusic, @bPasswordProtected, @GamePassword, @Version, @GameFont, @Groups, @LayeredClothingZones, @bTurnOffNotifications)", conn);
-			SqlCeParameter TitleParam = cmd.Parameters.AddWithValue("@Title",game.Title);
-			SqlCeParameter OpeningMessageParam = cmd.Parameters.AddWithValue("@OpeningMessage",game.OpeningMessage);
-			SqlCeParameter bHideMainPicDisplayParam = cmd.Parameters.AddWithValue("@bHideMainPicDisplay",game.bHideMainPicDisplay);
-			SqlCeParameter bUseInlineImagesParam = cmd.Parameters.AddWithValue("@bUseInlineImages",game.bUseInlineImages);
-			SqlCeParameter bHidePortraitParam = cmd.Parameters.AddWithValue("@bHidePortrait",game.bHidePortrait);
-			SqlCeParameter AuthorNameParam = cmd.Parameters.AddWithValue("@AuthorName",game.AuthorName);
-			SqlCeParameter GameVersionParam = cmd.Parameters.AddWithValue("@GameVersion",game.GameVersion);
-			SqlCeParameter GameInformationParam = cmd.Parameters.AddWithValue("@GameInformation",game.GameInformation);
-			SqlCeParameter bgMusicParam = cmd.Parameters.AddWithValue("@bgMusic",game.bgMusic);
-			SqlCeParameter bRepeatbgMusicParam = cmd.Parameters.AddWithValue("@bRepeatbgMusic",game.bRepeatbgMusic);
-			SqlCeParameter bPasswordProtectedParam = cmd.Parameters.AddWithValue("@bPasswordProtected",game.bPasswordProtected);
-			SqlCeParameter GamePasswordParam = cmd.Parameters.AddWithValue("@GamePassword",game.GamePassword);
-			SqlCeParameter VersionParam = cmd.Parameters.AddWithValue("@Version",Game.CurrentObjectVersionNumber);
+			cmd.Parameters.AddWithValue("@Title",game.Title);
+			cmd.Parameters.AddWithValue("@OpeningMessage",game.OpeningMessage);
+			cmd.Parameters.AddWithValue("@bHideMainPicDisplay",game.bHideMainPicDisplay);
+			cmd.Parameters.AddWithValue("@bUseInlineImages",game.bUseInlineImages);
+			cmd.Parameters.AddWithValue("@bHidePortrait",game.bHidePortrait);
+			cmd.Parameters.AddWithValue("@AuthorName",game.AuthorName);
+			cmd.Parameters.AddWithValue("@GameVersion",game.GameVersion);
+			cmd.Parameters.AddWithValue("@GameInformation",game.GameInformation);
+			cmd.Parameters.AddWithValue("@bgMusic",game.bgMusic);
+			cmd.Parameters.AddWithValue("@bRepeatbgMusic",game.bRepeatbgMusic);
+			cmd.Parameters.AddWithValue("@bPasswordProtected",game.bPasswordProtected);
+			cmd.Parameters.AddWithValue("@GamePassword",game.GamePassword);
+			cmd.Parameters.AddWithValue("@Version",Game.CurrentObjectVersionNumber);
 			TypeConverter fontconverter = TypeDescriptor.GetConverter(typeof(Font));			
-			SqlCeParameter GameFontParam = cmd.Parameters.AddWithValue("@GameFont",fontconverter.ConvertToString(game.GameFont));
+			cmd.Parameters.AddWithValue("@GameFont",fontconverter.ConvertToString(game.GameFont));
 			string groups = String.Empty;
 			foreach (string s in game.RoomGroups)
 			{	if (groups != String.Empty) {groups += "|";}
@@ -66,8 +66,8 @@ namespace Rags
 				lcz += s;
 			}
 			cmd.Parameters.AddWithValue("@LayeredClothingZones",lcz);
-			SqlCeParameter bTurnOffNotificationsParam = cmd.Parameters.AddWithValue("@bTurnOffNotifications",game.bTurnOffNotifications);
-			int numrec = cmd.ExecuteNonQuery();
+			cmd.Parameters.AddWithValue("@bTurnOffNotifications",game.bTurnOffNotifications);
+			cmd.ExecuteNonQuery();
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
@@ -76,7 +76,7 @@ namespace Rags
 
 
 			cmd = new SqlCeCommand(@"DELETE FROM StatusBarItems", conn);
-			int i = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach(StatusBarItem item in game.StatusBarItems)
 			{
 				item.UpdateDatabase();
@@ -85,13 +85,13 @@ namespace Rags
 			DateTime now = DateTime.Now;
 
 			cmd = new SqlCeCommand(@"DELETE FROM Pictures", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM RoomObjects", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM ObjectGridLocations", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM Rooms", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 
 			foreach(Room room in game.RoomList)
 			{
@@ -107,13 +107,13 @@ namespace Rags
 				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM objects", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM objectswornzone", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM objectsleadtorooms", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM objectscustomverbs", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach(Object obj in game.ObjectList)
 			{
 				GameObject gameobj = (GameObject) obj;
@@ -138,11 +138,11 @@ namespace Rags
 
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Characters", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM CharactersObjectsInMouth", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM CharactersObjectsWornZone", conn);
-			numrec = cmd.ExecuteNonQuery();					
+			cmd.ExecuteNonQuery();					
 			foreach(Object obj in game.CharacterList)
 			{
 				Character character = (Character) obj;
@@ -157,9 +157,9 @@ namespace Rags
 				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Variables", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM VariablesMembers", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach (GameVariable var in game.VariableList)
 			{
 				var.UpdateDatabase();
@@ -175,11 +175,11 @@ namespace Rags
 
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Timers", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM TimersActions", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM TimersConditions", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach (Timer timer in game.TimerList)
 			{
 				timer.UpdateDatabase();
@@ -286,7 +286,7 @@ namespace Rags
 				string datapath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"XRags\");
 				if (!Directory.Exists(datapath))
 				{
-					DirectoryInfo di = Directory.CreateDirectory(datapath);
+					Directory.CreateDirectory(datapath);
 				}
 				string testfile = System.IO.Path.Combine( datapath, TestCommentsEditor.CommandsKeyFile);
 				BinaryFormatter formatter = new BinaryFormatter();
@@ -317,7 +317,7 @@ namespace Rags
 				try
 				{
 					stmReader = new StreamReader(testfile);
-					long position = stmReader.BaseStream.Seek(0, SeekOrigin.Begin);
+					stmReader.BaseStream.Seek(0, SeekOrigin.Begin);
 					try
 					{
 						this.QuickCommands = (System.Collections.ArrayList)formatter.Deserialize(stmReader.BaseStream);
