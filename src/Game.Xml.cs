@@ -309,7 +309,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =CharacterList.Add(ch);
+					CharacterList.Add(ch);
 				}
 			}
 
@@ -330,7 +330,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =ObjectList.Add(obj);
+					ObjectList.Add(obj);
 				}
 			}
 
@@ -353,7 +353,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =VariableList.Add(gv);
+					VariableList.Add(gv);
 				}
 			}
 
@@ -366,15 +366,15 @@ namespace Rags
 					Timer tim 	 = new Timer();
 					tim.SetXMLData(ref timernode);
 
-					foreach(Timer dupgv in TimerList)
+					foreach(Timer duptim in TimerList)
 					{
-						if (dupgv.Name==tim.Name)
+						if (duptim.Name==tim.Name)
 						{
-							TimerList.Remove(dupgv);
+							TimerList.Remove(duptim);
 							break;
 						}
 					}
-					int res2 =TimerList.Add(tim);
+					TimerList.Add(tim);
 				}
 			}
 
@@ -395,7 +395,7 @@ namespace Rags
 							break;
 						}
 					}
-					int res2 =StatusBarItems.Add(sbi);
+					StatusBarItems.Add(sbi);
 				}
 			}
 
@@ -405,18 +405,18 @@ namespace Rags
 				for (int i=0;i<node.ChildNodes.Count;i++)
 				{
 					XmlNode imagenode = node.ChildNodes[i];
-					GamePicture sbi 	 = new GamePicture();
-					sbi.SetXMLData(ref imagenode);
+					GamePicture gp 	 = new GamePicture();
+					gp.SetXMLData(ref imagenode);
 
 					foreach(GamePicture dupimg in PictureList)
 					{
-						if (dupimg.TheName==sbi.TheName)
+						if (dupimg.TheName==gp.TheName)
 						{
 							PictureList.Remove(dupimg);
 							break;
 						}
 					}
-					int res2 =PictureList.Add(sbi);
+					PictureList.Add(gp);
 				}
 			}
 

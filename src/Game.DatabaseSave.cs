@@ -1,3 +1,14 @@
+/*
+ * Writes the game back to its database file, and gives the binary formatter the game's values.
+ * UpdateDatabase shows a wait dialog and queues ThrdUpdateDatabase on a thread-pool thread, which
+ * writes the settings into the Game table, empties the content tables and has each item write its
+ * own rows, raising PercentageComplete under Lockobj after each step; it then compacts the file
+ * through a .temp copy and raises bDoneWithWaitDlg. A half-second timer moves the wait dialog's
+ * progress bar and closes the dialog once that flag is raised, after a save as after a load.
+ * LoadQuickCommandsFile, which nothing calls, reads the quick commands from a file in the user's
+ * application data, writing the defaults there first. GetObjectData writes the keys the
+ * deserialization constructor reads.
+ */
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -24,24 +35,24 @@ namespace Rags
 
 			// clear some things
 			SqlCeCommand cmd = new SqlCeCommand(@"DELETE from QuickCommands where GameKey = 1", conn);
-			int QCint = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 
 			cmd = new SqlCeCommand(@"INSERT INTO Game (GameKey,Title,OpeningMessage,bHideMainPicDisplay, bUseInlineImages, bHidePortrait, AuthorName, GameVersion, GameInformation, bgMusic, bRepeatbgMusic, bPasswordProtected, GamePassword, Version, GameFont, Groups, LayeredClothingZones, bTurnOffNotifications) VALUES (1,@Title,@OpeningMessage,@bHideMainPicDisplay, @bUseInlineImages, @bHidePortrait, @AuthorName, @GameVersion, @GameInformation, @bgMusic, @bRepeatbgMusic, @bPasswordProtected, @GamePassword, @Version, @GameFont, @Groups, @LayeredClothingZones, @bTurnOffNotifications)", conn);
-			SqlCeParameter TitleParam = cmd.Parameters.AddWithValue("@Title",game.Title);
-			SqlCeParameter OpeningMessageParam = cmd.Parameters.AddWithValue("@OpeningMessage",game.OpeningMessage);
-			SqlCeParameter bHideMainPicDisplayParam = cmd.Parameters.AddWithValue("@bHideMainPicDisplay",game.bHideMainPicDisplay);
-			SqlCeParameter bUseInlineImagesParam = cmd.Parameters.AddWithValue("@bUseInlineImages",game.bUseInlineImages);
-			SqlCeParameter bHidePortraitParam = cmd.Parameters.AddWithValue("@bHidePortrait",game.bHidePortrait);
-			SqlCeParameter AuthorNameParam = cmd.Parameters.AddWithValue("@AuthorName",game.AuthorName);
-			SqlCeParameter GameVersionParam = cmd.Parameters.AddWithValue("@GameVersion",game.GameVersion);
-			SqlCeParameter GameInformationParam = cmd.Parameters.AddWithValue("@GameInformation",game.GameInformation);
-			SqlCeParameter bgMusicParam = cmd.Parameters.AddWithValue("@bgMusic",game.bgMusic);
-			SqlCeParameter bRepeatbgMusicParam = cmd.Parameters.AddWithValue("@bRepeatbgMusic",game.bRepeatbgMusic);
-			SqlCeParameter bPasswordProtectedParam = cmd.Parameters.AddWithValue("@bPasswordProtected",game.bPasswordProtected);
-			SqlCeParameter GamePasswordParam = cmd.Parameters.AddWithValue("@GamePassword",game.GamePassword);
-			SqlCeParameter VersionParam = cmd.Parameters.AddWithValue("@Version",Game.CurrentObjectVersionNumber);
+			cmd.Parameters.AddWithValue("@Title",game.Title);
+			cmd.Parameters.AddWithValue("@OpeningMessage",game.OpeningMessage);
+			cmd.Parameters.AddWithValue("@bHideMainPicDisplay",game.bHideMainPicDisplay);
+			cmd.Parameters.AddWithValue("@bUseInlineImages",game.bUseInlineImages);
+			cmd.Parameters.AddWithValue("@bHidePortrait",game.bHidePortrait);
+			cmd.Parameters.AddWithValue("@AuthorName",game.AuthorName);
+			cmd.Parameters.AddWithValue("@GameVersion",game.GameVersion);
+			cmd.Parameters.AddWithValue("@GameInformation",game.GameInformation);
+			cmd.Parameters.AddWithValue("@bgMusic",game.bgMusic);
+			cmd.Parameters.AddWithValue("@bRepeatbgMusic",game.bRepeatbgMusic);
+			cmd.Parameters.AddWithValue("@bPasswordProtected",game.bPasswordProtected);
+			cmd.Parameters.AddWithValue("@GamePassword",game.GamePassword);
+			cmd.Parameters.AddWithValue("@Version",Game.CurrentObjectVersionNumber);
 			TypeConverter fontconverter = TypeDescriptor.GetConverter(typeof(Font));			
-			SqlCeParameter GameFontParam = cmd.Parameters.AddWithValue("@GameFont",fontconverter.ConvertToString(game.GameFont));
+			cmd.Parameters.AddWithValue("@GameFont",fontconverter.ConvertToString(game.GameFont));
 			string groups = String.Empty;
 			foreach (string s in game.RoomGroups)
 			{	if (groups != String.Empty) {groups += "|";}
@@ -55,17 +66,17 @@ namespace Rags
 				lcz += s;
 			}
 			cmd.Parameters.AddWithValue("@LayeredClothingZones",lcz);
-			SqlCeParameter bTurnOffNotificationsParam = cmd.Parameters.AddWithValue("@bTurnOffNotifications",game.bTurnOffNotifications);
-			int numrec = cmd.ExecuteNonQuery();
+			cmd.Parameters.AddWithValue("@bTurnOffNotifications",game.bTurnOffNotifications);
+			cmd.ExecuteNonQuery();
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 
 
 			cmd = new SqlCeCommand(@"DELETE FROM StatusBarItems", conn);
-			int i = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach(StatusBarItem item in game.StatusBarItems)
 			{
 				item.UpdateDatabase();
@@ -74,13 +85,13 @@ namespace Rags
 			DateTime now = DateTime.Now;
 
 			cmd = new SqlCeCommand(@"DELETE FROM Pictures", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM RoomObjects", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM ObjectGridLocations", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM Rooms", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 
 			foreach(Room room in game.RoomList)
 			{
@@ -93,16 +104,16 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM objects", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM objectswornzone", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM objectsleadtorooms", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM objectscustomverbs", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach(Object obj in game.ObjectList)
 			{
 				GameObject gameobj = (GameObject) obj;
@@ -116,22 +127,22 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 			game.ThePlayer.UpdateDatabase();
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Characters", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM CharactersObjectsInMouth", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM CharactersObjectsWornZone", conn);
-			numrec = cmd.ExecuteNonQuery();					
+			cmd.ExecuteNonQuery();					
 			foreach(Object obj in game.CharacterList)
 			{
 				Character character = (Character) obj;
@@ -143,12 +154,12 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Variables", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM VariablesMembers", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach (GameVariable var in game.VariableList)
 			{
 				var.UpdateDatabase();
@@ -160,15 +171,15 @@ namespace Rags
 
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 			now = DateTime.Now;
 			cmd = new SqlCeCommand(@"DELETE FROM Timers", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM TimersActions", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			cmd = new SqlCeCommand(@"DELETE FROM TimersConditions", conn);
-			numrec = cmd.ExecuteNonQuery();
+			cmd.ExecuteNonQuery();
 			foreach (Timer timer in game.TimerList)
 			{
 				timer.UpdateDatabase();
@@ -178,7 +189,7 @@ namespace Rags
 			ts = then.Subtract(now);
 			StepNumber += 1.0F;
 			lock (Lockobj)
-				Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+				Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 
 
 			//SHRINK DB
@@ -196,12 +207,12 @@ namespace Rags
 					en.Compact("Data Source= " + Game.DBName + "; password=" + EncDec.RagsZone("2054214923458205") +";Temp File Directory=");
 					File.Delete(Game.DBName + ".temp");
 					lock (Lockobj)
-						Game.PercentageComplete = (System.Convert.ToInt32((StepNumber/((float) TotalSteps) * 100)));
+						Game.PercentageComplete = System.Convert.ToInt32(StepNumber / TotalSteps * 100);
 				}
 				finally
 				{
 					if (en!=null)
-						((IDisposable)en).Dispose();
+						en.Dispose();
 				}
 
 
@@ -237,7 +248,7 @@ namespace Rags
 			checktimer.Start();
 		}
  
-		private void CheckComputationStatus(Object e, EventArgs st)
+		private void CheckComputationStatus(object sender, EventArgs e)
 		{
 			lock (Lockobj)
 			{if (Game.PercentageComplete>=100)
@@ -266,7 +277,7 @@ namespace Rags
 			CheckComputationStatus(sender, e);
 		}
 
-		private void doquickcommandstuff()
+		private void LoadQuickCommandsFile()
 		{
 
 			if (System.Windows.Forms.Application.ExecutablePath.ToUpper().IndexOf(@"HEADQUARTERS") > -1)
@@ -275,7 +286,7 @@ namespace Rags
 				string datapath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"XRags\");
 				if (!Directory.Exists(datapath))
 				{
-					DirectoryInfo di = Directory.CreateDirectory(datapath);
+					Directory.CreateDirectory(datapath);
 				}
 				string testfile = System.IO.Path.Combine( datapath, QuickCommandsFile.Name);
 				BinaryFormatter formatter = new BinaryFormatter();
@@ -306,7 +317,7 @@ namespace Rags
 				try
 				{
 					stmReader = new StreamReader(testfile);
-					long position = stmReader.BaseStream.Seek(0, SeekOrigin.Begin);
+					stmReader.BaseStream.Seek(0, SeekOrigin.Begin);
 					try
 					{
 						this.QuickCommands = (System.Collections.ArrayList)formatter.Deserialize(stmReader.BaseStream);
