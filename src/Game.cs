@@ -64,7 +64,7 @@ namespace Rags
 		/// <summary>
 		/// The indent that GameObject.Display puts before the items it lists.
 		/// </summary>
-		public string indent = "\t";
+		public string table = "\t";
 		private System.Windows.Forms.Timer checktimer = new System.Windows.Forms.Timer();
 		public ArrayList QuickCommands = new ArrayList();
 		private ArrayList HotKeys = new ArrayList();

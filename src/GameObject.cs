@@ -801,31 +801,31 @@ namespace Rags
 							GameObject o = (GameObject)ObjectList[x];
 							if ((o.locationtype==LocationType.LT_IN_OBJECT) && (o.locationname==this.UniqueIdentifier.ToString()) && (o.bVisible)) 
 							{
-								// One indent goes before the first item and two before each
-								// later item. With contents "a key" and "a coin", that gives indent
-								// + "a key" + indent + indent + "a coin".
-								sb.Append(TheGame.indent);
+								// One table string goes before the first item and two before each
+								// later item. With contents "a key" and "a coin", that gives table
+								// + "a key" + table + table + "a coin".
+								sb.Append(TheGame.table);
 								if (IncomingObjectCount > 0) 
 								{
-									sb.Append( TheGame.indent );
+									sb.Append( TheGame.table );
 								}
 								sb.Append(o.preposition + " " + o.GetDisplayName());
 								IncomingObjectCount++;
 							}		
 						}
 						
-						// An empty container still gets an indent and the fixed
+						// An empty container still gets a table string and the fixed
 						// empty-contents text.
 						if (IncomingObjectCount==0) 
 						{
-							sb.Append(TheGame.indent);
+							sb.Append(TheGame.table);
 							sb.Append(TheGame.trans(38637));
 						}
 					}
 				}
 			}
-			// Every result ends with one indent, whatever branch ran.
-			sb.Append(TheGame.indent);
+			// Every result ends with one table string, whatever branch ran.
+			sb.Append(TheGame.table);
 			return sb.ToString();
 		}
 	}
