@@ -277,7 +277,7 @@ namespace Rags
             using (GetNameFrm oldname = new GetNameFrm("Name to replace:", ref Program.DATA))
             using (GetNameFrm newname = new GetNameFrm("Replace it with:", ref Program.DATA))
             {
-                if (oldname.ShowDialog(this) == DialogResult.OK && newname.ShowDialog(this) == DialogResult.OK)
+                if (oldname.ShowDialog(this) == DialogResult.OK && oldname.txtEntry.Text != "" && newname.ShowDialog(this) == DialogResult.OK)
                 {
                     Program.DATA.RefactorObject(oldname.txtEntry.Text, newname.txtEntry.Text);
                 }

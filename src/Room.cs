@@ -478,8 +478,8 @@ namespace Rags
 					newCP.SetXMLData(ref cn);
 
 					// A property that already exists here is replaced at the end of the list. A
-					// property name this room lacks is added to every room in TheGame.RoomList,
-					// keeping the property names the same across rooms.
+					// property name this room lacks is added to this room and to every room in
+					// TheGame.RoomList, keeping the property names the same across rooms.
 					bool bNotFound = true;
 					foreach (CustomProperty ecp in CustomProperties)
 					{
@@ -496,6 +496,7 @@ namespace Rags
 						{
 							int pos = rm.CustomProperties.Add(newCP);
 						}
+						CustomProperties.Add(newCP);
 					}
 					else
 					{

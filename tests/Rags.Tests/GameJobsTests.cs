@@ -123,13 +123,13 @@ namespace Rags.Tests
 				{
 					frm.Show();
 					List<string> shown = new List<string>();
-					Queue<string> names = new Queue<string>(new string[] { "Ghost", "Lamp" });
+					Queue<string> names = new Queue<string>(new string[] { "", "Ghost", "Lamp" });
 					using (new Answerer(delegate(Form f)
 					{
 						GetNameFrm ask = f as GetNameFrm;
 						if (ask != null)
 						{
-							ask.txtEntry.Text = names.Dequeue();
+							ask.txtEntry.Text = names.Count > 0 ? names.Dequeue() : "";
 							ask.AcceptButton.PerformClick();
 							return;
 						}
@@ -139,6 +139,8 @@ namespace Rags.Tests
 					{
 						GameMenu(frm, "Validate").PerformClick();
 						GameMenu(frm, "Upgrade old content").PerformClick();
+						// An empty name to replace renames nothing; the second Rename… does.
+						GameMenu(frm, "Rename…").PerformClick();
 						GameMenu(frm, "Rename…").PerformClick();
 						GameMenu(frm, "Restore quick-menu defaults").PerformClick();
 					}
@@ -148,6 +150,7 @@ namespace Rags.Tests
 					Assert.Equal(Exit.Directions.Out, ((Exit)hall.Exits[11]).Direction);
 					Assert.Equal(cellar.UniqueID.ToString(), ((Command)enter.PassCommands[1]).CommandPart2);
 					Assert.Equal("Lamp", ((Command)enter.PassCommands[0]).CommandPart2);
+					Assert.Equal("", ((Command)enter.PassCommands[0]).CommandPart3);
 					Assert.Equal(2, shown.Count);
 					Assert.Equal(9, Program.DATA.QuickCommands.Count);
 					TreeNode quick = frm.tvElements.Nodes[5];

@@ -14,8 +14,9 @@ namespace Rags.Tests
 	public class XmlAndBinaryTests
 	{
 		/// <summary>
-		/// Two rooms joined by exits, a chest in the hall with a coin inside it, a guard with a
-		/// custom property, a number and a string array, and the player starting in the hall.
+		/// Two rooms joined by exits, the hall alone with a custom property, a chest in the hall
+		/// with a coin inside it, a guard with a custom property, a number and a string array, and
+		/// the player starting in the hall.
 		/// </summary>
 		private static Game MakeGame()
 		{
@@ -23,6 +24,7 @@ namespace Rags.Tests
 			game.Title = "Salt & <pepper>";
 			Room hall = new Room();
 			hall.Name = "Hall";
+			hall.CustomProperties.Add(new CustomProperty("Light", "bright"));
 			Room cellar = new Room();
 			cellar.Name = "Cellar";
 			SetExit(hall, Exit.Directions.Down, cellar);
@@ -96,6 +98,9 @@ namespace Rags.Tests
 			Assert.Equal(cellar.UniqueID.ToString(), GetExit(readhall, Exit.Directions.Down).DestinationRoom);
 			Assert.Equal(hall.UniqueID.ToString(), GetExit(readcellar, Exit.Directions.Up).DestinationRoom);
 			Assert.False(GetExit(readhall, Exit.Directions.North).bActive);
+			CustomProperty light = (CustomProperty)Assert.Single(readhall.CustomProperties);
+			Assert.Equal("Light", light.Name);
+			Assert.Equal("bright", light.Value);
 
 			GameObject chest = (GameObject)read.ObjectList[0], coin = (GameObject)read.ObjectList[1];
 			Assert.Equal("Chest", chest.name);
