@@ -496,12 +496,8 @@ namespace Rags
 						{
 							int pos = rm.CustomProperties.Add(newCP);
 						}
-						CustomProperties.Add(newCP);
 					}
-					else
-					{
-						int pos = CustomProperties.Add(newCP);
-					}
+					CustomProperties.Add(newCP);
 				}
 			}
 
